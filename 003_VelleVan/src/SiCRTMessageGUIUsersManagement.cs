@@ -1,0 +1,31 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Size fixes 64 bytes; the long field gives 8-byte alignment only.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 64)]
+internal struct SiCMessageGUIUsersManagement
+{
+	private long m_data;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 32)]
+internal struct SiCRTMessageGUIUsersManagementCallback
+{
+	private long m_data;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 72)]
+public struct SiCRTMessageGUIUsersManagement
+{
+	private long m_data;
+}
+
+/// <summary>
+/// User-management payload occupies 88 bytes; keep Size in step with the native side.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 88)]
+internal struct SiSUsersManagementInfo
+{
+	private long m_data;
+}

@@ -1,0 +1,22 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Size fixes 104 bytes, matching the GUI survey message layout byte for byte.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 104)]
+internal struct SiCMessageWFAShowSurvey
+{
+	private long m_data;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 32)]
+internal struct SiCRTMessageWFAShowSurveyCallback
+{
+	private long m_data;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 112)]
+public struct SiCRTMessageWFAShowSurvey
+{
+	private long m_data;
+}

@@ -1,0 +1,15 @@
+namespace VelleVan.Consts
+{
+    /// <summary>
+    /// Appearance info
+    /// </summary>
+    public enum SiELegendAppearance
+    {
+        /// <summary>
+        /// Zero means ignore, so a default-initialized value carries no appearance.
+        /// </summary>
+        eLA_Ignore = 0,
+        eLA_Little = 1,
+        eLA_Large = 2
+    }
+}

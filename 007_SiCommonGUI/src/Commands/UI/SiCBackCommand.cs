@@ -1,0 +1,14 @@
+namespace SiCommonGUI.Commands.UI;
+using VelleVan.Consts;
+using System;
+
+public class SiCBackCommand : SiCCommandBase
+{
+    /// <summary>
+    /// Marker command: all arguments pass unchanged to SiCCommandBase.
+    /// </summary>
+    public SiCBackCommand(string text, string name, Type ownerType, bool enabled, bool active) : base(text, name, ownerType, enabled, active)
+    {
+    }
+
+}

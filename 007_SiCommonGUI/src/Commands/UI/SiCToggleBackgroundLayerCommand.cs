@@ -1,0 +1,13 @@
+namespace SiCommonGUI.Commands.UI;
+using VelleVan.Consts;
+using System;
+
+public class SiCToggleBackgroundLayerCommand : SiCCommandBase
+{
+    /// <summary>
+    /// Marker command: all arguments pass unchanged to SiCCommandBase.
+    /// </summary>
+    public SiCToggleBackgroundLayerCommand(string text, string name, Type ownerType, bool enabled, bool active) : base(text, name, ownerType, enabled, active)
+    {
+    }
+}

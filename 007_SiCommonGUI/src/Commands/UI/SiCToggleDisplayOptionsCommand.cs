@@ -1,0 +1,14 @@
+namespace SiCommonGUI.Commands.UI;
+using VelleVan.Consts;
+using System;
+
+public class SiCToggleDisplayOptionsCommand : SiCCommandBase
+{
+    /// <summary>
+    /// Marker command: all arguments pass unchanged to SiCCommandBase.
+    /// </summary>
+    public SiCToggleDisplayOptionsCommand(string text, string name, Type ownerType, bool enabled, bool active) : base(text, name, ownerType, enabled, active)
+    {
+    }
+
+}

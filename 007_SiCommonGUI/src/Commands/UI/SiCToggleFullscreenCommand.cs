@@ -1,0 +1,15 @@
+namespace SiCommonGUI.Commands.UI;
+
+using VelleVan.Consts;
+
+using System;
+
+public class SiCToggleFullscreenCommand : SiCCommandBase
+{
+    /// <summary>
+    /// Marker command: all arguments pass unchanged to SiCCommandBase.
+    /// </summary>
+    public SiCToggleFullscreenCommand(string text, string name, Type ownerType, bool enabled, bool active) : base(text, name, ownerType, enabled, active)
+    { }
+
+}

@@ -1,0 +1,16 @@
+namespace SiCommonGUI.Configuration
+{
+    /// <summary>
+    /// PrepCheck always forces the dock icon to be clickable.
+    /// </summary>
+    internal class SiCDockIconPresenterConfigurationPrepCheck : SiCDockIconPresenterConfigurationDefault
+    {
+        public override bool ForceIconToBeClickable
+        { 
+            get 
+            { 
+                return true; 
+            } 
+        }
+    }
+}

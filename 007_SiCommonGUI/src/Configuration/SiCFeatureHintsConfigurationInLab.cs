@@ -1,0 +1,11 @@
+namespace SiCommonGUI.Configuration
+{
+    /// <summary>
+    /// Implementation for CERECInLAB
+    /// </summary>
+    internal class SiCFeatureHintsConfigurationInLab : SiCFeatureHintsConfigurationDefault
+    {
+        /// <inheritdoc/>
+        public override bool CanShowFeatureHints => true;
+    }
+}

@@ -1,0 +1,16 @@
+namespace SiCommonGUI.Configuration
+{
+    internal class SiCSystemMenuConfigurationInLab : SiCSystemMenuConfigurationDefault
+    {
+        /// <summary>
+        /// InLab always shows the system menu.
+        /// </summary>
+        public override bool HasSystemMenu
+        {
+            get
+            { 
+                return true;
+            }
+        }
+    }
+}

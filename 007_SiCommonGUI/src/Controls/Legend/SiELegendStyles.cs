@@ -1,0 +1,11 @@
+namespace SiCommonGUI.Controls.Legend;
+
+public enum SiELegendStyles
+{
+    /// <summary>
+    /// LegendStyleLittle is 0 and so is the value of an unset field.
+    /// </summary>
+    LegendStyleLittle,
+    LegendStyleLarge,
+    LegendStyleExternalImage
+}

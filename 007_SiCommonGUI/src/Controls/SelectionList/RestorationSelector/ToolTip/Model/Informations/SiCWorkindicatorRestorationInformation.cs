@@ -1,0 +1,13 @@
+namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations {
+    /// <summary>
+    /// Progress-style indicator entry that only fixes its priority at 31, just after progress at
+    /// 30. Comparison and update come from the base.
+    /// </summary>
+    public class SiCWorkindicatorRestorationInformation : SiCRestorationInformationBase {
+        public override int SortPriority {
+            get {
+                return 31;
+            }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using VelleVan.Consts;
+using FenraNo.SelectionList;
+
+namespace SiCommonGUI.Controls.SelectionList
+{
+  /// <summary>
+  /// Builds a SiSMessageWFASelectionListData - Message for a changed ThumbnailOptions in the case a user selected an item in a
+  /// SelectionList GUI-Element.
+  /// </summary>
+  internal class SiCThumbnailOptionsResponseBuilder : SiIItemAutoModelResponseBuilder
+  {
+    #region ---   BuildResponseMessage   ---
+
+    /// <summary>
+    /// Erzeugt die responsenachricht für den IDS_THUMBNAIL_OPTIONS eintrag.
+    /// </summary>
+    /// <param name="item">das dazugehörige <see cref="FenraNo.SelectionList.SiCSelectionListItemAutoModel"/>.</param>
+    /// <param name="response">Die zu erstellende Responsenachricht.</param>
+    /// <returns>true wenn die ResponsenNachricht gebaut werden konnte.</returns>
+    public bool BuildResponseMessage(SiCSelectionListItemAutoModel item,
+      ref SiSMessageWFASelectionListData response)
+    {
+      // With no item or no message, false is returned and nothing is written.
+      if (item == null || response == null)
+      {
+        return false;
+      }
+
+      object thumbnailoptions = item.GetProperty("ThumbnailOptions");
+
+      // The property must hold a boxed ECAIThumbnailOptions value; a string or int here makes the
+      // unboxing throw.
+      if (thumbnailoptions != null)
+      {
+        // Any earlier options info on the message is replaced, not merged.
+        response.m_ThumbnailOptionsInfo = new SiSThumbnailOptionsInfo();
+        response.m_ThumbnailOptionsInfo.m_eThumbnailOptions = (ECAIThumbnailOptions)thumbnailoptions;
+        return true;
+      }
+
+      return false;
+    }
+
+    #endregion
+  }
+}

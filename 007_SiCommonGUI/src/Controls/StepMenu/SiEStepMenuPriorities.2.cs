@@ -1,0 +1,32 @@
+using VelleVan.Consts;
+
+
+namespace SiCommonGUI.Controls.StepMenu
+{
+    /// <summary>
+    /// Order is rising relevance, because each member's implicit value is its position. Inserting a
+    /// member changes which state wins.
+    /// </summary>
+    public enum SiEStepMenuPriorities
+    {
+        // Normal operations e.g. browsing, editing
+        Normal,
+
+        // Mill Progress, eg. " Mill Progress: 50 %"
+        MillProgress,
+
+        /// <summary>
+        /// This sits between mill progress and the work indicator, so it outranks progress display.
+        /// </summary>
+        MillDeviceInteraction,
+
+        // Work indicator
+        WorkIndicator,
+
+        // Notifications
+        Notify,
+
+        // A dialog is the most relevant information to the user.!
+        UserRequest
+    }
+}

@@ -1,0 +1,15 @@
+using VelleVan.Consts;
+
+using SiCommonGUI;
+using SiCommonGUI.Utilities.Data;
+
+namespace SiCommonGUI.ViewModel.Data {
+  /// <summary>
+  /// Calls Initialize after the base constructor has completed.
+  /// </summary>
+  public class SiCDMUMagazineViewModel: _SiCDMUMagazineViewModel {
+    public SiCDMUMagazineViewModel() {
+      Initialize();
+    }
+  }
+}

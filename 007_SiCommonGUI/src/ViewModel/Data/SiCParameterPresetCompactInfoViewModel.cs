@@ -1,0 +1,22 @@
+#pragma warning disable 1591
+
+namespace SiCommonGUI.ViewModel.Data
+{
+	using VelleVan.BaseObjects;
+	using VelleVan.Consts;
+	using SiCommonGUI.ViewModel.Commands;
+	using SiCommonGUI.ViewModel.Constants;
+	using Point = System.Windows.Point;
+	
+	public class SiCParameterPresetCompactInfoViewModel: _SiCParameterPresetCompactInfoViewModel
+	{
+		/// <summary>
+		/// Initialize runs after the base constructors have finished.
+		/// </summary>
+		public SiCParameterPresetCompactInfoViewModel()
+			: base()
+		{
+			Initialize();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace SiCommonGUI.ViewModel.Data
+{
+	public class SiCToothSelectorItemInfoViewModel : _SiCToothSelectorItemInfoViewModel
+	{
+		public SiCToothSelectorItemInfoViewModel()
+		{
+			Initialize();
+		}
+	}
+}

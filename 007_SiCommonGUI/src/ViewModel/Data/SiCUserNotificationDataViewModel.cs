@@ -1,0 +1,10 @@
+namespace SiCommonGUI.ViewModel.Data
+{
+	public class SiCUserNotificationDataViewModel : _SiCUserNotificationDataViewModel
+	{
+		public SiCUserNotificationDataViewModel()
+		{
+			Initialize();
+		}
+	}
+}
