@@ -1,0 +1,13 @@
+namespace FenraNo
+{
+    /// <summary>
+    /// Holds the settings of the theme in use.
+    /// </summary>
+    public static class SiCThemeSettings
+    {
+        /// <summary>
+        /// The control style of the theme in use.
+        /// </summary>
+        public static EControlStyle CurrentControlStyle { get; set; }
+    }
+}
