@@ -59,6 +59,12 @@ namespace SiCerecOrthoLauncher
         private static string asmName;
 
         /// <summary>
+        ///     true if the facelift splash screen is used; declared before splashScreen, whose
+        ///     initializer reads it
+        /// </summary>
+        public static bool m_isFaceLiftActive = true;
+
+        /// <summary>
         ///     Simplest UI for the program
         /// </summary>
         private static SplashScreen splashScreen = new SplashScreen(m_isFaceLiftActive ? IMG_CerecOrtho_Facelift : IMG_CerecOrtho);
@@ -77,11 +83,6 @@ namespace SiCerecOrthoLauncher
         ///     true if the application is loaded as domain
         /// </summary>
         public static bool IsDomain = false;
-
-        /// <summary>
-        ///     true if the facelift splash screen is used
-        /// </summary>
-        public static bool m_isFaceLiftActive = true;
 
         /// <summary>
         ///     additional used arguments

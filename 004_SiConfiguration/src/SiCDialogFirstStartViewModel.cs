@@ -181,13 +181,18 @@ namespace SiConfiguration
 		#endregion
 
 		/// <summary>
+		/// The languages that the region collection has names for.
+		/// </summary>
+		private static readonly String[] _languages = { "de-DE", "en-GB", "en-US", "es-ES", "fr-FR", "it-IT" };
+
+		/// <summary>
 		/// The culture the region names are shown in.
 		/// </summary>
 		private String _shownCulture;
 
 		public SiCDialogFirstStartViewModel()
 		{
-			Languages = SiCLanguageManager.AvailabileCultures.OrderBy(c => c.NativeName).ToList();
+			Languages = _languages.Select(CultureInfo.GetCultureInfo).OrderBy(c => c.NativeName).ToList();
 			// Starts with the stored culture; one that is not available leaves the language unset
 			// and the region names in en-US, as WriteConfig looks them up.
 			SelectedLanguage = Languages.FirstOrDefault(c => c.Name == SiCConfigurationManagerBase.Instance.GetCulture());

@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Windows;
 using System.Windows.Media;
+using FenraNo.Manager;
 using Microsoft.Win32;
 
 namespace SiConfiguration
@@ -48,6 +49,7 @@ namespace SiConfiguration
 				StartApp?.Invoke(this, EventArgs.Empty);
 				return;
 			}
+			SiCLanguageManager.AddResourceDictionary("SiConfiguration", "SiCFirstStartStrings");
 			SiCFirstStartDialogWindow dialog = new SiCFirstStartDialogWindow();
 			dialog.Icon = Icon;
 			dialog.Closed += (sender, args) => StartApp?.Invoke(this, EventArgs.Empty);
