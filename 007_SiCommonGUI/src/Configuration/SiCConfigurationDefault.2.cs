@@ -29,7 +29,7 @@ namespace SiCommonGUI.Configuration
     /// Act as the default configuration and interface defining every possible configuration parameter.
     /// This is our inheritance base class. Every configuration interface only contains getter methods. In order to change a configuration in an inherited class the method must be overridden.
     /// </summary>
-    public class SiCConfigurationDefault : SiIConfiguration
+    public partial class SiCConfigurationDefault : SiIConfiguration
     {
         /// <summary>
         /// Each sub-configuration is created once, when this object is constructed, and cannot be
@@ -40,39 +40,6 @@ namespace SiCommonGUI.Configuration
         /// </summary>
         public virtual SiISystemMenuConfiguration SystemMenuConfiguration { get; } = new SiCSystemMenuConfigurationDefault();
 
-        public virtual SiIAcquireControlConfiguration AcquireControlConfiguration { get; } = new SiCAcquireControlConfigurationDefault();
-
-        public virtual SiIHeaderBarConfiguration HeaderBarConfiguration { get; } = new SiCHeaderBarConfigurationDefault();
-
-        public virtual SiISidePanelConfiguration SidePanelConfiguration { get; } = new SiCSidePanelConfigurationDefault();
-
-        public virtual SiIOrderSelectionConfiguration OrderSelectionConfiguration { get; } = new SiCOrderSelectionConfigurationDefault();
-
-        public virtual SiIDockIconPresenterConfiguration DockIconPresenterConfiguration { get; } = new SiCDockIconPresenterConfigurationDefault();
-
-        public virtual SiIStackDataConfiguration StackDataConfiguration { get; } = new SiCStackDataConfigurationDefault();
-
-        public virtual SiIToothSelectorConfiguration ToothSelectorConfiguration { get; } = new SiCToothSelectorConfigurationDefault();
-
-        public virtual SiIRegistryManagementConfiguration RegistryManagementConfiguration { get; } = new SiCRegistryManagementConfigurationDefault();
-
-        public virtual SiIStepMenuConfiguration StepMenuConfiguration { get; } = new SiCStepMenuConfigurationDefault();
-
-        public virtual SiIPatientDataConfiguration PatientDataConfiguration { get; } = new SiCPatientDataConfigurationDefault();
-
-        public virtual SiIParameterConfiguration ParameterConfiguration { get; } = new SiCParameterConfigurationDefault();
-
-        public virtual SiILoggingConfiguration LoggingConfiguration { get; } = new SiCLoggingConfigurationDefault();
-
-        public virtual SiIActiveCornerConfiguration ActiveCornerConfiguration { get; } = new SiCActiveCornerConfigurationDefault();
-
-        public virtual SiIStartScreenConfiguration StartScreenConfiguration { get; } = new SiCStartScreenConfigurationDefault();
-
         public virtual SiICameraDeviceDetailConfiguration CameraDeviceDetailConfiguration { get; } = new SiCCameraDeviceDetailConfigurationDefault();
-        public virtual SiIFirstStartDialogConfiguration FirstStartDialogConfiguration { get; } = new SiCFirstStartDialogConfigurationDefault();
-
-        public virtual SiIUserNotificationConfiguration UserNotificationConfiguration { get; } = new SiCUserNotificationConfigurationDefault();
-
-        public virtual SiIFeatureHintsConfiguration FeatureHintsConfiguration { get; } = new SiCFeatureHintsConfigurationDefault();
     }
 }

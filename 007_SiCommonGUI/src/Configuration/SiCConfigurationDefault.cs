@@ -7,10 +7,8 @@ namespace SiCommonGUI.Configuration
     /// to SiIConfiguration must get a default here, because this class implements the whole
     /// interface.
     /// </summary>
-    public class SiCConfigurationDefault : SiIConfiguration
+    public partial class SiCConfigurationDefault : SiIConfiguration
     {
-        public virtual SiISystemMenuConfiguration SystemMenuConfiguration { get; } = new SiCSystemMenuConfigurationDefault();
-
         public virtual SiIAcquireControlConfiguration AcquireControlConfiguration { get; } = new SiCAcquireControlConfigurationDefault();
 
         public virtual SiIHeaderBarConfiguration HeaderBarConfiguration { get; } = new SiCHeaderBarConfigurationDefault();

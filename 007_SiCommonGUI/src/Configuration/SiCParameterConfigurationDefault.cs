@@ -10,7 +10,7 @@ namespace SiCommonGUI.Configuration
     /// <summary>
     /// Class for the parameter configuration of the GUI layer.
     /// </summary>
-    public class SiCParameterConfigurationDefault:
+    public partial class SiCParameterConfigurationDefault:
         SiIParameterConfiguration
     {
         /// <see cref="SiIParameterConfiguration.CrownAnatomic_MarginThickness_StyleResourceKey" />

@@ -2,7 +2,7 @@ using System.Windows;
 
 namespace SiCommonGUI.Configuration
 {
-    internal class SiCSidePanelConfigurationOrtho : SiCSidePanelConfigurationDefault
+    internal partial class SiCSidePanelConfigurationOrtho : SiCSidePanelConfigurationDefault
     {
         /// <summary>
         /// Width is in WPF device-independent units. At exactly 1280 the small layout applies,
