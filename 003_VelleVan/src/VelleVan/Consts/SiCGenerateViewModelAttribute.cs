@@ -1,0 +1,12 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    /// <summary>
+    /// Marks a data class that gets a generated view model.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class SiCGenerateViewModelAttribute : Attribute
+    {
+    }
+}
