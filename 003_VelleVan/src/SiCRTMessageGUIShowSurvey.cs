@@ -20,6 +20,25 @@ internal struct SiCRTMessageGUIShowSurveyCallback
 public struct SiCRTMessageGUIShowSurvey
 {
 	private long m_data;
+
+	internal unsafe void SetMessagingPointer(SiCRTMessageGUIShowSurvey* pMessage)
+	{
+		fixed (SiCRTMessageGUIShowSurvey* self = &this)
+		{
+			SiCRTMessageLayout.SetMessagingPointer(self, sizeof(SiCRTMessageGUIShowSurvey), pMessage);
+		}
+	}
+
+	/// <summary>
+	/// The survey data, held inline.
+	/// </summary>
+	internal unsafe SiSSurveyData* SSurveyData()
+	{
+		fixed (SiCRTMessageGUIShowSurvey* self = &this)
+		{
+			return (SiSSurveyData*)SiCRTMessageLayout.Data(self);
+		}
+	}
 }
 
 /// <summary>

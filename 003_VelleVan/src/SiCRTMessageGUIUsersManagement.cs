@@ -19,6 +19,26 @@ internal struct SiCRTMessageGUIUsersManagementCallback
 public struct SiCRTMessageGUIUsersManagement
 {
 	private long m_data;
+
+	internal unsafe void SetMessagingPointer(SiCRTMessageGUIUsersManagement* pMessage)
+	{
+		fixed (SiCRTMessageGUIUsersManagement* self = &this)
+		{
+			SiCRTMessageLayout.SetMessagingPointer(self, sizeof(SiCRTMessageGUIUsersManagement), pMessage);
+		}
+	}
+
+	/// <summary>
+	/// The user-management data: the message (64 bytes) holds a pointer to it, as the data
+	/// (88 bytes) does not fit inline.
+	/// </summary>
+	internal unsafe SiSUsersManagementInfo* SUsersManagementInfo()
+	{
+		fixed (SiCRTMessageGUIUsersManagement* self = &this)
+		{
+			return *(SiSUsersManagementInfo**)SiCRTMessageLayout.Data(self);
+		}
+	}
 }
 
 /// <summary>

@@ -19,4 +19,23 @@ internal struct SiCRTMessageWFAShowSurveyCallback
 public struct SiCRTMessageWFAShowSurvey
 {
 	private long m_data;
+
+	internal unsafe void SetMessagingPointer(SiCRTMessageWFAShowSurvey* pMessage)
+	{
+		fixed (SiCRTMessageWFAShowSurvey* self = &this)
+		{
+			SiCRTMessageLayout.SetMessagingPointer(self, sizeof(SiCRTMessageWFAShowSurvey), pMessage);
+		}
+	}
+
+	/// <summary>
+	/// The survey data, held inline.
+	/// </summary>
+	internal unsafe SiSSurveyData* SSurveyData()
+	{
+		fixed (SiCRTMessageWFAShowSurvey* self = &this)
+		{
+			return (SiSSurveyData*)SiCRTMessageLayout.Data(self);
+		}
+	}
 }

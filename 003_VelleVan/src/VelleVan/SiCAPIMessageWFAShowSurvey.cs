@@ -11,6 +11,26 @@ namespace VelleVan
 
 		public unsafe delegate void MsgProxy(SiCRTMessageWFAShowSurvey* rMessage);
 
+		public SiCAPIMessageWFAShowSurvey()
+		{
+		}
+
+		public SiCAPIMessageWFAShowSurvey(VelleVan.Consts.SiSSurveyData data)
+			: base(data)
+		{
+		}
+
+		/**
+		 * message to the core
+		 */
+
+		protected override unsafe IntPtr CreateMessage()
+		{
+			SiCRTMessageWFAShowSurvey* pMessage = (SiCRTMessageWFAShowSurvey*)SiCRTMessageLayout.Alloc(sizeof(SiCRTMessageWFAShowSurvey));
+			SiCRTConverter.Write(m_Data, pMessage->SSurveyData());
+			return (IntPtr)pMessage;
+		}
+
 		/**
 		 * factory to create proxy
 		 */

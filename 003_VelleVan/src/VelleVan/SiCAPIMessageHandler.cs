@@ -1,0 +1,104 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using SiMessageServer;
+
+namespace VelleVan
+{
+    /**
+     * <summary>
+     * Handler of the message type with data T. The proxy from CreateProxy takes the native
+     * message from the SI Message Server, converts its data and raises it to the registered
+     * delegate; a message that the GUI sends carries its data to the core (CreateMessage).
+     * The message type is the class name.
+     * </summary>
+     */
+    public abstract class SiCAPIMessageHandler<T> : SiCAPIMessageHandlerImpl
+    {
+        public delegate void MsgDelegate(T data);
+
+        /**
+         * <summary>
+         * Native message of the type that the proxy takes; allocated while registered.
+         * </summary>
+         */
+        protected unsafe void* m_pMessage;
+
+        /**
+         * <summary>
+         * Data that the message carries to the core.
+         * </summary>
+         */
+        protected T m_Data;
+
+        private Delegate _proxy;
+        private IntPtr _callback;
+
+        protected SiCAPIMessageHandler()
+        {
+        }
+
+        protected SiCAPIMessageHandler(T data)
+        {
+            m_Data = data;
+        }
+
+        /**
+         * <summary>
+         * Delegate that takes a pointer to the native message; null for a message that only the
+         * GUI sends.
+         * </summary>
+         */
+        protected virtual Delegate CreateProxy()
+        {
+            return null;
+        }
+
+        /**
+         * <summary>
+         * Native message that carries m_Data to the core; the core takes it over.
+         * </summary>
+         */
+        protected virtual IntPtr CreateMessage()
+        {
+            throw new NotSupportedException(string.Format("{0} is not sent to the core", GetType()));
+        }
+
+        protected void raise_MessageArrived(T data)
+        {
+            GetDelegate()?.DynamicInvoke(data);
+        }
+
+        protected virtual void OnError(Exception exception)
+        {
+            Trace.TraceError("{0}: {1}", GetType(), exception);
+        }
+
+        protected override unsafe bool RegisterImpl()
+        {
+            _proxy = CreateProxy();
+            if (_proxy == null)
+            {
+                return false;
+            }
+            Type message = _proxy.GetType().GetMethod("Invoke").GetParameters()[0].ParameterType.GetElementType();
+            m_pMessage = (void*)SiCRTMessageLayout.Alloc(Marshal.SizeOf(message));
+            _callback = Marshal.GetFunctionPointerForDelegate(_proxy);
+            return SiCMessageServer.Register(GetType().Name, _callback);
+        }
+
+        protected override unsafe void UnregisterImpl()
+        {
+            SiCMessageServer.Unregister(GetType().Name, _callback);
+            Marshal.FreeHGlobal((IntPtr)m_pMessage);
+            m_pMessage = null;
+            _proxy = null;
+            _callback = IntPtr.Zero;
+        }
+
+        internal override void PostImpl()
+        {
+            SiCMessageServer.Post(GetType().Name, CreateMessage());
+        }
+    }
+}

@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+    /// <summary>
+    /// Converts the data classes from and to their native records (rt). A record holds the
+    /// public fields of the class, base class first, each at its natural alignment: a string as
+    /// a pointer to UTF-16 text, bool in 1 byte, bool? in 2 (has value, value), int, uint and
+    /// enums in 4, double in 8, a class inline. The data bases (SiSItemInfoBase,
+    /// SiSPortalItemInfoBase) are polymorphic native classes: their records begin with the
+    /// 8-byte vtable pointer, which is left alone.
+    /// </summary>
+    internal static unsafe class SiCRTConverter
+    {
+        /// <summary>
+        /// The field values of the native record at pRecord, laid out for the type of data.
+        /// </summary>
+        internal static object[] to_rt(this SiSItemInfoBase data, void* pRecord)
+        {
+            return Values(data.GetType(), (byte*)pRecord);
+        }
+
+        /// <summary>
+        /// Sets the fields of data to the values that to_rt read; returns data.
+        /// </summary>
+        internal static T from_rt<T>(this T data, object[] rt) where T : SiSItemInfoBase
+        {
+            return Assign(data, rt);
+        }
+
+        internal static object[] Values(Type type, byte* pRecord)
+        {
+            List<KeyValuePair<FieldInfo, int>> layout = Layout(type, out int size, out int align);
+            object[] values = new object[layout.Count];
+            for (int i = 0; i < values.Length; i++)
+            {
+                values[i] = Read(layout[i].Key.FieldType, pRecord + layout[i].Value);
+            }
+            return values;
+        }
+
+        internal static T Assign<T>(T data, object[] values)
+        {
+            List<FieldInfo> fields = Fields(data.GetType());
+            for (int i = 0; i < values.Length; i++)
+            {
+                fields[i].SetValue(data, values[i]);
+            }
+            return data;
+        }
+
+        /// <summary>
+        /// Writes data into the native record at pRecord; strings are allocated with
+        /// Marshal.StringToHGlobalUni and belong to the record's owner.
+        /// </summary>
+        internal static void Write(object data, void* pRecord)
+        {
+            foreach (KeyValuePair<FieldInfo, int> field in Layout(data.GetType(), out int size, out int align))
+            {
+                Write(field.Key.FieldType, field.Key.GetValue(data), (byte*)pRecord + field.Value);
+            }
+        }
+
+        private static bool HasVTable(Type type)
+        {
+            return typeof(SiSItemInfoBase).IsAssignableFrom(type) || typeof(SiSPortalItemInfoBase).IsAssignableFrom(type);
+        }
+
+        private static List<FieldInfo> Fields(Type type)
+        {
+            List<FieldInfo> fields = type.BaseType == typeof(object) ? new List<FieldInfo>() : Fields(type.BaseType);
+            fields.AddRange(type.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly));
+            return fields;
+        }
+
+        private static List<KeyValuePair<FieldInfo, int>> Layout(Type type, out int size, out int align)
+        {
+            List<KeyValuePair<FieldInfo, int>> layout = new List<KeyValuePair<FieldInfo, int>>();
+            size = HasVTable(type) ? sizeof(void*) : 0;
+            align = HasVTable(type) ? sizeof(void*) : 1;
+            foreach (FieldInfo field in Fields(type))
+            {
+                int fieldSize = Size(field.FieldType, out int fieldAlign);
+                size = (size + fieldAlign - 1) / fieldAlign * fieldAlign;
+                layout.Add(new KeyValuePair<FieldInfo, int>(field, size));
+                size += fieldSize;
+                align = Math.Max(align, fieldAlign);
+            }
+            size = (size + align - 1) / align * align;
+            return layout;
+        }
+
+        private static int Size(Type type, out int align)
+        {
+            if (type == typeof(string) || type == typeof(double))
+            {
+                align = 8;
+                return 8;
+            }
+            if (type == typeof(bool) || type == typeof(bool?))
+            {
+                align = 1;
+                return type == typeof(bool) ? 1 : 2;
+            }
+            if (type == typeof(int) || type == typeof(uint) || type.IsEnum)
+            {
+                align = 4;
+                return 4;
+            }
+            if (!type.IsClass || type.Assembly != typeof(SiCRTConverter).Assembly)
+            {
+                throw new NotSupportedException(string.Format("{0} has no native record layout", type));
+            }
+            Layout(type, out int size, out align);
+            return size;
+        }
+
+        private static object Read(Type type, byte* p)
+        {
+            if (type == typeof(string))
+            {
+                return Marshal.PtrToStringUni(*(IntPtr*)p);
+            }
+            if (type == typeof(double))
+            {
+                return *(double*)p;
+            }
+            if (type == typeof(bool))
+            {
+                return *p != 0;
+            }
+            if (type == typeof(bool?))
+            {
+                return p[0] != 0 ? (bool?)(p[1] != 0) : null;
+            }
+            if (type == typeof(uint))
+            {
+                return *(uint*)p;
+            }
+            if (type == typeof(int))
+            {
+                return *(int*)p;
+            }
+            if (type.IsEnum)
+            {
+                return Enum.ToObject(type, *(int*)p);
+            }
+            return Assign(Activator.CreateInstance(type), Values(type, p));
+        }
+
+        private static void Write(Type type, object value, byte* p)
+        {
+            if (type == typeof(string))
+            {
+                *(IntPtr*)p = Marshal.StringToHGlobalUni((string)value);
+            }
+            else if (type == typeof(double))
+            {
+                *(double*)p = (double)value;
+            }
+            else if (type == typeof(bool))
+            {
+                *p = (byte)((bool)value ? 1 : 0);
+            }
+            else if (type == typeof(bool?))
+            {
+                p[0] = (byte)(value != null ? 1 : 0);
+                p[1] = (byte)(value != null && (bool)value ? 1 : 0);
+            }
+            else if (type == typeof(int) || type == typeof(uint) || type.IsEnum)
+            {
+                *(int*)p = (int)Convert.ToInt64(value);
+            }
+            else if (value != null)
+            {
+                Write(value, p);
+            }
+        }
+    }
+}

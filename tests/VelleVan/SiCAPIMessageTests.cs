@@ -1,0 +1,166 @@
+using System;
+using System.Runtime.InteropServices;
+using SiMessageServer;
+using VelleVan;
+using VelleVan.Consts;
+using Xunit;
+
+namespace Tests.VelleVanParts
+{
+    /// <summary>
+    /// The tests play the core: they write and read the native messages as the core lays them out
+    /// (message base of 48 bytes, then the data; each data record begins with its vtable pointer).
+    /// </summary>
+    public class SiCAPIMessageTests
+    {
+        private static IntPtr Native(int size)
+        {
+            IntPtr p = Marshal.AllocHGlobal(size);
+            Marshal.Copy(new byte[size], 0, p, size);
+            return p;
+        }
+
+        private static void PutString(IntPtr p, int offset, string text)
+        {
+            Marshal.WriteIntPtr(p, offset, Marshal.StringToHGlobalUni(text));
+        }
+
+        private static string GetString(IntPtr p, int offset)
+        {
+            return Marshal.PtrToStringUni(Marshal.ReadIntPtr(p, offset));
+        }
+
+        private static T Receive<T>(Type messageType, IntPtr message)
+        {
+            T received = default(T);
+            SiCAPIMessageHandlerBase handler = SiCAPIMessageManager.Instance.GetHandler(messageType);
+            handler.Register(new SiCAPIMessageHandler<T>.MsgDelegate(data => received = data));
+            try
+            {
+                Assert.True(SiCMessageServer.Send(messageType.Name, message));
+            }
+            finally
+            {
+                handler.UnregisterAll();
+            }
+            return received;
+        }
+
+        [Fact]
+        public void ShowSurveyMessageReachesTheDelegate()
+        {
+            IntPtr message = Native(112);
+            PutString(message, 48 + 24, "https://survey.local/1");
+            PutString(message, 48 + 40, "sent");
+            Marshal.WriteInt16(message, 48 + 48, 0x0101);
+
+            SiSSurveyData data = Receive<SiSSurveyData>(typeof(SiCAPIMessageGUIShowSurvey), message);
+
+            Assert.Equal("https://survey.local/1", data.m_sUrlToSurvey);
+            Assert.Null(data.m_sFileToUpload);
+            Assert.Equal("sent", data.m_sResult);
+            Assert.True(data.m_tUploadCompleted);
+        }
+
+        [Fact]
+        public void UsersManagementMessageReachesTheDelegate()
+        {
+            IntPtr info = Native(88);
+            Marshal.WriteInt16(info, 12, 0x0001);
+            PutString(info, 24, "user-guid");
+            Marshal.WriteInt32(info, 32, (int)SiEActionType.eAT_SwitchUser);
+            PutString(info, 80, "openid");
+            IntPtr message = Native(72);
+            Marshal.WriteIntPtr(message, 48, info);
+
+            SiSUsersManagementInfo data = Receive<SiSUsersManagementInfo>(typeof(SiCAPIMessageGUIUsersManagement), message);
+
+            Assert.False(data.isEnabled);
+            Assert.Null(data.isVisible);
+            Assert.Equal("user-guid", data.m_sGuid);
+            Assert.Equal(SiEActionType.eAT_SwitchUser, data.m_eActionType);
+            Assert.Equal("openid", data.m_sScope);
+        }
+
+        [Fact]
+        public void PortalDateTimeMessageReachesTheDelegate()
+        {
+            IntPtr message = Native(104);
+            PutString(message, 48 + 16, "client-7");
+            int[] dateTime = { 2024, 2, 29, 23, 59, 58 };
+            for (int i = 0; i < dateTime.Length; i++)
+            {
+                Marshal.WriteInt32(message, 48 + 24 + 4 * i, dateTime[i]);
+            }
+
+            SiSMessageGUIPortalDateTimeData data = Receive<SiSMessageGUIPortalDateTimeData>(typeof(SiCAPIMessageGUIPortalDateTimeLevel2), message);
+
+            Assert.Equal("client-7", data.sPortalClientId);
+            SiSPortalComDateTimeInfo info = data.m_infoDateTime;
+            Assert.Equal(dateTime, new[] { info.m_iYear, info.m_iMonth, info.m_iDay, info.m_iHour, info.m_iMinute, info.m_iSecond });
+        }
+
+        [Fact]
+        public void PostedShowSurveyReachesTheCore()
+        {
+            SiSSurveyData data = new SiSSurveyData { m_sFileToUpload = "C:/scan.zip", m_tUploadCompleted = false, isVisible = true };
+
+            SiCAPIMessageManager.Instance.Post(new SiCAPIMessageWFAShowSurvey(data));
+
+            Assert.True(SiCMessageServer.TryTake(out string messageType, out IntPtr message));
+            Assert.Equal("SiCAPIMessageWFAShowSurvey", messageType);
+            Assert.Equal(0x0101, Marshal.ReadInt16(message, 48 + 16));
+            Assert.Null(GetString(message, 48 + 24));
+            Assert.Equal("C:/scan.zip", GetString(message, 48 + 32));
+            Assert.Equal(0x0001, Marshal.ReadInt16(message, 48 + 48));
+        }
+
+        [Fact]
+        public void PostedUsersManagementReachesTheCore()
+        {
+            SiSUsersManagementInfo data = new SiSUsersManagementInfo { m_eActionType = SiEActionType.eAT_Logout, m_sAccessToken = "access", m_sTokenExpiration = "3600" };
+
+            SiCAPIMessageManager.Instance.Post(new SiCAPIMessageWFAUsersManagement(data));
+
+            Assert.True(SiCMessageServer.TryTake(out string messageType, out IntPtr message));
+            Assert.Equal("SiCAPIMessageWFAUsersManagement", messageType);
+            IntPtr info = Marshal.ReadIntPtr(message, 48);
+            Assert.Equal((int)SiEActionType.eAT_Logout, Marshal.ReadInt32(info, 32));
+            Assert.Equal("access", GetString(info, 56));
+            Assert.Equal("3600", GetString(info, 64));
+            Assert.Null(GetString(info, 72));
+        }
+
+        [Fact]
+        public void SecondRegisterThrowsAndUnregisterClears()
+        {
+            int calls = 0;
+            SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate first = data => calls++;
+            SiCAPIMessageHandlerBase handler = SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIShowSurvey));
+            Assert.True(handler.Register(first));
+
+            Assert.Throws<ArgumentException>(() => handler.Register(new SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate(data => { })));
+            Assert.Same(first, handler.GetDelegate());
+
+            handler.Unregister(first);
+            Assert.Null(handler.GetDelegate());
+            Assert.False(SiCMessageServer.Send("SiCAPIMessageGUIShowSurvey", Native(112)));
+            Assert.Equal(0, calls);
+        }
+
+        [Fact]
+        public void DelegateErrorStaysOnTheGuiSide()
+        {
+            SiCAPIMessageHandlerBase handler = SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIShowSurvey));
+            handler.Register(new SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate(data => throw new InvalidOperationException()));
+            try
+            {
+                Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIShowSurvey", Native(112)));
+            }
+            finally
+            {
+                handler.UnregisterAll();
+            }
+        }
+    }
+}
