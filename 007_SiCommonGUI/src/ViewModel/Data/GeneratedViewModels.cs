@@ -1497,10 +1497,6 @@ namespace SiCommonGUI.ViewModel.Data
         int _iSORange;
         string _wordingCalibration;
         int _recommendedAperture;
-        /// <summary>
-        /// This starts as null, unlike AcquisitionMode in the blue cam model.
-        /// </summary>
-        VelleVan.Consts.SiSRangeInfo _volumeLevel;
         bool _precalcAcquisitionOn;
         int _precalcAcquisitionDelay;
         string _customSoundPath;
@@ -1832,79 +1828,6 @@ namespace SiCommonGUI.ViewModel.Data
         protected virtual void Initialize()
         {
 
-        }
-
-
-        /// <summary>
-        /// Update the data with the inputted partial data object
-        /// </summary>
-        /// <param name="updateInfo">partial data to assign</param>
-        protected override void OnUpdate(VelleVan.Consts.SiSConfigCCTCamInfo updateInfo)
-        {
-            if ((updateInfo.m_HolderID != null) && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_HolderID))
-            {
-                HolderID = updateInfo.m_HolderID;
-            }
-            // Aperture, LicenseAvailable and AcquiredImages are always overwritten, including with
-            // zero or false.
-            Aperture = updateInfo.m_Aperture;
-            // This is assigned without a null or ignore check, so a partial update can clear
-            // ShutterCount to null.
-            ShutterCount = updateInfo.m_ShutterCount;
-            LicenseAvailable = updateInfo.m_LicenseAvailable;
-            AcquiredImages = updateInfo.m_AcquiredImages;
-            // A flip value of zero is treated as absent, so an update cannot reset the flip to
-            // zero.
-            if (updateInfo.m_FlipInfo !=0)
-            {
-                FlipInfo = updateInfo.m_FlipInfo;
-            }
-            InvertColor = updateInfo.m_InvertColor;
-            // A rotation of zero is treated as absent, so an update cannot set it back to zero.
-            if (updateInfo.m_Rotate90 !=0)
-            {
-                Rotate90 = updateInfo.m_Rotate90;
-            }
-            // A proportion of zero is treated as absent, so the current proportion is kept.
-            if (updateInfo.m_Proportion !=0)
-            {
-                Proportion = updateInfo.m_Proportion;
-            }
-            // The visibility and enabled flags are always overwritten on each update.
-            IsVisable = updateInfo.m_IsVisable;
-            IsEnabled = updateInfo.m_IsEnabled;
-            // An ISO of zero is treated as absent, so an update can never set ISO to zero.
-            if (updateInfo.m_ISO !=0)
-            {
-                ISO = updateInfo.m_ISO;
-            }
-            // ISORange is always overwritten, unlike ISO, which skips zero.
-            ISORange = updateInfo.m_ISORange;
-            // The incoming wording field goes into WordingCalibration.
-            if ((updateInfo.m_Wording != null) && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_Wording))
-            {
-                WordingCalibration = updateInfo.m_Wording;
-            }
-            RecommendedAperture = updateInfo.m_RecommendedAperture;
-            // VolumeLevel has no initializer, so this merge target is null until a value is
-            // assigned through the setter.
-            UpdateRangeInfo(VolumeLevel, updateInfo.m_VolumeLevel);
-            // The precalculation settings are always overwritten, including with zero or false.
-            PrecalcAcquisitionOn = updateInfo.m_PrecalcAcquisitionOn;
-            PrecalcAcquisitionDelay = updateInfo.m_PrecalcAcquisitionDelay;
-            if ((updateInfo.m_CustomSoundPath != null) && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_CustomSoundPath))
-            {
-                CustomSoundPath = updateInfo.m_CustomSoundPath;
-            }
-            if ((updateInfo.m_CustomSoundText != null) && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_CustomSoundText))
-            {
-                CustomSoundText = updateInfo.m_CustomSoundText;
-            }
-            if ((updateInfo.m_NominalRecoPath != null) && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_NominalRecoPath))
-            {
-                NominalRecoPath = updateInfo.m_NominalRecoPath;
-            }
-            base.OnUpdate(updateInfo);
         }
 
     }

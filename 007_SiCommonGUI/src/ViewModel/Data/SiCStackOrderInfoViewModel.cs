@@ -6,14 +6,9 @@ namespace SiCommonGUI.ViewModel.Data
     /// <summary>
     /// Helper class to use SiCStackOrderInfo in cs code
     /// </summary>
-    public class SiCStackOrderInfoViewModel : _SiCStackOrderInfoViewModel
+    public partial class SiCStackOrderInfoViewModel : _SiCStackOrderInfoViewModel
     {
         private SiEDeviceType _machineType;
-
-        public SiCStackOrderInfoViewModel()
-        {
-            Initialize();
-        }
 
         /// <summary>
         /// Notify property - Newest machinestype for the user

@@ -19,7 +19,7 @@ namespace SiCommonGUI.ViewModel.Data;
 /// View model for camera settings: sound, volume, shade guide, calibration reminder, custom sound
 /// and auto-start. OnUpdate copies a backend SiSConfigCCTCamInfo into change-notifying properties.
 /// </summary>
-public abstract class _SiCConfigCCTCamInfoViewModel : SiCGeneratedDataViewModelsListBase<SiSConfigCCTCamInfo>
+public abstract partial class _SiCConfigCCTCamInfoViewModel
 {
 	private string _description;
 
@@ -50,8 +50,6 @@ public abstract class _SiCConfigCCTCamInfoViewModel : SiCGeneratedDataViewModels
 	private bool _shadeDetectionAvailable;
 
 	private string _newCustomSoundPath;
-
-	private string _customSoundText;
 
 	private string _customSoundFilename;
 
@@ -91,22 +89,6 @@ public abstract class _SiCConfigCCTCamInfoViewModel : SiCGeneratedDataViewModels
 			{
 				_playSound = value;
 				OnPropertyChanged("PlaySound");
-			}
-		}
-	}
-
-	public virtual SiSRangeInfo VolumeLevel
-	{
-		get
-		{
-			return _volumeLevel;
-		}
-		set
-		{
-			if (_volumeLevel != value)
-			{
-				_volumeLevel = value;
-				OnPropertyChanged("VolumeLevel");
 			}
 		}
 	}
@@ -275,22 +257,6 @@ public abstract class _SiCConfigCCTCamInfoViewModel : SiCGeneratedDataViewModels
 		}
 	}
 
-	public virtual string CustomSoundText
-	{
-		get
-		{
-			return _customSoundText;
-		}
-		set
-		{
-			if (_customSoundText != value)
-			{
-				_customSoundText = value;
-				OnPropertyChanged("CustomSoundText");
-			}
-		}
-	}
-
 	public virtual string CustomSoundFilename
 	{
 		get
@@ -369,13 +335,6 @@ public abstract class _SiCConfigCCTCamInfoViewModel : SiCGeneratedDataViewModels
 				OnPropertyChanged("IsCameraAutoStartEnabled");
 			}
 		}
-	}
-
-	/// <summary>
-	/// Hook for the concrete subclass's constructor. Empty here, so overrides need not call it.
-	/// </summary>
-	protected virtual void Initialize()
-	{
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ namespace SiCommonGUI.ViewModel.Data {
    /// with identical data sends no notifications. OnUpdate filters each kind of field differently;
    /// see the notes there.
    /// </summary>
-   public abstract class _SiCDeviceConfigurationMCXLViewModel : SiCGeneratedDataViewModelsListBase<SiSDeviceConfigurationMCXL> {
+   public abstract partial class _SiCDeviceConfigurationMCXLViewModel : SiCGeneratedDataViewModelsListBase<SiSDeviceConfigurationMCXL> {
       private string _serialNumber;
       private string _description;
       private bool _isDescriptionEnabled;
@@ -76,16 +76,6 @@ namespace SiCommonGUI.ViewModel.Data {
             if(_isDescriptionEnabled != value) {
                _isDescriptionEnabled = value;
                OnPropertyChanged(nameof(IsDescriptionEnabled));
-            }
-         }
-      }
-
-      public virtual SiEDeviceType MCXLType {
-         get { return _mCXLType; }
-         set {
-            if(_mCXLType != value) {
-               _mCXLType = value;
-               OnPropertyChanged(nameof(MCXLType));
             }
          }
       }

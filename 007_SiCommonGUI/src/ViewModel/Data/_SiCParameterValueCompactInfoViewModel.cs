@@ -9,7 +9,7 @@ namespace SiCommonGUI.ViewModel.Data
     /// Base view model for a single parameter value: its ID, unit, range and factory defaults.
     /// Unlike the list-based models above, it derives from the single-item base.
     /// </summary>
-    public abstract class _SiCParameterValueCompactInfoViewModel : SiCGeneratedDataViewModelsBase<SiSParameterValueCompactInfo>
+    public abstract partial class _SiCParameterValueCompactInfoViewModel : SiCGeneratedDataViewModelsBase<SiSParameterValueCompactInfo>
     {
         private SiEConfigParameters _parameterID;
         private SiEParameterUnit _coreUnit;

@@ -8,10 +8,9 @@ namespace SiCommonGUI.ViewModel.Data
 	/// raises PropertyChanged only when the new value differs, so applying an unchanged update
 	/// again produces no binding traffic.
 	/// </summary>
-	public abstract class _SiCPatientViewModel: SiCGeneratedDataViewModelsListBase<VelleVan.Consts.SiSPatient>
+	public abstract partial class _SiCPatientViewModel: SiCGeneratedDataViewModelsListBase<VelleVan.Consts.SiSPatient>
 	{
 		private string _firstName;
-		private string _firstNameError;
 		private string _lastName;
 		private string _lastNameError;
 		private string _extId;

@@ -8,7 +8,7 @@ namespace SiCommonGUI.ViewModel.Data
     /// struct, and OnUpdate merges a new info into it. Subclasses supply the concrete type, since
     /// the only constructor is protected.
     /// </summary>
-    public abstract class _SiCStackJobInfoViewModel : SiCGeneratedDataViewModelsListBase<SiSStackJobInfo>
+    public abstract partial class _SiCStackJobInfoViewModel : SiCGeneratedDataViewModelsListBase<SiSStackJobInfo>
     {
         private SiEJobListMessageMode _messageMode;
         private string _iD;

@@ -11,32 +11,9 @@ namespace SiCommonGUI.ViewModel.Data
   /// <summary>
   /// This class represents the view model of <see cref="VelleVan.Consts.SiSStackOrderInfo.m_sStackOrderID"/>
   /// </summary>
-  public abstract class _SiCStackOrderInfoViewModel : SiCGeneratedDataViewModelsListBase<VelleVan.Consts.SiSStackOrderInfo>
+  public abstract partial class _SiCStackOrderInfoViewModel
   {
     #region Fields
-    private string _stackOrderID;
-    private string _stackPath;
-    private string _description;
-    private string _date;
-    private VelleVan.Consts.SiEStackStatus _status;
-    private string _materialCompany;
-    private int _materialCompanyID;
-    private string _materialName;
-    private int _materialID;
-    private string _materialType;
-    private int _materialTypeID;
-    private string _blockName;
-    private int _blockID;
-    private string _blockColor;
-    private string _technican;
-    private string _deviceName;
-    private string _gUIDStackThumbnail;
-    private float _requiredBlockLength;
-    private float _residualBlockLength;
-    private bool _showBlockLength;
-    private string _blockLengthUnit;
-    private VelleVan.Consts.SiEStackDisplayType _displayType;
-    private string _remainingBlockName;
     private int _processingModeEnum;
     /// <summary>
     /// The setter stores the given list reference as is, so this field and the update message point
@@ -46,11 +23,6 @@ namespace SiCommonGUI.ViewModel.Data
     private int _deviceGroupTypeEnum;
     private int _printingModeEnum;
     private int _pixelSizeEnum;
-    private float _blowFactorX;
-    private float _blowFactorY;
-    private float _blowFactorZ;
-    private string _blowFactorBarcode;
-    private string _batchNumber;
     private bool _isDefaultJob;
     private bool _isGlobalState;
 
@@ -745,110 +717,7 @@ namespace SiCommonGUI.ViewModel.Data
     protected virtual void Initialize()
     {
     }
-
     #endregion Constructors
-
-    #region Methods
-    /// <summary>
-    /// Copies one update message into the properties. Text fields and Status keep their current
-    /// value when the message carries nothing usable. Every number, flag, other enum and the job
-    /// list is always taken as sent, including zero, false and null.
-    /// </summary>
-    protected override void OnUpdate(VelleVan.Consts.SiSStackOrderInfo updateInfo)
-    {
-      // Null text, or text that SiSStringTemplates.IsIgnore accepts, leaves the current value. As
-      // a result, an update can never clear a text field back to null.
-      if(updateInfo.m_sStackOrderID != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sStackOrderID)) {
-        StackOrderID = updateInfo.m_sStackOrderID;
-      }
-      if(updateInfo.m_sStackPath != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sStackPath)) {
-        StackPath = updateInfo.m_sStackPath;
-      }
-      if(updateInfo.m_sDescription != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sDescription)) {
-        Description = updateInfo.m_sDescription;
-      }
-      if(updateInfo.m_sDate != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sDate)) {
-        Date = updateInfo.m_sDate;
-      }
-      // Do NOT overwrite data with invalid data
-      if(updateInfo.m_eStatus != default(VelleVan.Consts.SiEStackStatus)) {
-        // Reached only when the status is not the enum's zero value. That value can therefore
-        // never be applied through an update once another status is set.
-        Status = updateInfo.m_eStatus;
-      }
-      if(updateInfo.m_sMaterialCompany != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sMaterialCompany)) {
-        MaterialCompany = updateInfo.m_sMaterialCompany;
-      }
-      // IDs are applied unconditionally, unlike the names beside them. A message with 0 here
-      // overwrites a known ID while the matching name is kept.
-      MaterialCompanyID = updateInfo.m_iMaterialCompanyID;
-      if(updateInfo.m_sMaterialName != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sMaterialName)) {
-        MaterialName = updateInfo.m_sMaterialName;
-      }
-      MaterialID = updateInfo.m_iMaterialID;
-      if(updateInfo.m_sMaterialType != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sMaterialType)) {
-        MaterialType = updateInfo.m_sMaterialType;
-      }
-      MaterialTypeID = updateInfo.m_iMaterialTypeID;
-      if(updateInfo.m_sBlockName != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sBlockName)) {
-        BlockName = updateInfo.m_sBlockName;
-      }
-      BlockID = updateInfo.m_iBlockID;
-      if(updateInfo.m_sBlockColor != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sBlockColor)) {
-        BlockColor = updateInfo.m_sBlockColor;
-      }
-      if(updateInfo.m_sTechnican != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sTechnican)) {
-        Technican = updateInfo.m_sTechnican;
-      }
-      if(updateInfo.m_sDeviceName != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sDeviceName)) {
-        DeviceName = updateInfo.m_sDeviceName;
-      }
-      if(updateInfo.m_sGUIDStackThumbnail != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sGUIDStackThumbnail)) {
-        GUIDStackThumbnail = updateInfo.m_sGUIDStackThumbnail;
-      }
-      // Lengths and the show flag are always overwritten, so a message carrying 0 and false resets
-      // them.
-      RequiredBlockLength = updateInfo.m_fRequiredBlockLength;
-      ResidualBlockLength = updateInfo.m_fResidualBlockLength;
-      ShowBlockLength = updateInfo.m_bShowBlockLength;
-      if(updateInfo.m_sBlockLengthUnit != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sBlockLengthUnit)) {
-        BlockLengthUnit = updateInfo.m_sBlockLengthUnit;
-      }
-      // Unlike Status, DisplayType also takes the enum's zero value, so a message without a
-      // display type resets it.
-      DisplayType = updateInfo.m_eDisplayType;
-      if(updateInfo.m_sRemainingBlockName != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sRemainingBlockName)) {
-        RemainingBlockName = updateInfo.m_sRemainingBlockName;
-      }
-      // Mode values are plain ints taken as sent. No range check happens here, and 0 overwrites
-      // the previous mode.
-      ProcessingModeEnum = updateInfo.m_iProcessingModeEnum;
-      // Assigned even when null, which drops the current list. A notice is raised only if the
-      // reference differs from the one already held.
-      EJobInfoList = updateInfo.m_eJobInfoList;
-      DeviceGroupTypeEnum = updateInfo.m_iDeviceGroupTypeEnum;
-      PrintingModeEnum = updateInfo.m_iPrintingModeEnum;
-      PixelSizeEnum = updateInfo.m_iPixelSizeEnum;
-      // Blow factors are taken as sent, including 0 for any axis.
-      BlowFactorX = updateInfo.m_fBlowFactorX;
-      BlowFactorY = updateInfo.m_fBlowFactorY;
-      BlowFactorZ = updateInfo.m_fBlowFactorZ;
-      // The barcode keeps its old text when the message has none, even though the three factors
-      // beside it were just overwritten.
-      if(updateInfo.m_sBlowFactorBarcode != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sBlowFactorBarcode)) {
-        BlowFactorBarcode = updateInfo.m_sBlowFactorBarcode;
-      }
-      if(updateInfo.m_sBatchNumber != null && !VelleVan.Consts.SiSStringTemplates.IsIgnore(updateInfo.m_sBatchNumber)) {
-        BatchNumber = updateInfo.m_sBatchNumber;
-      }
-      // Both flags are always overwritten, so a message that leaves them false clears them.
-      IsDefaultJob = updateInfo.m_bIsDefaultJob;
-      IsGlobalState = updateInfo.m_bIsGlobalState;
-
-      // Called after every field is applied, so base logic sees the values from this update.
-      base.OnUpdate(updateInfo);
-    }
-    #endregion Methods
   }
 
   /// <summary>
@@ -857,7 +726,7 @@ namespace SiCommonGUI.ViewModel.Data
   /// <remarks>
   /// Modifications to this file might be overwritten (use partial class for customization).
   /// </remarks>
-  public class SiCStackOrderInfoViewModel : _SiCStackOrderInfoViewModel
+  public partial class SiCStackOrderInfoViewModel : _SiCStackOrderInfoViewModel
   {
     /// <summary>
     /// Perform a complete initialization

@@ -8,58 +8,13 @@ namespace SiCommonGUI.ViewModel.Data
     /// Abstract base for the stack order view model; every property setter raises a change notice
     /// only when the stored value really differs, so the screen redraws only on real changes.
     /// </summary>
-    public abstract class _SiCStackOrderInfoViewModel : SiCGeneratedDataViewModelsListBase<SiSStackOrderInfo>
+    public abstract partial class _SiCStackOrderInfoViewModel : SiCGeneratedDataViewModelsListBase<SiSStackOrderInfo>
     {
         private string _stackOrderID;
-                                                                                                                        public virtual string StackOrderID
-        {
-            get
-            {
-                return _stackOrderID;
-            }
-            set
-            {
-                if (_stackOrderID != value)
-                {
-                    _stackOrderID = value;
-                    OnPropertyChanged("StackOrderID");
-                }
-            }
-        }
 
         private string _stackPath;
-                                                                                                                        public virtual string StackPath
-        {
-            get
-            {
-                return _stackPath;
-            }
-            set
-            {
-                if (_stackPath != value)
-                {
-                    _stackPath = value;
-                    OnPropertyChanged("StackPath");
-                }
-            }
-        }
 
         private string _description;
-                                                                                                                        public virtual string Description
-        {
-            get
-            {
-                return _description;
-            }
-            set
-            {
-                if (_description != value)
-                {
-                    _description = value;
-                    OnPropertyChanged("Description");
-                }
-            }
-        }
 
         private string _descriptionError;
                                                                                                                         public virtual string DescriptionError
@@ -79,310 +34,40 @@ namespace SiCommonGUI.ViewModel.Data
         }
 
         private string _date;
-                                                                                                                        public virtual string Date
-        {
-            get
-            {
-                return _date;
-            }
-            set
-            {
-                if (_date != value)
-                {
-                    _date = value;
-                    OnPropertyChanged("Date");
-                }
-            }
-        }
 
         private VelleVan.Consts.SiEStackStatus _status;
-                                                                                                                        public virtual VelleVan.Consts.SiEStackStatus Status
-        {
-            get
-            {
-                return _status;
-            }
-            set
-            {
-                if (_status != value)
-                {
-                    _status = value;
-                    OnPropertyChanged("Status");
-                }
-            }
-        }
 
         private string _materialCompany;
-                                                                                                                        public virtual string MaterialCompany
-        {
-            get
-            {
-                return _materialCompany;
-            }
-            set
-            {
-                if (_materialCompany != value)
-                {
-                    _materialCompany = value;
-                    OnPropertyChanged("MaterialCompany");
-                }
-            }
-        }
 
         private int _materialCompanyID;
-                                                                                                                        public virtual int MaterialCompanyID
-        {
-            get
-            {
-                return _materialCompanyID;
-            }
-            set
-            {
-                if (_materialCompanyID != value)
-                {
-                    _materialCompanyID = value;
-                    OnPropertyChanged("MaterialCompanyID");
-                }
-            }
-        }
 
         private string _materialName;
-                                                                                                                        public virtual string MaterialName
-        {
-            get
-            {
-                return _materialName;
-            }
-            set
-            {
-                if (_materialName != value)
-                {
-                    _materialName = value;
-                    OnPropertyChanged("MaterialName");
-                }
-            }
-        }
 
         private int _materialID;
-                                                                                                                        public virtual int MaterialID
-        {
-            get
-            {
-                return _materialID;
-            }
-            set
-            {
-                if (_materialID != value)
-                {
-                    _materialID = value;
-                    OnPropertyChanged("MaterialID");
-                }
-            }
-        }
 
         private string _materialType;
-                                                                                                                        public virtual string MaterialType
-        {
-            get
-            {
-                return _materialType;
-            }
-            set
-            {
-                if (_materialType != value)
-                {
-                    _materialType = value;
-                    OnPropertyChanged("MaterialType");
-                }
-            }
-        }
 
         private int _materialTypeID;
-                                                                                                                        public virtual int MaterialTypeID
-        {
-            get
-            {
-                return _materialTypeID;
-            }
-            set
-            {
-                if (_materialTypeID != value)
-                {
-                    _materialTypeID = value;
-                    OnPropertyChanged("MaterialTypeID");
-                }
-            }
-        }
 
         private string _blockName;
-                                                                                                                        public virtual string BlockName
-        {
-            get
-            {
-                return _blockName;
-            }
-            set
-            {
-                if (_blockName != value)
-                {
-                    _blockName = value;
-                    OnPropertyChanged("BlockName");
-                }
-            }
-        }
 
         private int _blockID;
-                                                                                                                        public virtual int BlockID
-        {
-            get
-            {
-                return _blockID;
-            }
-            set
-            {
-                if (_blockID != value)
-                {
-                    _blockID = value;
-                    OnPropertyChanged("BlockID");
-                }
-            }
-        }
 
         private string _blockColor;
-                                                                                                                        public virtual string BlockColor
-        {
-            get
-            {
-                return _blockColor;
-            }
-            set
-            {
-                if (_blockColor != value)
-                {
-                    _blockColor = value;
-                    OnPropertyChanged("BlockColor");
-                }
-            }
-        }
 
         private string _technican;
-                                                                                                                        public virtual string Technican
-        {
-            get
-            {
-                return _technican;
-            }
-            set
-            {
-                if (_technican != value)
-                {
-                    _technican = value;
-                    OnPropertyChanged("Technican");
-                }
-            }
-        }
 
         private string _deviceName;
-                                                                                                                        public virtual string DeviceName
-        {
-            get
-            {
-                return _deviceName;
-            }
-            set
-            {
-                if (_deviceName != value)
-                {
-                    _deviceName = value;
-                    OnPropertyChanged("DeviceName");
-                }
-            }
-        }
 
         private string _gUIDStackThumbnail;
-                                                                                                                        public virtual string GUIDStackThumbnail
-        {
-            get
-            {
-                return _gUIDStackThumbnail;
-            }
-            set
-            {
-                if (_gUIDStackThumbnail != value)
-                {
-                    _gUIDStackThumbnail = value;
-                    OnPropertyChanged("GUIDStackThumbnail");
-                }
-            }
-        }
 
         private float _requiredBlockLength;
-                                                                                                                        public virtual float RequiredBlockLength
-        {
-            get
-            {
-                return _requiredBlockLength;
-            }
-            set
-            {
-                if (_requiredBlockLength != value)
-                {
-                    _requiredBlockLength = value;
-                    OnPropertyChanged("RequiredBlockLength");
-                }
-            }
-        }
 
         private float _residualBlockLength;
-                                                                                                                        public virtual float ResidualBlockLength
-        {
-            get
-            {
-                return _residualBlockLength;
-            }
-            set
-            {
-                if (_residualBlockLength != value)
-                {
-                    _residualBlockLength = value;
-                    OnPropertyChanged("ResidualBlockLength");
-                }
-            }
-        }
 
         private bool _showBlockLength;
-                                                                                                                        public virtual bool ShowBlockLength
-        {
-            get
-            {
-                return _showBlockLength;
-            }
-            set
-            {
-                if (_showBlockLength != value)
-                {
-                    _showBlockLength = value;
-                    OnPropertyChanged("ShowBlockLength");
-                }
-            }
-        }
 
         private string _blockLengthUnit;
-                                                                                                                        public virtual string BlockLengthUnit
-        {
-            get
-            {
-                return _blockLengthUnit;
-            }
-            set
-            {
-                if (_blockLengthUnit != value)
-                {
-                    _blockLengthUnit = value;
-                    OnPropertyChanged("BlockLengthUnit");
-                }
-            }
-        }
 
         private bool _isOnStackEditCard;
                                                                                                                         public virtual bool IsOnStackEditCard
@@ -436,38 +121,8 @@ namespace SiCommonGUI.ViewModel.Data
         }
 
         private VelleVan.Consts.SiEStackDisplayType _displayType;
-                                                                                                                        public virtual VelleVan.Consts.SiEStackDisplayType DisplayType
-        {
-            get
-            {
-                return _displayType;
-            }
-            set
-            {
-                if (_displayType != value)
-                {
-                    _displayType = value;
-                    OnPropertyChanged("DisplayType");
-                }
-            }
-        }
 
         private string _remainingBlockName;
-                                                                                                                        public virtual string RemainingBlockName
-        {
-            get
-            {
-                return _remainingBlockName;
-            }
-            set
-            {
-                if (_remainingBlockName != value)
-                {
-                    _remainingBlockName = value;
-                    OnPropertyChanged("RemainingBlockName");
-                }
-            }
-        }
 
         private string _remainingBlockNameError;
                                                                                                                         public virtual string RemainingBlockNameError
@@ -640,72 +295,12 @@ namespace SiCommonGUI.ViewModel.Data
         }
 
         private float _blowFactorX;
-                                                                                                                        public virtual float BlowFactorX
-        {
-            get
-            {
-                return _blowFactorX;
-            }
-            set
-            {
-                if (_blowFactorX != value)
-                {
-                    _blowFactorX = value;
-                    OnPropertyChanged("BlowFactorX");
-                }
-            }
-        }
 
         private float _blowFactorY;
-                                                                                                                        public virtual float BlowFactorY
-        {
-            get
-            {
-                return _blowFactorY;
-            }
-            set
-            {
-                if (_blowFactorY != value)
-                {
-                    _blowFactorY = value;
-                    OnPropertyChanged("BlowFactorY");
-                }
-            }
-        }
 
         private float _blowFactorZ;
-                                                                                                                        public virtual float BlowFactorZ
-        {
-            get
-            {
-                return _blowFactorZ;
-            }
-            set
-            {
-                if (_blowFactorZ != value)
-                {
-                    _blowFactorZ = value;
-                    OnPropertyChanged("BlowFactorZ");
-                }
-            }
-        }
 
         private string _blowFactorBarcode;
-                                                                                                                        public virtual string BlowFactorBarcode
-        {
-            get
-            {
-                return _blowFactorBarcode;
-            }
-            set
-            {
-                if (_blowFactorBarcode != value)
-                {
-                    _blowFactorBarcode = value;
-                    OnPropertyChanged("BlowFactorBarcode");
-                }
-            }
-        }
 
         private bool _showBlowFactor;
                                                                                                                         public virtual bool ShowBlowFactor
@@ -725,21 +320,6 @@ namespace SiCommonGUI.ViewModel.Data
         }
 
         private string _batchNumber;
-                                                                                                                        public virtual string BatchNumber
-        {
-            get
-            {
-                return _batchNumber;
-            }
-            set
-            {
-                if (_batchNumber != value)
-                {
-                    _batchNumber = value;
-                    OnPropertyChanged("BatchNumber");
-                }
-            }
-        }
 
         private bool _showBatchNumber;
                                                                                                                         public virtual bool ShowBatchNumber
@@ -858,12 +438,6 @@ namespace SiCommonGUI.ViewModel.Data
                     OnPropertyChanged("ArchiveButton");
                 }
             }
-        }
-
-                                                                                                                                                        
-                                                                                                                        protected virtual void Initialize()
-        {
-            // nothing done here, but can be if overriden
         }
 
         /// <summary>
