@@ -7,7 +7,7 @@ using SiCommonGUI.Managers;
 
 namespace SiCommonGUI.ViewModel
 {
-    public class SiCParameterEditorCompactItemCheckBoxViewModel : SiCParameterEditorCompactItemViewModel
+    public partial class SiCParameterEditorCompactItemCheckBoxViewModel : SiCParameterEditorCompactItemViewModel
     {
 
         #region DependencyProperties
@@ -24,16 +24,6 @@ namespace SiCommonGUI.ViewModel
         public static readonly DependencyProperty IsCheckedProperty =
             DependencyProperty.Register("IsChecked", typeof(bool), typeof(SiCParameterEditorCompactItemCheckBoxViewModel), new FrameworkPropertyMetadata(false, new PropertyChangedCallback(IsCheckedPropertyChanged)));
 
-
-        private static void IsCheckedPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
-        {
-            // The callback is static, so it acts only when the sender is this type.
-            if (sender is SiCParameterEditorCompactItemCheckBoxViewModel masterViewModel)
-            {
-                masterViewModel.OnValueChanged();
-            }
-        }
-
         #endregion
 
         public bool IsUpdatingDependency { get; set; }
@@ -47,14 +37,6 @@ namespace SiCommonGUI.ViewModel
         {
             _hasBeenIndirectlyModifiedTimer.Tick += IndirectlyModifiedTimer_Elapsed;
             _hasBeenIndirectlyModifiedTimer.Interval = _hasBeenIndirectlyModifiedTimerThreshold;
-        }
-
-
-        private bool GetBoolFromRange(SiSRangeInfo rangeInfo)
-        {
-            // Any nonzero value counts as checked. For example, 0.5 reads as true and is written
-            // back as 1 on confirm.
-            return rangeInfo.m_dValue != 0;
         }
 
         #endregion

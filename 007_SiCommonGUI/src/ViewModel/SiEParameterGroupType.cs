@@ -345,6 +345,13 @@ namespace SiCommonGUI.ViewModel
         /// changes the meaning of values already stored or sent as numbers.
         /// </summary>
         SolidModelWallThickness,                 
+        BasePlateHeight,
+        BasePlateAngle,
+        SupportToRestoration,
+        SupportPillarPyramidLength,
+        SupportPillarMinimumOverhangAngle,
+        SupportPillarMinimumHeight,
+        PrintingDrainChannelDiameter,
 
     };
 }
