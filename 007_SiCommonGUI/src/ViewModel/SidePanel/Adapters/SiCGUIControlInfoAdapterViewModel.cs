@@ -16,7 +16,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
     /// <summary>
     /// View-model adapter for <see cref="SiSGUIControlInfo"/>.
     /// </summary>
-    public class SiCGUIControlInfoAdapterViewModel : SiCListItemInfoAdapterViewModel<SiSGUIControlInfo>, SiIItemsProvider
+    public partial class SiCGUIControlInfoAdapterViewModel : SiCListItemInfoAdapterViewModel<SiSGUIControlInfo>, SiIItemsProvider
     {
         /// <summary>
         /// Backing fields, which contains the view model for each option of this GUIControl.
@@ -46,18 +46,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         public override SiESelectionTargetKind SelectionTargetKind => SiESelectionTargetKind.SelectionTargetGUIControl;
 
         /// <summary>
-        /// Gets the header of the gui control
-        /// </summary>
-        public override string Header => SiCLanguageManager.TranslateString("IDS_" + ItemInfo.m_sHeader,
-            ItemInfo.m_sHeader ?? "");
-
-        /// <summary>
-        /// Gets the hint of the gui control
-        /// </summary>
-        public string Hint => SiCLanguageManager.TranslateString("IDS_" + ItemInfo.m_sDescription,
-            ItemInfo.m_sDescription ?? "");
-
-        /// <summary>
         /// Gets a value, which identifies this object.
         /// </summary>
         public override object Identifier => ItemInfo.m_iControlID;
@@ -71,14 +59,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         /// Gets a value indicating that the mandatory warning text for this control should be shown.
         /// </summary>
         public bool IsMandatoryWarningActive => IsMandatory && SelectedItem == null;
-
-        /// <summary>
-        /// Gets a value indicating that the Item is checked.
-        /// </summary>
-        public override bool? IsChecked => ItemInfo.m_eControlType == SiEGUIControlType.CheckBox ||
-                                           ItemInfo.m_eControlType == SiEGUIControlType.RadioButtonText
-            ? ItemInfo.isSelected
-            : base.IsChecked;
 
         /// <summary>
         /// Gets a value indicating that the Item is indented.

@@ -7,7 +7,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
     /// Adapter that creates the correct adapter (or the null adapter),
     /// depending on the info's type. See GetAdapterFor().
     /// </summary>
-    public static class SiCListItemInfoAdapterViewModel
+    public static partial class SiCListItemInfoAdapterViewModel
     {
         /// <summary>
         /// Creates and returns the correct SiIListItemInfoAdapterViewModel (or the

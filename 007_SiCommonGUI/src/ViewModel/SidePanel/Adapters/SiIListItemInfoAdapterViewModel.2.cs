@@ -19,17 +19,12 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
     /// Defines the behavior of a view-model that is able to provide the basic information
     /// of a selection list item, e.g. to be displayed within a GUI control.
     /// </summary>
-    public interface SiIListItemInfoAdapterViewModel : SiIAutomationIdProvider, SiIMonolithicList, INotifyPropertyChanged, IComparable, IComparable<SiIListItemInfoAdapterViewModel>
+    public partial interface SiIListItemInfoAdapterViewModel : SiIAutomationIdProvider, SiIMonolithicList, INotifyPropertyChanged, IComparable, IComparable<SiIListItemInfoAdapterViewModel>
     {
         /// <summary>
         /// Returns list item info object containing default values.
         /// </summary>
         SiSListItemInfoBase ItemInfo { get; }
-
-        /// <summary>
-        /// Gets or sets the key of the selection list the item belongs to.
-        /// </summary>
-        SiCSelectionListKey SelectionListKey { get; set; }
 
         /// <summary>
         /// Returns a enum value, which describes target, containing the selection.
@@ -65,24 +60,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         string Description { get; }
 
         /// <summary>
-        /// Returns the text to be displayed as
-        /// header of the option this VM represents.
-        /// </summary>
-        /// <value>
-        /// The header.
-        /// </value>
-        string Header { get; }
-
-        /// <summary>
-        /// Returns the icon (image source) to be displayed
-        /// representing the option this VM represents.
-        /// </summary>
-        /// <value>
-        /// The icon.
-        /// </value>
-        ImageSource Icon { get; }
-
-        /// <summary>
         /// Returns the icon overlay (image source) to be displayed
         /// representing the option this VM represents.
         /// </summary>
@@ -109,14 +86,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         bool IsToolTipAvailable { get; }
 
         /// <summary>
-        /// Returns the state of the option this VM represents.
-        /// </summary>
-        /// <value>
-        /// The state, where true stands for checked, false for unchecked and null for 'indeterminate'.
-        /// </value>
-        Nullable<bool> IsChecked { get; }
-
-        /// <summary>
         /// Returns whether the list item is visible or not.
         /// </summary>
         /// <value>
@@ -131,15 +100,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         /// If <c>true</c> the item is enabled; otherwise the item is disabled.
         /// </value>
         bool IsEnabled { get; }
-
-        /// <summary>
-        /// Returns an index to be used for ordering lists, where items with a small
-        /// index shall appear prior to items with a larger index.
-        /// </summary>
-        /// <value>
-        /// The index.
-        /// </value>
-        ulong SortIndex { get; }
 
         /// <summary>
         /// Returns the identifier of the list item's list inwhich the item is covered.
@@ -274,11 +234,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         /// </summary>
         /// <param name="selectedItems">The selected items.</param>
         void HandleSelectionWithinSidePanelChanged(IEnumerable<SiCSidePanelItemViewModel> selectedItems);
-
-        /// <summary>
-        /// Starts a performance probe for this item. Pair each call with StopPerfProbe.
-        /// </summary>
-        void RunPerfProbe();
 
         /// <summary>
         /// Ends the probe started by RunPerfProbe.

@@ -33,7 +33,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
     /// options. It applies host updates in Update and sends user changes back through SendResponse.
     /// As a multi-selectable item, it holds its selection until a batch finishes.
     /// </summary>
-    public class SiCCaseDetailsRestorationViewModel : SiCSidePanelItemViewModel, SiIMultiSelectableItem
+    public partial class SiCCaseDetailsRestorationViewModel : SiCSidePanelItemViewModel, SiIMultiSelectableItem
     {
         //==========================================================================================
 
@@ -93,8 +93,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         /// the tooth selector display mode affects neither sorting nor the comparer.
         /// </summary>
         private static bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.Cerec;
-
-        public static readonly DependencyProperty IsDockbarIconProperty = DependencyProperty.Register("IsDockbarIcon", typeof(bool), typeof(SiCCaseDetailsRestorationViewModel), new FrameworkPropertyMetadata(false));
         public static readonly DependencyProperty RestorationStateProperty = DependencyProperty.Register("RestorationState", typeof(SiEStatusIcon), typeof(SiCCaseDetailsRestorationViewModel), new FrameworkPropertyMetadata(SiEStatusIcon.None));
         public static readonly DependencyProperty InactiveToolTipProperty = DependencyProperty.Register("InactiveToolTip", typeof(string), typeof(SiCCaseDetailsRestorationViewModel), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
 
@@ -341,21 +339,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             private set { this.SetField(ref _isBridge, value, nameof(IsBridge)); }
         }
 
-        public bool IsModelRestoration
-        {
-            get
-            {
-                if (_restorationElements != null && _restorationElements.Count > 0)
-                {
-                    // The count check is needed because All returns true on an empty collection.
-                    // Without it, an empty restoration would count as a model.
-                    return _restorationElements.All(elem => elem.RestorationType != null && elem.RestorationType.Value == EInterfaceRestorationType.Model);
-                }
-
-                return false;
-            }
-        }
-
         public bool IsAbutment
         {
             get
@@ -432,12 +415,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 
                 return null;
             }
-        }
-
-        public bool AreRestorationElementsVisible
-        {
-            // Elements are listed for bridges, guides and models with more than one element.
-            get { return IsBridgeRestoration || (IsModelRestoration && HasMultipleRestorationElements) || IsGuide; }
         }
 
         public bool IsDeleteVisible
@@ -875,25 +852,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                 }
 
                 return _clickCommand;
-            }
-        }
-
-        private void ExecuteClickCommand(object obj)
-        {
-            // Only items that show their element list can be expanded. A single restoration just
-            // requests selection.
-            if (AreRestorationElementsVisible)
-            {
-                IsExpanded = !IsExpanded;
-            }
-
-            SiCHandledEventArgs args = new SiCHandledEventArgs();
-            OnSelectionRequested(args);
-            // Selection goes to the host only when no SelectionRequested handler took the click
-            // and the item is not already checked. Clicking a checked item sends nothing.
-            if (!args.Handled && !Adapter.IsChecked.GetValueOrDefault())
-            {
-                SendResponse(SiEManipulationMode.None, true);
             }
         }
 
@@ -1450,41 +1408,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 
         // -------------------------------------------------------------------------------------------
 
-        private void UpdateAvailableConnectorDesignModes(IList<EInterfaceRestorationDesignMode> availableConnectorDesignModes)
-        {
-            if (availableConnectorDesignModes != null
-                && availableConnectorDesignModes.Count > 0)
-            {
-                // A null or empty list keeps the previous choices. Otherwise the list is replaced
-                // by a new instance, and the explicit notification makes bindings pick it up.
-                AvailableConnectorDesignModes = new List<SiCDesignModeViewModel>();
-                foreach (var designMode in availableConnectorDesignModes)
-                {
-                    _availableConnectorDesignModes.Add(new SiCDesignModeViewModel(designMode));
-                }
-
-                OnPropertyChanged(nameof(AvailableConnectorDesignModes));
-            }
-        }
-
-        // -------------------------------------------------------------------------------------------
-
-        private void UpdateSelectedConnectorDesignMode()
-        {
-            if (ConnectorDesignMode != null)
-            {
-                // The selection is matched by value, and it becomes null when the current mode is
-                // not among the available ones.
-                SelectedConnectorDesignMode = AvailableConnectorDesignModes.Where(designMode => Equals(designMode.Value, ConnectorDesignMode.Value)).FirstOrDefault();
-            }
-            else
-            {
-                SelectedConnectorDesignMode = null;
-            }
-        }
-
-        // -------------------------------------------------------------------------------------------
-
         private void UpdateRestorationElements(IList<SiSCaseDetailsRestorationElementInfo> restorationElementInfos)
         {
             // A null or empty list returns before the re-sort and before all notifications below.
@@ -1677,20 +1600,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         private void RestorationElement_ChangesOccurred(object sender, EventArgs e)
         {
             SendResponse(SiEManipulationMode.ApplyChanges);
-        }
-
-        private void _restorationElements_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
-        {
-            // Elements leaving the collection are cleaned up here, so every removal path releases
-            // them, including the delete branch of UpdateRestorationElements.
-            var oldRestorationElements = e.OldItems;
-            if (oldRestorationElements != null)
-            {
-                foreach (var restorationElement in oldRestorationElements.OfType<SiCCaseDetailsRestorationElementViewModel>())
-                {
-                    restorationElement.Cleanup();
-                }
-            }
         }
 
         private void SendResponse(SiEManipulationMode manipulationMode, bool? isSelected = null, bool? deleteRequested = null, bool? isMultiLayer = null, bool? isGingiva = null)
@@ -1941,15 +1850,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 
         //------------------------------------------------------------------------------------------
 
-        void SiIMultiSelectableItem.SetMultiSelected(bool isSelected)
-        {
-            // The value is only stored here. It is sent once, in HandleMultiSelectionFinished,
-            // because SendResponse is suppressed during the batch.
-            _requestedMultiSelectionValue = isSelected;
-        }
-
-        //------------------------------------------------------------------------------------------
-
         IEnumerable SiIMultiSelectableItem.GetSubItems()
         {
             // Multi-selection walks the sorted view, not the raw collection.
@@ -1961,27 +1861,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         void SiIMultiSelectableItem.HandleMultiSelectionStarted()
         {
             _currentlyApplyingMultiSelection = true;
-        }
-
-        //------------------------------------------------------------------------------------------
-
-        void SiIMultiSelectableItem.HandleMultiSelectionFinished()
-        {
-            // The flag must be cleared before SendResponse is called, because SendResponse returns
-            // without sending while it is still set.
-            _currentlyApplyingMultiSelection = false;
-
-            // One MultiSelect message is sent for the whole batch, and only if this item was asked
-            // to change its selection or one of its elements collected changes while the batch was
-            // running.
-            if (_requestedMultiSelectionValue.HasValue
-                || _restorationElements.Any(elemVM => elemVM.HasChanges))
-            {
-                SendResponse(SiEManipulationMode.MultiSelect);
-            }
-
-            //Clear for the next time to avoid lags from SendResponse
-            _requestedMultiSelectionValue = null;
         }
 
         //------------------------------------------------------------------------------------------

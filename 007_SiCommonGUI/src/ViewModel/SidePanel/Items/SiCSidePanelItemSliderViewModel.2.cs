@@ -19,51 +19,9 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
     /// Slider item with a typed value box; throttles values sent to the core while dragging and
     /// reports parse errors to WPF validation through IDataErrorInfo.
     /// </summary>
-    public class SiCSidePanelItemSliderViewModel : SiCSidePanelItemViewModel
+    public partial class SiCSidePanelItemSliderViewModel : SiCSidePanelItemViewModel
         , IDataErrorInfo
     {
-        private SiCSliderViewModel _sliderVM;
-        private string _valueText;
-        private string _unit;
-        private string _valueTextWithoutUnit;
-        private bool _doSelectAllText;
-        private bool _isTextOnlySlider;
-        private bool _forceIconDisplay;
-        public static readonly DependencyProperty IsChangedProperty =
-           DependencyProperty.Register("IsChanged", typeof(bool), typeof(SiCSidePanelItemSliderViewModel),
-                                       new FrameworkPropertyMetadata(false));
-
-        /// <summary>
-        /// Attached property that, when set to true on an element, clears the changed highlight of
-        /// the view model found in its data context.
-        /// </summary>
-        public static readonly DependencyProperty ResetHighlightProperty =
-            DependencyProperty.RegisterAttached("ResetHighlight", typeof(bool), typeof(SiCSidePanelItemSliderViewModel),
-                                        new FrameworkPropertyMetadata(false, OnResetHighlight));
-        
-        private int _logInputsKeyboard;
-        private int _logInputsSlider;
-
-
-        public bool IsTextOnlySlider
-        {
-            get { return _isTextOnlySlider; }
-            set
-            {
-                SetField(ref _isTextOnlySlider, value, "IsTextOnlySlider");
-                OnPropertyChanged("IsTextOnlySlider");
-            }
-        }
-
-        public bool ForceIconDisplay
-        {
-            get { return _forceIconDisplay; }
-            set
-            {
-                SetField(ref _forceIconDisplay, value, "ForceIconDisplay");
-                OnPropertyChanged("ForceIconDisplay");
-            }
-        }
 
 
         /// <summary>
@@ -71,30 +29,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         /// known to the adapter, is sent at once while dragging.
         /// </summary>
         private static double MinRelativeChange = 0.1;
-        /// <summary>
-        /// While dragging, a value is also sent when more than 100 ms passed since the last send;
-        /// otherwise the timer sends it after this delay.
-        /// </summary>
-        private static TimeSpan MinTimeBetweenUpdatesToCore = TimeSpan.FromMilliseconds(100);
-        private SiESliderState? _lastSliderState = null;
         private DateTime _timeOfLastSend = DateTime.MinValue;
-        /// <summary>
-        /// Set while UpdateValueText writes ValueText so that formatting a value does not parse it
-        /// back and send it again.
-        /// </summary>
-        private bool _isInternalValueTextUpdate;
-        private DispatcherTimer _sendTimer;
-        public bool DoSelectAllText
-        {
-            get { return _doSelectAllText; }
-            set
-            {
-                _doSelectAllText = value;
-                OnPropertyChanged("DoSelectAllText");
-            }
-        }
-
-        public SiCSliderViewModel SliderVM { get { return _sliderVM; } }
 
         public string DescriptionWithUnit
         {
@@ -114,75 +49,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                     ParseValueText();
             }
         }
-
-        public string ValueTextWithoutUnit
-        {
-            get { return _valueTextWithoutUnit; }
-            set
-            {
-                _valueTextWithoutUnit = value;
-                OnPropertyChanged("ValueTextWithoutUnit");
-
-                // Only in this control style does the unitless text box drive the value; in other
-                // styles it is display only.
-                if (SiCThemeSettings.CurrentControlStyle == EControlStyle.DataEntryControlStyle_ProxiSense)
-                {
-                    ValueText = _valueTextWithoutUnit;
-                }
-            }
-        }
-
-        public string Unit
-        {
-            get { return _unit; }
-            set
-            {
-                _unit = value;
-                OnPropertyChanged("Unit");
-                OnPropertyChanged("DescriptionWithUnit");
-            }
-        }
-
         #region dependency properties
-        [System.ComponentModel.Browsable(true)]
-        [System.ComponentModel.Category("Evvovik")]
-        [System.ComponentModel.Description("Highlighting wenn der Wert geändert wurde")]
-        public bool IsChanged
-        {
-            get { return (bool)GetValue(IsChangedProperty); }
-            set { SetValue(IsChangedProperty, value); }
-        }
-
-        [AttachedPropertyBrowsableForChildren()]
-        public static bool GetResetHighlight(DependencyObject obj)
-        {
-            return (bool)obj.GetValue(ResetHighlightProperty);
-        }
-
-        public static void SetResetHighlight(DependencyObject obj, bool value)
-        {
-            obj.SetValue(ResetHighlightProperty, value);
-        }
-
-        /// <summary>
-        /// The toggle-with-slider item is checked first because its highlight lives on its inner
-        /// slider view model.
-        /// </summary>
-        private static void OnResetHighlight(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            if ((bool)e.NewValue)
-            {
-                var item = GetViewModel(d) as SiCToggleButtonWithSliderViewModel;
-                if (item != null)
-                    item.SliderVM.IsChanged = false;
-                else
-                {
-                    var i = GetViewModel(d) as SiCSidePanelItemSliderViewModel;
-                    if (i != null)
-                        i.IsChanged = false;
-                }
-            }
-        }
 
         /// <summary>
         /// Walks from an element to its DataContext, or from a ContentPresenter to its Content,
@@ -212,25 +79,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             return viewModel;
         }
         #endregion dependency properties
-
-        public SiCSidePanelItemSliderViewModel(SiIListItemInfoAdapterViewModel adapter) : base(adapter)
-        {
-            _valueText = string.Empty;
-            _sliderVM = new SiCSliderViewModel(adapter.RangeInfo);
-            _sliderVM.CurrentValueChanged += _sliderVM_CurrentValueChanged;
-            _sliderVM.CurrentSliderStateChanged += _sliderVM_CurrentSliderStateChanged;
-
-            _sendTimer = new DispatcherTimer();
-            _sendTimer.Interval = MinTimeBetweenUpdatesToCore;
-            _sendTimer.Tick += _sendTimer_Tick;
-
-            UpdateValueText(adapter.RangeInfo);
-        }
-
-        void _sliderVM_CurrentValueChanged(object sender, EventArgs e)
-        {
-            SliderStateOrValueChanged();
-        }
 
         /// <summary>
         /// Start and stop of a drag are each sent once per state change; during dragging sends are
@@ -286,11 +134,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 
             UpdateValueText(vmRangeInfo);
             SendResponse(false, vmRangeInfo);
-        }
-
-        void _sendTimer_Tick(object sender, EventArgs e)
-        {
-            SendSliderValue();
         }
 
         void _sliderVM_CurrentSliderStateChanged(object sender, EventArgs e)
@@ -377,11 +220,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             DoSelectAllText = true;
         }
 
-        public string Error
-        {
-            get { return string.Empty; }
-        }
-
         /// <summary>
         /// Validation for ValueText: null means valid, a single space marks the box invalid without
         /// showing a message text.
@@ -412,59 +250,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                     }
                 }
                 return null;
-            }
-        }
-
-        public override void Cleanup()
-        {
-            base.Cleanup();
-            if (_sliderVM != null)
-            {
-                _sliderVM.CurrentValueChanged -= _sliderVM_CurrentValueChanged;
-                _sliderVM.CurrentSliderStateChanged -= _sliderVM_CurrentSliderStateChanged;
-            }
-        }
-
-        public override void Update(SiSListItemInfoBase updateInfo)
-        {
-            base.Update(updateInfo);
-            // Reapplies the adapter range to the slider, then reformats the text from the updated
-            // value.
-            SliderVM.Update(Adapter.RangeInfo, true);
-
-            UpdateValueText(Adapter.RangeInfo);
-        }
-
-        public void TextBoxSliderValuePreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Return)
-            {
-                _logInputsKeyboard++;
-                LogToAnalytics();
-            }
-        }
-
-        public void SliderPreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            _logInputsSlider++;
-            LogToAnalytics();
-        }
-
-        /// <summary>
-        /// Usage counts are only logged for items whose selection target is DENTALCART_TABS; the
-        /// identifier is reduced to its part after the last underscore.
-        /// </summary>
-        private void LogToAnalytics()
-        {
-            if (Adapter.SelectionListKey.GetTarget() == SiESelectionTarget.DENTALCART_TABS)
-            {
-                SiCAnalyticsLoggingHelper.Instance.LogToAnalytics("application", "gui", "tool-panel", new
-                {
-                    itemIdentifier = Adapter.Identifier.ToString().Substring(Adapter.Identifier.ToString().LastIndexOf('_') + 1),
-                    logInputsKeyboard = _logInputsKeyboard,
-                    logInputsSlider = _logInputsSlider
-
-                });
             }
         }
     }

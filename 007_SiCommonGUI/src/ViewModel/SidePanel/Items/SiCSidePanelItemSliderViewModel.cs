@@ -23,7 +23,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
     /// into the slider, limits how often drag values are sent to the core, and flags changed values
     /// through IsChanged.
     /// </summary>
-    public class SiCSidePanelItemSliderViewModel : SiCSidePanelItemViewModel, System.ComponentModel.IDataErrorInfo
+    public partial class SiCSidePanelItemSliderViewModel : SiCSidePanelItemViewModel, System.ComponentModel.IDataErrorInfo
     {
         #region Fields and Properties
 
@@ -99,30 +99,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             get
             {
                 return _sliderVM;
-            }
-        }
-
-        
-        /// <summary>
-        /// For example, description "Gamma" and unit "%" give "Gamma ( % )".
-        /// </summary>
-        public string DescriptionWithUnit => Adapter.Description + " ( " + Unit + " )";
-
-        public string ValueText
-        {
-            get
-            {
-                return _valueText;
-            }
-            set
-            {
-                _valueText = value;
-                OnPropertyChanged(nameof(ValueText));
-
-                if (!_isInternalValueTextUpdate)
-                {
-                    ParseValueText();
-                }
             }
         }
 
@@ -247,41 +223,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             }
         }
 
-        /// <summary>
-        /// Helper function (recursive) to extract 
-        /// ToggleButtonWithSliderViewModel or SiCSidePanelItemSliderViewModel 
-        /// from dependency object of the Framework UI element
-        /// </summary>
-        private static SiCSidePanelItemViewModel GetViewModel(object o)
-        {
-            // Tries the object itself, then a FrameworkElement's DataContext, then a
-            // ContentPresenter's Content, recursing each time. Returns null if none of them leads
-            // to one of the two view model types.
-            SiCSidePanelItemViewModel viewModel = null;
-
-            if (o != null)
-            {
-                viewModel = o as SiCToggleButtonWithSliderViewModel;
-
-                if (viewModel == null)
-                    viewModel = o as SiCSidePanelItemSliderViewModel;
-
-                if (viewModel == null)
-                {
-                    if (o is FrameworkElement frameworkElement)
-                        viewModel = GetViewModel(frameworkElement.DataContext);
-                }
-
-                if (viewModel == null)
-                {
-                    if (o is ContentPresenter contentPresenter)
-                        viewModel = GetViewModel(contentPresenter.Content);
-                }
-            }
-
-            return viewModel;
-        }
-
         #endregion
 
         #endregion
@@ -312,28 +253,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         private void _sliderVM_CurrentValueChanged(object sender, EventArgs e)
         {
             SliderStateOrValueChanged();
-        }
-
-        private void SliderStateOrValueChanged()
-        {
-            // Every value or state change marks the item. ResetHighlight clears the mark.
-            IsChanged = true; // a new value has been received => mark item as changed
-
-            // States other than these three are ignored.
-            switch (_sliderVM.CurrentSliderState)
-            {
-                case SiESliderState.MoveBegin:
-                    StartDataSendProcess();
-                    break;
-
-                case SiESliderState.Moving:
-                    CaptureSendData();
-                    break;
-
-                case SiESliderState.Ended:
-                    StopDataSendProcess();
-                    break;
-            }
         }
 
         private void StartDataSendProcess()
@@ -393,96 +312,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             }
         }
 
-        private void _sliderVM_CurrentSliderStateChanged(object sender, EventArgs e)
-        {
-            // Events that repeat the last sent state are dropped.
-            if (_sliderVM.CurrentSliderState != _lastSliderState)
-            {
-                SliderStateOrValueChanged();
-            }
-        }
-
-        private void UpdateValueText(SiSRangeInfo rangeInfo)
-        {
-            // Goes false and then true, so the bound text box sees a fresh true after each update.
-            // A null range returns early and leaves it false.
-            DoSelectAllText = false;
-
-            if (rangeInfo == null)
-                return;
-
-            int iPrecision = 0;
-            string precision = "0";
-
-            if (!rangeInfo.IsPrecisionIgnore())
-            {
-                iPrecision = rangeInfo.m_iPrecision;
-            }
-
-            // Precision 2 gives "0.00", so 3.14159 with unit "mm" shows "3.14 mm". Precision 0 or
-            // an ignored precision shows whole numbers.
-            if (iPrecision > 0)
-            {
-                precision = "0." + new string('0', iPrecision);
-            }
-
-            string unit = string.Empty;
-            // The unit is left out when it is empty or an ignore template.
-            if (!string.IsNullOrEmpty(rangeInfo.m_sUnit) && !SiSStringTemplates.IsIgnore(rangeInfo.m_sUnit))
-            {
-                unit = " " + rangeInfo.m_sUnit;
-            }
-
-            _isInternalValueTextUpdate = true;
-            ValueText = string.Format(CultureInfo.CurrentUICulture, "{0:" + precision + "}{1}", rangeInfo.m_dValue, unit);
-            Unit = unit.Trim();
-            ValueTextWithoutUnit = string.Format(CultureInfo.CurrentUICulture, "{0:" + precision + "}", rangeInfo.m_dValue);
-            _isInternalValueTextUpdate = false;
-
-            DoSelectAllText = true;
-        }
-
-        private void ParseValueText()
-        {
-            DoSelectAllText = false;
-
-            // Trim removes any of these characters from both ends, not the unit as a whole. With
-            // unit "mm", "12.5 mm" becomes "12.5".
-            string unit = " ";
-            if (!string.IsNullOrWhiteSpace(Adapter.RangeInfo.m_sUnit))
-                unit += Adapter.RangeInfo.m_sUnit;
-
-            string newValue = ValueText.Trim(unit.ToCharArray());
-
-            // accepts also , for decimal separator in addition to current culture decimal separator
-            Regex regex = new Regex(@"[.,]");
-            // For example, where the separator is ",", "1.5" becomes "1,5" before parsing.
-            newValue = regex.Replace(newValue, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
-
-            // Text that does not parse changes nothing, so the slider and the core keep the
-            // previous value.
-            if (double.TryParse(newValue, NumberStyles.Number, CultureInfo.CurrentCulture, out double doubleVal))
-            {
-                if (!Adapter.RangeInfo.IsPrecisionIgnore())
-                {
-                    // With precision 1, 2.25 becomes 2.3 here; rounding to even would give 2.2.
-                    doubleVal = Math.Round(doubleVal, Adapter.RangeInfo.m_iPrecision, MidpointRounding.AwayFromZero);
-                }
-
-                // Clamps to the range. With range 0 to 100, 150 becomes 100 and -5 becomes 0.
-                doubleVal = Math.Min(Adapter.RangeInfo.m_dMaximum, Math.Max(Adapter.RangeInfo.m_dMinimum, doubleVal));
-                // Simulate slider currentstate effects
-                _sliderVM.CurrentSliderState = SiESliderState.MoveBegin;
-                // The value is set while in MoveBegin, and then Moving and Ended follow. The typed
-                // value thus takes the drag's send path, and Ended sends it as the final value.
-                _sliderVM.CurrentValue = doubleVal;
-                _sliderVM.CurrentSliderState = SiESliderState.Moving;
-                _sliderVM.CurrentSliderState = SiESliderState.Ended;
-            }
-
-            DoSelectAllText = true;
-        }
-
 
         #region IDataErrorInfo
 
@@ -490,37 +319,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         {
             // not used
             get { return string.Empty; }
-        }
-
-        /// <summary>
-        /// The column name is ignored, so every bound property gets the same check. A non-empty " "
-        /// marks the binding invalid and null marks it valid. Only parsing is checked; range is
-        /// enforced later by clamping.
-        /// </summary>
-        public string this[string columnName]
-        {
-            get
-            {
-                string unit = " ";
-                if (!string.IsNullOrWhiteSpace(Adapter.RangeInfo.m_sUnit))
-                    unit += Adapter.RangeInfo.m_sUnit;
-
-                string value = ValueText;
-
-                // Null text counts as valid.
-                if (value != null)
-                {
-                    value = value.Trim(unit.ToCharArray());
-
-                    double doubleVal;
-
-                    if (double.TryParse(value, NumberStyles.Number, CultureInfo.CurrentUICulture, out doubleVal))
-                        return null;
-                    else
-                        return " ";
-                }
-                return null;
-            }
         }
 
         #endregion 
