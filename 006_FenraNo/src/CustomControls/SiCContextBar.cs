@@ -565,7 +565,7 @@ namespace FenraNo.CustomControls
                 }
                 if (NotifyScreenLockEvent != null)
                 {
-                    NotifyScreenLockEvent(this, new CustomControls.SiCEventArgs<bool>(true));
+                    NotifyScreenLockEvent(this, new SiCEventArgs<bool>(true));
                 }
             }
 
@@ -575,7 +575,7 @@ namespace FenraNo.CustomControls
             {
                 if (NotifyScreenLockEvent != null)
                 {
-                    NotifyScreenLockEvent(this, new CustomControls.SiCEventArgs<bool>(false));
+                    NotifyScreenLockEvent(this, new SiCEventArgs<bool>(false));
                 }
             }
         }

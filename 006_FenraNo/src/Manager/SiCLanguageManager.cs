@@ -51,20 +51,20 @@ namespace FenraNo.Manager
         }
 
         /// <summary>
-        /// Returns the text of <paramref name="id"/>, or <paramref name="defaultText"/> if no loaded
+        /// Returns the text of <paramref name="key"/>, or <paramref name="defaultValue"/> if no loaded
         /// dictionary holds it.
         /// </summary>
-        public static string TranslateString(string id, string defaultText)
+        public static string TranslateString(string key, string defaultValue)
         {
             for (int i = _dictionaries.Count - 1; i >= 0; i--)
             {
                 ResourceDictionary dictionary = _dictionaries[i];
-                if (dictionary.Contains(id) && dictionary[id] is string text)
+                if (dictionary.Contains(key) && dictionary[key] is string text)
                 {
                     return text;
                 }
             }
-            return defaultText;
+            return defaultValue;
         }
     }
 }

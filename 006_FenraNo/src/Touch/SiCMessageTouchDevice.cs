@@ -17,6 +17,8 @@ namespace FenraNo.Touch
 
         private Point _position;
         private TouchAction _action;
+        private Point _downPosition;
+        private bool _isTap;
 
         private SiCMessageTouchDevice(int id) : base(id)
         {
@@ -66,6 +68,8 @@ namespace FenraNo.Touch
             if ((flags & SiCWin32Helper.TOUCHEVENTF_DOWN) != 0)
             {
                 _action = TouchAction.Down;
+                _downPosition = _position;
+                _isTap = true;
                 SetActiveSource(PresentationSource.FromVisual(window));
                 Activate();
                 ReportDown();
@@ -83,8 +87,21 @@ namespace FenraNo.Touch
             else if (IsActive && (flags & SiCWin32Helper.TOUCHEVENTF_MOVE) != 0)
             {
                 _action = TouchAction.Move;
+                Vector moved = _position - _downPosition;
+                if (Math.Abs(moved.X) > SystemParameters.MinimumHorizontalDragDistance || Math.Abs(moved.Y) > SystemParameters.MinimumVerticalDragDistance)
+                {
+                    _isTap = false;
+                }
                 ReportMove();
             }
+        }
+
+        /// <summary>
+        /// Returns whether the current, or last, touch of this contact stayed where it went down.
+        /// </summary>
+        public bool IsCurrentTouchTap()
+        {
+            return _isTap;
         }
 
         public override TouchPoint GetTouchPoint(IInputElement relativeTo)

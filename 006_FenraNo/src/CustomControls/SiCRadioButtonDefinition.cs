@@ -1,0 +1,9 @@
+namespace FenraNo.CustomControls
+{
+    /// <summary>
+    /// Describes a radio button that a notification bubble shows.
+    /// </summary>
+    public class SiCRadioButtonDefinition : SiCControlDefinition
+    {
+    }
+}

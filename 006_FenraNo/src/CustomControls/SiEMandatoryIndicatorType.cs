@@ -1,0 +1,10 @@
+namespace FenraNo.CustomControls
+{
+    /// <summary>
+    /// How a <see cref="SiCMandatoryIndicator"/> is drawn.
+    /// </summary>
+    public enum SiEMandatoryIndicatorType
+    {
+        Bar
+    }
+}
