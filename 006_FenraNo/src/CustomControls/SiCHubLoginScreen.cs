@@ -125,7 +125,7 @@ namespace FenraNo.CustomControls
             {
                 result = await _client.LoginAsync(new LoginRequest
                 {
-                    FrontChannelExtraParameters = new { prompt = "login" }
+                    FrontChannelExtraParameters = new System.Collections.Generic.Dictionary<string, string> { { "prompt", "login" } }
                 }); //when awaiting, the login window is shown through the WpfCefBrowser class below
 
             }
@@ -199,7 +199,7 @@ namespace FenraNo.CustomControls
         /// </summary>
         /// <param name="options"></param>
         /// <returns></returns>
-        public async System.Threading.Tasks.Task<IdentityModel.OidcClient.Browser.BrowserResult> InvokeAsync(IdentityModel.OidcClient.Browser.BrowserOptions options)
+        public async System.Threading.Tasks.Task<IdentityModel.OidcClient.Browser.BrowserResult> InvokeAsync(IdentityModel.OidcClient.Browser.BrowserOptions options, System.Threading.CancellationToken cancellationToken = default)
         {
             var authCefRequestHandler = new AuthCefRequestHandler(options.EndUrl, _postLogoutRedirectUri);
             _chromiumWebBrowser.RequestHandler = authCefRequestHandler;

@@ -1,0 +1,14 @@
+// Stands in for CefSharp's Cef: the browser engine's start.
+namespace CefSharp
+{
+    public static class Cef
+    {
+        public static bool IsInitialized { get; private set; }
+
+        public static bool Initialize()
+        {
+            IsInitialized = true;
+            return true;
+        }
+    }
+}
