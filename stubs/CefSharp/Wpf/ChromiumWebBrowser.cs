@@ -43,7 +43,16 @@ namespace CefSharp.Wpf
                 {
                     return;
                 }
-                _source = await Client.GetStringAsync(url);
+                try
+                {
+                    _source = await Client.GetStringAsync(url);
+                }
+                catch (HttpRequestException)
+                {
+                    // Like a browser showing its error page, the navigation ends here.
+                    _source = string.Empty;
+                    return;
+                }
                 Match action = Regex.Match(_source, "<form[^>]*action=\"([^\"]*)\"", RegexOptions.IgnoreCase);
                 url = action.Success ? new Uri(new Uri(url), WebUtility.HtmlDecode(action.Groups[1].Value)).ToString() : null;
             }
