@@ -12,7 +12,7 @@ namespace SiCommonGUI.Managers
     /// Manager class for application information information. Also SDK Revision, manufacturing 
     /// article and software components information can be get/set with this manager
     /// </summary>
-    public class SiCApplicationInformationManager : INotifyPropertyChanged   
+    public partial class SiCApplicationInformationManager : INotifyPropertyChanged   
     {
         private static SiCApplicationInformationManager instance = null;
 
@@ -53,43 +53,6 @@ namespace SiCommonGUI.Managers
                 instance = new SiCApplicationInformationManager();
             }
 
-        }
-        /// <summary>
-        /// temporary property to get product value from the product info but without 
-        /// affecting product info version field
-        /// </summary>
-        public EProduct Product
-        {
-            // A change resets the cached release state, so ReleaseConfiguration is queried again
-            // on its next read. The empty property name tells bindings that every property
-            // changed.
-            get { return _productInfo.eProduct; }
-            set {
-                _productInfo.eProduct = value;
-                _releaseConfiguration = null;
-                // this manager doesn't implement the set product, could force a call to
-                // the CAI product information, in SiCAGPApplicationManager
-                InvokePropertyChanged(new PropertyChangedEventArgs(string.Empty));
-            }
-        }
-
-        /// <summary>
-        /// Property to get application product information
-        /// </summary>
-        public SiSProductInfo ProductInfo
-        {
-            get
-            {
-                return _productInfo;
-            }
-            set
-            {
-                // The assigned object is changed in place: its version's fourth part becomes the
-                // changeset.
-                _productInfo = value;
-                MergeRevisionNumberToVersion();
-                InvokePropertyChanged(new PropertyChangedEventArgs(string.Empty));
-            }
         }
 
         public string ReleaseConfiguration
@@ -249,61 +212,6 @@ namespace SiCommonGUI.Managers
             }
         }
 
-        public int RegionCountryID
-        {
-            get
-            {
-                // A positive region in the product info takes precedence. Otherwise the value
-                // stored through the setter is returned, which is 0 until one is set.
-                if ((int)_productInfo.iRegionCountryID > 0)
-                {
-                    return (int)_productInfo.iRegionCountryID;
-                }
-                else
-                {
-                    return _regionCulture;
-                }
-            }
-
-            set
-            {
-                // The lookup is built once from the region list. A duplicate numeric code makes
-                // Add throw here.
-                if (_systemRegions == null)
-                {
-                    _systemRegions = new SortedDictionary<int, SiCRegionElement>();
-                    foreach (SiCRegionElement item in SiCRegionCollection.List)
-                    {
-                        _systemRegions.Add(item.NumericCodeInt(), item);
-                    }
-                }
-
-                // The assigned value is validated and stored only while the product info has no
-                // positive region. Otherwise it is ignored, but the change event is still raised.
-                if ((int)_productInfo.iRegionCountryID <= 0)
-                {
-                    if (_systemRegions.ContainsKey(value))
-                    {
-                        _regionCulture = value;
-                        SiCLogger.Trace($"SiCApplicationInformationManager.RegionCountryID: {value} setted");
-                    }
-                    else
-                    {
-                        SiCLogger.Error($"SiCApplicationInformationManager.RegionCountryID: {value} unknown region country id");
-                        // An unknown code throws and raises no change event, so the previous value
-                        // stays.
-                        throw new FormatException("Unknown Region Country Id");
-                    }
-                }
-                else
-                {
-                    SiCLogger.Trace($"SiCApplicationInformationManager.RegionCountryID: {value} ignored");
-                }
-
-                InvokePropertyChanged(new PropertyChangedEventArgs(nameof(RegionCountryID)));
-            }
-        }
-
         public string GetRegionISOThreeLettersName()
         {
             // Returns "0" until the lookup exists, which requires a prior RegionCountryID
@@ -396,14 +304,5 @@ namespace SiCommonGUI.Managers
         /// OnPropertyChanged event
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
-
-        /// <summary>
-        /// OnPropertyChanged event handler
-        /// </summary>
-        /// <param name="e">The property changed event arguments</param>
-        public void InvokePropertyChanged(PropertyChangedEventArgs e)
-        {
-            PropertyChanged?.Invoke(this, e);
-        }
     }
 }

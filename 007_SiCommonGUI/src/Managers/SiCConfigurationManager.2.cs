@@ -20,7 +20,7 @@ namespace SiCommonGUI.Managers
     /// <summary>
     ///     The SiCConfigurationManager manages application configuration
     /// </summary>
-    public class SiCConfigurationManager
+    public partial class SiCConfigurationManager
     {
         public enum SiEConfigScope
         {
@@ -49,37 +49,11 @@ namespace SiCommonGUI.Managers
             Sounds,
         }
 
-        /// <summary>
-        /// Gets or sets the configuration
-        /// </summary>
-        public SiIConfiguration Configuration
-        {
-            get => _configuration;
-            set
-            {
-                if (_configuration != null)
-                {
-                    throw new InvalidOperationException("The Configuration-Property may only be set once!");
-                }
-                _configuration = value;
-            }
-
-        }
-
         private SiIConfiguration _configuration;
 
         #region Instance
 
         private static SiCConfigurationManager instance;
-
-        public static SiCConfigurationManager Instance
-        {
-            get
-            {
-                InitInstance();
-                return instance;
-            }
-        }
 
         internal static void InitInstance()
         {
@@ -95,18 +69,6 @@ namespace SiCommonGUI.Managers
 
         #region Properties
 
-        private bool _isInstantGuiFeedbackEnabled = true;
-        /// <summary>
-        /// Set true to enable immediate feedback gui when buttons are clicked
-        /// </summary>
-        public bool IsInstantGuiFeedbackEnabled
-        {
-            get => _isInstantGuiFeedbackEnabled;
-            set => _isInstantGuiFeedbackEnabled = value;
-        }
-
-        private TimeSpan _instantGuiFeedbackDelay = TimeSpan.FromMilliseconds(100);
-
         /// <summary>
         /// Gets or sets the time the button gui is displayed as pressed without being 
         /// actually pressed.
@@ -120,7 +82,6 @@ namespace SiCommonGUI.Managers
             set => _instantGuiFeedbackDelay = value;
         }
 
-        private TimeSpan _touchGuiHighlightDelay = TimeSpan.FromMilliseconds(300);
         /// <summary>
         /// Gets or sets the time the button will be highlighted exclusively
         /// that it will not react to any input.
@@ -132,7 +93,6 @@ namespace SiCommonGUI.Managers
 
         }
 
-        private TimeSpan _instantGuiFeedbackAutoResetDelay = TimeSpan.FromSeconds(5);
         /// <summary>
         /// Gets or sets the delay for that instant GUI Feedback stops show
         /// graphical feedback after some time to avoid optical issues
@@ -175,24 +135,6 @@ namespace SiCommonGUI.Managers
             MessageDelegatesHandler.InterfaceSetValueMsgData += MessageDelegatesHandler_InterfaceSetValueMsgData;
         }
 
-        private void MessageDelegatesHandler_InterfaceSetValueMsgData(object sender, SetValueMsgDataEventArgs e)
-        {
-            OnMessageArrived(e.Data);
-        }
-
-        public void OnMessageArrived(SiSSetValueMsgData data)
-        {
-            messageQueueMsgData.Enqueue(data);
-        }
-
-        protected void OnMessageQueue_ProcessCommand(object sender, SiCHandledEventArgs<SiSSetValueMsgData> args)
-        {
-            if (args.Data.eDataObject == EValueDataObject.RememberedAnswers)
-            {
-                CleanConfigurationSection(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.RememberedAnswers);
-            }
-        }
-
         #endregion Construct
 
         #region Utilities
@@ -204,15 +146,6 @@ namespace SiCommonGUI.Managers
         private SiCCommandQueue<SiSSetValueMsgData> messageQueueMsgData;
 
 
-
-        /// <summary>
-        /// Gets the minidumps directory
-        /// </summary>
-        /// <returns></returns>
-        public string GetMiniDumpsDirectory()
-        {
-            return MiniDumpsDirectory;
-        }
 
         /// <summary>
         /// Gets the setting for specified setting name
@@ -450,15 +383,6 @@ namespace SiCommonGUI.Managers
             // the config file.
             SiCApplicationInformationManager.Instance.ForceSetRegionCountryID(region);
             return true;
-        }
-
-        /// <summary>
-        /// Gets the region
-        /// </summary>
-        /// <returns>region as string</returns>
-        public string GetRegion()
-        {
-            return GetSetting("Region");
         }
 
         /// <summary>

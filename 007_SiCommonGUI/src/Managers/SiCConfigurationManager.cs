@@ -11,11 +11,9 @@ namespace SiCommonGUI.Managers
 	/// <summary>
 	/// Application Configuration Manager used to access files, paths, and registry keys.
 	/// </summary>
-	public class SiCConfigurationManager
+	public partial class SiCConfigurationManager
 	{
 		#region Singleton
-
-		private static SiCConfigurationManager instance;
 
 		public static SiCConfigurationManager Instance
 		{
@@ -66,8 +64,6 @@ namespace SiCommonGUI.Managers
 
 		#region Events Setup
 
-		private SiCCommandQueue<SiSSetValueMsgData> messageQueueMsgData;
-
 		/// <summary>
 		/// Runs once, from the Instance getter. Messages raised through the static event reach
 		/// OnMessageQueue_ProcessCommand only through this queue.
@@ -83,8 +79,6 @@ namespace SiCommonGUI.Managers
 		#endregion
 
 		#region Configuration Property
-
-		private SiIConfiguration _configuration;
 
 		/// <summary>
 		/// Returns the current product configuration.
@@ -177,35 +171,16 @@ namespace SiCommonGUI.Managers
 		/// button highlighting begins (on a Dispaly GUI).
 		/// </summary>
 		private TimeSpan _instantGuiFeedbackDelay = TimeSpan.FromMilliseconds(100);
-		/// <summary>
-		/// Defaults are 100 ms before highlighting, 300 ms before de-highlighting and 5 s before
-		/// auto-reset. The setters accept any TimeSpan, including zero or negative values.
-		/// </summary>
-		public TimeSpan InstantGuiFeedbackDelay
-		{
-			get { return _instantGuiFeedbackDelay; }
-			set { _instantGuiFeedbackDelay = value; }
-		}
 
 		/// <summary>
 		/// Delay until the button is deactivated / dis-highlighted.
 		/// </summary>
 		private TimeSpan _touchGuiHighlightDelay = TimeSpan.FromMilliseconds(300);
-		public TimeSpan TouchGUIHighlightDelay
-		{
-			get { return _touchGuiHighlightDelay;}
-			set { _touchGuiHighlightDelay = value; }
-		}
 
 		/// <summary>
 		/// Time span for InstantGUIFeedback before auto-reset occur.
 		/// </summary>
 		private TimeSpan _instantGuiFeedbackAutoResetDelay = TimeSpan.FromSeconds(5);
-		public TimeSpan InstantGuiFeedbackAutoResetDelay
-		{
-			get { return _instantGuiFeedbackAutoResetDelay; }
-			set { _instantGuiFeedbackAutoResetDelay = value; }
-		}
 		#endregion
 
 		#region GUI Configuration
@@ -220,52 +195,11 @@ namespace SiCommonGUI.Managers
 			return SiCConfigurationManagerBase.Instance.GetMiniDumpsDirectory();
 		}
 
-		public void InitStartupCulture()
-		{
-			SiCConfigurationManagerBase.Instance.InitStartupCulture();
-		}
-
-		/// <summary>
-		/// Store the given Culture in Registry.
-		/// </summary>
-		/// <param name="culture"></param>
-		/// <returns>True, if success.</returns>
-		public bool SetCulture(string culture)
-		{
-			return SiCConfigurationManagerBase.Instance.SetCulture(culture);
-		}
-
-		public string GetCulture()
-		{
-			return SiCConfigurationManagerBase.Instance.GetCulture();
-		}
-
-		public string GetReleaseState()
-		{
-			return SiCConfigurationManagerBase.Instance.ReleaseState;
-		}
-
 		public string GetConformity()
 		{
 			return SiCConfigurationManagerBase.Instance.GetConformity();
 		}
 
-		/// <summary>
-		/// Sets the national region identifier to be used by the software.
-		/// </summary>
-		/// <param name="region">SmartCode defined region ID</param>
-		/// <returns>Bool value, TRUE = successful configured</returns>
-		public bool SetRegion(int region)
-		{
-			// The application information is updated only when the base manager reports the region
-			// stored, so a failed write leaves the application's region unchanged.
-			var isSet = SiCConfigurationManagerBase.Instance.SetRegion(region);
-			if (isSet)
-			{
-				SiCApplicationInformationManager.Instance.ForceSetRegionCountryID(region);
-			}
-			return isSet;
-		}
 		/// <summary>
 		/// Reads the national region identifier to be used by the software from Registry.
 		/// </summary>
@@ -277,186 +211,20 @@ namespace SiCommonGUI.Managers
 			return SiCConfigurationManagerBase.Instance.GetRegion();
 		}
 
-		public bool GetLicenseAgreementAccepted()
-		{
-			return SiCConfigurationManagerBase.Instance.GetLicenseAgreementAccepted();
-		}
-		public bool SetLicenseAgreementAccepted(bool accepted)
-		{
-			return SiCConfigurationManagerBase.Instance.SetLicenseAgreementAccepted(accepted);
-		}
-
 		#endregion
 
 		#region Generic Bool Config
 
-		public bool GetConfigBool(SiEConfigScope scope,
-							  SiEConfigSection section,
-							  string key,
-							  bool defaultValue,
-							  bool useCache = true)
-		{
-			return SiCConfigurationManagerBase.Instance.GetConfigBool(scope, section, key, defaultValue, useCache);
-		}
 
-
-		/// <summary>
-		/// The defaults here (versionDepth 2, no beta subfolder, no common path) are applied by
-		/// this wrapper and passed on explicitly, so they replace any defaults of the base
-		/// manager's overload.
-		/// </summary>
-		public bool GetConfigBool(SiEConfigScope scope,
-								   SiEConfigSection section,
-								   string subPath,
-								   string key,
-								   bool defaultValue,
-								   bool useCache = true,
-								   bool isVersionSpecific = false,
-								   int versionDepth = 2,
-								   bool useBetaSubfolder = false,
-								   bool useCommonPath = false)
-		{
-			return SiCConfigurationManagerBase.Instance.GetConfigBool(scope, section, subPath, key, defaultValue, useCache, isVersionSpecific, versionDepth, useBetaSubfolder, useCommonPath);
-		}
-
-		public void SetConfigBool(SiEConfigScope scope,
-							  SiEConfigSection section,
-							  string key,
-							  bool value)
-		{
-			SiCConfigurationManagerBase.Instance.SetConfigBool(scope, section, key, value);
-		}
-
-		public void SetConfigBool(SiEConfigScope scope,
-								   SiEConfigSection section,
-								   string subPath,
-								   string key,
-								   bool value,
-								   bool isVersionSpecific = false,
-								   int versionDepth = 2,
-								   bool useBetaSubfolder = false,
-								   bool useCommonPath = false)
-		{
-			SiCConfigurationManagerBase.Instance.SetConfigBool(scope, section, subPath, key, value, isVersionSpecific, versionDepth, useBetaSubfolder, useCommonPath);
-		}
-
-		public bool HasRegistryKeyAnyValue(SiEConfigScope scope,
-								   SiEConfigSection section,
-                                   bool isVersionSpecific = false,
-                                   int versionDepth = 2,
-								   bool useBetaSubfolder = false,
-								   bool useCommonPath = false)
-		{
-			return SiCConfigurationManagerBase.Instance.HasRegistryKeyAnyValue(scope, section, isVersionSpecific, versionDepth, useBetaSubfolder, useCommonPath);
-		}
-
-        public bool HasRegistryKeyAnySetValues(SiEConfigScope scope,
-                                   SiEConfigSection section,
-                                   int compareValue,
-                                   string[] exceptions,
-                                   bool isVersionSpecific = false,
-                                   int versionDepth = 2,
-                                   bool useBetaSubfolder = false,
-                                   bool useCommonPath = false)
-        {
-            return SiCConfigurationManagerBase.Instance.HasRegistryKeyAnySetValues(scope, section, compareValue, exceptions, isVersionSpecific, versionDepth, useBetaSubfolder, useCommonPath);
-        }
         #endregion
 
         #region Generic Int Config
-
-        public int GetConfigInt(SiEConfigScope scope,
-							  SiEConfigSection section,
-							  string key,
-							  int defaultValue,
-							  bool useCache = true)
-		{
-			return SiCConfigurationManagerBase.Instance.GetConfigInt(scope, section, key, defaultValue, useCache);
-		}
-
-		/// <summary>
-		/// Unlike the bool overloads, the int and string subPath overloads offer no versionDepth,
-		/// beta subfolder or common-path options.
-		/// </summary>
-		public int GetConfigInt(SiEConfigScope scope,
-								SiEConfigSection section,
-								string subPath,
-								string key,
-								int defaultValue,
-								bool useCache = true,
-								bool isVersionSpecific = false)
-		{
-			return SiCConfigurationManagerBase.Instance.GetConfigInt(scope, section, subPath, key, defaultValue, useCache, isVersionSpecific);
-		}
-
-		public void SetConfigInt(SiEConfigScope scope,
-							   SiEConfigSection section,
-							   string key,
-							   int value)
-		{
-			SiCConfigurationManagerBase.Instance.SetConfigInt(scope, section, key, value);
-		}
-
-		public void SetConfigInt(SiEConfigScope scope,
-								 SiEConfigSection section,
-								 string subPath,
-								 string key,
-								 int value,
-								 bool isVersionSpecific = false)
-		{
-			SiCConfigurationManagerBase.Instance.SetConfigInt(scope, section, subPath, key, value, isVersionSpecific);
-		}
 
 		#endregion
 
 		#region Generic String Config
 
 
-		public string GetConfigString(SiEConfigScope scope,
-							  SiEConfigSection section,
-							  string key,
-							  string defaultValue,
-							  bool useCache = true)
-		{
-			return SiCConfigurationManagerBase.Instance.GetConfigString(scope, section, key, defaultValue, useCache);
-		}
-
-		public string GetConfigString(SiEConfigScope scope,
-								SiEConfigSection section,
-								string subPath,
-								string key,
-								string defaultValue,
-								bool useCache = true,
-								bool isVersionSpecific = false)
-		{
-			return SiCConfigurationManagerBase.Instance.GetConfigString(scope, section, subPath, key, defaultValue, useCache, isVersionSpecific);
-		}
-
-		public void SetConfigString(SiEConfigScope scope,
-							   SiEConfigSection section,
-							   string key,
-							   string value)
-		{
-			SiCConfigurationManagerBase.Instance.SetConfigString(scope, section, key, value);
-		}
-
-		public void SetConfigString(SiEConfigScope scope,
-								 SiEConfigSection section,
-								 string subPath,
-								 string key,
-								 string value,
-								 bool isVersionSpecific = false)
-		{
-			SiCConfigurationManagerBase.Instance.SetConfigString(scope, section, subPath, key, value, isVersionSpecific);
-		}
-
-		/// <summary>
-		/// As noted in OnMessageQueue_ProcessCommand, empty subkeys remain after cleaning.
-		/// </summary>
-		public void CleanConfigurationSection(SiEConfigScope scope, SiEConfigSection section)
-		{
-			SiCConfigurationManagerBase.Instance.CleanConfigurationSection(scope, section);
-		}
 		#endregion
 	}
 }

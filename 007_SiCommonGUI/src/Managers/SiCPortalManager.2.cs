@@ -44,8 +44,6 @@ namespace SiCommonGUI.Managers
     /// </summary>
     private static readonly Thickness portalChatDefaultMargin = new Thickness(0.0, 75.0, 10.0, 0.0);
 
-    private static SiCPortalManager instance;
-
     /// <summary>
     /// The instance is created on first access, and its constructor registers all message handlers.
     /// </summary>
@@ -125,7 +123,6 @@ namespace SiCommonGUI.Managers
     private readonly SiCCommandQueue<SiSMessageGUIPortalUserContextData> messageQueuePortalUserContextData = new SiCCommandQueue<SiSMessageGUIPortalUserContextData>();
     private SiCPortalController portalController;
 
-    private readonly SiCStepMenuModel stepMenuProxy;
     private SiCPortalControlData savedControlData;
     private bool isOrderSentToCore;
     private bool isPortalChatVisible;
@@ -245,15 +242,6 @@ namespace SiCommonGUI.Managers
       portalController.GetGuiControl += _portalController_GetGuiControl;
     }
 
-    private void onCultureChanged(object sender, CultureChangeEventArgs e)
-    {
-      // A culture change resends freshly converted environment data, so the client follows the
-      // application language.
-      SiCPortalEnvironmentData environmentData = new SiCPortalEnvironmentData();
-      SiCPortalDataConverter.Convert_EnvironmentToClient(environmentData);
-      portalController.PassEnvironmentDataToClient(environmentData);
-    }
-
     private void _portalController_OnSendUserLoggedInMessage(SiCPortalLoggedIn message)
     {
       // The bool result is mapped to the core's succeed or failed login event. The error text and
@@ -270,13 +258,6 @@ namespace SiCommonGUI.Managers
       data.m_sCredentialsBlob = credentialsBlob;
       SiCAPIMessageManager.Instance.Post(new SiCAPIMessageWFAPortalLoggedInLevel2(data));
       SiCLogger.Debug($"PortalLoggedInData sent to core: {state}, error: {errorMessage}");
-    }
-
-    private void _portalController_OnSendUserLoggedOutMessage(SiCPortalLoggedOut message)
-    {
-      // The bool result is mapped to the core's succeed or failed logout event.
-      SiEPortalLogoutEvent state = message.bSuccess ? SiEPortalLogoutEvent.SI_PORTAL_LOGOUT_SUCCEED : SiEPortalLogoutEvent.SI_PORTAL_LOGOUT_FAILED;
-      sendPortalClientLogout(state, message.sErrorMessage);
     }
 
     private void sendPortalClientLogout(SiEPortalLogoutEvent state, string errorMessage)
@@ -373,12 +354,6 @@ namespace SiCommonGUI.Managers
       portalController.GetGuiControl -= _portalController_GetGuiControl;
     }
 
-    public void OnPortalOrderMessageArrived(SiSPortalComOrder data)
-    {
-      SiCLogger.Debug($"PortalOrderMessageArrived with File: {data.m_infoFile.m_sFileName}");
-      messageQueuePortalOrderData.Enqueue(data);
-    }
-
     void onPortalChatMessageArrived(SiSMessageGUIPortalChatData data)
     {
       SiCLogger.Debug("PortalChatMessageArrived");
@@ -419,18 +394,6 @@ namespace SiCommonGUI.Managers
     {
       SiCLogger.Debug($"PortalLogoutMessage arrived: {data}");
       messageQueuePortalLogoutData.Enqueue(data);
-    }
-
-    private void _portalController_SendControlResponse(SiEPortalControlMessage msg, String portalClientId)
-    {
-      // While a 3D model preview is showing, every control response is preceded by a
-      // MODEL_PREVIEW3D receive-order event for the same client. The core therefore learns that
-      // the design view is still replaced by the preview.
-      if (guiState == GuiState.Preview3DModel)
-        sendPortalReceiveOrderResponse(SiEPortalReceiveOrderEvent.SI_PORTAL_RECEIVE_ORDER_MODEL_PREVIEW3D, portalClientId);
-
-      SiCLogger.Debug($"ControlResponse sent to core: {msg}");
-      sendPortalControlResponse(SiCPortalDataConverter.Convert(msg), portalClientId);
     }
 
     private void _portalController_SendOrderResponse(SiEPortalOrderMessage msg, String portalClientId)
@@ -501,74 +464,6 @@ namespace SiCommonGUI.Managers
       selectionList.selectionClickType = SiESelectionClickType.SI_SELECTION_CLICK_TYPE_AUTO;
       selectionList.selectionListKey = new SiCSelectionListKey(SiESelectionTarget.SI_SELECTION_TARGET_NAV_APP);
       SiCSelectionListManager.Instance.Send(selectionList);
-    }
-
-    private async Task _portalController_OnRequestVisibilityAsync(SiEPortalVisibilityMode visibilityMode, SiEPortalClientType clientType)
-    {
-      SiCLogger.Info($"Setting Visibility from Client {clientType.ToString()}, to {visibilityMode.ToString()}");
-      switch (clientType)
-      {
-        case SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_DESIGN:
-        case SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_IMPORT_EXPORT:
-        case SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_PORTAL_SETTINGS:
-        case SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_LIGHTYX:
-          if (visibilityMode == SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_VISIBLE)
-          {
-            // The environment data is rebuilt on every show, so the client gets current values
-            // each time it becomes visible.
-            var environmentData = new SiCPortalEnvironmentData();
-            SiCPortalDataConverter.Convert_EnvironmentToClient(environmentData);
-            portalController.PassEnvironmentDataToClient(environmentData);
-
-            //StepMenu area
-            if (stepMenuProxy.IsEnabled)
-            {
-              stepMenuProxy.GuiElementKey = new SiCStepMenuPositionKey(new SiCMenuKey(SiEMenuTarget.SI_PORTAL_STEP_MENU));
-            }
-
-            // check if its already there to avoid setting visibility during GUI state change
-            if (!SiCConfigurationLayerManager.Instance.Items.Contains(getMainPortalGuiControl()))
-            {
-              SiCConfigurationLayerManager.Instance.Items.Add(getMainPortalGuiControl());
-            }
-          }
-          else
-          {
-            // A hide request for a view that is not in the configuration layer is a no-op.
-            if (SiCConfigurationLayerManager.Instance.Items.Contains(getMainPortalGuiControl()))
-            {
-              SiCConfigurationLayerManager.Instance.Items.Remove(getMainPortalGuiControl());
-            }
-          }
-          break;
-        case SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_CHAT:
-          if (visibilityMode == SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_VISIBLE)
-          {
-            // The chat is added only when it is not already in the adorner layer. The flag and the
-            // client notification change only on a real transition, so repeated requests notify
-            // the portal once.
-            if (!SiCAdornerLayerItemsManager.Instance.Contains(getMainChatGuiControl()))
-            {
-              SiCAdornerLayerItemsManager.Instance.Add(getMainChatGuiControl());
-              isPortalChatVisible = true;
-              // informs the portal wich mode the chat window has
-              portalController.PassVisibilityToClient(SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_VISIBLE, SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_CHAT);
-            }
-          }
-          else
-          {
-            // This mirrors the add path. A hide request for a chat that is not shown changes
-            // nothing and sends no notification.
-            if (SiCAdornerLayerItemsManager.Instance.Contains(getMainChatGuiControl()))
-            {
-              SiCAdornerLayerItemsManager.Instance.Remove(getMainChatGuiControl());
-              isPortalChatVisible = false;
-              // informs the portal wich mode the chat window has
-              portalController.PassVisibilityToClient(SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_HIDDEN, SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_CHAT);
-            }
-          }
-          break;
-      };
     }
 
     private void _portalController_OnShowMessageBox(SiSPortalMessageBoxData msgData, Delegate returnMessageResult)
@@ -795,15 +690,6 @@ namespace SiCommonGUI.Managers
       }
     }
 
-    protected async void OnMessageQueueLogoutData_ProcessCommand(object sender, SiCHandledEventArgs<SiSMessageGUIPortalLogoutData> args)
-    {
-      if (args.Data != null)
-      {
-        // A single logout request logs out all clients.
-        await portalController.LogoutAllClientsAsync();
-      }
-    }
-
     protected async void OnMessageQueueReceiveOrderData_ProcessCommand(object sender, SiCHandledEventArgs<SiSPortalComReceiveOrder> args)
     {
       switch (args.Data.m_eOrderRequest)
@@ -898,99 +784,6 @@ namespace SiCommonGUI.Managers
     #region portal "interaction" methods
 
     /// <summary>
-    /// Initializes the portalcontroller -> and therefore reinitializes client if it already existed
-    /// </summary>
-    /// <param name="data"></param>
-    /// <returns></returns>
-    private async Task<SiEPortalControlMessage> initPortalClientAsync(SiSMessageGUIPortalControlData data)
-    {
-      // This re-arms the order response in _portalController_SendOrderAsync, so the first order of
-      // each new client session reports its result to the core again.
-      isOrderSentToCore = false;
-      if (!isPortalControllerInitialized)
-      {
-        isPortalControllerInitialized = true;
-      }
-
-      SiCPortalEnvironmentData environmentData = new SiCPortalEnvironmentData();
-      SiCPortalDataConverter.Convert_EnvironmentToClient(environmentData);
-
-      // This is replaced on every create or recreate, so it always holds the control data of the
-      // most recent initialisation.
-      savedControlData = new SiCPortalControlData();
-      SiCPortalDataConverter.ConvertControlDataCerecToClient(data, savedControlData);
-
-      SiEPortalControlMessage controlResult;
-      switch (data.m_infoConfigGui.m_ePortalManagerSessionType)
-      {
-        // Portal settings and all session types that are not listed below host the client in the
-        // main portal view. Only a patient data chat session uses the chat view.
-        case SiEPortalManagerSessionType.SI_PORTAL_MANAGER_SESSION_TYPE_STANDALONE_PORTAL_SETTINGS:
-          {
-            controlResult = portalController.Initialize(savedControlData, environmentData, getMainPortalGuiControl());
-            break;
-          }
-        case SiEPortalManagerSessionType.SI_PORTAL_MANAGER_SESSION_TYPE_STANDALONE_PATIENTDATACHAT:
-          {
-            controlResult = portalController.Initialize(savedControlData, environmentData, getMainChatGuiControl());
-
-            // This toggles the chat: if the chat is currently visible it is hidden, otherwise it
-            // is shown. A recreate of a patient data chat session therefore flips the chat's
-            // visibility.
-            await _portalController_OnRequestVisibilityAsync(isPortalChatVisible ? SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_HIDDEN : SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_VISIBLE, SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_CHAT);
-
-            break;
-          }
-
-        default:
-          {
-            controlResult = portalController.Initialize(savedControlData, environmentData, getMainPortalGuiControl());
-            break;
-          }
-      }
-
-      // Only the two DLL results are mapped to a message. Any other non-success result throws
-      // ArgumentOutOfRangeException out of this method.
-      if (controlResult != SiEPortalControlMessage.SI_PORTAL_CONTROL_MESSAGE_SUCCEED)
-      {
-        string error;
-        switch (controlResult)
-        {
-          case SiEPortalControlMessage.SI_PORTAL_CONTROL_MESSAGE_DLL_EXISTING_OLD:
-            {
-              // The message names the expected client assembly path, built as the download folder,
-              // a backslash and the DLL file name.
-              error = SiCLanguageManager.TranslateString("IDS_ErrorDLL") + " " +
-                      savedControlData.m_infoConfigGui.m_sDownloadFolderAssembly + "\\" + "Evvovik.PortalClient.dll";
-              break;
-            }
-          case SiEPortalControlMessage.SI_PORTAL_CONTROL_MESSAGE_DLL_NOTFOUND:
-            {
-              error = SiCLanguageManager.TranslateString("IDS_ErrorDLLnotfound") + " " +
-                      savedControlData.m_infoConfigGui.m_sDownloadFolderAssembly + "\\" + "Evvovik.PortalClient.dll";
-              break;
-            }
-          default:
-            throw new ArgumentOutOfRangeException();
-        }
-
-        if (!string.IsNullOrEmpty(error))
-        {
-          var msg = new SiSMessageBoxData();
-          msg.sCaption = SiCLanguageManager.TranslateString("IDS_Attention");
-          msg.sText = error;
-          SiCMessageBoxWindow.Show(null, msg, IntPtr.Zero);
-          // FAILED is posted here, directly from the error path, before the message box result is
-          // returned.
-          sendPortalControlResponse(SiEPortalControlMessage.SI_PORTAL_CONTROL_MESSAGE_FAILED, data.sPortalClientId);
-          return controlResult;
-        }
-      }
-
-      return controlResult;
-    }
-
-    /// <summary>
     /// Updates portalControllers requested entrypoint configuration
     /// </summary> 
     /// <param name="data"></param>
@@ -1027,177 +820,6 @@ namespace SiCommonGUI.Managers
       return SiEPortalControlMessage.SI_PORTAL_CONTROL_MESSAGE_DLL_REMOVED;
     }
 
-    void _portalController_OnStepMenuAction(SiCPortalStepMenuItem item)
-    {
-      SiEMenuItemFunction function = SiCPortalDataConverter.ConvertStepmenuClientToCerec(item.Type);
-
-      switch (item.DoAction)
-      {
-        case SiEPortalStepMenuItemAction.SI_PORTAL_STEP_MENU_ITEM_ACTION_ADD:
-          {
-            // The proxy step menu is added lazily on the first item, and the Contains check
-            // prevents a duplicate registration.
-            if (!SiCStepMenuManager.Instance.StepMenus.Contains(stepMenuProxy))
-            {
-              SiCStepMenuManager.Instance.StepMenus.Add(stepMenuProxy);
-            }
-
-            // The same function can be added more than once, because items are not checked for
-            // duplicates. GetItem in the edit path then resolves to whichever entry it returns.
-            var stepMenuItem = new SiCStepMenuItemProxy<SiEMenuItemFunction>(SiCPortalDataConverter.ConvertStepmenuClientToCerec(item.Type));
-            SiCPortalStepMenuCommand command = new SiCPortalStepMenuCommand();
-            command.Type = item.Type;
-            command.IsSelectable = item.IsSelectable;
-            command.ExecuteAsyncCommand += scom_ExecuteCommandAsync;
-
-            // Text takes precedence over Data. An empty or null Text shows Data instead, and Data
-            // may itself be null.
-            stepMenuItem.Data = string.IsNullOrEmpty(item.Text) ? item.Data : item.Text;
-            stepMenuItem.ConfirmCancelText = item.CancelText;
-            stepMenuItem.ConfirmOkText = item.OkText;
-            stepMenuItem.ImageOrBrush = item.ImageBrush;
-            stepMenuItem.Group = item.Group;
-
-            // The nullable flags are applied only when the portal supplies them. Otherwise the new
-            // item keeps its model defaults. The edit path uses the same rule so that partial
-            // updates leave other flags untouched.
-            if (item.IsStatebarVisible.HasValue)
-              stepMenuItem.IsStatebarVisible = item.IsStatebarVisible.Value;
-            if (item.IsEnabled.HasValue)
-              stepMenuItem.IsEnabled = item.IsEnabled.Value;
-            if (item.IsOptional.HasValue)
-              stepMenuItem.IsOptional = item.IsOptional.Value;
-            if (item.IsSelected.HasValue)
-              stepMenuItem.IsSelected = item.IsSelected.Value;
-            if (item.IsDone.HasValue)
-              stepMenuItem.IsDone = item.IsDone.Value;
-            if (item.IsVisible.HasValue)
-              stepMenuItem.IsVisible = item.IsVisible.Value;
-            if (item.IsConfirmVisible.HasValue)
-              stepMenuItem.IsConfirmVisible = item.IsConfirmVisible.Value;
-            if (item.IsConfirmOkEnabled.HasValue)
-              stepMenuItem.IsConfirmOkEnabled = item.IsConfirmOkEnabled.Value;
-            if (item.IsConfirmCancelEnabled.HasValue)
-              stepMenuItem.IsConfirmCancelEnabled = item.IsConfirmCancelEnabled.Value;
-
-            // Ok and cancel commands route through the same handler as the main command, so they
-            // also forward their function back to the portal.
-            if (item.OkCommand.HasValue)
-            {
-              SiCPortalStepMenuCommand okCommand = new SiCPortalStepMenuCommand();
-              okCommand.Type = item.OkCommand.Value;
-              okCommand.ExecuteAsyncCommand += scom_ExecuteCommandAsync;
-              stepMenuItem.OkCommand = okCommand;
-            }
-
-            if (item.CancelCommand.HasValue)
-            {
-              SiCPortalStepMenuCommand cancelCommand = new SiCPortalStepMenuCommand();
-              cancelCommand.Type = item.CancelCommand.Value;
-              cancelCommand.ExecuteAsyncCommand += scom_ExecuteCommandAsync;
-              stepMenuItem.CancelCommand = cancelCommand;
-            }
-
-            //finally set the selected command
-            stepMenuItem.SelectedCommand = command;
-
-            stepMenuProxy.Items.Add(stepMenuItem);
-
-            //register the option for the contextbar
-            if (SiCContextBarManager.IsContextBarFunction(stepMenuItem.MenuItemFunction))
-              SiCContextBarManager.Instance.RegisterOption(stepMenuItem.MenuItemFunction, stepMenuItem.SelectedCommand);
-
-            break;
-          }
-        case SiEPortalStepMenuItemAction.SI_PORTAL_STEP_MENU_ITEM_ACTION_EDIT:
-          {
-            // An edit for a function that has no item in the menu is ignored.
-            var stepItem = stepMenuProxy.GetItem(function);
-            if (stepItem != null)
-            {
-              if (item.IsStatebarVisible.HasValue)
-                stepItem.IsStatebarVisible = item.IsStatebarVisible.Value;
-              if (item.IsEnabled.HasValue)
-                stepItem.IsEnabled = item.IsEnabled.Value;
-              if (item.IsOptional.HasValue)
-                stepItem.IsOptional = item.IsOptional.Value;
-              if (item.IsSelected.HasValue)
-                stepItem.IsSelected = item.IsSelected.Value;
-              if (item.IsDone.HasValue)
-                stepItem.IsDone = item.IsDone.Value;
-              if (item.IsVisible.HasValue)
-                stepItem.IsVisible = item.IsVisible.Value;
-              if (item.IsConfirmVisible.HasValue)
-                stepItem.IsConfirmVisible = item.IsConfirmVisible.Value;
-              if (item.IsConfirmOkEnabled.HasValue)
-                stepItem.IsConfirmOkEnabled = item.IsConfirmOkEnabled.Value;
-              if (item.IsConfirmCancelEnabled.HasValue)
-                stepItem.IsConfirmCancelEnabled = item.IsConfirmCancelEnabled.Value;
-
-              // Text takes precedence over Data. A null result keeps the item's current Data, so
-              // an edit cannot clear it.
-              object data = string.IsNullOrEmpty(item.Text) ? item.Data : item.Text;
-              if (data != null)
-                stepItem.Data = data;
-
-              //set enddesign numdata
-              if (item.Data != null && item.Data is double)
-                stepItem.NumData = (double)item.Data;
-
-              if (item.OkCommand.HasValue)
-              {
-                SiCPortalStepMenuCommand okCommand = new SiCPortalStepMenuCommand();
-                okCommand.Type = item.OkCommand.Value;
-                // Here, unlike in the add path, the ok and cancel commands carry the selectability
-                // of the item.
-                okCommand.IsSelectable = item.IsSelectable;
-                okCommand.ExecuteAsyncCommand += scom_ExecuteCommandAsync;
-                stepItem.OkCommand = okCommand;
-              }
-
-              if (item.CancelCommand.HasValue)
-              {
-                SiCPortalStepMenuCommand cancelCommand = new SiCPortalStepMenuCommand();
-                cancelCommand.Type = item.CancelCommand.Value;
-                cancelCommand.IsSelectable = item.IsSelectable;
-                cancelCommand.ExecuteAsyncCommand += scom_ExecuteCommandAsync;
-                stepItem.CancelCommand = cancelCommand;
-              }
-
-              // The context bar option follows IsEnabled after each edit: an enabled item
-              // registers its selected command and a disabled one unregisters it.
-              if (SiCContextBarManager.IsContextBarFunction(stepItem.MenuItemFunction))
-              {
-                if (stepItem.IsEnabled)
-                  SiCContextBarManager.Instance.RegisterOption(stepItem.MenuItemFunction, stepItem.SelectedCommand);
-                else
-                  SiCContextBarManager.Instance.UnregisterOption(stepItem.MenuItemFunction, stepItem.SelectedCommand);
-              }
-            }
-            break;
-          }
-        case SiEPortalStepMenuItemAction.SI_PORTAL_STEP_MENU_ITEM_ACTION_CLEAR:
-          {
-            // Context bar options are unregistered before the items are cleared, because
-            // afterwards the commands to unregister can no longer be found.
-            foreach (var i in stepMenuProxy.Items)
-            {
-              if (SiCContextBarManager.IsContextBarFunction(i.MenuItemFunction))
-                SiCContextBarManager.Instance.UnregisterOption(i.MenuItemFunction, i.SelectedCommand);
-            }
-            stepMenuProxy.Items.Clear();
-
-            // treated as optional - can be removed again
-            if (SiCStepMenuManager.Instance.StepMenus.Contains(stepMenuProxy))
-              SiCStepMenuManager.Instance.StepMenus.Remove(stepMenuProxy);
-
-            break;
-          }
-        default:
-          break;
-      }
-    }
-
     private async Task scom_ExecuteCommandAsync(SiEPortalStepMenuItemFunction obj, bool? isSelectable)
     {
       SiEMenuItemFunction function = SiCPortalDataConverter.ConvertStepmenuClientToCerec(obj);
@@ -1227,29 +849,6 @@ namespace SiCommonGUI.Managers
 
       //send the action back to the portal
       await portalController.DoClientStepMenuItemFunctionAsync(obj);
-    }
-
-    private async Task _portalController_SendOrderAsync(SiSPortalComOrder order, String portalClientId)
-    {
-      if (order != null)
-      {
-        SiCPortalOrder portalOrder = new SiCPortalOrder();
-        SiCPortalDataConverter.ConvertOrderCerecToClient(order, portalOrder);
-
-        // Only the first order after each client initialisation has its result posted back to the
-        // core. Later orders are still passed to the portal, but their responses are dropped.
-        // initPortalClientAsync resets the flag to false on every create or recreate.
-        if (!isOrderSentToCore)
-        {
-          var response = await portalController.CreateOrderAsync(portalOrder);
-          sendPortalOrderResponse(response, portalClientId);
-          isOrderSentToCore = true;
-        }
-        else
-        {
-          await portalController.CreateOrderAsync(portalOrder);
-        }
-      }
     }
 
     private void _portalController_SendReceiveOrder(SiSPortalComReceiveOrder receiveOrder, String portalClientId)
@@ -1459,16 +1058,6 @@ namespace SiCommonGUI.Managers
     #endregion
 
     #region Methoden
-
-    private void createPortalController()
-    {
-      // The product name and version are handed to the controller when it is created.
-      SiSProductInfo info = SiCApplicationInformationManager.Instance.ProductInfo;
-      SiCPortalControlData.SiSPortalComProductInfo productInfo = new SiCPortalControlData.SiSPortalComProductInfo();
-      productInfo.m_sProduct = info.sName;
-      productInfo.m_sVersion = info.sVersion;
-      portalController = new SiCPortalController(productInfo);
-    }
 
     private System.Windows.Controls.Grid getMainChatGuiControl()
     {
