@@ -25,7 +25,7 @@ namespace SiCommonGUI.Controls.StepMenu
     /// Manage steps/menus.
     /// </summary>
     [SiCLuaAutoRegister("cadcam.gui.stepmenu")]
-    public class SiCStepMenuManager : SiCControlManagerBase<SiCMenuKey, SiSMessageGUIMenuData, SiSMessageWFAMenuSelectedData>
+    public partial class SiCStepMenuManager : SiCControlManagerBase<SiCMenuKey, SiSMessageGUIMenuData, SiSMessageWFAMenuSelectedData>
     {
         private readonly ObservableCollection<SiCStepMenuModel> _stepMenus = new ObservableCollection<SiCStepMenuModel>();
         private readonly SiCStepMenuContextGroup _contextGroup;
@@ -352,48 +352,6 @@ namespace SiCommonGUI.Controls.StepMenu
             return true;
         }
 
-        private SiCStepMenuModel FindStepMenu(SiCMenuKey key, SiEGuiKeyFilter filter)
-        {
-            if (key == null)
-            {
-                throw new ArgumentNullException("key");
-            }
-            if (_stepMenus == null)
-            {
-                return null;
-            }
-
-            foreach (SiCStepMenuModel proxy in _stepMenus)
-            {
-                if (key.MatchByFilter(proxy.GetStepMenuKey(), filter))
-                {
-                    return proxy;
-                }
-            }
-
-            return null;
-        }
-
-        private void MoveWaitIndicatorToMainWindow(ref SiSMessageGUIMenuData data)
-        {
-            // ContainsItem returns an index, where a negative value means absent.
-            if (data.ContainsItem(SiEMenuItemFunction.eMIF_WaitIndicator) >= 0)
-            {
-                if (Application.Current?.MainWindow != null)
-                {
-                    SiCCommonMainWindow window = Application.Current.MainWindow as SiCCommonMainWindow;
-                    SiSMenuItem item = data.GetMenuItem(SiEMenuItemFunction.eMIF_WaitIndicator);
-                    if (window != null && item != null)
-                    {
-                        window.HasWorkIndicator = SiCWorkIndicator.Instance.HasOpenTasks;
-                        // The wait-indicator item is taken out of the message, so it never becomes
-                        // a step. The main window shows the indicator instead.
-                        data.items.Remove(item);
-                    }
-                }
-            }
-        }
-
         /// <summary>
         /// Unregisters every command of the menu and resets the transient confirmation flags before
         /// the items are dropped.
@@ -554,129 +512,6 @@ namespace SiCommonGUI.Controls.StepMenu
             return GetCurrentStepMenu()?.Items.Contains(itemProxy) ?? false;
         }
 
-        private void UpdateItems(SiCStepMenuModel proxy, SiSMessageGUIMenuData data, SiCStepMenuExtendedData exData)
-        {
-            Func<SiCStepMenuItemProxy<SiEMenuItemFunction>, SiEMenuItemCommand, ICommand> createCommand =
-                (exData != null && exData.CreateCommand != null) ? exData.CreateCommand : _defaultCreateCommand;
-            foreach (SiSMenuItem item in data.items)
-            {
-                // The same skip rule is applied in UpdateContextBarOptions, so items that are
-                // never merged are also never registered.
-                if (ShouldAbortItemProxyUpdate(item))
-                {
-                    continue;
-                }
-
-                SiCStepMenuItemProxy<SiEMenuItemFunction> itemProxy = proxy.GetItem(item.eMenuItemFunction);
-                switch (item.eMsgAction)
-                {
-                    case SiEMessageAction.eMA_Remove:
-                        // Remove never drops an eMIF_ConfigDeviceSetup item. That case is logged
-                        // like a missing item.
-                        if (itemProxy != null && itemProxy.MenuItemFunction != SiEMenuItemFunction.eMIF_ConfigDeviceSetup)
-                        {
-                            SiCContextBarManager.Instance.UnregisterOption(itemProxy.MenuItemFunction, itemProxy.SelectedCommand);
-
-                            UnregisterConditionalContextOptions(itemProxy);
-                            proxy.Items.Remove(itemProxy);
-                        }
-                        else if (SiCLogger.IsDevelopmentLoggingEnabled)
-                        {
-                            SiCDebugHelper.WarningWithSource("UpdateItems", this, "Item {0} in StepMenu '{1}' not found for Remove", item.eMenuItemFunction, proxy.GuiElementKey);
-                        }
-                        break;
-
-                    case SiEMessageAction.eMA_Add:
-                        // An existing item of the same function is unregistered and dropped before
-                        // its replacement is built, except for eMIF_ConfigDeviceSetup.
-                        if (itemProxy != null && itemProxy.MenuItemFunction != SiEMenuItemFunction.eMIF_ConfigDeviceSetup)
-                        {
-                            SiCContextBarManager.Instance.UnregisterOption(itemProxy.MenuItemFunction, itemProxy.SelectedCommand);
-                            UnregisterConditionalContextOptions(itemProxy);
-                            proxy.Items.Remove(itemProxy);
-                        }
-
-                        // The initial statebar state comes from configuration. The commands get
-                        // the new proxy before MergeItem fills it.
-                        itemProxy = new SiCStepMenuItemProxy<SiEMenuItemFunction>(item.eMenuItemFunction, item.eMenuItemLabel, SiCConfigurationManager.Instance.Configuration.StepMenuConfiguration.StatebarOnCreate);
-                        itemProxy.SelectedCommand = createCommand(itemProxy, SiEMenuItemCommand.eMenuItemCommand_Selected);
-                        itemProxy.OkCommand = createCommand(itemProxy, SiEMenuItemCommand.eMenuItemCommand_ConfirmationOk);
-                        itemProxy.CancelCommand = createCommand(itemProxy, SiEMenuItemCommand.eMenuItemCommand_ConfirmationCancel);
-                        MergeItem(itemProxy, item);
-                        proxy.Items.Add(itemProxy);
-                        break;
-
-                    case SiEMessageAction.eMA_Set:
-                        if (itemProxy != null)
-                        {
-                            MergeItem(itemProxy, item);
-                            // Hiding the confirmation withdraws its Ok and Cancel options here.
-                            // Registering them again is left to UpdateContextBarOptions.
-                            if (!itemProxy.IsConfirmVisible)
-                            {
-                                UnregisterConditionalContextOptions(itemProxy);
-                            }
-                        }
-                        else if (SiCLogger.IsDevelopmentLoggingEnabled)
-                        {
-                            SiCDebugHelper.ErrorWithSource("UpdateItems", this, "Item {0} in StepMenu '{1}' not found for Update", item.eMenuItemFunction, proxy.GuiElementKey);
-                        }
-                        break;
-                }
-
-                if (itemProxy != null && SiCThemeSettings.CurrentControlStyle == EControlStyle.EOTouch)
-                {
-                    if (item.eMsgAction == SiEMessageAction.eMA_Add ||
-                        item.eMsgAction == SiEMessageAction.eMA_Set)
-                    {
-                        // While the area-calculation flyout is shown on EOTouch, every added or
-                        // updated item is hidden. Only eMIF_AcquireComplete feeds its text and
-                        // progress into the flyout.
-                        if (SiCAcqAreaCalculationFlyoutManager.Instance.ShowFlyout == true)
-                        {
-                            if (itemProxy.MenuItemFunction == SiEMenuItemFunction.eMIF_AcquireComplete)
-                            {
-                                if (item.sExtraData != null &&
-                                    SiSStringTemplates.IsIgnore(itemProxy.ExtraData) == false)
-                                {
-                                    SiCAcqAreaCalculationFlyoutManager.Instance.FlyoutText = itemProxy.ExtraData;
-                                }
-                                // NaN marks "no numeric value".
-                                if (!double.IsNaN(itemProxy.NumData))
-                                {
-                                    SiCAcqAreaCalculationFlyoutManager.Instance.FlyoutProgress = itemProxy.NumData;
-                                }
-                            }
-                            itemProxy.IsVisible = false;
-                        }
-                    }
-                }
-            }
-
-            UpdateIsNarrowState(proxy);
-
-            if (SiCConfigurationManager.Instance.Configuration.StepMenuConfiguration.ShowConfigCloseTextLabelWhenNoOtherStepIsVisible)
-            {
-                SiCStepMenuItemProxy<SiEMenuItemFunction> closeConfigItem = proxy.GetItem(SiEMenuItemFunction.eMIF_ConfigClose);
-                if (closeConfigItem != null)
-                {
-                    // Back steps are recognised by the enum name prefix, so renaming them changes
-                    // this count. Example: Close plus one Back step visible gives a count of 1, so
-                    // the text is shown. Close plus one other step gives 2, so the text is
-                    // collapsed.
-                    var visibleStepsWithoutBack = proxy.Items.Where(item => item.IsVisible && !item.MenuItemFunction.ToString().StartsWith("eMIF_ConfigBack"));
-                    if (visibleStepsWithoutBack.Count() <= 1)
-                    {
-                        closeConfigItem.IsTextCollapsed = false;
-                    }
-                    else
-                    {
-                        closeConfigItem.IsTextCollapsed = true;
-                    }
-                }
-            }
-        }
-
         private static bool ShouldAbortItemProxyUpdate(SiSMenuItem item)
         {
             return item.eMsgAction == SiEMessageAction.eMA_NotSpecified
@@ -753,82 +588,6 @@ namespace SiCommonGUI.Controls.StepMenu
             // Only eMIF_CalibrationSampleOk uses the sample-Ok slot. Every other item confirms
             // through eMIF_ConfirmationOk.
             return menuItem == SiEMenuItemFunction.eMIF_CalibrationSampleOk ? SiEMenuItemFunction.eMIF_SampleOk : SiEMenuItemFunction.eMIF_ConfirmationOk;
-        }
-
-        private void UpdateIsNarrowState(SiCStepMenuModel proxy)
-        {
-            if (SiCConfigurationManager.Instance.Configuration.StepMenuConfiguration.AllowNarrowStates)
-            {
-                var items = proxy.Items.Where(item => item.IsVisible);
-                if (proxy != null && items.Count() > 10)
-                {
-                    foreach (var item in proxy.Items)
-                    {
-                        item.IsNarrow = true;
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// Maps a combined button function to its positive and negative options. For example,
-        /// eMIF_ConfigBackgroundMeasureDone gives eMIF_ConfigAccept and eMIF_ConfirmationCancel.
-        /// Anything else gives eMIF_AllZero twice and returns false.
-        /// </summary>
-        private bool SplitCombinedOptions(SiEMenuItemFunction menuFunction, out SiEMenuItemFunction positive, out SiEMenuItemFunction negative)
-        {
-            if (menuFunction == SiEMenuItemFunction.eMIF_ConfirmationOkCancel)
-            {
-                positive = SiEMenuItemFunction.eMIF_ConfirmationOk;
-                negative = SiEMenuItemFunction.eMIF_ConfirmationCancel;
-                return true;
-            }
-
-            if (menuFunction == SiEMenuItemFunction.eMIF_SampleOkSampleCancel)
-            {
-                positive = SiEMenuItemFunction.eMIF_SampleOk;
-                negative = SiEMenuItemFunction.eMIF_SampleCancel;
-                return true;
-            }
-
-            if (menuFunction == SiEMenuItemFunction.eMIF_ConfigAcceptDone)
-            {
-                positive = SiEMenuItemFunction.eMIF_ConfigAccept;
-                negative = SiEMenuItemFunction.eMIF_ConfigDone;
-                return true;
-            }
-
-            if (menuFunction == SiEMenuItemFunction.eMIF_ConfigApplyDone)
-            {
-                positive = SiEMenuItemFunction.eMIF_ConfigApply;
-                negative = SiEMenuItemFunction.eMIF_ConfigDone;
-                return true;
-            }
-
-            if (menuFunction == SiEMenuItemFunction.eMIF_ConfigHelpDone)
-            {
-                positive = SiEMenuItemFunction.eMIF_ConfigHelp;
-                negative = SiEMenuItemFunction.eMIF_ConfigDone;
-                return true;
-            }
-
-            if (menuFunction == SiEMenuItemFunction.eMIF_ConfigBackgroundMeasureDone)
-            {
-                positive = SiEMenuItemFunction.eMIF_ConfigAccept;
-                negative = SiEMenuItemFunction.eMIF_ConfirmationCancel;
-                return true;
-            }
-
-            positive = SiEMenuItemFunction.eMIF_AllZero;
-            negative = SiEMenuItemFunction.eMIF_AllZero;
-            return false;
-        }
-
-        private void UnregisterConditionalContextOptions(SiCStepMenuItemProxy<SiEMenuItemFunction> itemProxy)
-        {
-            var isCombinedConfirmationItem = SplitCombinedOptions(itemProxy.MenuItemFunction, out var positive, out var negative);
-            SiCContextBarManager.Instance.UnregisterOption(isCombinedConfirmationItem ? positive : GetDefaultConfirmationItemType(itemProxy.MenuItemFunction), itemProxy.OkCommand);
-            SiCContextBarManager.Instance.UnregisterOption(isCombinedConfirmationItem ? negative : SiEMenuItemFunction.eMIF_ConfirmationCancel, itemProxy.CancelCommand);
         }
 
         private bool UseAcquireObjectListFieldPositionOffset()
@@ -1294,18 +1053,6 @@ namespace SiCommonGUI.Controls.StepMenu
             }
         }
         
-        [SiCLuaFunction("SetLoggingOptions", "usage: SetLoggingOptions(\"None|Message|Items\", \"FilterKey\") : Setzt Optionen fÃ¼r das Logging der Message-Daten")]
-        public static void LuaSetLoggingOptions(Object sender, SiCAPILuaEventArgs args)
-        {
-            Instance.LuaSetLoggingOptionsInternal(sender, args);
-        }
-
-        [SiCLuaFunction("CloseAll", "usage: CloseAll() : Schliesst/lÃ¶scht alle StepMenÃ¼s")]
-        public static void LuaCloseAll(Object sender, SiCAPILuaEventArgs args)
-        {
-            Instance.StepMenus.Clear();
-        }
-
         [SiCLuaFunction("VisibleAll", "usage: VisibleAll({true|false}) : Schalte alle StepMenÃ¼s sichtbar / unsichtbar")]
         public static void LuaCollapsedAll(Object sender, SiCAPILuaEventArgs args)
         {
@@ -1332,38 +1079,6 @@ namespace SiCommonGUI.Controls.StepMenu
                 if (isVisible != null)
                     proxy.IsVisible = (bool)isVisible;
             }
-        }
-
-        [SiCLuaFunction("PrintModel", "usage: PrintModel([Property1 [, Property2, ...]]) : Gibt alle vorhandenen StepMenu-Models (-Proxies) aus")]
-        public static void LuaPrintModel(Object sender, SiCAPILuaEventArgs args)
-        {
-            string[] properties = null;
-            int count = args.Parameters.Count;
-            // Every parameter must be a string. The first one that is not aborts with a Lua error.
-            if (args.Parameters.Count > 0)
-            {
-                properties = new string[count];
-                for (int i = 0; i < count; i++)
-                {
-                    if (args.Parameters[i] is string)
-                    {
-                        properties[i] = (string)args.Parameters[i];
-                    }
-                    else
-                    {
-                        throw new SiCLuaException(string.Format("Parameter {0} is not a string", i));
-                    }
-                }
-            }
-            int cntr = 0;
-            StringBuilder sb = new StringBuilder();
-            foreach (SiCStepMenuModel proxy in Instance.StepMenus)
-            {
-                string modelStr = SiCMessageMemberFormat.MemberToString(proxy, false);
-                sb.AppendLine(string.Format("[{0}] {1}:", cntr++, proxy.GuiElementKey));
-                sb.Append(string.Format(" - {0}", modelStr));
-            }
-            args.Results.Add(sb.ToString());
         }
 
         protected override SiCMenuKey ParseKey(string keyStr)
