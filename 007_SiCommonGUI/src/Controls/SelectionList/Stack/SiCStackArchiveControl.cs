@@ -9,10 +9,9 @@ using System.Collections;
 namespace SiCommonGUI.Controls.SelectionList.Stack
 {
     /// <summary>
-    /// The item methods of the selection-list interfaces are no-ops here. The content is held by
-    /// the SiCStackArchive model singletons.
+    /// The content is held by the SiCStackArchive model singletons.
     /// </summary>
-    public class SiCStackArchiveControl : Control, SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>
+    public partial class SiCStackArchiveControl : Control, SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>
     {
         #region Private attributes
         SiESelectionListType _selectionListType;
@@ -31,38 +30,12 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 _selectionListType = value;
             }
         }
-        public SiCSelectionListKey GuiElementKey
-        {
-            get
-            {
-                return _selectionListKey;
-            }
-            set
-            {
-                _selectionListKey = value;
-            }
-        }
-        public bool IsVisible
-        {
-            get
-            {
-                return _isVisible;
-            }
-            set
-            {
-                _isVisible = value;
-            }
-        }
         public Type ContainerType
         {
             get { return null; }
         }
 
         #endregion
-        static SiCStackArchiveControl()
-        {
-            FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCStackArchiveControl), new FrameworkPropertyMetadata(typeof(SiCStackArchiveControl)));
-        }
         public SiCStackArchiveControl()
             :base()
         {
@@ -140,47 +113,9 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         }
         #endregion
         #region SiISelectionList
-        public void AddRange(IList list)
-        {
-
-        }
-        public void AddItem(SiSListItemInfoBase info)
-        {
-
-        }
-        public bool UpdateItem(SiSListItemInfoBase info)
-        {
-            return false;
-        }
-        public bool RemoveItem(SiSListItemInfoBase info)
-        {
-            return false;
-        }
-        public void ClearItems()
-        {
-
-        }
         public bool ShowOnCrystalLayer()
         {
             return true;
-        }
-        public object GetSelectedItem()
-        {
-            return null;
-        }
-        public void SetListVisibility()
-        {
-        }
-
-        /// <summary>
-        /// This explicit interface setter forwards to UIElement.IsEnabled.
-        /// </summary>
-        bool FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>.IsEnabled
-        {
-            set
-            {
-                IsEnabled = value;
-            }
         }
 
         #endregion SiISelectionList

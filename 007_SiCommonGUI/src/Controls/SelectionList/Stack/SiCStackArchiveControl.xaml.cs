@@ -47,22 +47,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// One list control in front of two singleton models, archived jobs and archived orders. Every
     /// list operation is routed to a model by the runtime type of the item.
     /// </summary>
-    public class SiCStackArchiveControl : Control, SiISelectionList, SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, SiIMonolithicList
+    public partial class SiCStackArchiveControl : Control, SiISelectionList, SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, SiIMonolithicList
     {
-        private SiESelectionListType _selectionListType;
-        
-        public SiESelectionListType SelectionListType
-        {
-            get
-            {
-                return this._selectionListType;
-            }
-            set
-            {
-                this._selectionListType = value;
-            }
-        }
-
         /// <summary>
         /// Reads only the job model but writes both. The two keys match only as long as they are
         /// set through this property.
@@ -108,8 +94,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 this.IsEnabled = value;
             }
         }
-
-        public Type ContainerType { get { return null; } }
 
         static SiCStackArchiveControl()
         {
@@ -178,11 +162,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             SiCStackArchiveJobModel.Instance.ClearItems();
             SiCStackArchiveOrderModel.Instance.ClearItems();
-        }
-
-        public bool ShowOnCrystalLayer()
-        {
-            return true;
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// <summary>
     /// Interaction logic for SiCStackJobControl
     /// </summary>
-    public class SiCStackJobControl : ItemsControl, SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, SiIMonolithicList
+    public partial class SiCStackJobControl : ItemsControl, SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, SiIMonolithicList
     {
         /// <summary>
         /// Points the default style key at this type, so WPF applies the theme style defined for

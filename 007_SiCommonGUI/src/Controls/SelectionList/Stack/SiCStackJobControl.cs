@@ -22,7 +22,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     [TemplatePart(Name = "PART_ItemsDataGrid", Type = typeof(SiCDataGrid))]
     [TemplatePart(Name = "PART_DateFilter", Type = typeof(SiCFilterDateControl))]
     [TemplatePart(Name = "PART_MaterialClassFilter", Type = typeof(SiCFilterListControl))]
-    public class SiCStackJobControl : System.Windows.Controls.Control
+    public partial class SiCStackJobControl
     {
         private const string TemplatePartDataGrid = "PART_ItemsDataGrid";
         private const string TemplatePartDateFilter = "PART_DateFilter";
@@ -168,11 +168,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         }
 
         #endregion
-
-        static SiCStackJobControl()
-        {
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCStackJobControl), new FrameworkPropertyMetadata(typeof(SiCStackJobControl)));
-        }
 
         public SiCStackJobControl()
         {

@@ -22,7 +22,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// Singleton view model behind every stack job list. The commands below are bound on the
     /// DataGrid class, so any DataGrid that raises them reports to this one instance.
     /// </summary>
-    public class SiCStackJobModel : SiCExtendedSelectionListViewModel<SiCStackJobInfoViewModel, SiSStackJobInfo>, SiIMonolithicList
+    public partial class SiCStackJobModel : SiCExtendedSelectionListViewModel<SiCStackJobInfoViewModel, SiSStackJobInfo>, SiIMonolithicList
     {
         private bool _sortedPropertyChanged;
 
@@ -32,10 +32,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         public static readonly DependencyProperty searchProperty = DependencyProperty.Register
               ("Search", typeof(bool), typeof(SiCStackJobModel));
         public bool Search { get => (bool)GetValue(searchProperty); set => SetValue(searchProperty, value); }
-
-        public static readonly DependencyProperty searchTextProperty = DependencyProperty.Register
-                ("SearchText", typeof(string), typeof(SiCStackJobModel));
-        public string SearchText { get => (string)GetValue(searchTextProperty); set => SetValue(searchTextProperty, value); }
 
         private List<JobThumbnail> previewThumbnailList = new List<JobThumbnail>();
         public List<JobThumbnail> PreviewThumbnailList
@@ -92,22 +88,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         }
 
         #endregion OptimizedHeight CheckBox Columns
-
-        /// <summary>
-        /// Private so that only the static _instance exists. Rows start sorted by ExportDate,
-        /// newest first.
-        /// </summary>
-        private SiCStackJobModel()
-        {
-            ItemsView.SortDescriptions.Add(new SortDescription("ExportDate", ListSortDirection.Descending));
-
-            messageQueuePatientSearch = new SiCCommandQueue<SiSMessageGUIMenuData>();
-            messageQueuePatientSearch.ProcessCommand += messageQueuePatientSearch_ProcessCommand;
-
-            // register for messages from data broker
-            RegisterMessages();
-        }
-
         #region Commands
 
         private void CanDoItemLeftClickedCommand(object sender, CanExecuteRoutedEventArgs e)
@@ -124,21 +104,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             e.CanExecute = true;
         }
-
-        private void CanDoSelectionChanged(object sender, CanExecuteRoutedEventArgs e)
-        {
-            e.CanExecute = true;
-        }
-
-        private void CanDoItemDeleteLeftClickedCommand(object sender, CanExecuteRoutedEventArgs e)
-        {
-            e.CanExecute = true;
-        }
-
-        private void CanDoItemArchiveLeftClickedCommand(object sender, CanExecuteRoutedEventArgs e)
-        {
-            e.CanExecute = true;
-        }
         private void CanDoOnSortingCommand(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = true;
@@ -151,13 +116,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             if (SelectedView.Count > 0)
                 e.CanExecute = true;
-        }
-
-        private void DoSelectionChanged(object sender, ExecutedRoutedEventArgs e)
-        {
-            SetSelectionView(sender);
-            SendSelectedElements(SiESelectionClickType.Single);
-            UpdateThumbnails();
         }
 
         /// <summary>
@@ -358,16 +316,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             }
         }
 
-        /// <summary>
-        /// The selection is rebuilt with deleteItem true, so disabled rows are included and marked
-        /// with the Delete action.
-        /// </summary>
-        private void DoItemDeleteLeftClickedCommand(object sender, ExecutedRoutedEventArgs e)
-        {
-            SetSelectionView(sender,true);
-            SetSelectedChange(e.Parameter as SiCStackJobInfoViewModel, SiESelectionClickType.None,true);
-        }
-
         #region private methodes
         private void DoOnSortingCommand(object sender, ExecutedRoutedEventArgs e)
         {
@@ -383,16 +331,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                         UpdateThumbnails();
                     }));
             }
-        }
-
-        /// <summary>
-        /// Rows are marked for deletion here too, but the message goes out with the Delete click
-        /// type. The item passed to SetSelectedChange is not flagged for deletion itself.
-        /// </summary>
-        private void DoItemArchiveLeftClickedCommand(object sender, ExecutedRoutedEventArgs e)
-        {
-            SetSelectionView(sender,true);
-            SetSelectedChange(e.Parameter as SiCStackJobInfoViewModel, SiESelectionClickType.Delete);
         }
         #endregion
 
@@ -410,14 +348,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         private static readonly RoutedUICommand itemRightClickedCommand = new RoutedUICommand(
             "ItemRightClicked", "ItemRightClickedCommand", typeof(SiCStackJobModel));
 
-        public static RoutedUICommand SelectionChangedCommand => selectionChangedCommand;
-        private static readonly RoutedUICommand selectionChangedCommand = new RoutedUICommand(
-        "stackJob", "SelectionChangedCommand", typeof(SiCStackJobModel));
-
-        public static RoutedUICommand ItemDeleteLeftClickedCommand => itemDeleteLeftClickedCommand;
-        private static readonly RoutedUICommand itemDeleteLeftClickedCommand = new RoutedUICommand(
-            "itemDeleteLeftClicked", "ItemDeleteLeftClickedCommand", typeof(SiCStackJobModel));
-
         public static RoutedUICommand OnSortingCommand => onSortingCommand;
         private static readonly RoutedUICommand onSortingCommand = new RoutedUICommand(
             "onSorting", "OnSortingCommand", typeof(SiCStackJobModel));
@@ -425,51 +355,11 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         public static RoutedUICommand DeselectionCommand => deselectionCommand;
         private static readonly RoutedUICommand deselectionCommand = new RoutedUICommand(
             "stackJob", "DeselectionCommand", typeof(SiCStackJobModel));
-
-        public static RoutedUICommand ItemArchiveLeftClickedCommand => itemArchiveLeftClickedCommand;
-        private static readonly RoutedUICommand itemArchiveLeftClickedCommand = new RoutedUICommand(
-        "itemArchiveLeftClicked", "ItemArchiveLeftClickedCommand", typeof(SiCStackJobModel));
         #endregion Properties
 
         #endregion Commands
 
         #region Singleton
-
-        /// <summary>
-        /// The static field initializer for _instance runs before this static constructor body, so
-        /// Instance is already built when its handlers are bound here. Class bindings apply to
-        /// every DataGrid in the process, not only the stack job grid.
-        /// </summary>
-        static SiCStackJobModel()
-        {
-            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(
-                ItemLeftClickedCommand, Instance.DoItemLeftClickedCommand, Instance.CanDoItemLeftClickedCommand));
-            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(
-                ItemLeftDoubleClickedCommand, Instance.DoItemLeftDoubleClickedCommand, Instance.CanDoItemLeftDoubleClickedCommand));
-            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(
-                ItemRightClickedCommand, Instance.DoItemRightClickedCommand, Instance.CanDoItemRightClickedCommand));
-            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(
-                SelectionChangedCommand, Instance.DoSelectionChanged, Instance.CanDoSelectionChanged));
-            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(
-                ItemDeleteLeftClickedCommand, Instance.DoItemDeleteLeftClickedCommand, Instance.CanDoItemDeleteLeftClickedCommand));
-            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(
-                OnSortingCommand, Instance.DoOnSortingCommand, Instance.CanDoOnSortingCommand));
-            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(
-               DeselectionCommand, Instance.DoDeselection, Instance.CanDeselection));
-            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(
-               ItemArchiveLeftClickedCommand, Instance.DoItemArchiveLeftClickedCommand, Instance.CanDoItemArchiveLeftClickedCommand));
-        }
-
-        private static readonly SiCStackJobModel _instance = new SiCStackJobModel();
-
-        public static SiCStackJobModel Instance
-        {
-            get
-            {
-                return _instance;
-            }
-        }
-
         #endregion
 
         #region Handling of message data

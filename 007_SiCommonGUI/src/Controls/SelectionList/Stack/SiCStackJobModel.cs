@@ -30,7 +30,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
   /// the local selection and the queues of server items that DoSelectionChanged sends. Its
   /// dependency properties and DispatcherTimers tie it to the UI thread.
   /// </summary>
-  public class SiCStackJobModel : SiCNotificationBase
+  public partial class SiCStackJobModel
   {
     #region Fields
     private SiCDeviceToResourceConverterExtension _deviceConverter = new SiCDeviceToResourceConverterExtension();

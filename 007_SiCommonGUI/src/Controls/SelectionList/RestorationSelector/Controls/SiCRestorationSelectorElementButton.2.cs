@@ -24,20 +24,14 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// A toggle button for one restoration element. SelectionState is derived from IsChecked,
     /// GroupedState and, when IsSelectionLevelActive is set, SelectionLevel.
     /// </summary>
-    public class SiCRestorationSelectorElementButton : SiCToggleButton, INotifyPropertyChanged
+    public partial class SiCRestorationSelectorElementButton : SiCToggleButton, INotifyPropertyChanged
     {
         #region Fields
-
-        private System.Windows.Window _parentWindow;
-
         #endregion
 
         #region PROPERTIES 
         
         #region Visualisation
-        public static readonly DependencyProperty VisualisationProperty =
-            DependencyProperty.Register("Visualisation", typeof(VisualisationStates), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(VisualisationStates.Restoration));
-
         /// <remarks>
         /// Bestimmt welche Konstruktionstätigkeit 
         /// </remarks>
@@ -55,9 +49,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region MillProgress
-        public static readonly DependencyProperty MillProgressProperty =
-            DependencyProperty.Register("MillProgress", typeof(double), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(MillProgressPropertyChanged, MillProgressCoerceValue));
-
         /// <remarks>
         /// Bestimmt den MillProgress 
         /// </remarks>
@@ -68,28 +59,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         {
             get { return (double)GetValue(MillProgressProperty); }
             set { SetValue(MillProgressProperty, value); }
-        }
-
-        private static void MillProgressPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
-        {
-            SiCRestorationSelectorElementButton element = sender as SiCRestorationSelectorElementButton;
-
-            if (element == null || args.NewValue == null)
-            {
-                return;
-            }
-
-            // Any positive value turns the progress display on. Zero, negative values and NaN turn
-            // it off, for example 0.25 gives on and 0 gives off. SetCurrentValue keeps a binding
-            // on MillProgressActive intact.
-            if ((double)args.NewValue > 0)
-            {
-                element.SetCurrentValue(MillProgressActiveProperty, true);
-            }
-            else
-            {
-                element.SetCurrentValue(MillProgressActiveProperty, false);
-            }
         }
 
         /// <summary>
@@ -120,9 +89,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region Notification
-        public static readonly DependencyProperty NotificationProperty =
-            DependencyProperty.Register("Notification", typeof(NotificationStates), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(NotificationStates.None));
-
         /// <remarks>
         /// Steuert den anzuzeigenden IFrame des Millings.
         /// </remarks>
@@ -220,25 +186,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region CanHaveSubItems
-        public static readonly DependencyProperty CanHaveSubItemsProperty =
-            DependencyProperty.Register("CanHaveSubItems", typeof(bool), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false));
-
-        /// <remarks>
-        /// Gibt an, ob es sich bei diesem Element um ein Parent-Element handelt, welches Child-Elemente beinhalten kann.
-        /// </remarks>
-        [Browsable(true)]
-        [Category("Evvovik")]
-        [Description("Gibt an, ob es sich bei diesem Element um ein Parent-Element handelt, welches Child-Elemente beinhalten kann.")]
-        public bool CanHaveSubItems
-        {
-            get { return (bool)GetValue(CanHaveSubItemsProperty); }
-            set { SetValue(CanHaveSubItemsProperty, value); }
-        }
         #endregion
 
         #region SelectionState
-        public static readonly DependencyProperty SelectionStateProperty =
-            DependencyProperty.Register("SelectionState", typeof(bool?), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false));
         /// <summary>
         /// Gets or sets a Value indicating whether the SelectionState is applied.
         /// </summary>
@@ -254,10 +204,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region SelectionLevel
-
-        public static readonly DependencyProperty SelectionLevelProperty =
-            DependencyProperty.Register("SelectionLevel", typeof(SiESelectionLevel), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(SiESelectionLevel.none, SelectionLevelPropertyChanged));
-
         /// <summary>
         /// With selection levels active and the button unchecked, the level decides: none gives
         /// false, any other level gives true. In every other case, including indeterminate,
@@ -286,29 +232,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
             }
         }
 
-        /// <summary>
-        /// SelectionLevel
-        /// </summary>
-        public SiESelectionLevel SelectionLevel
-        {
-            get { return (SiESelectionLevel)GetValue(SelectionLevelProperty); }
-            set { SetValue(SelectionLevelProperty, value); }
-        }
-
         #endregion
 
         #region RestorationElementId
-
-        public static readonly DependencyProperty RestorationElementIdProperty =
-            DependencyProperty.Register("RestorationElementId", typeof(string), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(string.Empty, RestorationElementIdPropertyChanged));
-
-
-        
-        private static void RestorationElementIdPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            SetDependencyKeys(d);
-        }
-
         /// <summary>
         /// Runs whenever RestorationElementId or AllowSetStepMenuPositionKey changes, and repeats
         /// the whole sequence each time. Keys and targets are only ever added here. Old keys for a
@@ -404,26 +330,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region Text
-        public static readonly DependencyProperty TextProperty =
-            DependencyProperty.Register("Text", typeof(string), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(string.Empty));
-
-        /// <summary>
-        /// the entry text
-        /// </summary>
-        public string Text
-        {
-            get { return (string)GetValue(TextProperty); }
-            set { SetValue(TextProperty, value); }
-        }
         #endregion
 
         #region ImageSource
-        /// <remarks>
-        /// ImageSource used in the Entry
-        /// </remarks>
-        public static readonly DependencyProperty ImageSourceProperty =
-            DependencyProperty.Register("ImageSource", typeof(ImageSource), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(null));
-
         /// <summary>
         /// Imagesource for the button
         /// </summary>
@@ -435,11 +344,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region ShowToolTip
-
-        public static readonly DependencyProperty ShowToolTipProperty =
-            DependencyProperty.Register("ShowToolTip", typeof(bool), typeof(SiCRestorationSelectorElementButton),
-                new FrameworkPropertyMetadata(null));
-
         /// <summary>
         /// Show the ToolTip or not
         /// </summary>
@@ -465,15 +369,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region SetStepMenuPositionKey
-
-        public static readonly DependencyProperty AllowSetStepMenuPositionKeyProperty =
-            DependencyProperty.Register("SetStepMenuPositionKey", typeof(bool), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false, SetStepMenuPositionKeyPropertyChanged));
-
-        private static void SetStepMenuPositionKeyPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            SetDependencyKeys(d);
-        }
-
         /// <remarks>
         /// Even if this is true, the key must have been created.
         /// </remarks>
@@ -486,9 +381,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region ShowFlyout
-        public static readonly DependencyProperty ShowFlyoutProperty =
-            DependencyProperty.Register("ShowFlyout", typeof(bool), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false));
-
         /// <remarks>
         /// Steuert ob das Flyout angezeigt werden soll.
         /// </remarks>
@@ -520,9 +412,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region MillProgressHeader
-        public static readonly DependencyProperty MillProgressHeaderProperty =
-            DependencyProperty.Register("MillProgressHeader", typeof(string), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(null));
-
         /// <remarks>
         /// Bestimmt den Header der angezeigt wird.
         /// </remarks>
@@ -537,9 +426,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region IsConnector
-        public static readonly DependencyProperty IsConnectorProperty =
-            DependencyProperty.Register("IsConnector", typeof(bool), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false));
-
         /// <remarks>
         /// Gibt an, ob es sich bei diesem Button um einen Connector handelt.
         /// </remarks>
@@ -554,9 +440,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region IsRestorationElement
-        public static readonly DependencyProperty IsRestorationElementProperty =
-            DependencyProperty.Register("IsRestorationElement", typeof(bool), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false));
-
         /// <remarks>
         /// Gibt an, ob es sich bei diesem Button um ein RestorationElement handelt.
         /// </remarks>
@@ -572,69 +455,16 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         #endregion
 
         #region private/protected functions
-        private SiCUserNotificationHelper userNotificationHelper = null;
-        public bool IsUnloaded { get; private set; }
-
         #endregion
 
 
         #region Events / Delegates
-
-        /// <summary>
-        /// Static, so every subscribed button stays referenced by the type itself. UnloadedHandler
-        /// must unsubscribe, or unloaded buttons stay reachable for the rest of the process.
-        /// </summary>
-        private static event EventHandler InstanceCreated;
-
         #endregion
 
         #region Constructor
-
-        public SiCRestorationSelectorElementButton()
-        {
-            this.IsVisibleChanged += IsVisibleChangedHandler;
-            this.Loaded += LoadedHandler;
-            this.Unloaded += UnloadedHandler;
-
-            // Raised before this instance subscribes in LoadedHandler, so only already loaded
-            // buttons react. Each one rechecks whether it needs to scroll into view now that a new
-            // button exists.
-            RaiseInstanceCreated();
-        }
-
-        /// <summary>
-        /// Removing before adding keeps this path from stacking a second handler. Removing a
-        /// handler that is not subscribed has no effect. Hidden buttons receive no notification
-        /// changes.
-        /// </summary>
-        private void IsVisibleChangedHandler(object sender, DependencyPropertyChangedEventArgs e)
-        {
-			// Nothing to do until SetDependencyKeys has attached a helper.
-			if (UserNotificationHelper != null)
-			{
-                if (IsVisible)
-                {
-                    UserNotificationHelper.NotificationChangedEvent -= this.OnNotificationChanged;
-                    UserNotificationHelper.NotificationChangedEvent += this.OnNotificationChanged;
-                }
-                else
-                {
-                    UserNotificationHelper.NotificationChangedEvent -= this.OnNotificationChanged;
-                }
-            }
-        }
-
         static SiCRestorationSelectorElementButton() 
         {
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(typeof(SiCRestorationSelectorElementButton)));
-        }
-
-        private void RaiseInstanceCreated()
-        {
-            if (InstanceCreated != null)
-            {
-                InstanceCreated(this, EventArgs.Empty);
-            }
         }
 
         /// <summary>
@@ -736,11 +566,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
             CheckForBringIntoView();
         }
 
-        void SiCRestorationSelectorElementButton_InstanceCreated(object sender, EventArgs e)
-        {
-            CheckForBringIntoView();
-        }
-
         #endregion
 
         /// <summary>
@@ -766,44 +591,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         }
 
         #region INotifyPropertyChanged Member
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected virtual void OnPropertyChanged(string propertyName)
-        {
-            PropertyChangedEventHandler handler = PropertyChanged;
-
-            if (handler != null)
-            {
-                handler(this, new PropertyChangedEventArgs(propertyName));
-            }
-        }
-
         #endregion
-        /// <summary>
-        /// With levels active, checking does not change SelectionState here, and a grouped button
-        /// is already true.
-        /// </summary>
-        protected override void OnChecked(RoutedEventArgs e)
-        {
-            base.OnChecked(e);
-
-            CheckForBringIntoView();
-
-            if (!IsSelectionLevelActive && this.GroupedState != GroupedStates.Grouped)
-            {
-                SelectionState = true;
-            }
-
-            // The OK option is left registered while mill progress is shown or while the step menu
-            // still needs that item.
-            if (this.Notification != NotificationStates.MillProgress
-                && !SiCStepMenuManager.Instance.StepMenuItemNeeded(SiEMenuItemFunction.RestorationElementUserNotificationOK))
-            {
-                SiCContextBarManager.Instance.UnregisterOption(SiEMenuItemFunction.RestorationElementUserNotificationOK, null);
-            }
-        }
-
         /// <summary>
         /// With levels active, only level none clears the state. Other levels keep whatever
         /// SelectionState already holds.

@@ -22,7 +22,7 @@ using System.Windows.Media;
 
 namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
 {
-  public class SiCRestorationSelectorElementButton : SiCToggleButton, INotifyPropertyChanged
+  public partial class SiCRestorationSelectorElementButton : SiCToggleButton, INotifyPropertyChanged
   {
     /// <summary>
     /// The theme is read once in the constructor, so later theme changes do not reach this field.
@@ -55,29 +55,11 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// </summary>
     public static readonly DependencyProperty VisualisationProperty = DependencyProperty.Register("Visualisation", typeof(VisualisationStates), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(VisualisationStates.Restoration));
 
-    /// <summary>
-    /// Visualisation
-    /// </summary>
-    public VisualisationStates Visualisation
-    {
-      get { return (VisualisationStates)GetValue(VisualisationProperty); }
-      set { SetValue(VisualisationProperty, value); }
-    }
-
     #endregion
 
     #region DP Mill-Progress
 
     public static readonly DependencyProperty MillProgressProperty = DependencyProperty.Register("MillProgress", typeof(double), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(MillProgressPropertyChanged, MillProgressCoerceValue));
-
-    [Browsable(true)]
-    [Category("Evvovik")]
-    [Description("MillProgress")]
-    public double MillProgress
-    {
-      get { return (double)GetValue(MillProgressProperty); }
-      set { SetValue(MillProgressProperty, value); }
-    }
 
     /// <summary>
     /// Any value above zero turns MillProgressActive on; zero or a negative value turns it off. For
@@ -103,27 +85,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     }
 
     /// <summary>
-    /// The value passes through unchanged; downstream, only whether it is above zero matters.
-    /// </summary>
-    private static object MillProgressCoerceValue(DependencyObject sender, object baseValue)
-    {
-      return baseValue;
-    }
-
-
-    public static readonly DependencyProperty MillProgressActiveProperty = DependencyProperty.Register("MillProgressActive", typeof(bool), typeof(SiCRestorationSelectorElementButton),
-      new FrameworkPropertyMetadata(false, MillProgressActivePropertyChanged));
-
-    [Browsable(true)]
-    [Category("Evvovik")]
-    [Description("ist die MillProgressanzeige aktiv")]
-    public bool MillProgressActive
-    {
-      get { return (bool)GetValue(MillProgressActiveProperty); }
-      set { SetValue(MillProgressActiveProperty, value); }
-    }
-
-    /// <summary>
     /// The value is forwarded only while a helper exists. SetDependencyKeys does not copy the
     /// current value into a helper it attaches later.
     /// </summary>
@@ -146,32 +107,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// Property für die Notification
     /// </summary>
     public static readonly DependencyProperty NotificationProperty = DependencyProperty.Register("Notification", typeof(NotificationStates), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(NotificationStates.None));
-
-    [Browsable(true)]
-    [Category("Evvovik")]
-    [Description("Notification")]
-    public NotificationStates Notification
-    {
-      get { return (NotificationStates)GetValue(NotificationProperty); }
-      set { SetValue(NotificationProperty, value); }
-    }
     #endregion
 
     #region DP ExpandOnSelection 
-
-    /// <summary>
-    /// Property für die ExpandOnSelection
-    /// </summary>
-    public static readonly DependencyProperty ExpandOnSelectionProperty = DependencyProperty.Register("ExpandOnSelection", typeof(bool), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false));
-
-    [Browsable(true)]
-    [Category("Evvovik")]
-    [Description("ExpandOnSelection")]
-    public bool ExpandOnSelection
-    {
-      get { return (bool)GetValue(ExpandOnSelectionProperty); }
-      set { SetValue(ExpandOnSelectionProperty, value); }
-    }
     #endregion
 
     #region DP CanHaveSubItems
@@ -202,12 +140,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// </summary>
     public static readonly DependencyProperty SelectionStateProperty = DependencyProperty.Register("SelectionState", typeof(bool?), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false));
 
-    public bool? SelectionState
-    {
-      get { return GetValue(SelectionStateProperty) as bool?; }
-      set { SetValue(SelectionStateProperty, value); }
-    }
-
     #endregion
 
     #region DP SelectionLevel 
@@ -216,27 +148,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// Property for binding single SelectionItem state
     /// </summary>
     public static readonly DependencyProperty SelectionLevelProperty = DependencyProperty.Register("SelectionLevel", typeof(SiESelectionLevel), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(SiESelectionLevel.RestorationElement, SelectionLevelPropertyChanged));
-
-
-    /// <summary>
-    /// Only an unchecked plain restoration element gets false. An indeterminate button has
-    /// IsChecked null, which is not false, so it gets true at every level.
-    /// </summary>
-    private static void SelectionLevelPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-    {
-      SiCRestorationSelectorElementButton aTmp = d as SiCRestorationSelectorElementButton;
-      if (aTmp != null)
-      {
-        if (aTmp.IsChecked == false && aTmp.SelectionLevel == SiESelectionLevel.RestorationElement)
-        {
-          aTmp.SelectionState = false;
-        }
-        else
-        {
-          aTmp.SelectionState = true;
-        }
-      }
-    }
 
     /// <summary>
     /// Wert wird gesetzt
@@ -269,83 +180,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
         obj.SetValue(IsSeparatorElementProperty, tmpSeparator);
       }
     }
-
-    /// <summary>
-    /// Called on every RestorationElementId change and every AllowSetStepMenuPositionKey change, so
-    /// it can run several times for one button. The user notification helper is attached only while
-    /// none is set and only when the model holds a comparable item with this id. Bridge member IDs
-    /// reach the helper only if it existed before this call, so the call that first attaches it
-    /// registers no bridge targets.
-    /// </summary>
-    private static void SetDependencyKeys(DependencyObject d)
-    {
-      // A direct cast; both callbacks that call this are registered on this type, so d is always
-      // this type or a subclass.
-      var selectorElementButton = (SiCRestorationSelectorElementButton)d;
-
-      if (selectorElementButton.AllowSetStepMenuPositionKey)
-      {
-        // The third argument is false for the button's own id and true for bridge member IDs.
-        SiCPositionAnchor.AddKey(selectorElementButton, new SiCStepMenuPositionKey(SiEMenuTarget.Restoration, SiEMenuTargetKind.Element, selectorElementButton.RestorationElementId), false);
-      }
-
-      // A null result means the element has no bridge, and the loop is skipped.
-      List<SiISelectionListItem> tmpBridgeItems = SiCRestorationSelectorController.Instance.RestorationElementsModel.GetBridgeItems(selectorElementButton.RestorationElementId);
-      if (tmpBridgeItems != null)
-      {
-        foreach (SiISelectionListItem tmpElement in tmpBridgeItems)
-        {
-          SiCRestorationElementSelectorInfoViewModel tmp = tmpElement as SiCRestorationElementSelectorInfoViewModel;
-          if (tmp != null)
-          {
-            if (selectorElementButton.AllowSetStepMenuPositionKey)
-            {
-              SiCPositionAnchor.AddKey(selectorElementButton, new SiCStepMenuPositionKey(SiEMenuTarget.Restoration, SiEMenuTargetKind.Element, tmp.RestorationElementID), true);
-            }
-
-            if (selectorElementButton.userNotificationHelper != null)
-            {
-              selectorElementButton.userNotificationHelper.AddTargetID(tmp.RestorationElementID);
-            }
-          }
-        }
-      }
-
-      if (selectorElementButton.userNotificationHelper == null)
-      {
-        var notExistsItem = SiCRestorationSelectorController.Instance.RestorationElementsModel.Items.OfType<SiCRestorationElementSelectorInfoComparableViewModel>().Any(model => (model.RestorationElementID == selectorElementButton.RestorationElementId));
-
-        if (notExistsItem)
-        {
-
-          var userNotificationHelper = SiCUserNotificationHelper.GetInstanceById(selectorElementButton.RestorationElementId, EUserNotificationTargetArea.RestorationSysActionSelector);
-          if (userNotificationHelper != null)
-          {
-            if (selectorElementButton.userNotificationHelper != null)
-            {
-              selectorElementButton.userNotificationHelper.NotificationChangedEvent -= selectorElementButton.OnNotificationChanged;
-            }
-
-            selectorElementButton.userNotificationHelper = userNotificationHelper;
-            userNotificationHelper.NotificationChangedEvent += selectorElementButton.OnNotificationChanged;
-            // Registered only here; UnloadedHandler removes it.
-            userNotificationHelper.AddBeforeSubSystemSwitchDelegate(selectorElementButton.DoCallBeforeSubSystemSwitch);
-            // Bindings on UserNotificationHelper re-read it, since it is a plain property and not
-            // a dependency property.
-            selectorElementButton.OnPropertyChanged("UserNotificationHelper");
-          }
-        }
-      }
-    }
-
-    /// <summary>
-    /// Wert wird gesetzt
-    /// </summary>
-    public string RestorationElementId
-    {
-      get { return (string)GetValue(RestorationElementIdProperty); }
-      set { SetValue(RestorationElementIdProperty, value); }
-    }
     #endregion
 
     #region DP Text
@@ -373,16 +207,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// </summary>
     public static readonly DependencyProperty ImageSourceProperty = DependencyProperty.Register("ImageSource", typeof(ImageSource), typeof(SiCRestorationSelectorElementButton),
       new FrameworkPropertyMetadata(null));
-
-
-    /// <summary>
-    /// Wert wird gesetzt
-    /// </summary>
-    public ImageSource ImageSource
-    {
-      get { return (ImageSource)GetValue(ImageSourceProperty); }
-      set { SetValue(ImageSourceProperty, value); }
-    }
     #endregion
 
     #region DP ShowToolTip
@@ -392,29 +216,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// </summary>
     public static readonly DependencyProperty ShowToolTipProperty = DependencyProperty.Register("ShowToolTip", typeof(bool), typeof(SiCRestorationSelectorElementButton),
       new FrameworkPropertyMetadata(null));
-
-
-    /// <summary>
-    /// Wert wird gesetzt
-    /// </summary>
-    public bool ShowToolTip
-    {
-      get { return (bool)GetValue(ShowToolTipProperty); }
-      set { SetValue(ShowToolTipProperty, value); }
-    }
     #endregion
 
     #region DP UserNotificationHelper
-
-
-    /// <summary>
-    /// Changes are announced through PropertyChanged, not through a dependency property.
-    /// </summary>
-    public SiCUserNotificationHelper UserNotificationHelper
-    {
-      get { return this.userNotificationHelper; }
-    }
-
     #endregion
 
 
@@ -434,12 +238,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
       SetDependencyKeys(d);
     }
 
-    public bool AllowSetStepMenuPositionKey
-    {
-      get { return (bool)GetValue(AllowSetStepMenuPositionKeyProperty); }
-      set { SetValue(AllowSetStepMenuPositionKeyProperty, value); }
-    }
-
     #endregion
 
     #region DP ShowFlyout
@@ -447,60 +245,18 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
 
     public static readonly DependencyProperty ShowFlyoutProperty = DependencyProperty.Register("ShowFlyout", typeof(bool), typeof(SiCRestorationSelectorElementButton),
       new FrameworkPropertyMetadata(false));
-
-    [Browsable(true)]
-    [Category("Evvovik")]
-    [Description("Steuert ob das Flyout angezeigt werden soll.")]
-    public bool ShowFlyout
-    {
-      get { return (bool)GetValue(ShowFlyoutProperty); }
-      set { SetValue(ShowFlyoutProperty, value); }
-    }
     #endregion
 
     #region DP MillProgressDescriptionText
-
-    public static readonly DependencyProperty MillProgressDescriptionTextProperty = DependencyProperty.Register("MillProgressDescriptionText", typeof(string), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata());
-
-
-    [Browsable(true)]
-    [Category("Evvovik")]
-    [Description("Zeigt die Estimation Zeit des Millings")]
-    public string MillProgressDescriptionText
-    {
-      get { return (string)GetValue(MillProgressDescriptionTextProperty); }
-      set { SetValue(MillProgressDescriptionTextProperty, value); }
-    }
     #endregion
 
     #region DP MillProgressHeaderProperty 
     public static readonly DependencyProperty MillProgressHeaderProperty = DependencyProperty.Register("MillProgressHeader", typeof(string), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata());
-
-    [Browsable(true)]
-    [Category("Evvovik")]
-    [Description("Gibt an ob geschleift oder gefräßt wird")]
-    public string MillProgressHeader
-    {
-      get { return (string)GetValue(MillProgressHeaderProperty); }
-      set { SetValue(MillProgressHeaderProperty, value); }
-    }
     #endregion
 
     #region DP IsConnector 
 
     public static readonly DependencyProperty IsConnectorProperty = DependencyProperty.Register("IsConnector", typeof(bool), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false));
-
-    /// <summary>
-    /// Gibt an, ob es sich bei diesem Button um einen Connector handelt
-    /// </summary>
-    [Browsable(true)]
-    [Category("Evvovik")]
-    [Description("Gibt an, ob es sich bei diesem Button um einen Connector handelt.")]
-    public bool IsConnector
-    {
-      get { return (bool)GetValue(IsConnectorProperty); }
-      set { SetValue(IsConnectorProperty, value); }
-    }
     #endregion
 
     #region DP IsRestorationElement 
@@ -509,18 +265,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// Property für die Eigenschaft, ob für dieses Element ein Restoration ist.
     /// </summary>
     public static readonly DependencyProperty IsRestorationElementProperty = DependencyProperty.Register("IsRestorationElement", typeof(bool), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(false));
-
-    /// <summary>
-    /// Gibt an, ob es sich bei diesem Button um ein RestorationElement handelt
-    /// </summary>
-    [Browsable(true)]
-    [Category("Evvovik")]
-    [Description("Gibt an, ob es sich bei diesem Button um ein RestorationElement handelt.")]
-    public bool IsRestorationElement
-    {
-      get { return (bool)GetValue(IsRestorationElementProperty); }
-      set { SetValue(IsRestorationElementProperty, value); }
-    }
     #endregion
 
     #region DP IsDashLineElement 
@@ -552,13 +296,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// </summary>
     private static event EventHandler InstanceCreated;
     #endregion
-
-
-    static SiCRestorationSelectorElementButton()
-    {
-      DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(typeof(SiCRestorationSelectorElementButton)));
-    }
-
     /// <summary>
     /// The new instance raises InstanceCreated before it subscribes, which it does only in Loaded,
     /// so it never reacts to its own creation.
@@ -604,103 +341,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
       }
     }
 
-    public override void OnApplyTemplate()
-    {
-      base.OnApplyTemplate();
-
-      // SiCRestorationSelectorBridgeButton keeps its own SelectionState handling. Here Bridge and
-      // MasterBridge levels always show as selected, and any other level shows as selected only
-      // when checked.
-      if (GetType() != typeof(SiCRestorationSelectorBridgeButton))
-      {
-        if (IsChecked == true || SelectionLevel == SiESelectionLevel.MasterBridge ||
-            SelectionLevel == SiESelectionLevel.Bridge)
-        {
-          SelectionState = true;
-        }
-        else
-        {
-          SelectionState = false;
-        }
-      }
-    }
-
-    private void LoadedHandler(object sender, RoutedEventArgs e)
-    {
-      if (userNotificationHelper != null)
-      {
-        userNotificationHelper.NotificationChangedEvent += OnNotificationChanged;
-      }
-
-      // This runs before _parentWindow is captured, which is safe because CheckForBringIntoView
-      // resolves the window itself.
-      CheckForBringIntoView();
-      _parentWindow = Window.GetWindow(this);
-      if (_parentWindow != null)
-      {
-        _parentWindow.SizeChanged += ParentWindow_SizeChanged;
-      }
-
-      InstanceCreated += SiCRestorationSelectorElementButton_InstanceCreated;
-      IsUnloaded = false;
-    }
-
-    private void UnloadedHandler(object sender, RoutedEventArgs e)
-    {
-      if (userNotificationHelper != null)
-      {
-        // An open notification dialog is closed when the button leaves the tree.
-        if (userNotificationHelper.CurrentNotificationDialogVisible)
-          userNotificationHelper.CurrentNotificationDialogVisible = false;
-
-        userNotificationHelper.NotificationChangedEvent -= OnNotificationChanged;
-        userNotificationHelper.RemoveBeforeSubSystemSwitchDelegate(DoCallBeforeSubSystemSwitch);
-      }
-
-      // Anchor keys come back only when SetDependencyKeys runs again, which happens on a change of
-      // RestorationElementId or AllowSetStepMenuPositionKey, not on reload.
-      SiCPositionAnchor.ClearAnchors(this);
-
-      if (_parentWindow != null)
-      {
-        _parentWindow.SizeChanged -= ParentWindow_SizeChanged;
-        _parentWindow = null;
-      }
-
-      InstanceCreated -= SiCRestorationSelectorElementButton_InstanceCreated;
-      IsUnloaded = true;
-    }
-
-    private void ParentWindow_SizeChanged(object sender, SizeChangedEventArgs e)
-    {
-      CheckForBringIntoView();
-    }
-
     private void SiCRestorationSelectorElementButton_InstanceCreated(object sender, EventArgs e)
     {
       CheckForBringIntoView();
-    }
-
-    private void OnNotificationChanged(object sender, SiCShowUserNotificationEventArgs args)
-    {
-      this.OnPropertyChanged("UserNotificationHelper");
-    }
-
-
-
-    /// <summary>
-    /// Before the subsystem switch, an action click for this element is sent to the
-    /// RestorationSysActionSelector list, with tab changes disallowed.
-    /// </summary>
-    private void DoCallBeforeSubSystemSwitch(SiSUserNotificationData data)
-    {
-      SiSMessageWFASelectionListData e = new SiSMessageWFASelectionListData();
-      e.selectionListKey = new SiCSelectionListKey(SiESelectionTarget.RestorationSysActionSelector);
-      e.selectionClickType = SiESelectionClickType.Action;
-      e.m_sRestorationElementID = this.RestorationElementId;
-      e.m_bIsAllowTabChange = false;
-
-      SiCSelectionListManager.Instance.Send(e);
     }
 
     #region INotifyPropertyChanged Members and Helper
@@ -773,77 +416,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
       {
         //Angezeigtes ist mit ausgewähltem nicht identisch darum an diese Stelle aktualisieren
         SiCStepMenuManager.Instance.UpdateRestorationStepMenuAdapter(restorationElementId);
-      }
-    }
-
-    protected override void OnUnchecked(RoutedEventArgs e)
-    {
-      base.OnUnchecked(e);
-
-      // Bridge and MasterBridge levels keep their SelectionState when unchecked.
-      if (SelectionLevel == SiESelectionLevel.RestorationElement)
-      {
-        SelectionState = false;
-      }
-    }
-
-    /// <summary>
-    /// Bridge levels stay selected; a plain element becomes indeterminate (null).
-    /// </summary>
-    protected override void OnIndeterminate(RoutedEventArgs e)
-    {
-      base.OnIndeterminate(e);
-      if (SelectionLevel == SiESelectionLevel.MasterBridge ||
-          SelectionLevel == SiESelectionLevel.Bridge)
-      {
-        SelectionState = true;
-      }
-      else
-      {
-        SelectionState = null;
-      }
-    }
-
-    /// <summary>
-    /// Only a checked button scrolls, and only horizontal overflow counts. The PresentationSource
-    /// check comes first because PointToScreen throws for a visual that is not connected to one.
-    /// Inside an SiCScrollViewerBaseSmallButtons the left and right edges are taken in content
-    /// space and compared with the content render size. For example, with a width of 400, a left
-    /// edge of 350 and ActualWidth 80, the right edge is 430 and BringIntoView runs. Without that
-    /// parent the window's ActualWidth is the bound.
-    /// </summary>
-    private void CheckForBringIntoView()
-    {
-      if (IsChecked == true)
-      {
-        var source = PresentationSource.FromVisual(this);
-        if (source != null)
-        {
-          Point topLeft = new Point(0, 0);
-          Point topRight = new Point(ActualWidth, 0);
-          Point point1 = this.PointToScreen(topLeft);
-          Point point2 = this.PointToScreen(topRight);
-
-          var scrollJail = SiCVisualTreeTools.FindParent<SiCScrollViewerBaseSmallButtons>(this);
-          Window window = Window.GetWindow(this);
-          if (scrollJail != null)
-          {
-            point1 = scrollJail.TranslatePointToContent(topLeft, this);
-            point2 = scrollJail.TranslatePointToContent(topRight, this);
-            var jailSize = scrollJail.GetContentRenderSize();
-            if (point1.X < 0 || point2.X > jailSize.Width)
-            {
-              BringIntoView();
-            }
-          }
-          else if (window != null)
-          {
-            if (point1.X < 0 || point2.X > window.ActualWidth)
-            {
-              BringIntoView();
-            }
-          }
-        }
       }
     }
 

@@ -20,7 +20,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
     /// groups the non-container ones by bridge, and the fluent pair splits those groups into at
     /// most five shown in the bar and the rest shown in a flyout.
     /// </summary>
-    public class SiCRestorationElementSelectorModel : SiCSelectionListModel<SiSRestorationElementSelectorInfo>, SiIMonolithicList {
+    public partial class SiCRestorationElementSelectorModel : SiCSelectionListModel<SiSRestorationElementSelectorInfo>, SiIMonolithicList {
 
         #region Properties
         /// <summary>
@@ -28,8 +28,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
         /// this index is pushed to the hidden list.
         /// </summary>
         private const int _fluentVisibleItemsMaxCount = 5;
-        private string selectedBridgeId = string.Empty;
-        private string selectedElementId = string.Empty;
 
         /// <summary>
         /// Non-container elements of Items, grouped by bridge through SiCBridgeIdGroupConverter.
@@ -53,110 +51,16 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
         /// and never kept in both.
         /// </summary>
         private SiCObservableCollection<SiCRestorationElementSelectorInfoComparableViewModel> _hiddenItems;
-
-        public ListCollectionView FluentVisibleItems;
-        public ListCollectionView HiddenItems;
-
-        /// <summary>
-        /// True between ListUpdateStarted and ListUpdateCompleted. While it is set, the selection
-        /// setters only record that a property changed.
-        /// </summary>
-        private bool isListUpdating;
-        private bool isItemsUpdated;
-        private bool isPropertyUpdated;
         /// <summary>
         /// Once UpdateItem sets this flag, the flag is never cleared, so every ListUpdateCompleted
         /// after the first item update requeries commands.
         /// </summary>
         private bool _isEnabledChanged;
-        private bool isGroupingChanged;
-        private bool isItemsPropertyUpdated;
-        private SiESelectionLevel selectedBridgeSelectionLevel;
-
-
-        private bool _isFlyoutVisible;
-
-        public bool IsFlyoutVisible {
-            get {
-                return _isFlyoutVisible;
-            }
-            set {
-                if (this._isFlyoutVisible != value) {
-                    this._isFlyoutVisible = value;
-                    OnPropertyChanged("IsFlyoutVisible");
-                }
-            }
-        }
-
-        private bool _showHiddenItemsBadge;
-
-        public bool ShowHiddenItemsBadge {
-            get {
-                return _showHiddenItemsBadge;
-            }
-            set {
-                if (this._showHiddenItemsBadge != value) {
-                    this._showHiddenItemsBadge = value;
-                    OnPropertyChanged("ShowHiddenItemsBadge");
-                }
-            }
-        }
-
-        public string UserClickedElementId { get; set; }
 
 
         #endregion Properties
 
         #region Construction and Initializing
-
-        /// <summary>
-        /// The three grouped views use an empty PropertyName, which groups on the whole item, so
-        /// the converter alone decides the group key. updateFluentLists runs here while Items may
-        /// already hold elements.
-        /// </summary>
-        public SiCRestorationElementSelectorModel() {
-            this.VisibleItems = new ListCollectionView(Items) {
-                Filter = new Predicate<object>(IsVisibleItem),
-                GroupDescriptions = { new PropertyGroupDescription() {
-                        PropertyName = "",
-                        Converter = new Converter.SiCBridgeIdGroupConverter() }
-                }
-            };
-            this.ContainerItems = new ListCollectionView(Items) {
-                Filter = new Predicate<object>(IsContainerElement)
-            };
-
-            this._fluentVisibleItems = new SiCObservableCollection<SiCRestorationElementSelectorInfoComparableViewModel>();
-            this._hiddenItems = new SiCObservableCollection<SiCRestorationElementSelectorInfoComparableViewModel>();
-            
-            this.FluentVisibleItems = new ListCollectionView(_fluentVisibleItems) {
-                Filter = new Predicate<object>(IsVisibleItem),
-                GroupDescriptions = { new PropertyGroupDescription() {
-                        PropertyName = "",
-                        Converter = new Converter.SiCBridgeIdGroupConverter() }
-                }
-            };
-
-            this.HiddenItems = new ListCollectionView(_hiddenItems) {
-                Filter = new Predicate<object>(IsVisibleItem),
-                GroupDescriptions = { new PropertyGroupDescription() {
-                        PropertyName = "",
-                        Converter = new Converter.SiCBridgeIdGroupConverter() }
-                }
-            };
-
-            // Fills the fluent lists from whatever Items holds at this point.
-            updateFluentLists();
-
-            // The binding is registered on the ButtonBase class, so every button in the
-            // application raising RestorationElementCommand reaches these handlers. The handlers
-            // ignore any sender that is not a SiCRestorationSelectorElementButton.
-            CommandManager.RegisterClassCommandBinding(typeof(ButtonBase), 
-                new CommandBinding(SiCRestorationElementCommands.RestorationElementCommand,
-                this.DoRestorationElementClicked, this.CanDoRestorationElementClicked)
-                );
-        }
-
         /// <summary>
         /// True when a visible group is named selectedGroupName or holds an element of that bridge.
         /// A group with no items never matches, even when its name does.
@@ -217,27 +121,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
                 }
             }
             return null;
-        }
-
-        /// <summary>
-        /// True when the selected elements belong to at least two different BridgeIDs. A single
-        /// selection, or several in one bridge, gives false.
-        /// </summary>
-        private bool IsMultiSelectionActive () {            
-            bool result = false;
-            string prevBridgeId = null;
-            foreach (SiCRestorationElementSelectorInfoComparableViewModel visibleItem in Items) {
-                if (visibleItem.IsSelected) {
-                    if (prevBridgeId == null) {
-                        prevBridgeId = visibleItem.BridgeID;
-                    } else {
-                        if (prevBridgeId != null && prevBridgeId != visibleItem.BridgeID){
-                            result = true;
-                        }
-                    }
-                }
-            }
-            return result;
         }
 
         /// <summary>
@@ -370,48 +253,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
         #endregion Construction and Initializing
 
         #region List Handling
-
-        /// <summary>
-        /// Closes an update batch that ListUpdateStarted opened. It raises the notifications
-        /// collected during the batch and then resets every flag except _isEnabledChanged.
-        /// </summary>
-        public void ListUpdateCompleted() {
-            // Unsubscribe first so that changes made while raising notifications are not counted
-            // as the next batch.
-            Items.CollectionChanged -= Items_CollectionChanged;
-            if (isGroupingChanged) {
-                // Grouping depends on the bridge, type and blank values, so the view has to be
-                // rebuilt when UpdateItem saw one of them change.
-                this.VisibleItems.Refresh();
-            }
-
-            if (isItemsUpdated) {
-                OnPropertyChanged("Items");
-                OnPropertyChanged("VisibleItems");
-                OnPropertyChanged("ContainerItems");
-                OnPropertyChanged("FluentVisibleItems");
-                // Raising HiddenItems also recomputes ShowHiddenItemsBadge in OnPropertyChanged.
-                OnPropertyChanged("HiddenItems");
-                
-            } else if (isItemsPropertyUpdated) {
-                OnPropertyChanged("Items");
-            }
-
-            if (isPropertyUpdated || isItemsUpdated) {
-                OnModelUpdated(EventArgs.Empty);
-            }            
-
-            if (this._isEnabledChanged) {
-                CommandManager.InvalidateRequerySuggested();
-            }
-
-            isItemsUpdated = false;
-            isPropertyUpdated = false;
-            isListUpdating = false;
-            isGroupingChanged = false;
-            isItemsPropertyUpdated = false;
-        }
-
         /// <summary>
         /// Starts a batch. Between this call and ListUpdateCompleted, collection changes and
         /// selection changes only set flags.
@@ -419,17 +260,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
         public void ListUpdateStarted() {
             Items.CollectionChanged += Items_CollectionChanged;
             isListUpdating = true;
-        }
-
-        void Items_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) {
-            isItemsUpdated = true;
-        }
-
-        public event EventHandler ModelUpdated;
-        private void OnModelUpdated(EventArgs e) {
-            if (ModelUpdated != null) {
-                ModelUpdated(this, e);
-            }
         }
 
         /// <summary>
@@ -475,165 +305,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
         }
 
         /// <summary>
-        /// Decides which notifications the current batch will need before letting the base class
-        /// apply the values. The comparisons must come before base.UpdateItem, because that call
-        /// overwrites the old values on itemModel.
-        /// </summary>
-        public override bool UpdateItem(SiSRestorationElementSelectorInfo info) {
-            bool result = false;
-            ViewModel.Data.SiCRestorationElementSelectorInfoViewModel itemModel = GetItemModel(info) as ViewModel.Data.SiCRestorationElementSelectorInfoViewModel;
-            if (itemModel != null) {
-                // NotChanged in the incoming info means the field is not being sent, so it never
-                // counts as a change.
-                if (info.m_eExtendedDockBarTransformation != SiEExtendedDockBarTransformation.NotChanged &&
-                    itemModel.ExtendedDockBarTransformation != info.m_eExtendedDockBarTransformation) {
-                    isPropertyUpdated = true;
-                }
-                if (!isPropertyUpdated && info.m_eElementStatus != SiEDockBarElementStatus.NotChanged &&
-                    itemModel.ElementStatus != info.m_eElementStatus) {
-                    isPropertyUpdated = true;
-                }
-                // Set for every update without comparing anything, so commands are requeried after
-                // any item update.
-                _isEnabledChanged = true;
-                // IsIgnore marks a string field that is not being sent; such a field is skipped
-                // the same way as NotChanged.
-                if (itemModel.BridgeID != null && !SiSStringTemplates.IsIgnore(info.m_sBridgeID) &&
-                    !info.m_sBridgeID.Equals(itemModel.BridgeID)) {
-                    isGroupingChanged = true;
-                }
-                if (info.m_eType != EInterfaceRestorationType.Notchanged && info.m_eType != itemModel.Type) {
-                    isGroupingChanged = true;
-                }
-                if (info.m_eBlankType != EInterfaceBlankType.NotChanged && info.m_eBlankType != itemModel.BlankType) {
-                    isGroupingChanged = true;
-                }
-
-                /** update item positions **/
-                if (info.m_eItemPos != itemModel.ItemPos) {
-                    isItemsPropertyUpdated = true;
-                }
-
-                /* Update Tooltip details */
-                if (info.m_eTooltipDetails != itemModel.TooltipDetails) {
-                    isItemsPropertyUpdated = true;
-                }
-                if (itemModel.MillingDeviceName != null && !SiSStringTemplates.IsIgnore(info.m_sMillingDeviceName) &&
-                    !info.m_sMillingDeviceName.Equals(itemModel.MillingDeviceName)) {
-                    isItemsPropertyUpdated = true;
-                }
-                if (itemModel.MaterialName != null && !SiSStringTemplates.IsIgnore(info.m_sMaterialName) &&
-                   !info.m_sMaterialName.Equals(itemModel.MaterialName)) {
-                    isItemsPropertyUpdated = true;
-                }
-                if (itemModel.BlankID != null && !SiSStringTemplates.IsIgnore(info.m_sBlankID) &&
-                   !info.m_sBlankID.Equals(itemModel.BlankID)) {
-                    isItemsPropertyUpdated = true;
-                }
-                if (itemModel.MaterialType != null && !SiSStringTemplates.IsIgnore(info.m_sMaterialType) &&
-                   !info.m_sMaterialType.Equals(itemModel.MaterialType)) {
-                    isItemsPropertyUpdated = true;
-                }
-                if (itemModel.MaterialCompany != null && !SiSStringTemplates.IsIgnore(info.m_sMaterialCompany) &&
-                   !info.m_sMaterialCompany.Equals(itemModel.MaterialCompany)) {
-                    isItemsPropertyUpdated = true;
-                }
-
-                result = base.UpdateItem(info);
-
-                // Removing the item and inserting it back at the same index makes the views sort
-                // and group it again. This happens for every later updated item too, because
-                // isItemsPropertyUpdated stays set until ListUpdateCompleted.
-                if (isItemsPropertyUpdated) {
-                    /** reorder to reflect changes properties **/
-                    var index = this.Items.IndexOf(itemModel);
-                    this.Items.Remove(itemModel);
-                    this.Items.Insert(index, itemModel);
-                }
-            }
-            // Runs even when no model matches info, in which case nothing in either list changes.
-            UpdateItemInFluentList(info);
-            return result;
-        }
-
-        protected override SiISelectionListItem CreateItemModel(SiSRestorationElementSelectorInfo info){
-            return new SiCRestorationElementSelectorInfoComparableViewModel();
-        }
-
-        /// <summary>
-        /// Matches by element id only and returns null when the element is not in Items.
-        /// </summary>
-        protected override SiISelectionListItem GetItemModel(SiSRestorationElementSelectorInfo info){
-            foreach (ViewModel.Data.SiCRestorationElementSelectorInfoViewModel visibleItem in Items) {
-                if (info.m_sRestorationElementID == visibleItem.RestorationElementID) {
-                    return visibleItem;
-                }
-            }
-            return null;
-        }
-
-        /// <summary>
-        /// Keeps SelectedBridgeId and SelectedElementId in step with one element's update. A null
-        /// info clears both, and nothing changes while Items is empty.
-        /// </summary>
-        private void EvaluateSelection(SiSRestorationElementSelectorInfo info) {
-            if (Items.Count > 0) {
-                if (info != null) {
-                    ViewModel.Data.SiCRestorationElementSelectorInfoViewModel containingRestorationElement = GetItemModel(info) as
-                        ViewModel.Data.SiCRestorationElementSelectorInfoViewModel;
-                    if (containingRestorationElement != null) {
-                        string bridgeId = containingRestorationElement.BridgeID;
-                        // A connector, or an element whose own id differs from its bridge id,
-                        // belongs to a bridge. Selecting it selects the whole bridge.
-                        bool bBridge = containingRestorationElement.Type == EInterfaceRestorationType.BridgeConnector ||
-                            containingRestorationElement.Type == EInterfaceRestorationType.AbutmentConnector;
-                        bool bPontic = !SiSStringTemplates.IsIgnore(bridgeId) && !SiSStringTemplates.IsIgnore(info.m_sRestorationElementID) &&
-                            info.m_sRestorationElementID != bridgeId;
-                        // A null isSelected means the selection state was not sent, so the current
-                        // ids are left as they are.
-                        if (info.isSelected != null) {
-                            if ((bBridge && info.isSelected.Value) || (bPontic && info.isSelected.Value)) {
-                                SelectedBridgeId = bridgeId ?? string.Empty;
-                            }
-                            else if ((!bBridge) && (!bPontic) && info.isSelected.Value) {
-                                SelectedBridgeId = string.Empty;
-                            }
-
-                            if (info.isSelected.Value) {
-                                SelectedElementId = info.m_sRestorationElementID;
-                            }
-                            else {
-                                if (SelectedElementId == info.m_sRestorationElementID) {
-                                    SelectedElementId = string.Empty;
-                                    // SelectedBridgeId is cleared only when the bridge's own id
-                                    // was the deselected element, not when a member of the bridge
-                                    // is deselected.
-                                    if (SelectedBridgeId == info.m_sRestorationElementID) {
-                                        SelectedBridgeId = string.Empty;
-                                    }
-                                }
-                            }
-                        }
-                    }
-                    else {
-                        // The element is no longer in Items, so any selection pointing at it is
-                        // dropped.
-                        if (SelectedElementId == info.m_sRestorationElementID) {
-                            SelectedElementId = string.Empty;
-                        }
-                        if (SelectedBridgeId == info.m_sRestorationElementID) {
-                            SelectedBridgeId = string.Empty;
-                        }
-                    }
-                }
-                else {
-                    SelectedBridgeId = string.Empty;
-                    SelectedElementId = string.Empty;
-                }
-            }
-        }
-
-        /// <summary>
         /// Unselected elements in selector mode are appended to the bar straight away. Selected
         /// ones, and those in other modes, are placed later by updateFluentLists through
         /// OnItemAdded.
@@ -666,13 +337,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
             updateFluentLists();
         }
 
-        protected override void OnItemUpdated(SiSRestorationElementSelectorInfo info, SiISelectionListItem itemModel) {
-            base.OnItemUpdated(info, itemModel);
-            EvaluateSelection(info);
-            this.SetSelectedBridgeSelectionLevel(info.m_sRestorationElementID);
-            updateFluentLists();
-        }
-
         public override bool RemoveItem(SiSRestorationElementSelectorInfo info) {
             ViewModel.Data.SiCRestorationElementSelectorInfoViewModel itemModel = GetItemModel(info) as ViewModel.Data.SiCRestorationElementSelectorInfoViewModel;
             // A container element is filtered out of VisibleItems, but removing it still forces a
@@ -686,14 +350,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
             }
             var result = base.RemoveItem(info);
             return result;
-        }
-
-        protected override void OnItemRemoved(SiSRestorationElementSelectorInfo info, SiISelectionListItem itemModel) {
-            base.OnItemRemoved(info, itemModel);
-            EvaluateSelection(info);
-            this.SetSelectedBridgeSelectionLevel(info.m_sRestorationElementID);
-            updateFluentLists();
-            
         }
 
         protected override void OnItemsCleared() {
@@ -716,26 +372,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
             if (!this.IsVisible) {
                 this.IsFlyoutVisible = false;
             }
-        }
-
-        /// <summary>
-        /// Setting the same value does nothing. A change made during a batch marks the batch as
-        /// needing OnModelUpdated.
-        /// </summary>
-        public string SelectedElementId {
-            get {
-                return this.selectedElementId;
-            }
-            set {
-                if (this.selectedElementId != value) {
-                    this.selectedElementId = value;
-                    if (this.isListUpdating) {
-                        this.isPropertyUpdated = true;
-                    }
-                    OnPropertyChanged("SelectedElementId");
-                }
-            }
-
         }
 
         public string SelectedBridgeId {
@@ -780,50 +416,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
                     if (button.RestorationElementId == visibleItem.RestorationElementID) {
                         e.CanExecute = visibleItem.IsEnabled;
                     }
-                }
-            }
-        }
-
-        /// <summary>
-        /// When the button holds an active notification from a subsystem other than the two listed
-        /// here, and no message has been saved for the element, the click opens that notification
-        /// instead of selecting the element.
-        /// </summary>
-        private void DoRestorationElementClicked(object sender, ExecutedRoutedEventArgs e) {
-            if (sender is Controls.SiCRestorationSelectorElementButton) {
-                Controls.SiCRestorationSelectorElementButton button = (Controls.SiCRestorationSelectorElementButton)sender;
-                if (button.UserNotificationHelper?.IsCurrentNotificationActive == true &&
-                    button.UserNotificationHelper.CurrentNotificationEventArgs.Data != null &&
-                    !button.UserNotificationHelper.CurrentNotificationEventArgs.Data.eSubsystem.Equals(EUserNotificationSubsystem.ScanAndDesignWorkflow) &&
-                    !button.UserNotificationHelper.CurrentNotificationEventArgs.Data.eSubsystem.Equals(EUserNotificationSubsystem.ISystemController) &&
-                    !Managers.SiCUserMessageManager.Instance.SavedMessages.ContainsKey(button.RestorationElementId)) {
-                    button.UserNotificationHelper.CurrentNotificationDialogVisible = true;
-                } else {
-
-                    /** Performance Probe **/
-                    if (SiCAPIPerformanceProbe.IsPerformanceProbeEnabled) {
-                        string uid = button.RestorationElementId;
-                        if (!string.IsNullOrEmpty(uid)) {
-                            // UserClickedElementId is recorded only when the performance probe is
-                            // enabled.
-                            UserClickedElementId = uid;
-                            using (SiCPPIdAPI ppi = new SiCPPIdAPI()) {
-                                SiCAPIPerformanceProbe.Begin(ppi.Grp("Interaction").Id("Change active element").RE(uid)
-                                .ToString(), true);
-                            }
-                        }
-                    }
-
-                    // Selection is not applied here. It is sent as a left click to the selection
-                    // list manager, with tab changes disallowed, and the resulting element updates
-                    // come back through UpdateItem.
-                    SiSMessageWFASelectionListData selectionListMessage = new SiSMessageWFASelectionListData {
-                        selectionListKey = new SiCSelectionListKey(SiESelectionTarget.RestorationSelector),
-                        selectionClickType = SiESelectionClickType.LeftClick,
-                        m_sRestorationElementID = button.RestorationElementId,
-                        m_bIsAllowTabChange = false
-                    };
-                    SiCSelectionListManager.Instance.Send(selectionListMessage);
                 }
             }
         }
@@ -906,32 +498,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
             isContainer = Helpers.SiCRestorationElementHelper.IsContainerElement(viewModel.ToothNumber, viewModel.Type);
 
             return isContainer;
-        }
-        private bool IsVisibleItem(object o)
-        {
-            return !IsContainerElement(o);
-        }
-
-        /// <summary>
-        /// Every time HiddenItems is raised, the badge is recomputed. It is shown when any element
-        /// in the flyout has an Error, Warning or Notification status.
-        /// </summary>
-        protected override void OnPropertyChanged(string propertyName)
-        {
-            base.OnPropertyChanged(propertyName);
-            if (propertyName == "HiddenItems") {
-                bool showBadge = false;
-                foreach (CollectionViewGroup hiddenGroup in this.HiddenItems.Groups) {
-                    foreach (SiCRestorationElementSelectorInfoComparableViewModel hiddenItem in hiddenGroup.Items) {
-                        if (hiddenItem.ElementStatus == SiEDockBarElementStatus.Error ||
-                            hiddenItem.ElementStatus == SiEDockBarElementStatus.Warning ||
-                            hiddenItem.ElementStatus == SiEDockBarElementStatus.Notification) {
-                            showBadge = true;
-                        }
-                    }
-                }
-                ShowHiddenItemsBadge = showBadge;
-            }
         }
         #endregion
     }

@@ -34,30 +34,16 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
     /// <summary>
     /// A Model for the <see cref="SiCRestorationElementSelector"/> control
     /// </summary>
-    public class SiCRestorationElementSelectorModel : SiCSelectionListModel<SiSRestorationElementSelectorInfo> , SiIMonolithicList,SiIDockItemStateInfoReceiver
+    public partial class SiCRestorationElementSelectorModel : SiCSelectionListModel<SiSRestorationElementSelectorInfo> , SiIMonolithicList,SiIDockItemStateInfoReceiver
     {
         /// <summary>
         /// Evaluated once, on first use of the type; a later change of the tooth selector display
         /// mode does not change how new instances sort.
         /// </summary>
         private static bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.TS_STANDARD;
-        // the source for a list according to odontogram in compact dock bar expanded mode
-
-        public ListCollectionView VisibleItems;
-        public ListCollectionView ContainerItems;
-        // the sources for a two blocks in compact and fluent dock bar expanded mode
-
-        private SiCObservableCollection<SiCRestorationElementSelectorInfoComparableViewModel> _fluentVisibleItems;
-        private SiCObservableCollection<SiCRestorationElementSelectorInfoComparableViewModel> _hiddenItems;
 
         public ListCollectionView FluentVisibleItems;
         public ListCollectionView HiddenItems;
-
-        /// <summary>
-        /// Limit on groups in the quick list, not on items; a bridge with many units takes one
-        /// slot.
-        /// </summary>
-        private const int _fluentVisibleItemsMaxCount = 5;
 
         /// <summary>
         /// Set by OnItemUpdated and consumed by the next UpdateFluentLists call. It lets an item
@@ -242,54 +228,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
         }
         
         /// <summary>
-        /// Finds selected group in VisibleItems list and add to FluentVisibleItems
-        /// </summary>
-        /// <param name="selectedGroupName"></param>
-        private void AddSelectedToFluentList(string selectedGroupName)
-        {
-            // find Group
-            var groupIndex = -1;
-            var i = 0;
-            foreach (CollectionViewGroup group in VisibleItems.Groups)
-            {
-                for (var j = 0; j < group.ItemCount; j++)
-                {
-                    var item = group.Items[j] as SiCRestorationElementSelectorInfoComparableViewModel;
-                    if (group.Name.Equals(selectedGroupName) || (item != null && item.IsSelected))
-                    {
-                        groupIndex = i;
-                        break;
-                    }
-                }
-                i++;
-            }
-
-            if (groupIndex > -1)
-            {
-                var groupToAdd = VisibleItems.Groups[groupIndex] as CollectionViewGroup;
-                
-                for (var k = 0; k < groupToAdd.ItemCount; k++)
-                {
-                    _fluentVisibleItems.Insert(0, groupToAdd.Items[k] as SiCRestorationElementSelectorInfoComparableViewModel);
-                }
-            }
-        }
-        
-        private string GetSelectedGroupName()
-        {
-            // Returns the bridge ID of the first selected item in Items order. Returns null both
-            // when nothing is selected and when that item has no bridge ID.
-            foreach (SiCRestorationElementSelectorInfoComparableViewModel item in Items)
-            {
-                if (item.IsSelected)
-                {
-                    return item.BridgeID;
-                }
-            }
-            return null;
-        }
-        
-        /// <summary>
         /// Check whether multi selection is active. Multi selection can occur only with crowns
         /// </summary>
         /// <returns></returns>
@@ -319,55 +257,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
             }
 
             return isMultiSelection;
-        }
-        
-        /// <summary>
-        /// (Flush) Move tail element from visible list to hidden
-        /// </summary>
-        private void MoveTailElementFromVisibleToHidden()
-        {
-            if (FluentVisibleItems.Groups == null || FluentVisibleItems.Groups.Count <= _fluentVisibleItemsMaxCount)
-            {
-                return;
-            }
-
-            // Index 5 is the first group beyond the five allowed. All its items are moved,
-            // iterating backwards because removal shifts later indices.
-            var tailElement = (FluentVisibleItems.Groups[_fluentVisibleItemsMaxCount] as CollectionViewGroup)?.Items[0] as SiCRestorationElementSelectorInfoComparableViewModel;
-            var tailElementGroupName = tailElement?.BridgeID ?? string.Empty;
-
-            // move tail element to hidden from visible
-            for (var i = _fluentVisibleItems.Count - 1; i >= 0; i--)
-            {
-                var item = _fluentVisibleItems[i];
-                if (tailElementGroupName.Equals(item?.BridgeID))
-                {
-                    _fluentVisibleItems.Remove(item);
-                    _hiddenItems.Add(item);
-                }
-            }
-        }
-        
-        /// <summary>
-        /// Remove items from hidden list if contains the same element
-        /// </summary>
-        /// <param name="selectedGroupName"></param>
-        private void RemoveSelectedItemsFromHidden(string selectedGroupName)
-        {
-            if (selectedGroupName == null)
-            {
-                return;
-            }
-
-            // Iterates backwards, since Remove shifts the remaining indices.
-            for (var i = _hiddenItems.Count - 1; i >= 0; i--)
-            {
-                var item = _hiddenItems[i];
-                if (selectedGroupName.Equals(item.BridgeID))
-                {
-                    _hiddenItems.Remove(item);
-                }
-            }
         }
         
         /// <summary>
@@ -540,7 +429,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
         private bool isListUpdating = false;
         private bool isItemsUpdated = false;
         private bool isPropertyUpdated = false;
-        private bool _isEnabledChanged = false;
         private bool isGroupingChanged = false;
         private bool isItemsPropertyUpdated = false;
         private SiESelectionLevel selectedBridgeSelectionLevel;
@@ -598,14 +486,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
             this.isItemsPropertyUpdated = false;
         }
 
-        public void ListUpdateStarted()
-        {
-            // Pairs with ListUpdateCompleted: each Started adds one handler and each Completed
-            // removes one.
-            Items.CollectionChanged += Items_CollectionChanged;
-            this.isListUpdating = true;
-        }
-
         void Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             this.isItemsUpdated = true;
@@ -625,55 +505,12 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
             }
         }
         #endregion
-
-        public SiCRestorationElementSelectorInfoViewModel GetRestorationDescription(string restorationElementId)
-        {
-            // Linear search by element ID; returns null when not found.
-            foreach (SiCRestorationElementSelectorInfoViewModel description in Items)
-            {
-                if (description.RestorationElementID == restorationElementId)
-                    return description;
-            }
-
-            return null;
-        }
-
         private SiEOdontogramType _odontogramType = SiCOdontogramManager.Instance.Odontogram;
         /// <summary>
         /// Field initializers run before the constructor body, so the sorter already exists when
         /// the tooth sort comparer is set up.
         /// </summary>
         private readonly SiCToothSorter _toothsorter = new SiCToothSorter();
-
-        private void UpdateItemInFluentList(SiSRestorationElementSelectorInfo info)
-        {
-            for (var i = 0; i < _fluentVisibleItems.Count; i++)
-            {
-                var item = _fluentVisibleItems[i]; 
-                if (info.m_sRestorationElementID == item.RestorationElementID)
-                {
-                    // Removing and reinserting at the same index makes the quick or hidden view
-                    // re-evaluate the item. The position stays the same, so the loop index remains
-                    // valid.
-                    item.Update(info, true);
-                    var index = _fluentVisibleItems.IndexOf(item);
-                    _fluentVisibleItems.Remove(item);
-                    _fluentVisibleItems.Insert(index, item);
-                }
-            }
-            
-            for (var i = 0; i < _hiddenItems.Count; i++)
-            {
-                var item = _hiddenItems[i]; 
-                if (info.m_sRestorationElementID == item.RestorationElementID)
-                {
-                    item.Update(info, true);
-                    var index = _hiddenItems.IndexOf(item);
-                    _hiddenItems.Remove(item);
-                    _hiddenItems.Insert(index, item);
-                }
-            }
-        }
         
         public override bool UpdateItem(SiSRestorationElementSelectorInfo info)
         {
@@ -939,43 +776,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
                 }
             }
         }
-        
-        public override void AddItem(SiSRestorationElementSelectorInfo info)
-        {
-            var itemModel = CreateItemModel(info);
-            // Updated before it is added, so the views filter and group it with its real values
-            // when they first see it.
-            itemModel.Update(info);
-            Items.Add(itemModel);
-
-            // Unselected smart-mode items are placed in the quick list right away.
-            // UpdateFluentLists in OnItemAdded may rebuild both lists afterwards.
-            if (!itemModel.IsSelected && (itemModel as SiCRestorationElementSelectorInfoComparableViewModel).RestorationMode == SiERestorationMode.RM_SMART)
-            {
-                _fluentVisibleItems.Add(itemModel as SiCRestorationElementSelectorInfoComparableViewModel);
-            }
-
-            OnItemAdded(info, itemModel);
-        }
-
-        protected override void OnItemAdded(SiSRestorationElementSelectorInfo info, SiISelectionListItem itemModel)
-        {
-            base.OnItemAdded(info, itemModel);
-
-            var restorationSelectorInfoViewModel = itemModel as SiCRestorationElementSelectorInfoViewModel;
-            if (restorationSelectorInfoViewModel != null)
-            {
-                // Each element gets a dock bar notification instance, and RemoveItem removes it
-                // again.
-                SiCUserNotificationHelper.CreateInstanceById(restorationSelectorInfoViewModel.RestorationElementID, EUserNotificationTargetArea.TA_DOCKBAR);
-            }
-
-            // Order matters: SetSelectedBridgeSelectionLevel reads the SelectedBridgeId set here,
-            // and UpdateFluentLists reads the selection state.
-            EvaluateSelection(info);
-            SetSelectedBridgeSelectionLevel(info.m_sRestorationElementID);
-            UpdateFluentLists();
-        }
 
         protected override void OnItemUpdated(SiSRestorationElementSelectorInfo info, SiISelectionListItem itemModel)
         {
@@ -988,50 +788,12 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
             UpdateFluentLists();
         }
 
-        public override bool RemoveItem(SiSRestorationElementSelectorInfo info)
-        {
-            SiCRestorationElementSelectorInfoViewModel itemModel = GetItemModel(info) as SiCRestorationElementSelectorInfoViewModel;
-            // Checked before base.RemoveItem, while the item is still in ContainerItems. Removing
-            // a container element changes what VisibleItems shows.
-            if (itemModel != null && this.ContainerItems.Contains(itemModel))
-            {
-                isGroupingChanged = true;
-            }
-
-            if (itemModel != null)
-            {
-                SiCUserNotificationHelper.RemoveInstanceById(itemModel.RestorationElementID, EUserNotificationTargetArea.TA_DOCKBAR);
-            }
-
-            return base.RemoveItem(info);
-        }
-
         protected override void OnItemRemoved(SiSRestorationElementSelectorInfo info, SiISelectionListItem itemModel)
         {
             base.OnItemRemoved(info, itemModel);
             EvaluateSelection(info);
             SetSelectedBridgeSelectionLevel(info.m_sRestorationElementID);
             UpdateFluentLists();
-        }
-
-        protected override void OnItemsCleared()
-        {
-            base.OnItemsCleared();
-            this.OnPropertyChanged("Items");
-            OnModelUpdated(EventArgs.Empty);
-            EvaluateSelection(new SiSRestorationElementSelectorInfo()); // Call to unselect stuff
-            UpdateFluentLists();
-        }
-
-        protected override void OnIsVisibleChanged(EventArgs eventArgs)
-        {
-            base.OnIsVisibleChanged(eventArgs);
-
-            if (!IsVisible)
-            {
-                // Hiding the dock bar also closes the flyout.
-                IsFlyoutVisible = false;
-            }
         }
         #endregion
 
@@ -1054,59 +816,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
             }
         }
 
-        public string SelectedBridgeId
-        {
-            get { return selectedBridgeId; }
-            set
-            {
-                if (selectedBridgeId != value)
-                {
-                    selectedBridgeId = value;
-
-                    if (isListUpdating)
-                        this.isPropertyUpdated = true;
-
-                    OnPropertyChanged("SelectedBridgeId");
-                }
-            }
-        }
-
-        public SiESelectionLevel SelectedBridgeSelectionLevel
-        {
-            get { return selectedBridgeSelectionLevel; }
-            set
-            {
-                if (selectedBridgeSelectionLevel != value)
-                {
-                    selectedBridgeSelectionLevel = value;
-
-                    if (isListUpdating)
-                        this.isPropertyUpdated = true;
-
-                    OnPropertyChanged("SelectedBridgeSelectionLevel");
-                }
-            }
-        }
-
         #region Commands
-        private void CanDoRestorationElementClicked(object sender, CanExecuteRoutedEventArgs e)
-        {
-            if (sender is SiCRestorationSelectorElementButton)
-            {
-                var resElement = (SiCRestorationSelectorElementButton) sender;
-
-                foreach (SiCRestorationElementSelectorInfoViewModel description in Items)
-                {
-                    if (resElement.RestorationElementId == description.RestorationElementID)
-                    {
-                        // CanExecute stays false when no item matches, and follows the last
-                        // matching item otherwise.
-                        e.CanExecute = description.IsEnabled;
-                    }
-                }
-            }
-        }
-
         private void DoRestorationElementClicked(object sender, ExecutedRoutedEventArgs e)
         {
 
@@ -1167,81 +877,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
         #endregion
 
         #region Protected Methods
-
-        private void PrintItems()
-        {
-            foreach (SiCRestorationElementSelectorInfoViewModel description in Items)
-            {
-                var xml = new StringBuilder();
-                xml.AppendLine("<ItemProperties>");
-                xml.AppendLine(string.Format("{0}: {1}", "RestorationElementID", description.RestorationElementID));
-                xml.AppendLine(string.Format("{0}: {1}", "BridgeID", description.BridgeID));
-                xml.AppendLine(string.Format("{0}: {1}", "ToothNumber", description.ToothNumber));
-                xml.AppendLine(string.Format("{0}: {1}", "LastBridgeToothNumber", description.LastBridgeToothNumber));
-                xml.AppendLine(string.Format("{0}: {1}", "ExtendedDockBarTransformation", description.ExtendedDockBarTransformation));
-                xml.AppendLine(string.Format("{0}: {1}", "ElementStatus", description.ElementStatus));
-                xml.AppendLine(string.Format("{0}: {1}", "ElementLayer", description.ElementLayer));
-                xml.AppendLine(string.Format("{0}: {1}", "Type", description.Type));
-                xml.AppendLine(string.Format("{0}: {1}", "DesignMode", description.DesignMode));
-                xml.AppendLine( string.Format("{0}: {1}", "MillingDeviceSerialNumber", description.MillingDeviceSerialNumber));
-                xml.AppendLine( string.Format("{0}: {1}", "IsBridgeSelected", description.IsBridgeSelected));
-                xml.AppendLine(string.Format("{0}: {1}", "IsLocked", description.IsLocked));
-                xml.AppendLine(string.Format("{0}: {1}", "IsDenied", description.IsDenied));
-                xml.AppendLine(string.Format("{0}: {1}", "MaterialCompany", description.MaterialCompany));
-                xml.AppendLine(string.Format("{0}: {1}", "MaterialName", description.MaterialName));
-                xml.AppendLine(string.Format("{0}: {1}", "MaterialType", description.MaterialType));
-                xml.AppendLine(string.Format("{0}: {1}", "RestorationMode", description.RestorationMode));
-                xml.AppendLine(string.Format("{0}: {1}", "IsMultilayer", description.IsMultilayer));
-                xml.AppendLine(string.Format("{0}: {1}", "BlankID", description.BlankID));
-                xml.AppendLine(string.Format("{0}: {1}", "CurrentLayer", description.CurrentLayer));
-                xml.AppendLine(string.Format("{0}: {1}", "Layers", description.Layers));
-                xml.AppendLine(string.Format("{0}: {1}", "MillingDeviceName", description.MillingDeviceName));
-                xml.AppendLine(string.Format("{0}: {1}", "ItemPos", description.ItemPos));
-                xml.AppendLine("</ItemProperties>");
-            }
-        }
         #endregion
-
-        public List<SiISelectionListItem> GetBridgeItems(string restorationID)
-        {
-            var list = new List<SiISelectionListItem>();
-            foreach (SiCRestorationElementSelectorInfoViewModel o in Items)
-            {
-                // Includes the bridge element itself when its BridgeID equals its own ID. A null
-                // ID matches items without a bridge.
-                if (restorationID == o.BridgeID)
-                {
-                    list.Add(o);
-                }
-            }
-
-            return list;
-        }
-
-        private void SetSelectedBridgeSelectionLevel(string restorationID)
-        {
-            foreach (SiCRestorationElementSelectorInfoViewModel o in Items)
-            {
-                // Only a change of the selected bridge element itself updates the level; changes
-                // to other elements leave it unchanged.
-                if (SelectedBridgeId == o.RestorationElementID && restorationID == o.RestorationElementID)
-                {
-                    SelectedBridgeSelectionLevel = o.SelectionLevel;
-                    return;
-                }
-            }
-        }
-
-        private bool IsContainerElement(object o)
-        {
-            bool ret = false;
-            SiCRestorationElementSelectorInfoViewModel vm = o as SiCRestorationElementSelectorInfoViewModel;
-            // Container elements go to ContainerItems; all other views use the inverse,
-            // IsVisibleItem.
-            ret = SiCRestorationElementHelper.IsContainerElement(vm.ToothNumber, vm.Type);
-            return ret;
-        }
-
         private bool IsVisibleItem(object o)
         {
             return !IsContainerElement(o);

@@ -10,7 +10,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
     /// <summary>
     /// Defines the <see cref="SiCEFittingToStringConverter" />
     /// </summary>
-    class SiCEFittingToStringConverter : MarkupExtension, IMultiValueConverter
+    partial class SiCEFittingToStringConverter : MarkupExtension, IMultiValueConverter
     {
         /// <summary>
         /// Provides the value

@@ -12,13 +12,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
     /// Turns block attribute flags into a fitting status text. A null value or a value of another
     /// type shows "-".
     /// </summary>
-    class SiCEFittingToStringConverter : MarkupExtension, IValueConverter
+    partial class SiCEFittingToStringConverter : MarkupExtension, IValueConverter
     {
-        public override object ProvideValue( IServiceProvider serviceProvider )
-        {
-            return this;
-        }
-
         public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             string result = "-";
