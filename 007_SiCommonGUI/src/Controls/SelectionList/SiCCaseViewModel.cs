@@ -18,11 +18,9 @@ namespace SiCommonGUI.Controls.SelectionList
     /// List entry for one case. It is filled from SiSCaseInfo through Update, and string values
     /// equal to the ignore template are skipped, so a partial update keeps the earlier values.
     /// </summary>
-    public class SiCCaseViewModel : SiCViewModelBase
+    public partial class SiCCaseViewModel : SiCViewModelBase
     {
-        private string _casename;
         private string _casenameError = string.Empty;
-        private bool _hasError;
         private bool _isAutoEdit;
         private string _caseID;
         private string _guid_LowerJaw;
@@ -36,18 +34,8 @@ namespace SiCommonGUI.Controls.SelectionList
         private SiECaseInfoType _caseInfoType;
         private SiCObservableCollection<SiCRestorationDetailsViewModel> _restorationDetailsCollection;
         private ListCollectionView _restorationDet;
-        private bool _isLocked;
-        private bool _isUnlocking;
-        private bool _hasAdditionalInfo;
-        private bool _isUnseen;
         private string _toolTip;
         private SiEExtendedLicense _extendedLicense;
-
-        public string Casename
-        {
-            get { return _casename; }
-            set { UpdateStringProperty(nameof(Casename), (newValue) => { _casename = newValue; }, value); }
-        }
 
         public string CasenameError
         {
@@ -65,12 +53,6 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             get { return _isAutoEdit; }
             set { UpdateBoolProperty(nameof(IsAutoEdit), (newValue) => { _isAutoEdit = newValue; }, value); }
-        }
-
-        public string CaseID
-        {
-            get { return _caseID; }
-            private set { UpdateStringProperty(nameof(CaseID), (newValue) => { _caseID = newValue; }, value); }
         }
 
         public string GUID_LowerJaw
@@ -126,11 +108,6 @@ namespace SiCommonGUI.Controls.SelectionList
             get { return _caseInfoType; }
         }
 
-        public ListCollectionView RestorationDetails
-        {
-            get { return _restorationDet; }
-        }
-
         public bool IsLocked
         {
             get { return _isLocked; }
@@ -180,20 +157,6 @@ namespace SiCommonGUI.Controls.SelectionList
 
             // CompareTo sorts cases by Casename with the alphanumeric comparer.
             _defaultComparer = new SiCAlphanumComparatorFast() { PropertyName = nameof(Casename) };
-        }
-
-        /// <summary>
-        /// Reference fields are shared by the copy, so the copy and this instance use the same
-        /// restoration collection and grouped view.
-        /// </summary>
-        public SiCCaseViewModel ShallowCopy()
-        {
-            return (SiCCaseViewModel)this.MemberwiseClone();
-        }
-
-        internal void DataUpdate(object info)
-        {
-            Update(info);
         }
 
         /// <summary>
@@ -390,119 +353,6 @@ namespace SiCommonGUI.Controls.SelectionList
             }
 
             return newDesignModeText;
-        }
-
-        private string GetTypeText(EInterfaceRestorationType mode)
-        {
-            string newTypeText = string.Empty;
-
-            // None gives an empty text; other values are translated with the key "IDS_" plus the
-            // enum member name.
-            if (!mode.Equals(EInterfaceRestorationType.None))
-            {
-                newTypeText = SiCLanguageManager.TranslateString("IDS_" + mode, "");
-            }
-
-            return newTypeText;
-        }
-
-        /// <summary>
-        /// Input that is not SiSCaseInfo is ignored. Nullable flags apply only when they have a
-        /// value, and the enums apply only when not None/ENone, so missing fields keep their
-        /// previous state.
-        /// </summary>
-        protected override void Update(object info)
-        {
-            SiSCaseInfo newInfo = info as SiSCaseInfo;
-
-            if (newInfo != null)
-            {
-                CaseID = newInfo.m_sCaseID;
-
-                Casename = newInfo.m_sCasename;
-                // GUIDs are compared to the ignore template by value here instead of through
-                // IsIgnore.
-                if (newInfo.m_sGUID_LowerJaw != SiSStringTemplates.GetIgnore())
-                {
-                    GUID_LowerJaw = newInfo.m_sGUID_LowerJaw;
-                }
-
-                if (newInfo.m_sGUID_UpperJaw != SiSStringTemplates.GetIgnore())
-                {
-                    GUID_UpperJaw = newInfo.m_sGUID_UpperJaw;
-                }
-
-                ScanDate = newInfo.m_CreationDate;
-                CasenameError = newInfo.m_sCasenameError;
-
-                VideoLength = newInfo.m_sVideoLength;
-                VideoSize = newInfo.m_sVideoSize;
-                PictureSize = newInfo.m_sPictureSize;
-                MediaResolution = newInfo.m_sMediaResolution;
-                MediaType = newInfo.m_sMediaType;
-
-                if (!VelleVan.Consts.SiSStringTemplates.IsIgnore(newInfo.m_sToolTip))
-                {
-                    ToolTip = newInfo.m_sToolTip;
-                }
-
-                if (newInfo.m_eCaseInfoType != VelleVan.Consts.SiECaseInfoType.ENone)
-                {
-                    _caseInfoType = newInfo.m_eCaseInfoType;
-                }
-
-                if (newInfo.m_bAutoEdit != null)
-                {
-                    IsAutoEdit = newInfo.m_bAutoEdit.Value;
-                }
-
-                if (newInfo.m_tsHasAdditionalInfo != null)
-                {
-                    HasAdditionalInfo = newInfo.m_tsHasAdditionalInfo.Value;
-                }
-
-                if (newInfo.m_tsIsLocked != null)
-                {
-                    IsLocked = newInfo.m_tsIsLocked.Value;
-                }
-
-                if (newInfo.m_tsIsUnlocking != null)
-                {
-                    IsUnlocking = newInfo.m_tsIsUnlocking.Value;
-                }
-
-                if (newInfo.m_eExtendedLicense != VelleVan.Consts.SiEExtendedLicense.None)
-                {
-                    _extendedLicense = newInfo.m_eExtendedLicense;
-                }
-
-                if (newInfo.m_tsIsUnseen != null)
-                {
-                    IsUnseen = newInfo.m_tsIsUnseen.Value;
-                }
-
-                // Derived after CasenameError is set. An ignored error string leaves the previous
-                // text, so HasError follows the text that is kept.
-                HasError = CasenameError == string.Empty ? false : true;
-
-                if (newInfo.isEnabled != null)
-                {
-                    IsEnabled = newInfo.isEnabled.Value;
-                }
-
-                if (newInfo.isVisible != null)
-                {
-                    IsVisible = newInfo.isVisible.Value;
-                }
-
-                if (newInfo.isSelected != null)
-                {
-                    IsSelected = newInfo.isSelected.Value;
-                }
-
-                // Restorations are merged last, after all case fields.
-                UpdateRestorationList(newInfo.m_aRestorationList);
-            }
         }
     }
 }

@@ -344,113 +344,53 @@ namespace SiCommonGUI.Controls.SelectionList
 	/// <summary>
 	/// Matches block colors by color identifier. The same type rule for Equals applies here.
 	/// </summary>
-	internal class SiCItemViewModelComparerBlockColor : SiISelectionListItemViewModelComparer
+	internal partial class SiCItemViewModelComparerBlockColor : SiISelectionListItemViewModelComparer
 	{
-		public bool Compare(SiISelectionListItem x, SiSListItemInfoBase y)
-		{
-			SiCBlockColorInfoViewModel siCBlockColorInfoViewModel = x as SiCBlockColorInfoViewModel;
-			SiSBlockColorInfo siSBlockColorInfo = y as SiSBlockColorInfo;
-			return siCBlockColorInfoViewModel != null && siSBlockColorInfo != null && siSBlockColorInfo.m_uiBlockColorID.Equals(siCBlockColorInfoViewModel.BlockColorID);
-		}
 	}
 	/// <summary>
 	/// Matches block companies by identifier. This uses ==, so C# numeric promotion applies if the
 	/// two sides differ in type.
 	/// </summary>
-	internal class SiCItemViewModelComparerBlockCompany : SiISelectionListItemViewModelComparer
+	internal partial class SiCItemViewModelComparerBlockCompany : SiISelectionListItemViewModelComparer
 	{
-		public bool Compare(SiISelectionListItem x, SiSListItemInfoBase y)
-		{
-			SiCBlockCompanyInfoViewModel siCBlockCompanyInfoViewModel = x as SiCBlockCompanyInfoViewModel;
-			SiSBlockCompanyInfo siSBlockCompanyInfo = y as SiSBlockCompanyInfo;
-			return siCBlockCompanyInfoViewModel != null && siSBlockCompanyInfo != null && siSBlockCompanyInfo.m_uiID == siCBlockCompanyInfoViewModel.ID;
-		}
 	}
 	/// <summary>
 	/// Matches configuration entries by their configuration value, using Equals with the same type
 	/// rule.
 	/// </summary>
-	internal class SiCItemViewModelComparerConfig : SiISelectionListItemViewModelComparer
+	internal partial class SiCItemViewModelComparerConfig : SiISelectionListItemViewModelComparer
 	{
-		public bool Compare(SiISelectionListItem x, SiSListItemInfoBase y)
-		{
-			SiCConfigInfoViewModel siCConfigInfoViewModel = x as SiCConfigInfoViewModel;
-			SiSConfigInfo siSConfigInfo = y as SiSConfigInfo;
-			return siCConfigInfoViewModel != null && siSConfigInfo != null && siSConfigInfo.m_eConfig.Equals(siCConfigInfoViewModel.Config);
-		}
 	}
 	/// <summary>
 	/// Matches on type only, like the add-device rule. Every blue camera configuration record
 	/// matches every such entry.
 	/// </summary>
-	internal class SiCItemViewModelComparerConfigBlueCam : SiISelectionListItemViewModelComparer
+	internal partial class SiCItemViewModelComparerConfigBlueCam : SiISelectionListItemViewModelComparer
 	{
-		public bool Compare(SiISelectionListItem x, SiSListItemInfoBase y)
-		{
-			SiCConfigBlueCamInfoViewModel siCConfigBlueCamInfoViewModel = x as SiCConfigBlueCamInfoViewModel;
-			SiSConfigBlueCamInfo siSConfigBlueCamInfo = y as SiSConfigBlueCamInfo;
-			if (siCConfigBlueCamInfoViewModel != null && siSConfigBlueCamInfo != null)
-			{
-				return true;
-			}
-			return false;
-		}
 	}
 	/// <summary>
 	/// Matches on type only. Every CCT camera configuration record matches every such entry.
 	/// </summary>
-	internal class SiCItemViewModelComparerConfigCCTCam : SiISelectionListItemViewModelComparer
+	internal partial class SiCItemViewModelComparerConfigCCTCam : SiISelectionListItemViewModelComparer
 	{
-		public bool Compare(SiISelectionListItem x, SiSListItemInfoBase y)
-		{
-			SiCConfigCCTCamInfoViewModel siCConfigCCTCamInfoViewModel = x as SiCConfigCCTCamInfoViewModel;
-			SiSConfigCCTCamInfo siSConfigCCTCamInfo = y as SiSConfigCCTCamInfo;
-			if (siCConfigCCTCamInfoViewModel != null && siSConfigCCTCamInfo != null)
-			{
-				return true;
-			}
-			return false;
-		}
 	}
 	/// <summary>
 	/// Matches device configuration entries by device serial number. Equals is used, so the
 	/// record's serial number and the view model's value must be of the same type to match.
 	/// </summary>
-	internal class SiCItemViewModelComparerConfigDevice : SiISelectionListItemViewModelComparer
+	internal partial class SiCItemViewModelComparerConfigDevice : SiISelectionListItemViewModelComparer
 	{
-		public bool Compare(SiISelectionListItem x, SiSListItemInfoBase y)
-		{
-			SiCConfigDeviceInfoViewModel siCConfigDeviceInfoViewModel = x as SiCConfigDeviceInfoViewModel;
-			SiSConfigDeviceInfo siSConfigDeviceInfo = y as SiSConfigDeviceInfo;
-			return siCConfigDeviceInfoViewModel != null && siSConfigDeviceInfo != null && siSConfigDeviceInfo.m_uiDeviceSerialNo.Equals(siCConfigDeviceInfoViewModel.DeviceSerialNo);
-		}
 	}
 	/// <summary>
 	/// Matches on type only. Every InEos 2 configuration record matches every such entry.
 	/// </summary>
-	internal class SiCItemViewModelComparerConfigInEos2 : SiISelectionListItemViewModelComparer
+	internal partial class SiCItemViewModelComparerConfigInEos2 : SiISelectionListItemViewModelComparer
 	{
-		public bool Compare(SiISelectionListItem x, SiSListItemInfoBase y)
-		{
-			SiCConfigInEos2InfoViewModel siCConfigInEos2InfoViewModel = x as SiCConfigInEos2InfoViewModel;
-			SiSConfigInEos2Info siSConfigInEos2Info = y as SiSConfigInEos2Info;
-			if (siCConfigInEos2InfoViewModel != null && siSConfigInEos2Info != null)
-			{
-				return true;
-			}
-			return false;
-		}
 	}
 	/// <summary>
 	/// Matches guide type entries by guide type using ==.
 	/// </summary>
-	internal class SiCItemViewModelComparerCerecGuideType : SiISelectionListItemViewModelComparer
+	internal partial class SiCItemViewModelComparerCerecGuideType : SiISelectionListItemViewModelComparer
 	{
-		public bool Compare(SiISelectionListItem x, SiSListItemInfoBase y)
-		{
-			SiCCerecGuideTypeInfoViewModel siCCerecGuideTypeInfoViewModel = x as SiCCerecGuideTypeInfoViewModel;
-			SiSCerecGuideTypeInfo siSCerecGuideTypeInfo = y as SiSCerecGuideTypeInfo;
-			return siCCerecGuideTypeInfoViewModel != null && siSCerecGuideTypeInfo != null && siSCerecGuideTypeInfo.m_eCerecGuideType == siCCerecGuideTypeInfoViewModel.CerecGuideType;
-		}
 	}
 }

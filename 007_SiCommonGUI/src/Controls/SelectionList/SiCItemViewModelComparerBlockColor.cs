@@ -7,7 +7,7 @@ namespace SiCommonGUI.Controls.SelectionList
     /// <summary>
     /// Matches a block colour view model to a stored block colour item.
     /// </summary>
-    internal class SiCItemViewModelComparerBlockColor : SiISelectionListItemViewModelComparer
+    internal partial class SiCItemViewModelComparerBlockColor : SiISelectionListItemViewModelComparer
     {
         #region SiISelectionListItemViewModelComparer
 

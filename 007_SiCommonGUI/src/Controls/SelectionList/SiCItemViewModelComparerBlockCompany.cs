@@ -4,7 +4,7 @@ using FenraNo.SelectionList;
 
 namespace SiCommonGUI.Controls.SelectionList
 {
-    internal class SiCItemViewModelComparerBlockCompany : SiISelectionListItemViewModelComparer
+    internal partial class SiCItemViewModelComparerBlockCompany : SiISelectionListItemViewModelComparer
     {
         #region SiISelectionListItemViewModelComparer
 

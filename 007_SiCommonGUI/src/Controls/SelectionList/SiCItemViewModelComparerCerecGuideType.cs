@@ -4,7 +4,7 @@ using FenraNo.SelectionList;
 
 namespace SiCommonGUI.Controls.SelectionList
 {
-    internal class SiCItemViewModelComparerCerecGuideType : SiISelectionListItemViewModelComparer
+    internal partial class SiCItemViewModelComparerCerecGuideType : SiISelectionListItemViewModelComparer
     {
         #region SiISelectionListItemViewModelComparer
 

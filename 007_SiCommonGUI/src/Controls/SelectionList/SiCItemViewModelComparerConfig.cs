@@ -4,7 +4,7 @@ using FenraNo.SelectionList;
 
 namespace SiCommonGUI.Controls.SelectionList
 {
-    internal class SiCItemViewModelComparerConfig : SiISelectionListItemViewModelComparer
+    internal partial class SiCItemViewModelComparerConfig : SiISelectionListItemViewModelComparer
     {
         #region SiISelectionListItemViewModelComparer
 

@@ -4,7 +4,7 @@ using FenraNo.SelectionList;
 
 namespace SiCommonGUI.Controls.SelectionList
 {
-    internal class SiCItemViewModelComparerConfigBlueCam : SiISelectionListItemViewModelComparer
+    internal partial class SiCItemViewModelComparerConfigBlueCam : SiISelectionListItemViewModelComparer
     {
         #region SiISelectionListItemViewModelComparer
 

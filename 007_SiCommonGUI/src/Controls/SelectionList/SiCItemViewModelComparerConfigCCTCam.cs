@@ -4,7 +4,7 @@ using FenraNo.SelectionList;
 
 namespace SiCommonGUI.Controls.SelectionList
 {
-    internal class SiCItemViewModelComparerConfigCCTCam : SiISelectionListItemViewModelComparer
+    internal partial class SiCItemViewModelComparerConfigCCTCam : SiISelectionListItemViewModelComparer
     {
         #region SiISelectionListItemViewModelComparer
 

@@ -4,7 +4,7 @@ using FenraNo.SelectionList;
 
 namespace SiCommonGUI.Controls.SelectionList
 {
-    internal class SiCItemViewModelComparerConfigDevice : SiISelectionListItemViewModelComparer
+    internal partial class SiCItemViewModelComparerConfigDevice : SiISelectionListItemViewModelComparer
     {
         #region SiISelectionListItemViewModelComparer
 

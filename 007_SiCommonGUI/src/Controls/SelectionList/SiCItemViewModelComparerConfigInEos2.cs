@@ -4,7 +4,7 @@ using FenraNo.SelectionList;
 
 namespace SiCommonGUI.Controls.SelectionList
 {
-    internal class SiCItemViewModelComparerConfigInEos2 : SiISelectionListItemViewModelComparer
+    internal partial class SiCItemViewModelComparerConfigInEos2 : SiISelectionListItemViewModelComparer
     {
         #region SiISelectionListItemViewModelComparer
 
