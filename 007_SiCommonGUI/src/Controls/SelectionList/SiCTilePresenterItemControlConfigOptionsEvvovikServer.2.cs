@@ -15,7 +15,7 @@ namespace SiCommonGUI.Controls.SelectionList
     [TemplatePart(Name = "PART_IPPort", Type = typeof(SiCIPPortTextBox))]
     [TemplatePart(Name = "PART_DiscoveryIPAddress", Type = typeof(SiCIPAddressTextBox))]
     [TemplatePart(Name = "PART_DiscoveryIPPort", Type = typeof(SiCIPPortTextBox))]
-    internal class SiCTilePresenterItemControlConfigOptionsEvvovikServer : SiCTilePresenterItemControl
+    internal partial class SiCTilePresenterItemControlConfigOptionsEvvovikServer : SiCTilePresenterItemControl
     {
 
         #region routed commands
@@ -48,16 +48,6 @@ namespace SiCommonGUI.Controls.SelectionList
             DependencyProperty.Register("EvvovikServerIP", typeof(string),
                 typeof(SiCTilePresenterItemControlConfigOptionsEvvovikServer),
                 new FrameworkPropertyMetadata(string.Empty, EvvovikServerIPPropertyChanged));
-
-        /// <summary>
-        /// Gets or sets the server IP address.
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("Gibt zurück oder setzt die Evvovik Server IP Adresse.")]
-        public string EvvovikServerIP
-        {
-            get { return (string)GetValue(EvvovikServerIPProperty); }
-            set { SetValue(EvvovikServerIPProperty, value); }
-        }
 
         /// <summary>
         /// Behandelt das PropertyChanged-Ereignis der 'EvvovikServerIP'-Eigenschaft.
@@ -93,24 +83,6 @@ namespace SiCommonGUI.Controls.SelectionList
 
         #region EvvovikServerIPPort
         /// <summary>
-        /// DependencyProperty für 'EvvovikServerIPPort'.
-        /// </summary>
-        public static readonly DependencyProperty EvvovikServerIPPortProperty =
-            DependencyProperty.Register("EvvovikServerIPPort", typeof(string),
-                typeof(SiCTilePresenterItemControlConfigOptionsEvvovikServer),
-                new FrameworkPropertyMetadata(string.Empty, EvvovikServerIPPortPropertyChanged));
-
-        /// <summary>
-        /// Gets or sets the port belonging to the server IP address.
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("Gibt zurück oder setzt den entsprechenden Port zur Evvovik Server IP Adresse.")]
-        public string EvvovikServerIPPort
-        {
-            get { return (string)GetValue(EvvovikServerIPPortProperty); }
-            set { SetValue(EvvovikServerIPPortProperty, value); }
-        }
-
-        /// <summary>
         /// Behandelt das PropertyChanged-Ereignis der 'EvvovikServerIPPort'-Eigenschaft.
         /// </summary>
         /// <param name="sender">Control, dessen Eigenschaft sich geändert hat.</param>
@@ -141,24 +113,6 @@ namespace SiCommonGUI.Controls.SelectionList
 
         #region DiscoveryIP
         /// <summary>
-        /// DependencyProperty für 'DiscoveryIP'.
-        /// </summary>
-        public static readonly DependencyProperty DiscoveryIPProperty =
-            DependencyProperty.Register("DiscoveryIP", typeof(string),
-                typeof(SiCTilePresenterItemControlConfigOptionsEvvovikServer),
-                new FrameworkPropertyMetadata(string.Empty, DiscoveryIPPropertyChanged));
-
-        /// <summary>
-        /// Gets or sets the discovery IP address.
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("Gibt zurück oder setzt die Dicovery IP Adresse.")]
-        public string DiscoveryIP
-        {
-            get { return (string)GetValue(DiscoveryIPProperty); }
-            set { SetValue(DiscoveryIPProperty, value); }
-        }
-
-        /// <summary>
         /// Behandelt das PropertyChanged-Ereignis der 'DiscoveryIP'-Eigenschaft.
         /// </summary>
         /// <param name="sender">Control, dessen Eigenschaft sich geändert hat.</param>
@@ -185,24 +139,6 @@ namespace SiCommonGUI.Controls.SelectionList
 
         #region DiscoveryIPPort
         /// <summary>
-        /// DependencyProperty für 'DiscoveryIPPort'.
-        /// </summary>
-        public static readonly DependencyProperty DiscoveryIPPortProperty =
-            DependencyProperty.Register("DiscoveryIPPort", typeof(string),
-                typeof(SiCTilePresenterItemControlConfigOptionsEvvovikServer),
-                new FrameworkPropertyMetadata(string.Empty, DiscoveryIPPortPropertyChanged));
-
-        /// <summary>
-        /// Gets or sets the port belonging to the discovery IP address.
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("Gibt zurück oder setzt den entsprechenden Port zur Dicovery IP Adresse.")]
-        public string DiscoveryIPPort
-        {
-            get { return (string)GetValue(DiscoveryIPPortProperty); }
-            set { SetValue(DiscoveryIPPortProperty, value); }
-        }
-
-        /// <summary>
         /// Behandelt das PropertyChanged-Ereignis der 'DiscoveryIPPort'-Eigenschaft.
         /// </summary>
         /// <param name="sender">Control, dessen Eigenschaft sich geändert hat.</param>
@@ -228,24 +164,6 @@ namespace SiCommonGUI.Controls.SelectionList
         #endregion
 
         #region IsEvvovikServerIPAuto
-        /// <summary>
-        /// DependencyProperty für 'IsEvvovikServerIPAuto'.
-        /// </summary>
-        public static readonly DependencyProperty IsEvvovikServerIPAutoProperty =
-            DependencyProperty.Register("IsEvvovikServerIPAuto", typeof(bool),
-                typeof(SiCTilePresenterItemControlConfigOptionsEvvovikServer),
-                new FrameworkPropertyMetadata(false, IsEvvovikServerIPAutoPropertyChanged));
-
-        /// <summary>
-        /// Gets or sets a value indicating whether the server IP address is searched automatically.
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("Gibt zurück oder setzt einen Wert, der festlegt ob die Evvovik Server IP Adresse automatisch gesucht wird True oder manuell gesetzt werden muss False. Auf Basis dieser Einstellung wird die manuelle Eingabe erst freigeschaltet.")]
-        public bool IsEvvovikServerIPAuto
-        {
-            get { return (bool)GetValue(IsEvvovikServerIPAutoProperty); }
-            set { SetValue(IsEvvovikServerIPAutoProperty, value); }
-        }
-
         /// <summary>
         /// Behandelt das PropertyChanged-Ereignis der 'IsEvvovikServerIPAuto'-Eigenschaft.
         /// </summary>
@@ -289,24 +207,6 @@ namespace SiCommonGUI.Controls.SelectionList
 
         #region IsEvvovikServerIPManual
         /// <summary>
-        /// DependencyProperty für 'IsEvvovikServerIPManual'.
-        /// </summary>
-        public static readonly DependencyProperty IsEvvovikServerIPManualProperty =
-            DependencyProperty.Register("IsEvvovikServerIPManual", typeof(bool),
-                typeof(SiCTilePresenterItemControlConfigOptionsEvvovikServer),
-                new FrameworkPropertyMetadata(false, IsEvvovikServerIPManualPropertyChanged));
-
-        /// <summary>
-        /// Gets or sets a value indicating whether the server IP address is set manually.
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("Gibt zurück oder setzt einen Wert, der festlegt ob die Evvovik Server IP Adresse manuell gesetzt wird True oder automatisch gesucht wird False. Auf Basis dieser Einstellung wird die manuelle Eingabe erst freigeschaltet.")]
-        public bool IsEvvovikServerIPManual
-        {
-            get { return (bool)GetValue(IsEvvovikServerIPManualProperty); }
-            set { SetValue(IsEvvovikServerIPManualProperty, value); }
-        }
-
-        /// <summary>
         /// Behandelt das PropertyChanged-Ereignis der 'IsEvvovikServerIPManual'-Eigenschaft.
         /// </summary>
         /// <param name="sender">Control, dessen Eigenschaft sich geändert hat.</param>
@@ -348,16 +248,6 @@ namespace SiCommonGUI.Controls.SelectionList
                 new FrameworkPropertyMetadata(false, IsDiscoveryIPAutoPropertyChanged));
 
         /// <summary>
-        /// Gets or sets a value indicating whether the discovery IP address is searched automatically.
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("Gibt zurück oder setzt einen Wert, der festlegt ob die Evvovik Server IP Adresse automatisch gesucht wird True oder manuell gesetzt werden muss False. Auf Basis dieser Einstellung wird die manuelle Eingabe erst freigeschaltet.")]
-        public bool IsDiscoveryIPAuto
-        {
-            get { return (bool)GetValue(IsDiscoveryIPAutoProperty); }
-            set { SetValue(IsDiscoveryIPAutoProperty, value); }
-        }
-
-        /// <summary>
         /// Behandelt das PropertyChanged-Ereignis der 'IsDiscoveryIPAuto'-Eigenschaft.
         /// </summary>
         /// <param name="sender">Control, dessen Eigenschaft sich geändert hat.</param>
@@ -376,16 +266,6 @@ namespace SiCommonGUI.Controls.SelectionList
             DependencyProperty.Register("IsDiscoveryIPManual", typeof(bool),
                 typeof(SiCTilePresenterItemControlConfigOptionsEvvovikServer),
                 new FrameworkPropertyMetadata(true, IsDiscoveryIPManualPropertyChanged));
-
-        /// <summary>
-        /// Gets or sets a value indicating whether the discovery IP address is set manually.
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("Gibt zurück oder setzt einen Wert, der festlegt ob die Discovery Server IP Adresse manuell gesetzt wird True oder automatisch gesucht wird False Auf Basis dieser Einstellung wird die manuelle Eingabe erst freigeschaltet.")]
-        public bool IsDiscoveryIPManual
-        {
-            get { return (bool)GetValue(IsDiscoveryIPManualProperty); }
-            set { SetValue(IsDiscoveryIPManualProperty, value); }
-        }
 
         /// <summary>
         /// Behandelt das PropertyChanged-Ereignis der 'IsDiscoveryIPManual'-Eigenschaft.
@@ -488,24 +368,6 @@ namespace SiCommonGUI.Controls.SelectionList
 
         #region IsNetworkScanCheckedMsgValue
         /// <summary>
-        /// DependencyProperty für 'IsNetworkScanCheckedMsgValue'.
-        /// </summary>
-        public static readonly DependencyProperty IsNetworkScanCheckedMsgValueProperty =
-            DependencyProperty.Register("IsNetworkScanCheckedMsgValue", typeof(bool),
-                typeof(SiCTilePresenterItemControlConfigOptionsEvvovikServer),
-                new FrameworkPropertyMetadata(true, null, IsNetworkScanCheckedMsgValueCoerceValue));
-
-        /// <summary>
-        /// Kernseitiger Wert für die IsNetworkScanActive Checkbox
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("Kernseitiger Wert für die IsNetworkScanActive Checkbox")]
-        public bool IsNetworkScanCheckedMsgValue
-        {
-            get { return (bool)GetValue(IsNetworkScanCheckedMsgValueProperty); }
-            set { SetValue(IsNetworkScanCheckedMsgValueProperty, value); }
-        }
-
-        /// <summary>
         /// Behandelt das CoerceValue-Ereignis der 'IsNetworkScanCheckedMsgValue'-Eigenschaft.
         /// </summary>
         /// <param name="sender">Control, dessen Eigenschaft sich geändert hat.</param>
@@ -527,24 +389,6 @@ namespace SiCommonGUI.Controls.SelectionList
         #endregion
 
         #region IsNetworkScanChecked
-        /// <summary>
-        /// DependencyProperty für 'IsNetworkScanChecked'.
-        /// </summary>
-        public static readonly DependencyProperty IsNetworkScanCheckedProperty =
-            DependencyProperty.Register("IsNetworkScanChecked", typeof(bool),
-                typeof(SiCTilePresenterItemControlConfigOptionsEvvovikServer),
-                new FrameworkPropertyMetadata(true, IsNetworkScanCheckedPropertyChanged));
-
-        /// <summary>
-        /// GUI-seitiger Wert für die IsNetworkScanActive Checkbox
-        /// </summary>
-        [Browsable(true), Category(@"Evvovik"), Description("GUI-seitiger Wert für die IsNetworkScanActive Checkbox")]
-        public bool IsNetworkScanChecked
-        {
-            get { return (bool)GetValue(IsNetworkScanCheckedProperty); }
-            set { SetValue(IsNetworkScanCheckedProperty, value); }
-        }
-
         /// <summary>
         /// Behandelt das PropertyChanged-Ereignis der 'IsNetworkScanChecked'-Eigenschaft.
         /// </summary>
@@ -576,17 +420,6 @@ namespace SiCommonGUI.Controls.SelectionList
         #endregion
 
         #region Constructor
-        /// <summary>
-        /// Initialisiert ein Objekt des Typs <see cref="SiCTilePresenterItemControlConfigOptionsEvvovikServer"/>.
-        /// </summary>
-        public SiCTilePresenterItemControlConfigOptionsEvvovikServer()
-        {
-            // The binding is added per instance, so each tile handles its own TestCommand and
-            // sends with its own SelectionListKey.
-            CommandBindings.Add(new CommandBinding(_testCommand,
-               new ExecutedRoutedEventHandler(OnTestExecuted),
-               new CanExecuteRoutedEventHandler(OnTestCanExecute)));
-        }
         #endregion
         #region private methods
 

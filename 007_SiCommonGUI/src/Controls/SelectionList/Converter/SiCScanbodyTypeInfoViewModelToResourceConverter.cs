@@ -202,99 +202,16 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
     /// Same scheme as the shade color converter, with a fixed ShadeGroup image and a
     /// "ShadeGroup_ID" automation prefix.
     /// </summary>
-    public class SiCShadeGroupInfoViewModelToResourceConverter : SiCViewModelTileResourceConverterBase
+    public partial class SiCShadeGroupInfoViewModelToResourceConverter : SiCViewModelTileResourceConverterBase
     {
-        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            object result = DependencyProperty.UnsetValue;
-
-            if (value != null)
-            {
-                var shadeGroupInfo = value as SiCShadeGroupInfoViewModel;
-
-                if (shadeGroupInfo != null)
-                {
-                    if (targetType == typeof(Brush))
-                    {
-                        result = FindImageBrush(@"IDI_ShadeGroup80");
-                    }
-                    else if (targetType == typeof(ImageSource))
-                    {
-                        var brush = FindImageBrush(@"IDI_ShadeGroup80");
-                        if (brush != null)
-                        {
-                            result = brush.ImageSource;
-                        }
-                        else
-                        {
-                            result = FindImageSource(@"IDI_ShadeGroup80");
-                        }
-                    }
-                    else if (targetType == typeof(string))
-                    {
-                        if (parameter != null && parameter.Equals("AutomationID"))
-                        {
-                            result = string.Format(@"ShadeGroup_ID{0}", shadeGroupInfo.ID);
-                        }
-                        else if (shadeGroupInfo.ShadeGroupName != null)
-                        {
-                            result = shadeGroupInfo.ShadeGroupName;
-                        }
-                    }
-                }
-            }
-
-            return result;
-        }
     }
 
     /// <summary>
     /// Same scheme as the shade color converter, with a fixed ShadeGuide image and a
     /// "ShadeGuide_ID" automation prefix.
     /// </summary>
-    public class SiCShadeGuideInfoViewModelToResourceConverter : SiCViewModelTileResourceConverterBase
+    public partial class SiCShadeGuideInfoViewModelToResourceConverter : SiCViewModelTileResourceConverterBase
     {
-        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            object result = DependencyProperty.UnsetValue;
-
-            if (value != null)
-            {
-                var shadeGuideInfo = value as SiCShadeGuideInfoViewModel;
-                if (shadeGuideInfo != null)
-                {
-                    if (targetType == typeof(Brush))
-                    {
-                        result = FindImageBrush(@"IDI_ShadeGuide80");
-                    }
-                    else if (targetType == typeof(ImageSource))
-                    {
-                        var brush = FindImageBrush(@"IDI_ShadeGuide80");
-                        if (brush != null)
-                        {
-                            result = brush.ImageSource;
-                        }
-                        else
-                        {
-                            result = FindImageSource(@"IDI_ShadeGuide80");
-                        }
-                    }
-                    else if (targetType == typeof(string))
-                    {
-                        if (parameter != null && parameter.Equals("AutomationID"))
-                        {
-                            result = string.Format(@"ShadeGuide_ID{0}", shadeGuideInfo.ID);
-                        }
-                        else if (shadeGuideInfo.ShadeGuideName != null)
-                        {
-                            result = shadeGuideInfo.ShadeGuideName;
-                        }
-                    }
-                }
-            }
-
-            return result;
-        }
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
   /// <summary>
   /// Shade group tiles share one icon and get an automation identifier built from the group ID.
   /// </summary>
-  public class SiCShadeGroupInfoViewModelToResourceConverter : SiCViewModelTileResourceConverterBase
+  public partial class SiCShadeGroupInfoViewModelToResourceConverter : SiCViewModelTileResourceConverterBase
   {
     public override Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
     {

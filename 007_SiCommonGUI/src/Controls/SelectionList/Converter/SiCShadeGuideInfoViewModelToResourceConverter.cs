@@ -10,7 +10,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
   /// <summary>
   /// Shade guide tiles share one icon and get an automation identifier built from the guide ID.
   /// </summary>
-  public class SiCShadeGuideInfoViewModelToResourceConverter : SiCViewModelTileResourceConverterBase
+  public partial class SiCShadeGuideInfoViewModelToResourceConverter : SiCViewModelTileResourceConverterBase
   {
     public override Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
     {

@@ -682,66 +682,22 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// <summary>
     /// Only used for XAML.NET based reports
     /// </summary>
-    public class Data
+    public partial class Data
     {
-        public string HeaderTitle { get; set; }
-
-        public string LabelBlankId { get; set; }
-        public string LabelDate { get; set; }
-        public string LabelBlankSize { get; set; }
-        public string LabelLotNumber { get; set; }
-        public string LabelEnlargement { get; set; }
-        public string LabelManufacturer { get; set; }
-        public string LabelMaterialName { get; set; }
-        public string LabelMaterialClass { get; set; }
-        public string LabelMaterialColor { get; set; }
-        public string LabelProductionMethod { get; set; }
-
-        public string LabelJobName { get; set; }
-        public string LabelDateMachined { get; set; }
-        public string LabelStatus { get; set; }
-
-        public string LabelItems { get; set; }
-        public string LabelJobs { get; set; }
-
-        public string StackName { get; set; }
-
-        public string BlankId { get; set; }
-        public string Date { get; set; }
-        public string BlankSize { get; set; }
-        public string LotNumber { get; set; }
-        public string Enlargement { get; set; }
-        public string Manufacturer { get; set; }
-        public string MaterialName { get; set; }
-        public string MaterialClass { get; set; }
-        public string MaterialColor { get; set; }
-        public string ProductionMethod { get; set; }
-
-        public bool ShowResidualBlockLength { get; set; }
-        public IList<JobGroup> JobGroups { get; set; }
-        public ImageSource StackImage { get; set; }
-        public bool ShowBackground { get; set; }
-
-        public string Comment { get; set; }
     }
     /// <summary>
     /// Column captions for one job table in a report.
     /// </summary>
-    public class TableHeader
+    public partial class TableHeader
     {
-        public string JobName { get; set; }
-        public string DateMachined { get; set; }
-        public string Status { get; set; }
     }
 
 
     /// <summary>
     /// Only used for XAML.NET based reports
     /// </summary>
-    public class JobGroup
+    public partial class JobGroup
     {
-        public TableHeader JobHeader { get; set; }
-        public DataSet JobDetails { get; set; }
     }
     #endregion
 }

@@ -18,7 +18,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// the others hold values from the stack order info. JobGroups is bound by position as
     /// "JobGroups[i]", so list order must match the cloned tables.
     /// </summary>
-    public class Data
+    public partial class Data
     {
         public string HeaderTitle { get; set; }
         public string LabelBlankId { get; set; }
@@ -55,7 +55,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         public string Comment { get; set; }
     }
 
-    public class TableHeader
+    public partial class TableHeader
     {
         public string JobName { get; set; }
         public string DateMachined { get; set; }
@@ -66,7 +66,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// One entry per job group. JobDetails holds a single table whose rows are bound by index from
     /// the cloned table rows.
     /// </summary>
-    public class JobGroup
+    public partial class JobGroup
     {
         public TableHeader JobHeader { get; set; }
         public DataSet JobDetails { get; set; }
