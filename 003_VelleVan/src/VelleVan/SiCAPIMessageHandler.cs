@@ -71,7 +71,7 @@ namespace VelleVan
 
         protected virtual void OnError(Exception exception)
         {
-            Trace.TraceError("{0}: {1}", GetType(), exception);
+            System.Diagnostics.Trace.TraceError("{0}: {1}", GetType(), exception);
         }
 
         protected override unsafe bool RegisterImpl()

@@ -147,7 +147,7 @@ namespace VelleVan
             }
             if (type.IsEnum)
             {
-                return Enum.ToObject(type, *(int*)p);
+                return System.Enum.ToObject(type, *(int*)p);
             }
             return Assign(Activator.CreateInstance(type), Values(type, p));
         }

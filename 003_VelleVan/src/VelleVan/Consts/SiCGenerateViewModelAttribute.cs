@@ -6,7 +6,7 @@ namespace VelleVan.Consts
     /// Marks a data class that gets a generated view model.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class SiCGenerateViewModelAttribute : Attribute
+    public class SiCGenerateViewModelAttribute : System.Attribute
     {
     }
 }

@@ -1,0 +1,9 @@
+namespace VelleVan.Acquire
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.Acquire, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

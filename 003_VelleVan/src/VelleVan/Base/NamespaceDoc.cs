@@ -1,0 +1,9 @@
+namespace VelleVan.Base
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.Base, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VelleVan.DTO
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.DTO, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

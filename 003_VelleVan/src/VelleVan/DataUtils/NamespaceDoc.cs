@@ -1,0 +1,9 @@
+namespace VelleVan.DataUtils
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.DataUtils, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

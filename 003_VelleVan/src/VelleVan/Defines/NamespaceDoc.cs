@@ -1,0 +1,9 @@
+namespace VelleVan.Defines
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.Defines, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VelleVan.Diagnostics
+{
+    public static class SiCAssert
+    {
+    }
+}

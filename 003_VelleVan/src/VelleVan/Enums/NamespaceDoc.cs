@@ -1,0 +1,9 @@
+namespace VelleVan.Enums
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.Enums, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

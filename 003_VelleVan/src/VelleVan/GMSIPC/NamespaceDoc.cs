@@ -1,0 +1,9 @@
+namespace VelleVan.GMSIPC
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.GMSIPC, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

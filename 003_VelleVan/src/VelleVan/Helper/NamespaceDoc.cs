@@ -1,0 +1,9 @@
+namespace VelleVan.Helper
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.Helper, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VelleVan.Helpers
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.Helpers, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VelleVan.Interface
+{
+    public interface SiISelectionList
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VelleVan.Logger
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.Logger, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

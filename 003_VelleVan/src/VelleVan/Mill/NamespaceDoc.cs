@@ -1,0 +1,9 @@
+namespace VelleVan.Mill
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.Mill, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VelleVan
+{
+    public class SiCAPIMessageGUIEnableWindowAdministrationLevel2
+    {
+    }
+}

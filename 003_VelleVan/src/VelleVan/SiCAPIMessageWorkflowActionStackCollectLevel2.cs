@@ -1,0 +1,6 @@
+namespace VelleVan
+{
+    public class SiCAPIMessageWorkflowActionStackCollectLevel2
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace VelleVan
+{
+    public class SiCLuaAutoRegisterAttribute : System.Attribute
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VelleVan.Stripes
+{
+    /// <summary>
+    /// Documents the namespace VelleVan.Stripes, which the GUI imports.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
