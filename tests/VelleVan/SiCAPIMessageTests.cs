@@ -11,6 +11,7 @@ namespace Tests.VelleVanParts
     /// The tests play the core: they write and read the native messages as the core lays them out
     /// (message base of 48 bytes, then the data; each data record begins with its vtable pointer).
     /// </summary>
+    [Collection("SiMessageServer")]
     public class SiCAPIMessageTests
     {
         private static IntPtr Native(int size)

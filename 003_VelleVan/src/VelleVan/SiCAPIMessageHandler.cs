@@ -64,6 +64,16 @@ namespace VelleVan
             throw new NotSupportedException(string.Format("{0} is not sent to the core", GetType()));
         }
 
+        /**
+         * <summary>
+         * Name under which the message travels through the SI Message Server.
+         * </summary>
+         */
+        protected virtual string MessageType
+        {
+            get { return GetType().Name; }
+        }
+
         protected void raise_MessageArrived(T data)
         {
             GetDelegate()?.DynamicInvoke(data);
@@ -84,12 +94,12 @@ namespace VelleVan
             Type message = _proxy.GetType().GetMethod("Invoke").GetParameters()[0].ParameterType.GetElementType();
             m_pMessage = (void*)SiCRTMessageLayout.Alloc(Marshal.SizeOf(message));
             _callback = Marshal.GetFunctionPointerForDelegate(_proxy);
-            return SiCMessageServer.Register(GetType().Name, _callback);
+            return SiCMessageServer.Register(MessageType, _callback);
         }
 
         protected override unsafe void UnregisterImpl()
         {
-            SiCMessageServer.Unregister(GetType().Name, _callback);
+            SiCMessageServer.Unregister(MessageType, _callback);
             Marshal.FreeHGlobal((IntPtr)m_pMessage);
             m_pMessage = null;
             _proxy = null;
@@ -98,7 +108,7 @@ namespace VelleVan
 
         internal override void PostImpl()
         {
-            SiCMessageServer.Post(GetType().Name, CreateMessage());
+            SiCMessageServer.Post(MessageType, CreateMessage());
         }
     }
 }

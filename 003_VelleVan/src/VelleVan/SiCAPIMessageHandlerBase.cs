@@ -30,6 +30,26 @@ namespace VelleVan
 
         /**
          * <summary>
+         * Posts this message to the core (SiCAPIMessageManager.Post).
+         * </summary>
+         */
+        public void Post()
+        {
+            SiCAPIMessageManager.Instance.Post(this);
+        }
+
+        /**
+         * <summary>
+         * Sends this message to the core (SiCAPIMessageManager.Send).
+         * </summary>
+         */
+        public void Send()
+        {
+            SiCAPIMessageManager.Instance.Send(this);
+        }
+
+        /**
+         * <summary>
          * Registers the handler with the SI Message Server; returns the result.
          * </summary>
          */

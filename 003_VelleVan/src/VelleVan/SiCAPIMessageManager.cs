@@ -41,5 +41,16 @@ namespace VelleVan
         {
             ((SiCAPIMessageHandlerBase)message).PostImpl();
         }
+
+        /**
+         * <summary>
+         * Sends the message to the core; the SI Message Server takes a sent message over as it
+         * takes a posted one.
+         * </summary>
+         */
+        public void Send(object message)
+        {
+            ((SiCAPIMessageHandlerBase)message).PostImpl();
+        }
     }
 }

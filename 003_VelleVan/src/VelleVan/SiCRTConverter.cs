@@ -10,7 +10,8 @@ namespace VelleVan
     /// Converts the data classes from and to their native records (rt). A record holds the
     /// public fields of the class, base class first, each at its natural alignment: a string as
     /// a pointer to UTF-16 text, bool in 1 byte, bool? in 2 (has value, value), int, uint and
-    /// enums in 4, double in 8, a class inline. The data bases (SiSItemInfoBase,
+    /// enums in 4, double in 8, a class inline, a list or array as a pointer to its elements
+    /// (each laid out as a field, one after the other) followed by the int count. The data bases (SiSItemInfoBase,
     /// SiSPortalItemInfoBase) are polymorphic native classes: their records begin with the
     /// 8-byte vtable pointer, which is left alone.
     /// </summary>
@@ -41,6 +42,14 @@ namespace VelleVan
                 values[i] = Read(layout[i].Key.FieldType, pRecord + layout[i].Value);
             }
             return values;
+        }
+
+        /// <summary>
+        /// Size of the native record of the type.
+        /// </summary>
+        internal static int SizeOf(Type type)
+        {
+            return Size(type, out int align);
         }
 
         internal static T Assign<T>(T data, object[] values)
@@ -101,6 +110,11 @@ namespace VelleVan
                 align = 8;
                 return 8;
             }
+            if (Element(type) != null)
+            {
+                align = 8;
+                return 16;
+            }
             if (type == typeof(bool) || type == typeof(bool?))
             {
                 align = 1;
@@ -149,6 +163,26 @@ namespace VelleVan
             {
                 return System.Enum.ToObject(type, *(int*)p);
             }
+            Type element = Element(type);
+            if (element != null)
+            {
+                int stride = Stride(element);
+                byte* pElements = *(byte**)p;
+                System.Collections.IList list = type.IsArray ? (System.Collections.IList)Array.CreateInstance(element, *(int*)(p + 8)) : (System.Collections.IList)Activator.CreateInstance(type);
+                for (int i = 0; i < *(int*)(p + 8); i++)
+                {
+                    object item = Read(element, pElements + i * stride);
+                    if (type.IsArray)
+                    {
+                        list[i] = item;
+                    }
+                    else
+                    {
+                        list.Add(item);
+                    }
+                }
+                return list;
+            }
             return Assign(Activator.CreateInstance(type), Values(type, p));
         }
 
@@ -175,10 +209,43 @@ namespace VelleVan
             {
                 *(int*)p = (int)Convert.ToInt64(value);
             }
+            else if (Element(type) != null)
+            {
+                System.Collections.IList list = (System.Collections.IList)value;
+                if (list != null && list.Count > 0)
+                {
+                    int stride = Stride(Element(type));
+                    byte* pElements = (byte*)SiCRTMessageLayout.Alloc(list.Count * stride);
+                    for (int i = 0; i < list.Count; i++)
+                    {
+                        Write(Element(type), list[i], pElements + i * stride);
+                    }
+                    *(byte**)p = pElements;
+                    *(int*)(p + 8) = list.Count;
+                }
+            }
             else if (value != null)
             {
                 Write(value, p);
             }
+        }
+
+        /// <summary>
+        /// The element type of a list or array; null for other types.
+        /// </summary>
+        private static Type Element(Type type)
+        {
+            if (type.IsArray)
+            {
+                return type.GetElementType();
+            }
+            return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+        }
+
+        private static int Stride(Type element)
+        {
+            int size = Size(element, out int align);
+            return (size + align - 1) / align * align;
         }
     }
 }
