@@ -1,0 +1,142 @@
+// Stands in for the CAM server itself: keeps the restorations, blanks, printing jobs, jobs and images it is given and reports each change as a notification.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SiCAMManagedStructures;
+
+namespace SiManagedCAMServerWrapper
+{
+  public static class SiCCAMServerStandIn
+  {
+    private static readonly object _lock = new object();
+    internal static readonly Dictionary<string, SManagedCamRestorationInfo> Restorations = new Dictionary<string, SManagedCamRestorationInfo>();
+    internal static readonly Dictionary<string, SManagedCamBlankInfo> Blanks = new Dictionary<string, SManagedCamBlankInfo>();
+    internal static readonly Dictionary<string, SManagedCamPrintingJobInfo> PrintingJobs = new Dictionary<string, SManagedCamPrintingJobInfo>();
+    private static readonly Dictionary<string, SManagedCamJobInfo> _jobs = new Dictionary<string, SManagedCamJobInfo>();
+    private static readonly Dictionary<string, List<string>> _placedItems = new Dictionary<string, List<string>>();
+    private static readonly Dictionary<string, byte[]> _images = new Dictionary<string, byte[]>();
+    internal static readonly List<SiSCAMNotification> RestorationNotifications = new List<SiSCAMNotification>();
+    internal static readonly List<SiSCAMNotification> BlankNotifications = new List<SiSCAMNotification>();
+    internal static readonly List<SiSCAMNotification> PrintingJobNotifications = new List<SiSCAMNotification>();
+
+    internal static bool NotificationsRunning { get; private set; }
+
+    public static void PutRestoration(SManagedCamRestorationInfo restoration) => Put(Restorations, restoration.m_sId, restoration, RestorationNotifications);
+
+    public static void RemoveRestoration(string guid) => Remove(Restorations, guid, RestorationNotifications);
+
+    public static void PutBlank(SManagedCamBlankInfo blank) => Put(Blanks, blank.m_sBlankGUID, blank, BlankNotifications);
+
+    public static void RemoveBlank(string guid) => Remove(Blanks, guid, BlankNotifications);
+
+    public static void PutPrintingJob(SManagedCamPrintingJobInfo printingJob) => Put(PrintingJobs, printingJob.m_sPrintingJobGUID, printingJob, PrintingJobNotifications);
+
+    public static void RemovePrintingJob(string guid) => Remove(PrintingJobs, guid, PrintingJobNotifications);
+
+    /// <summary>Keeps the job and the GUIDs of the restorations placed in it.</summary>
+    public static void PutJob(SManagedCamJobInfo job)
+    {
+      lock (_lock)
+      {
+        _jobs[job.m_sJobGUID] = job;
+        _placedItems[job.m_sJobGUID] = (job.m_PlacedItems ?? new List<SManagedCamRestorationInfo>()).Select(restoration => restoration.m_sId).ToList();
+      }
+    }
+
+    public static void PutImage(string guid, byte[] image)
+    {
+      lock (_lock)
+        _images[guid] = image;
+    }
+
+    /// <summary>Forgets everything kept and stops the notification service.</summary>
+    public static void Clear()
+    {
+      lock (_lock)
+      {
+        foreach (System.Collections.IDictionary store in new System.Collections.IDictionary[] { Restorations, Blanks, PrintingJobs, _jobs, _placedItems, _images })
+          store.Clear();
+        RestorationNotifications.Clear();
+        BlankNotifications.Clear();
+        PrintingJobNotifications.Clear();
+        NotificationsRunning = false;
+      }
+    }
+
+    internal static void StartNotifications()
+    {
+      lock (_lock)
+        NotificationsRunning = true;
+    }
+
+    /// <summary>Hands out and forgets the pending notifications; null while the service is not running.</summary>
+    internal static List<SiSCAMNotification> TakeNotifications(List<SiSCAMNotification> pending, ref bool notificationsLost)
+    {
+      lock (_lock)
+      {
+        notificationsLost = false;
+        if (!NotificationsRunning)
+          return null;
+        List<SiSCAMNotification> taken = new List<SiSCAMNotification>(pending);
+        pending.Clear();
+        return taken;
+      }
+    }
+
+    internal static List<T> Select<T>(Dictionary<string, T> store, List<string> guids)
+    {
+      lock (_lock)
+        return guids == null ? store.Values.ToList() : guids.Where(store.ContainsKey).Select(guid => store[guid]).ToList();
+    }
+
+    internal static SManagedCamBlankInfo Blank(string guid) => Find(Blanks, guid);
+
+    internal static SManagedCamPrintingJobInfo PrintingJob(string guid) => Find(PrintingJobs, guid);
+
+    internal static byte[] Image(string guid) => Find(_images, guid);
+
+    internal static List<SManagedCamJobInfo> JobsOf(Func<SManagedCamJobInfo, bool> condition)
+    {
+      lock (_lock)
+        return _jobs.Values.Where(condition).ToList();
+    }
+
+    internal static List<SManagedCamJobInfo> JobsHolding(SManagedCamRestorationInfo restoration)
+    {
+      lock (_lock)
+        return _jobs.Values.Where(job => _placedItems[job.m_sJobGUID].Contains(restoration.m_sId)).ToList();
+    }
+
+    internal static List<SManagedCamRestorationInfo> PlacedItems(string jobGUID)
+    {
+      lock (_lock)
+        return _placedItems.TryGetValue(jobGUID ?? "", out List<string> guids) ? guids.Where(Restorations.ContainsKey).Select(guid => Restorations[guid]).ToList() : new List<SManagedCamRestorationInfo>();
+    }
+
+    private static T Find<T>(Dictionary<string, T> store, string guid) where T : class
+    {
+      lock (_lock)
+        return guid != null && store.TryGetValue(guid, out T value) ? value : null;
+    }
+
+    private static void Put<T>(Dictionary<string, T> store, string guid, T item, List<SiSCAMNotification> notifications)
+    {
+      lock (_lock)
+      {
+        SiEOperation operation = store.ContainsKey(guid) ? SiEOperation.UPDATE : SiEOperation.ADD;
+        store[guid] = item;
+        if (NotificationsRunning)
+          notifications.Add(new SiSCAMNotification(operation, guid));
+      }
+    }
+
+    private static void Remove<T>(Dictionary<string, T> store, string guid, List<SiSCAMNotification> notifications)
+    {
+      lock (_lock)
+      {
+        if (store.Remove(guid) && NotificationsRunning)
+          notifications.Add(new SiSCAMNotification(SiEOperation.REMOVE, guid));
+      }
+    }
+  }
+}
