@@ -1,0 +1,6 @@
+namespace FenraNo.Arc
+{
+    public class SiCArc
+    {
+    }
+}

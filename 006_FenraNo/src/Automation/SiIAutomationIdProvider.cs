@@ -1,0 +1,6 @@
+namespace FenraNo.Automation
+{
+    public interface SiIAutomationIdProvider
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.Bindings
+{
+    public class SiCWeakInputBinding
+    {
+    }
+}

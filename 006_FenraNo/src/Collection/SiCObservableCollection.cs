@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace FenraNo.Collection
+{
+    /// <summary>
+    /// A collection that reports every change to its bindings.
+    /// </summary>
+    public class SiCObservableCollection<T> : ObservableCollection<T>
+    {
+        public SiCObservableCollection()
+        {
+        }
+
+        public SiCObservableCollection(IEnumerable<T> collection) : base(collection)
+        {
+        }
+    }
+}

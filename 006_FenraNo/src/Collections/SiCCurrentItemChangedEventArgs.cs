@@ -1,0 +1,6 @@
+namespace FenraNo.Collections
+{
+    public class SiCCurrentItemChangedEventArgs<T>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.Collections
+{
+    public class SiCListDictionary<TKey, TValue>
+    {
+    }
+}

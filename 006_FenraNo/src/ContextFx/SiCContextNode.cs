@@ -1,0 +1,6 @@
+namespace FenraNo.ContextFx
+{
+    public abstract class SiCContextNode
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.ContextFx
+{
+    public interface SiIContextAnchor
+    {
+    }
+}

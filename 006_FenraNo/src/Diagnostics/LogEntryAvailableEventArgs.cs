@@ -1,0 +1,6 @@
+namespace FenraNo.Diagnostics
+{
+    public class LogEntryAvailableEventArgs
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.DragDrop
+{
+    public class SiCDragDropEventArgs
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.Helper
+{
+    public class SiCAbortableWorker
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.InputControls
+{
+    public class SiCIPAddressTextBox
+    {
+    }
+}

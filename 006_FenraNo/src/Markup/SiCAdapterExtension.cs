@@ -1,0 +1,6 @@
+namespace FenraNo.Markup
+{
+    public abstract class SiCAdapterExtension<TTarget, TValue>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.Markup
+{
+    public abstract class SiCValueChangedExpression<TTarget, TValue>
+    {
+    }
+}

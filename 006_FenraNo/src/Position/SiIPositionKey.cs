@@ -1,0 +1,6 @@
+namespace FenraNo.Position
+{
+    public interface SiIPositionKey
+    {
+    }
+}

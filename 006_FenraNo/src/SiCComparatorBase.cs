@@ -1,0 +1,6 @@
+namespace FenraNo
+{
+    public abstract class SiCComparatorBase
+    {
+    }
+}

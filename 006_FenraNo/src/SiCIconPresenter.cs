@@ -1,0 +1,6 @@
+namespace FenraNo
+{
+    public class SiCIconPresenter
+    {
+    }
+}
