@@ -9,10 +9,11 @@ namespace VelleVan
     /// <summary>
     /// Converts the data classes from and to their native records (rt). A record holds the
     /// public fields of the class, base class first, each at its natural alignment: a string as
-    /// a pointer to UTF-16 text, bool in 1 byte, bool? in 2 (has value, value), int, uint and
-    /// enums in 4, double in 8, a class inline, a list or array as a pointer to its elements
-    /// (each laid out as a field, one after the other) followed by the int count. The data bases (SiSItemInfoBase,
-    /// SiSPortalItemInfoBase) are polymorphic native classes: their records begin with the
+    /// a pointer to UTF-16 text, IntPtr as a pointer, bool in 1 byte, bool? in 2 (has value,
+    /// value), int, uint and enums in 4, double in 8, a class inline, a list or array as a
+    /// pointer to its elements (each laid out as a field, one after the other) followed by the
+    /// int count. The data bases (SiSItemInfoBase, SiSPortalItemInfoBase) are polymorphic
+    /// native classes: their records begin with the
     /// 8-byte vtable pointer, which is left alone.
     /// </summary>
     internal static unsafe class SiCRTConverter
@@ -105,7 +106,7 @@ namespace VelleVan
 
         private static int Size(Type type, out int align)
         {
-            if (type == typeof(string) || type == typeof(double))
+            if (type == typeof(string) || type == typeof(double) || type == typeof(IntPtr))
             {
                 align = 8;
                 return 8;
@@ -142,6 +143,10 @@ namespace VelleVan
             if (type == typeof(double))
             {
                 return *(double*)p;
+            }
+            if (type == typeof(IntPtr))
+            {
+                return *(IntPtr*)p;
             }
             if (type == typeof(bool))
             {
@@ -195,6 +200,10 @@ namespace VelleVan
             else if (type == typeof(double))
             {
                 *(double*)p = (double)value;
+            }
+            else if (type == typeof(IntPtr))
+            {
+                *(IntPtr*)p = (IntPtr)value;
             }
             else if (type == typeof(bool))
             {

@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Message from the core that shows the live image of the acquisition.
+	 * </summary>
+	 */
+	public class SiCAPIMessageGUICAIShowLiveImageLevel3 : SiCAPIMessageHandlerRT<SiSShowLiveImageParams>
+	{
+	}
+}

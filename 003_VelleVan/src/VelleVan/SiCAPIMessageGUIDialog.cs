@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Message from the core that shows a dialog.
+	 * </summary>
+	 */
+	public class SiCAPIMessageGUIDialog : SiCAPIMessageHandlerRT<SiSDialogInfo>
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Message from the core with a legend.
+	 * </summary>
+	 */
+	public class SiCAPIMessageGUILegend : SiCAPIMessageHandlerRT<SiSMessageGUILegendData>
+	{
+	}
+}

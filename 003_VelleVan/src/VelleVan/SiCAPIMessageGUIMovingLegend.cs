@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Message from the core with a moving legend.
+	 * </summary>
+	 */
+	public class SiCAPIMessageGUIMovingLegend : SiCAPIMessageHandlerRT<SiSMessageGUIMovingLegendData>
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Message from the core that shows the browser.
+	 * </summary>
+	 */
+	public class SiCAPIMessageGUIShowBrowser : SiCAPIMessageHandlerRT<SiSShowBrowserInfo>
+	{
+	}
+}

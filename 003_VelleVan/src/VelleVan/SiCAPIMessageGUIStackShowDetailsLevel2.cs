@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Message from the core that shows the details of a stack order.
+	 * </summary>
+	 */
+	public class SiCAPIMessageGUIStackShowDetailsLevel2 : SiCAPIMessageHandlerRT<SiSStackOrderInfo>
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Message from the core with the system status.
+	 * </summary>
+	 */
+	public class SiCAPIMessageGUISystemStatus : SiCAPIMessageHandlerRT<SiSSystemStatusInfo>
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Creates a case.
+	 * </summary>
+	 */
+	public class SiCAPIMessageWorkflowActionCaseCreateLevel2 : SiCAPIMessageHandlerRT<SiSItemInfoBase>
+	{
+	}
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using SiMessageServer;
+using VelleVan;
+using VelleVan.Consts;
+using Xunit;
+
+namespace Tests.VelleVanParts
+{
+    /// <summary>
+    /// Messages on the common record: the message base (48 bytes), then a pointer to the data
+    /// record. The data records begin with the base data (vtable pointer, eMsgAction, the flags),
+    /// so their own fields start at 24; a list is a pointer to its elements and their count.
+    /// </summary>
+    [Collection("SiMessageServer")]
+    public class SiCAPIMessageRTTests
+    {
+        private static IntPtr Native(int size)
+        {
+            IntPtr p = Marshal.AllocHGlobal(size);
+            Marshal.Copy(new byte[size], 0, p, size);
+            return p;
+        }
+
+        [Fact]
+        public void MessageBoxResetReachesTheDelegate()
+        {
+            IntPtr ids = Native(16);
+            Marshal.WriteIntPtr(ids, 0, Marshal.StringToHGlobalUni("box-1"));
+            Marshal.WriteIntPtr(ids, 8, Marshal.StringToHGlobalUni("box-2"));
+            IntPtr info = Native(40);
+            Marshal.WriteInt32(info, 8, 3);
+            Marshal.WriteIntPtr(info, 24, ids);
+            Marshal.WriteInt32(info, 32, 2);
+            IntPtr message = Native(64);
+            Marshal.WriteIntPtr(message, 48, info);
+            SiSMessageBoxResetInfo received = null;
+            SiCAPIMessageHandlerBase handler = SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIMessageBoxReset));
+            handler.Register(new SiCAPIMessageHandler<SiSMessageBoxResetInfo>.MsgDelegate(data => received = data));
+            try
+            {
+                Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIMessageBoxReset", message));
+            }
+            finally
+            {
+                handler.UnregisterAll();
+            }
+
+            Assert.Equal((SiEMessageAction)3, received.eMsgAction);
+            Assert.Equal(new List<string> { "box-1", "box-2" }, received.m_idList);
+        }
+
+        [Fact]
+        public void PostedCaseImportReachesTheCore()
+        {
+            new SiCAPIMessageWorkflowActionCaseImportLevel2("C:/cases/case.zip").Post();
+
+            Assert.True(SiCMessageServer.TryTake(out string messageType, out IntPtr message));
+            Assert.Equal("SiCAPIMessageWorkflowActionCaseImportLevel2", messageType);
+            IntPtr data = Marshal.ReadIntPtr(message, 48);
+            Assert.Equal("C:/cases/case.zip", Marshal.PtrToStringUni(Marshal.ReadIntPtr(data, 24)));
+        }
+
+        [Fact]
+        public void PostedMessageWithoutDataCarriesAZeroedRecord()
+        {
+            new SiCAPIMessageWorkflowActionCaseImportLevel2().Post();
+
+            Assert.True(SiCMessageServer.TryTake(out string messageType, out IntPtr message));
+            IntPtr data = Marshal.ReadIntPtr(message, 48);
+            Assert.NotEqual(IntPtr.Zero, data);
+            Assert.Equal(IntPtr.Zero, Marshal.ReadIntPtr(data, 24));
+        }
+    }
+}
