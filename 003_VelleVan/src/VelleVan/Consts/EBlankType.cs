@@ -1,0 +1,25 @@
+namespace VelleVan.Consts
+{
+    public enum EBlankType
+    {
+        Kidney,
+        Octagon,
+        CAD,
+        GrindingTool,
+        Temp,
+        ModelGeneration,
+        RondEntry,
+        BlockEntry,
+        MicrodentPreformVerification,
+        DEFAULT,
+        GRINDING,
+        NESTING,
+        MODELGEN,
+        ROUND,
+        BLOCK,
+        PREFORM,
+        PRINT3D,
+        Invalid,
+        INVALID
+    }
+}

@@ -1,0 +1,12 @@
+namespace VelleVan.Consts
+{
+    public enum EBlockColorDataMode
+    {
+        ColorString,
+        InfoStruct,
+        ShadeColors,
+        Text,
+        SupportedBlockShades,
+        BlockColor
+    }
+}

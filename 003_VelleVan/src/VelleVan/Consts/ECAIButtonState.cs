@@ -1,0 +1,35 @@
+namespace VelleVan.Consts
+{
+    public enum ECAIButtonState
+    {
+        ECAB_DOWN,
+        ECAB_UP,
+        ECAB_DBLEFT,
+        ECAB_DBRIGHT,
+        ECAB_DBMIDDLE,
+        ECAB_RDOWN,
+        ECAB_MDOWN,
+        ECAB_RUP,
+        ECAB_MUP,
+        BS_Unknown,
+        BS_LeftMouseButtonDoubleClicked,
+        BS_RightMouseButtonDoubleClicked,
+        BS_MiddleMouseButtonDoubleClicked,
+        BS_LeftMouseButtonDown,
+        BS_RightMouseButtonDown,
+        BS_MiddleMouseButtonDown,
+        BS_LeftMouseButtonUp,
+        BS_RightMouseButtonUp,
+        BS_MiddleMouseButtonUp,
+        None,
+        DoubleClickMouseLeft,
+        MidMouseRight,
+        MidMouseMid,
+        DownMouseLeft,
+        DownMouseRight,
+        DownMouseMid,
+        UpMouseLeft,
+        UpMouseRight,
+        UpMouseMid
+    }
+}

@@ -1,0 +1,34 @@
+namespace VelleVan.Consts
+{
+    public enum ECAIValueDataObject
+    {
+        CAI_CALIBRATIONID,
+        eTooth,
+        Tooth,
+        eEnableEveryWhereClickOutside,
+        MouseClick,
+        NumberSelection,
+        TrashFilled,
+        TrashSelected,
+        SIC_CAI_VALUE_DATA_OBJECT_CONFIG_CAMERA_CALIBRATION,
+        S_CYCLES_COUNTER,
+        eCAQRCodeScan,
+        eCAQCCCamIcon,
+        eCACCTCamIcon,
+        eCABlueCamLive,
+        eCAIneosCameraCalibrationLive,
+        eCAInEos2CameraCalibrationLive,
+        eCAInEos2MCameraCalibrationLive,
+        eCACalibrationState,
+        eCACCTCameraCalibrationLive,
+        eCAQCCCameraCalibrationLive,
+        eCAAcquisitionIndex,
+        eCAStatusText,
+        eCATextField,
+        eCAProgressBarStep,
+        eCAProgressBarMaxSteps,
+        eCATextFieldResponse,
+        CAI_VDO_DBS_INTERNAL,
+        GUIEditorDesignMode
+    }
+}

@@ -1,0 +1,12 @@
+namespace VelleVan.Consts
+{
+    public enum ECAIValueDataTypeFlags
+    {
+        BooleanVal,
+        DoubleVal,
+        IntegerVal,
+        StringVal,
+        TristateVal,
+        None
+    }
+}

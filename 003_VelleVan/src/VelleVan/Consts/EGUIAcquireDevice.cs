@@ -1,0 +1,38 @@
+namespace VelleVan.Consts
+{
+    public enum EGUIAcquireDevice
+    {
+        eNoDevice,
+        eBlueCam,
+        eInEosBlue,
+        eApolloDI,
+        eCCTCam,
+        eInEos2,
+        eInEos2M,
+        eFile,
+        eApolloDI2,
+        eQCC,
+        NoDevice,
+        BlueCam,
+        InEosBLUE,
+        ApolloDI,
+        InEosBLUE2,
+        CCTCam,
+        File,
+        InEosBLUE2M,
+        ApolloDI2,
+        QCC,
+        EGUIAcqDevice_ConnectionError,
+        EGUIAcqDevice_Unknown,
+        NoChange,
+        CAD,
+        CAP,
+        Crystal,
+        PreScan,
+        EQUIA,
+        ICam,
+        CEREC_Guide,
+        InLab_UsbCam,
+        ICamFhd
+    }
+}

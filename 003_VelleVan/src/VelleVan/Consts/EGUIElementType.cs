@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum EGUIElementType
+    {
+        Magnifier,
+        SideMirrorMesial,
+        SideMirrorDistal,
+        Undefined
+    }
+}

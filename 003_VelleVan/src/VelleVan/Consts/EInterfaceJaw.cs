@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum EInterfaceJaw
+    {
+        JawUpper,
+        JawLower,
+        Upper,
+        Lower
+    }
+}

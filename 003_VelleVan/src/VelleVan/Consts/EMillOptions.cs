@@ -1,0 +1,14 @@
+namespace VelleVan.Consts
+{
+    public enum EMillOptions
+    {
+        BothSides,
+        TopSide,
+        BottomSide,
+        None,
+        Dont_use_TES,
+        Use_TES,
+        LiveNeckControl_On,
+        LiveNeckControl_Off
+    }
+}

@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum EUserNotificationSound
+    {
+        NoSound,
+        SoundMillingCompleted,
+        SoundMillingError,
+        SOUND_ERROR,
+        EC_ERROR
+    }
+}

@@ -1,0 +1,39 @@
+namespace VelleVan.Consts
+{
+    public enum EUserNotificationSubsystem
+    {
+        US_HUD,
+        US_MILLING,
+        RESTORATION,
+        Acquisition,
+        Design,
+        Finishing,
+        Insertion,
+        Milling,
+        PreSintering,
+        RestorationSelector,
+        Spraying,
+        Sintering,
+        Staining,
+        NOT_DEFINED,
+        ADMINISTRATION,
+        CONFIGURATION,
+        ACQUISITION,
+        MARGIN,
+        MILLING,
+        PORTAL,
+        STACK_COLLECTION,
+        STACK_DESIGN,
+        STACK_MILLING,
+        UNS_ADMINISTRATION,
+        UNS_CONFIGURATION,
+        UNS_ACQUISITION,
+        UNS_RESTORATION,
+        UNS_MARGIN,
+        UNS_MILL,
+        UNS_PORTAL,
+        UNS_STACK_COLLECT,
+        UNS_STACK_DESIGN,
+        UNS_STACK_MILL
+    }
+}

@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum EUserNotificationTargetArea
+    {
+        MechanicalArea,
+        ERTARGET_TOOTH_SELECTOR,
+        DockBarTooltip,
+        BarArea,
+        None
+    }
+}

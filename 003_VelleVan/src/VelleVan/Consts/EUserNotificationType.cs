@@ -1,0 +1,34 @@
+namespace VelleVan.Consts
+{
+    public enum EUserNotificationType
+    {
+        UNT_Error,
+        UNT_Question,
+        UNT_Information,
+        UNT_Warning,
+        UNT_Ok,
+        ERNOTIFY_DELETE,
+        Information,
+        eSTD,
+        eNormal,
+        Error,
+        None,
+        NONE,
+        SYSTEM_ERROR,
+        USER_ERROR,
+        SYSTEM_POPUP,
+        USER_POPUP,
+        Stop,
+        Warning,
+        Exclamation,
+        Asterisk,
+        Question,
+        Reset,
+        ERROR,
+        WARNING,
+        INFORMATION,
+        QUESTION,
+        NOTIFICATION,
+        ENT_INFORM
+    }
+}

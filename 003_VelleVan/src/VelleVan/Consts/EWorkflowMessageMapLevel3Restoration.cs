@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum EWorkflowMessageMapLevel3Restoration
+    {
+        Back,
+        Forward,
+        ToolSelectionStart,
+        Undo
+    }
+}

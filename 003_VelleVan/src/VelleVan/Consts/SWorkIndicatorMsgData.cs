@@ -1,0 +1,9 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    [Serializable]
+    public class SWorkIndicatorMsgData : SiSItemInfoBase
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEActivationMode
+    {
+        Activate,
+        Preview,
+        KeyDown,
+        KeyUp
+    }
+}

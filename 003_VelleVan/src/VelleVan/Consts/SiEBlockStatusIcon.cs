@@ -1,0 +1,9 @@
+namespace VelleVan.Consts
+{
+    public enum SiEBlockStatusIcon
+    {
+        BlockTooSmall,
+        Nothing,
+        Notset
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    [Flags]
+    public enum SiEBurFlags
+    {
+    }
+}

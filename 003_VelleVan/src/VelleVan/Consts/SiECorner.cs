@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiECorner
+    {
+        LowerRight,
+        UpperLeft,
+        UpperRight,
+        LowerLeft
+    }
+}

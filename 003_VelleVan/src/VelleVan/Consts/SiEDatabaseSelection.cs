@@ -1,0 +1,9 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDatabaseSelection
+    {
+        LocalStorageAndCache,
+        UsingSidexisPatientDB,
+        UsingEvvovik_VALTARA_ServerPatientDB
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDialogTextType
+    {
+        Barcode,
+        Dimensions,
+        BlowFactor,
+        Dimension
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDisplayTarget
+    {
+        eBackIllumination,
+        eFrontIllumination,
+        eNoIllumination,
+        ePanorama
+    }
+}

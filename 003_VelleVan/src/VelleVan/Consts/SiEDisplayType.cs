@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDisplayType
+    {
+        Stack,
+        eFULL_NAME,
+        Second,
+        First,
+        All
+    }
+}

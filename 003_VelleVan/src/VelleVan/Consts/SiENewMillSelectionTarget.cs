@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum SiENewMillSelectionTarget
+    {
+        BurSelectionSet,
+        BurSelectionCalib,
+        BurUsedSelection,
+        BurUsedSelectionCalib,
+        Services
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiENewMillSelectionTargetKind
+    {
+        Evvovik_Inslab_CC_Milling_Data_GetNewMillLinkUp_BurIDSelectionList
+    }
+}
