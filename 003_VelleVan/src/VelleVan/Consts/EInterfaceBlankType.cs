@@ -1,0 +1,8 @@
+namespace VelleVan.Consts
+{
+    public enum EInterfaceBlankType
+    {
+        eIBT_Mock,
+        IBLANK_INVALID
+    }
+}

@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum SiEBatteryStatus
+    {
+        NOT_OK,
+        CRITICAL,
+        NOT_PRESENT,
+        CHARGE_COMPLETE,
+        DISCHARGING
+    }
+}

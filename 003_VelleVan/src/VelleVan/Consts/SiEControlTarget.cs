@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEControlTarget
+    {
+        CrowPatientInfo,
+        EvoCompassFrame,
+        EvoCompassEyeframe,
+        EvoCompassHandpiece
+    }
+}

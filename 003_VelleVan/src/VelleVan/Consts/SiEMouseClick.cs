@@ -1,0 +1,8 @@
+namespace VelleVan.Consts
+{
+    public enum SiEMouseClick
+    {
+        SINGLE_CLICK,
+        DOUBLE_CLICK
+    }
+}
