@@ -14,6 +14,12 @@ namespace VelleVan.Consts
         /// Lower is 1 and Upper is 2, the reverse of SiEElementJaw.
         /// </summary>
         eJI_LowerJaw = 1,
-        eJI_UpperJaw = 2
+        eJI_UpperJaw = 2,
+        SINGLE,
+        Undefined,
+        EJI_NONE = eJI_None,
+        Lower = eJI_LowerJaw,
+        Upper = eJI_UpperJaw,
+        None = eJI_None
     }
 }

@@ -10,6 +10,12 @@ namespace VelleVan.Consts
         /// </summary>
         eLA_Ignore = 0,
         eLA_Little = 1,
-        eLA_Large = 2
+        eLA_Large = 2,
+        Bordered,
+        Prepcheck,
+        E_LEGEND_APPEARANCE_VERTICAL,
+        ELA_UNSPECIFIED = eLA_Ignore,
+        ELA_LITTLE = eLA_Little,
+        ELA_LARGE = eLA_Large
     }
 }

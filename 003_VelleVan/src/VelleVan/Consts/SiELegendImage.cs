@@ -34,6 +34,8 @@ namespace VelleVan.Consts
         /// <summary>
         /// cbite feature overjet
         /// </summary>
-        eLI_FeaturePointsOverjet
+        eLI_FeaturePointsOverjet,
+        Undefined = eLI_Ignore,
+        Hide = eLI_None
     }
 }

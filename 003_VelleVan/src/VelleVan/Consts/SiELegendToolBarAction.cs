@@ -20,7 +20,9 @@ namespace VelleVan.Consts
         /// <summary>
         /// select percentile item
         /// </summary>
-        eLTBA_PercentileSelectedItem
+        eLTBA_PercentileSelectedItem,
+        ELEGEND_TOOLBAR_ITEM_SELECTION = eLTBA_PercentileSelectedItem,
+        ELEGEND_TOOLBAR_REFRESH = eLTBA_RefreshButton
     }
 
 }

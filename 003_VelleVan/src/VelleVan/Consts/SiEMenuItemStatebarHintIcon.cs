@@ -28,6 +28,8 @@ namespace VelleVan.Consts
         eMISHI_ScanTripleTrayTurn,
         eMISHI_ScanBuccal,
         eMISHI_ScanBiteRim,
-        eMISHI_ScanJawFill
+        eMISHI_ScanJawFill,
+        PressureInfoIcon,
+        PressureInfoIconWithCancelHint
     }
 }

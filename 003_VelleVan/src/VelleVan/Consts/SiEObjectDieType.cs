@@ -21,5 +21,7 @@ namespace VelleVan.Consts
         /// Scan Info: Multi Die
         /// </summary>
         eODT_MultiDie,
+        SiObjectDie_None = eODT_Unknown,
+        none = eODT_Unknown
     }
 }

@@ -13,6 +13,8 @@ namespace VelleVan.Consts
         eSS_ScannerOff,
         eSS_ScannerWarning,
         eSS_ScannerError,
-        eSS_ScannerClicked
+        eSS_ScannerClicked,
+        MeasurementStopped,
+        Unknown = eSS_Unknown
     }
 }

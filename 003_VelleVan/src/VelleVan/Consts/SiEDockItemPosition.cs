@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDockItemPosition
+    {
+        CENTER,
+        LEFT,
+        RIGHT,
+        ERROR,
+        Left_SiEDockItemPosition
+    }
+}

@@ -1,0 +1,12 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDotPresenterItemColor
+    {
+        None,
+        Yellow,
+        Orange,
+        Red,
+        Green,
+        Gray
+    }
+}

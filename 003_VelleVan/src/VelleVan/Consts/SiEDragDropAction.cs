@@ -1,0 +1,9 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDragDropAction
+    {
+        DragDrop,
+        DragCancel,
+        DragEnter
+    }
+}

@@ -1,0 +1,12 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDragDropEffect
+    {
+        All,
+        Copy,
+        Link,
+        Move,
+        None,
+        Scroll
+    }
+}

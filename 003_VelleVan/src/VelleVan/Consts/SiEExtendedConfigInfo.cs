@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEExtendedConfigInfo
+    {
+        eCECGO,
+        eCECO,
+        DataBase,
+        StandardDataBase
+    }
+}

@@ -1,0 +1,16 @@
+namespace VelleVan.Consts
+{
+    /// <summary>
+    /// 0 is the "no change" value of the view model updates.
+    /// </summary>
+    public enum SiEExtendedDockBarTransformation
+    {
+        SiEXTENDEDDOCKBARNONE,
+        Open,
+        Close,
+        Nothing = SiEXTENDEDDOCKBARNONE,
+        close = Close,
+        open = Open,
+        none = SiEXTENDEDDOCKBARNONE
+    }
+}

@@ -1,0 +1,9 @@
+namespace VelleVan.Consts
+{
+    public enum SiEExtendedLicense
+    {
+        Needed,
+        Available,
+        _Undefined
+    }
+}

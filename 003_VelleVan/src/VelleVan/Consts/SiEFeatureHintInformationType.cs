@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum SiEFeatureHintInformationType
+    {
+        Unknown,
+        Informational,
+        Warning,
+        Error,
+        Confirmation
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEFeatureHintType
+    {
+        Informational,
+        Warning,
+        Error,
+        Confirmation
+    }
+}

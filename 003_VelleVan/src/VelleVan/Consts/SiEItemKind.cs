@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum SiEItemKind
+    {
+        eBlank,
+        eCAM,
+        ePrintingJobInfo,
+        eDeviceType,
+        eGUIMessage
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiELegendValueColor
+    {
+        CRITICAL,
+        HIGHLIGHT,
+        DEFAULT,
+        Background_SiELegendValueColor
+    }
+}

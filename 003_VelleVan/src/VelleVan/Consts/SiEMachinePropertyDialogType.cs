@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEMachinePropertyDialogType
+    {
+        None,
+        Folder,
+        Save,
+        Open
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEMasterDetailControlItemNotification
+    {
+        None,
+        Normal,
+        Warning,
+        Error
+    }
+}

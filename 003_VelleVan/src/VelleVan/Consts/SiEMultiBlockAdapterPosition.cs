@@ -1,0 +1,27 @@
+namespace VelleVan.Consts
+{
+    /// <summary>
+    /// Position 0 is the single blank, 1 to 8 the slots of the multi-block adapter.
+    /// </summary>
+    public enum SiEMultiBlockAdapterPosition
+    {
+        MAIN_BLANK,
+        INSERTED_BLANK_SLOT_1,
+        INSERTED_BLANK_SLOT_2,
+        INSERTED_BLANK_SLOT_3,
+        INSERTED_BLANK_SLOT_4,
+        INSERTED_BLANK_SLOT_5,
+        INSERTED_BLANK_SLOT_6,
+        INSERTED_BLANK_SLOT_7,
+        INSERTED_BLANK_SLOT_8,
+        SI_MULTI_BLOCK_HOLDER_POS_MAIN = MAIN_BLANK,
+        SI_MULTI_BLOCK_HOLDER_POS1 = INSERTED_BLANK_SLOT_1,
+        SI_MULTI_BLOCK_HOLDER_POS2 = INSERTED_BLANK_SLOT_2,
+        SI_MULTI_BLOCK_HOLDER_POS3 = INSERTED_BLANK_SLOT_3,
+        SI_MULTI_BLOCK_HOLDER_POS4 = INSERTED_BLANK_SLOT_4,
+        SI_MULTI_BLOCK_HOLDER_POS5 = INSERTED_BLANK_SLOT_5,
+        SI_MULTI_BLOCK_HOLDER_POS6 = INSERTED_BLANK_SLOT_6,
+        SI_MULTI_BLOCK_HOLDER_POS7 = INSERTED_BLANK_SLOT_7,
+        SI_MULTI_BLOCK_HOLDER_POS8 = INSERTED_BLANK_SLOT_8
+    }
+}

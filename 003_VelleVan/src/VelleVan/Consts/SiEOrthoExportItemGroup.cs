@@ -1,0 +1,12 @@
+namespace VelleVan.Consts
+{
+    public enum SiEOrthoExportItemGroup
+    {
+        Portal,
+        Aligners,
+        Manufacturers,
+        FileExport,
+        Aligner,
+        Manufacturer
+    }
+}

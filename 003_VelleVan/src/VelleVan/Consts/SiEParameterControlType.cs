@@ -1,0 +1,31 @@
+namespace VelleVan.Consts
+{
+    public enum SiEParameterControlType
+    {
+        eListItem,
+        eValue,
+        eCombo,
+        Check,
+        Range,
+        CheckRange,
+        ListBoxBanner,
+        Listbox,
+        SliderBanner,
+        Qualitative,
+        Banner,
+        Button,
+        Slider,
+        Slider3,
+        Slider2,
+        Slider5,
+        SelectionList,
+        eCheckbox,
+        eLinearSlider,
+        eLogarithmicSlider,
+        eIntegerSlider,
+        ePermanentList,
+        eDynamicList,
+        eDynamicItemBox,
+        eUndefined
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEPortalCommonContextEvent
+    {
+        SI_PORTAL_COMMON_CONTEXT_EVENT_NOT_ACTIVE,
+        SI_PORTAL_COMMON_CONTEXT_EVENT_DATA_NOT_AVAILABLE,
+        SI_PORTAL_COMMON_CONTEXT_EVENT_DATA_ERROR,
+        SI_PORTAL_COMMON_CONTEXT_EVENT_DATA_SEND
+    }
+}

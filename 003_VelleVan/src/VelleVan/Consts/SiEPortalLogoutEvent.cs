@@ -1,0 +1,8 @@
+namespace VelleVan.Consts
+{
+    public enum SiEPortalLogoutEvent
+    {
+        LOGOUT_OK,
+        LOGOUT_FAILED
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEProcessingMode
+    {
+        eGrinding,
+        eShaping,
+        ePrinting,
+        SURVOL
+    }
+}

@@ -1,0 +1,26 @@
+namespace VelleVan.Consts
+{
+    /// <summary>
+    /// 0 is the "no change" value of the view model updates.
+    /// </summary>
+    public enum SiERestorationElementLayer
+    {
+        SiERESTORATIONELEMENTLAYERNONE,
+        Frame,
+        Framework,
+        Inner,
+        Overall,
+        Bottom,
+        Connector,
+        Veneer,
+        CENTER,
+        TOP,
+        TOP_CENTER,
+        BASE,
+        Layer1,
+        ERL_ELEMENT,
+        None = SiERESTORATIONELEMENTLAYERNONE,
+        BOTTOM = Bottom,
+        Base = BASE
+    }
+}

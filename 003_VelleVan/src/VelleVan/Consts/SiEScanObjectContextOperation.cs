@@ -1,0 +1,36 @@
+namespace VelleVan.Consts
+{
+    public enum SiEScanObjectContextOperation
+    {
+        ScanObjectContextOperationAdd,
+        ScanObjectContextOperationCopy,
+        ScanObjectContextOperationDelete,
+        ScanObjectContextOperationReset,
+        ScanObjectContextOperationSwitchToCrownOnly,
+        ScanObjectContextOperationModelGenDelete,
+        SiContextMask_Show,
+        SiContextMask_Toggled,
+        SiContextMask_Rename,
+        SiContextMask_Delete,
+        SiContextMask_Reset,
+        SiContextMask_ChangeColor,
+        SISCANOBJECTCONTEXT_CUT,
+        SISCANOBJECTCONTEXT_COPY,
+        SISCANOBJECTCONTEXT_PASTE,
+        SISCANOBJECTCONTEXT_SWAP,
+        SISCANOBJECTCONTEXT_DELETEOBJECT,
+        SISCANOBJECTCONTEXT_DELETESCANDATA,
+        Cut,
+        Copy,
+        Paste,
+        Swap,
+        DeleteObject,
+        DeleteScanData,
+        SI_SO_OPR_BIT_CUT,
+        SI_SO_OPR_BIT_COPY,
+        SI_SO_OPR_BIT_PASTE,
+        SI_SO_OPR_BIT_SWAP,
+        SI_SO_OPR_BIT_DEL_OBJECT,
+        SI_SO_OPR_BIT_DEL_SCANDATA
+    }
+}

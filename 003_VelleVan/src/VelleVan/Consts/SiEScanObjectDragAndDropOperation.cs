@@ -1,0 +1,29 @@
+namespace VelleVan.Consts
+{
+    public enum SiEScanObjectDragAndDropOperation
+    {
+        DragAndDropOperationInsert,
+        DragAndDropOperationMove,
+        DragAndDropOperationSwap,
+        DragAndDropOperationMergeApply,
+        SiDragAndDropOperation_Copy,
+        SiDragAndDropOperation_Move,
+        SiDragAndDropOperation_Swap,
+        SiDragAndDropOperation_Cancel,
+        SISCANOBJECTDRAGANDDROP_COPY,
+        SISCANOBJECTDRAGANDDROP_MOVE,
+        SISCANOBJECTDRAGANDDROP_SWAP,
+        SISCANOBJECTDRAGANDDROP_CANCEL,
+        SISCANOBJECTDRAGANDDROP_NONE,
+        None,
+        Copy,
+        Move,
+        Swap,
+        Cancel,
+        SI_SO_DND_OPR_COPY,
+        SI_SO_DND_OPR_MOVE,
+        SI_SO_DND_OPR_SWAP,
+        SI_SO_DND_OPR_CANCEL,
+        SI_SO_DND_OPR_NONE
+    }
+}
