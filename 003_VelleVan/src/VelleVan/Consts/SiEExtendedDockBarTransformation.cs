@@ -8,9 +8,9 @@ namespace VelleVan.Consts
         SiEXTENDEDDOCKBARNONE,
         Open,
         Close,
+        close,
+        open,
         Nothing = SiEXTENDEDDOCKBARNONE,
-        close = Close,
-        open = Open,
         none = SiEXTENDEDDOCKBARNONE
     }
 }

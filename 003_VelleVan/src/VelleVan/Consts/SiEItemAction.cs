@@ -18,6 +18,6 @@ namespace VelleVan.Consts
         eDetermineBlowFactor,
         eScrollIntoViewIfItemIsAvailableAsync,
         eSelectButRequireConfirmationForDeselection,
-        Export = eExport
+        Export
     }
 }

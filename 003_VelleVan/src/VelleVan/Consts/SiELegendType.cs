@@ -23,12 +23,12 @@ namespace VelleVan.Consts
         eToggleButtonAndText,
         eCheckBoxAndText,
         eColorBar,
+        eHeader,
         eShadeAnalysisFlag,
         eToggleHeader,
         E_LEGEND_TYPE_3D_CONTACT_HEADER_ANALYZE_FLO,
         E_LEGEND_TYPE_3D_3P_CONTACT_HEADER,
         E_LEGEND_TYPE_3D_COLOR,
-        E_LEGEND_TYPE_3D_SEPERATION,
-        eHeader = ETI_Header
+        E_LEGEND_TYPE_3D_SEPERATION
     }
 }

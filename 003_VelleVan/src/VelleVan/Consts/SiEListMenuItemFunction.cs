@@ -17,6 +17,6 @@ namespace VelleVan.Consts
         eSLMIF_ExportSelectedPatients,
         eSLMIF_AddNewPatient,
         eLMIF_CopyPatient,
-        eLMIF_AddPatient = AddPatient
+        eLMIF_AddPatient
     }
 }

@@ -4,22 +4,22 @@ namespace VelleVan.Consts
     {
         eInfo,
         LOG_INFO,
+        Info,
         Trace,
         Error,
         Exception,
         Warning,
+        INFO,
+        ERROR,
         Debug,
         LL2,
         LL1,
         LL0,
         LL3,
         LL4,
+        eLL_Info,
         LL_WARN,
         Warn,
-        Info = eInfo,
-        INFO = eInfo,
-        ERROR = Error,
-        eLL_Info = eInfo,
-        eLL_Debug = Debug
+        eLL_Debug
     }
 }

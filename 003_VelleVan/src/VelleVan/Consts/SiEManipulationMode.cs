@@ -11,10 +11,10 @@ namespace VelleVan.Consts
         eMM_None,
         eMM_RefreshMulti,
         ApplyChanges,
+        Edit,
+        None,
         Apply,
         Cancel,
-        Edit = EMM_EDIT,
-        None = eMM_None,
-        MultiSelect = EMM_MULTI_SELECT
+        MultiSelect
     }
 }

@@ -17,6 +17,7 @@ namespace VelleVan.Consts
         eMC_Gray,
         eMC_GrayBlue,
         eMC_GreyishBlue,
+        eMC_White,
         eMC_RedOrange,
         eMC_Yellow,
         eMC_Violett,
@@ -27,7 +28,6 @@ namespace VelleVan.Consts
         Metals,
         Casting,
         Wax,
-        Printing,
-        eMC_White = EMC_WHITE
+        Printing
     }
 }

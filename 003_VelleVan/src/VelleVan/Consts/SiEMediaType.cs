@@ -7,8 +7,8 @@ namespace VelleVan.Consts
         PANORAMA,
         VIDEO,
         Ignore,
+        Video,
         Photo,
-        Video = VIDEO,
-        Panorama = PANORAMA
+        Panorama
     }
 }

@@ -22,6 +22,6 @@ namespace VelleVan.Consts
         IsConfirmedOK,
         IsConfirmedCancel,
         Click,
-        OK = Ok
+        OK
     }
 }

@@ -127,6 +127,7 @@ namespace VelleVan.Consts
         eST_SiPluginGateway,
         eMT_DockHosting,
         eMT_DockHostingSelected,
+        eMT_Customer,
         eMT_CI_Parameters_Customer_Edit,
         eMT_CI_Parameters_Customer_Fullscreen,
         eMT_Export,
@@ -156,7 +157,6 @@ namespace VelleVan.Consts
         MenuParamControl,
         Sidebar_Patient,
         SI_PORTAL_STEP_MENU,
-        Guis_SecondaryStepmenu,
-        eMT_Customer = CUSTOMER
+        Guis_SecondaryStepmenu
     }
 }

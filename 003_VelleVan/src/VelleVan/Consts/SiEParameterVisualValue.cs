@@ -8,10 +8,10 @@ namespace VelleVan.Consts
         eWarningFlash,
         None,
         Notify,
+        Default,
         Warning,
         ENUM_VISUAL_VALUE_LEVEL_NORMAL,
         ENUM_VISUAL_VALUE_LEVEL_WARNING,
-        ENUM_VISUAL_VALUE_LEVEL_ERROR,
-        Default = eDefault
+        ENUM_VISUAL_VALUE_LEVEL_ERROR
     }
 }

@@ -6,18 +6,18 @@ namespace VelleVan.Consts
         DELETE,
         RENAME,
         SAVE_AS,
+        Rename,
+        Delete,
         Close,
         Factory,
         RenameAbort,
         Selection,
+        eRenameAbort,
+        eRename,
         eSelect,
         eRenameConfirm,
         eSetDefault,
         eNew,
-        eCreateUserPreset,
-        Rename = RENAME,
-        Delete = DELETE,
-        eRenameAbort = RenameAbort,
-        eRename = RENAME
+        eCreateUserPreset
     }
 }

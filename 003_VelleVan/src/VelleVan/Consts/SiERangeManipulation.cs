@@ -26,6 +26,7 @@ namespace VelleVan.Consts
         NOT_AVAILIABLE,
         MAX,
         MIN,
+        Error,
         SiEValueMAX,
         SiEValueMIN,
         Any,
@@ -39,7 +40,6 @@ namespace VelleVan.Consts
         ManipulationRequiredInformationAcquisition,
         ManipulationRequiredUserInteraction,
         ManipulationRequiredStateChanged,
-        ManipulationRequiredUnknown,
-        Error = eSRM_Error
+        ManipulationRequiredUnknown
     }
 }

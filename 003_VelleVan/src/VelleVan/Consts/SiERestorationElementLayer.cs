@@ -16,11 +16,11 @@ namespace VelleVan.Consts
         CENTER,
         TOP,
         TOP_CENTER,
+        BOTTOM,
         BASE,
         Layer1,
         ERL_ELEMENT,
-        None = SiERESTORATIONELEMENTLAYERNONE,
-        BOTTOM = Bottom,
-        Base = BASE
+        Base,
+        None = SiERESTORATIONELEMENTLAYERNONE
     }
 }

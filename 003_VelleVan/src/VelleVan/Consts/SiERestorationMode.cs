@@ -15,7 +15,7 @@ namespace VelleVan.Consts
         Crown,
         Single,
         RestorationSelector,
-        SPLINT,
-        TOOTH = Tooth
+        TOOTH,
+        SPLINT
     }
 }

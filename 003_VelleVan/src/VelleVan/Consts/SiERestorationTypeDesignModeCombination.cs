@@ -140,6 +140,7 @@ namespace VelleVan.Consts
         PT_COPY_CUSTOM,
         CR_CP_CUSTOM_WHITE_DISABLED,
         PT_BL_CUSTOM_WHITE,
+        None,
         Al_Anatomic,
         Co_Anatomic,
         Cu_Anatomic,
@@ -188,8 +189,11 @@ namespace VelleVan.Consts
         Undefined,
         ScrewRetainedCrownAtlantis,
         SleeveScrewRetainedCrownAtlantis,
+        INVALID,
         EIRTDM_Implant_BarChange_BRIDGE_ATLANTIS,
         EIRTDM_Implant_BarChange_HYBRID_ABUTMENT_ATLANTIS,
+        EIRTDM_NONE,
+        UNDEFINED,
         Anatomic_DefinedDentition,
         Anatomic_StandardDentition,
         Anatomic_DetailsTooth,
@@ -232,10 +236,6 @@ namespace VelleVan.Consts
         Veneer,
         Bridge_3_units,
         Bridge_4_or_more_units,
-        SiERestorationTypeDesignModeCombination_UNDEFINED,
-        None = NONE,
-        INVALID = Invalid,
-        EIRTDM_NONE = NONE,
-        UNDEFINED = Undefined
+        SiERestorationTypeDesignModeCombination_UNDEFINED
     }
 }
