@@ -1,0 +1,6 @@
+namespace FenraNo.Base
+{
+    public class SiCSelectableItemsNotifyObject<T>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.Behaviors
+{
+    public class SiCInteractiveToolTipBehavior
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.CustomControls
+{
+    public class SiCContextMenuItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.CustomControls.ToothSelector.Comparer
+{
+    public class SiCToothSorter
+    {
+    }
+}

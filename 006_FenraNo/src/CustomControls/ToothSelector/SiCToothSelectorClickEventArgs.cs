@@ -1,0 +1,6 @@
+namespace FenraNo.CustomControls.ToothSelector
+{
+    public class SiCToothSelectorClickEventArgs
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.Data
+{
+    public class SiCGroup<TKey, TItem>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.Data
+{
+    public interface SiIItemObject
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.DotScrollbar
+{
+    public interface SiIDotPresenterItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.Manager
+{
+    public class SiCKeyPressedTimoutEventArgs
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.Markup
+{
+    public class SiCResourceSelectorConverter
+    {
+    }
+}

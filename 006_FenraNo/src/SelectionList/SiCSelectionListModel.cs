@@ -1,0 +1,6 @@
+namespace FenraNo.SelectionList
+{
+    public class SiCSelectionListModel<T>
+    {
+    }
+}

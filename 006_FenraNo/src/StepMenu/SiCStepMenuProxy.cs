@@ -1,0 +1,6 @@
+namespace FenraNo.StepMenu
+{
+    public class SiCStepMenuProxy<T>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenraNo.ThreadingUI
+{
+    public class SiCVisualHostFrame
+    {
+    }
+}

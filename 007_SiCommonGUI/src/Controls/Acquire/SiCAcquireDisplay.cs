@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.Acquire
+{
+    public class SiCAcquireDisplay
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.CompactParameters
+{
+    public class SiCCompactParametersControl
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.Help
+{
+    public class SiCHelpBarControl
+    {
+    }
+}

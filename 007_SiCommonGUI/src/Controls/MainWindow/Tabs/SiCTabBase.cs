@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.MainWindow.Tabs
+{
+    public class SiCTabBase
+    {
+    }
+}

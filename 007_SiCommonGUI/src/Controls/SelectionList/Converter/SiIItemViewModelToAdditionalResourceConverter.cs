@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.SelectionList.Converter
+{
+    public interface SiIItemViewModelToAdditionalResourceConverter
+    {
+    }
+}

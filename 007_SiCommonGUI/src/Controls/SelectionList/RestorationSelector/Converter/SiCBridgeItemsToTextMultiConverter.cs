@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
+{
+    public class SiCBridgeItemsToTextMultiConverter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
+{
+    public class SiCRestorationElementWorkindicatorModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.SelectionList
+{
+    public class SiCTilePresenterControl
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.SelectionList.Stack
+{
+    public class SiCCAMBlankAdministrationModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls
+{
+    public class SiCCrystalOptionDrawerControl
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.SidePanel.Controls
+{
+    public class SiCSidePanelViewSelectionModel
+    {
+    }
+}

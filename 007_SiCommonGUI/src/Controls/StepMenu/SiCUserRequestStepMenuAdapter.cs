@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Controls.StepMenu
+{
+    public class SiCUserRequestStepMenuAdapter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SiCommonGUI.Managers
+{
+    public class SiCQuickHelpManager
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SiCommonGUI.MessageHandler
+{
+    public class InterfaceSetValueMsgDataEventArgs
+    {
+    }
+}
