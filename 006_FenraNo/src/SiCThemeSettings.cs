@@ -9,5 +9,10 @@ namespace FenraNo
         /// The control style of the theme in use.
         /// </summary>
         public static EControlStyle CurrentControlStyle { get; set; }
+
+        /// <summary>
+        /// The color scheme of the theme in use.
+        /// </summary>
+        public static EColorSchemes CurrentColorScheme { get; set; }
     }
 }
