@@ -48,3 +48,9 @@ namespace WPFLocalizeExtension.Extensions
     }
   }
 }
+
+// The program imports WPFLocalizeExtension.Values and calls nothing from it; NamespaceDoc only makes the namespace exist.
+namespace WPFLocalizeExtension.Values
+{
+  internal static class NamespaceDoc { }
+}

@@ -6,7 +6,7 @@ using FenraNo.Manager;
 
 using SiManagedCAMServerWrapper;
 
-using static SiCAMManagedStructures;
+using SiCAMManagedStructures;
 using static SiCManagement;
 
 namespace SiCommonGUI.Controls.SelectionList.Stack

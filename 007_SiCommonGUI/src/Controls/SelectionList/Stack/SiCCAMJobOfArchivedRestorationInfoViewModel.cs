@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using SiManagedCAMServerWrapper;
 using SiManagedDatabaseWrapper;
 
-using static SiCAMManagedStructures;
+using SiCAMManagedStructures;
 
 namespace SiCommonGUI.Controls.SelectionList.Stack
 {
