@@ -1,9 +1,13 @@
 // Stands in for the SiCAMManagedStructures namespace of the CAM server wrapper: the enums and records the CAM server hands out.
+using System.Collections.Generic;
+
 namespace SiCAMManagedStructures
 {
   public enum SiEDeviceGroupType { eDeviceUndefined, eInLab, eMC, eMC_XL2, eMachine, ePC_P17, ePrinter, ePrintingDevice, eDMUMachine, eGenericMachines, None, Additive, HybridBlock, Mill, MillAndTurn, DeviceGroupTypeNone, DeviceGroupTypeBladeGrinder, DeviceGroupTypeBladeGrinder2, DeviceGroupTypeSpintopRider }
 
-  public enum SiEProcessingMode { eGrinding, eShaping, ePrinting, SURVOL }
+  public enum SiEProcessingMode { ProcessingModeNone, eGrinding, eShaping, ePrinting, SURVOL }
+
+  public enum SiEEvaluationState { eOk, eNotActiveDC, eDeselectionNotAllowed, eUnsuitable, eIndicationUnsuitable, eOtherMachineRequired, eAlignmentOnOtherMachineRequired, eUnavailableInRegion }
 
   public enum SiEOperation { ADD, UPDATE, CHANGE, REMOVE, FORCE_DOWN }
 
@@ -22,5 +26,55 @@ namespace SiCAMManagedStructures
 
   public class SImplantData
   {
+  }
+
+  // The records of the blank database: what can be made of which material on which machine.
+  public class SiSCAMManufacturer
+  {
+    public uint ManufacturerID { get; set; }
+    public string Name { get; set; }
+  }
+
+  public class SiSCAMMaterial
+  {
+    public uint MaterialID { get; set; }
+    public uint ManufacturerID { get; set; }
+    public string Name { get; set; }
+    public SiEDeviceGroupType DeviceType { get; set; }
+    public uint MaterialClassGroupColorRGB { get; set; }
+    public bool IsPrintingMaterial { get; set; }
+    public bool IsBlowFactorEnabled { get; set; }
+    public float DefaultBlowFactor { get; set; } = 1.0f;
+    /// <summary>Indications (restoration types) the material suits; empty for all.</summary>
+    public List<int> Indications { get; set; } = new List<int>();
+  }
+
+  /// <summary>A processing mode of a material, and the material that results from it.</summary>
+  public class SiSCAMProcessingMode
+  {
+    public SiEProcessingMode ProcessingMode { get; set; }
+    public uint MaterialID { get; set; }
+    public uint FinalMaterialID { get; set; }
+  }
+
+  public class SiSCAMBlank
+  {
+    public uint BlankID { get; set; }
+    public uint MaterialID { get; set; }
+    public string Name { get; set; }
+  }
+
+  public class SiSCAMColor
+  {
+    public uint ColorID { get; set; }
+    public uint BlankID { get; set; }
+    public string Name { get; set; }
+  }
+
+  public class SiSCAMMaterialClass
+  {
+    public uint ColorRGBA { get; set; }
+    public bool IsPrintingMaterial { get; set; }
+    public SiEDeviceGroupType DeviceType { get; set; }
   }
 }

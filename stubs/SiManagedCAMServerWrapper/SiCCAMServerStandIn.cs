@@ -21,6 +21,12 @@ namespace SiManagedCAMServerWrapper
 
     internal static bool NotificationsRunning { get; private set; }
 
+    /// <summary>The blank database: manufacturers, materials, processing modes, blanks, colors and material classes.</summary>
+    public static SiCAMManagedApiBlankDB.SiCAMBlankDB BlankDB { get; private set; } = new SiCAMManagedApiBlankDB.SiCAMBlankDB();
+
+    /// <summary>The CAM parameters by name.</summary>
+    public static readonly Dictionary<string, bool> Parameters = new Dictionary<string, bool>();
+
     public static void PutRestoration(SManagedCamRestorationInfo restoration) => Put(Restorations, restoration.m_sId, restoration, RestorationNotifications);
 
     public static void RemoveRestoration(string guid) => Remove(Restorations, guid, RestorationNotifications);
@@ -60,6 +66,9 @@ namespace SiManagedCAMServerWrapper
         BlankNotifications.Clear();
         PrintingJobNotifications.Clear();
         NotificationsRunning = false;
+        BlankDB = new SiCAMManagedApiBlankDB.SiCAMBlankDB();
+        lock (Parameters)
+          Parameters.Clear();
       }
     }
 

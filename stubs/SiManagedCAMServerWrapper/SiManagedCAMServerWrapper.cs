@@ -49,6 +49,14 @@ namespace SiManagedCAMServerWrapper
 
     /// <summary>Fills m_Jobs with the server's jobs that hold this restoration.</summary>
     public void InitializeViaJobs() => m_Jobs = SiCCAMServerStandIn.JobsHolding(this);
+
+    public static SiCAMManagedApiBlankDB.SiManagedRestorationData ConvertIntoSiManagedRestorationData(SManagedCamRestorationInfo restoration) =>
+      new SiCAMManagedApiBlankDB.SiManagedRestorationData { m_sGUID = restoration.m_sId, m_uiMaterialID = restoration.m_uiMaterialID, m_iIndicationTypeEnum = restoration.m_iIndicationTypeEnum };
+  }
+
+  public static class SiManagedCyUniqueIDWrapper
+  {
+    public static string GetUniqueID() => Guid.NewGuid().ToString();
   }
 
   public class SManagedCamJobRestorationInstanceInfo
