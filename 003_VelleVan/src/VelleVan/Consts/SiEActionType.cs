@@ -14,5 +14,10 @@ namespace VelleVan.Consts
         eAT_SwitchUser = 3,
         eAT_Logout = 4,
         eAT_StartApplicationRestart = 5,
+        INVALID_DEVICE = eAT_HubNotAvailable,
+        PROFILE = eAT_EnterProfile,
+        SWITCH_USER = eAT_SwitchUser,
+        LOGOUT = eAT_Logout,
+        RESTART = eAT_StartApplicationRestart,
     }
 }
