@@ -2,5 +2,8 @@ namespace VelleVan.Consts
 {
     public enum SiEServiceType
     {
+        EST_SwitchButton,
+        Toggle,
+        Undefined,
     }
 }

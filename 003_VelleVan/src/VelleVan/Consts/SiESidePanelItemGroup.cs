@@ -2,5 +2,7 @@ namespace VelleVan.Consts
 {
     public enum SiESidePanelItemGroup
     {
+        NONE,
+        SiSPIG_UNKNOWN,
     }
 }

@@ -2,5 +2,8 @@ namespace VelleVan.Consts
 {
     public enum SiEStackModeType
     {
+        Ignore,
+        EStackModeType_AUTOMATIC,
+        SMT_NONE,
     }
 }

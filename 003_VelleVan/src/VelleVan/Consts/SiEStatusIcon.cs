@@ -2,5 +2,9 @@ namespace VelleVan.Consts
 {
     public enum SiEStatusIcon
     {
+        None,
+        Error,
+        Warning,
+        Information,
     }
 }

@@ -2,5 +2,15 @@ namespace VelleVan.Consts
 {
     public enum SiEThumbnailSelectionType
     {
+        Unhover,
+        Hover,
+        AddToSelection,
+        RemoveFromSelection,
+        DoubleClick,
+        Delete,
+        WhiteArea,
+        Move,
+        Copy,
+        Remove,
     }
 }

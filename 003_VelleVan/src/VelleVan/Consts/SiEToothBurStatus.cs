@@ -2,5 +2,6 @@ namespace VelleVan.Consts
 {
     public enum SiEToothBurStatus
     {
+        SiETOOTHBURSTATUSNONE,
     }
 }

@@ -2,5 +2,9 @@ namespace VelleVan.Consts
 {
     public enum SiEVirtualToothNo
     {
+        VIRTUAL_TOOTH_OK,
+        VIRTUAL_TOOTH_UK,
+        Upper,
+        Lower,
     }
 }

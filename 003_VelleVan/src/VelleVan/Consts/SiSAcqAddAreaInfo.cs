@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSAcqAddAreaInfo
+    public class SiSAcqAddAreaInfo : SiSListItemInfoBase
     {
+        public ECAIAreaType m_eAreaType;
+        public bool? m_hasContent;
     }
 }

@@ -3,7 +3,10 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSAcqAreaCalculationInfo
+    public class SiSAcqAreaCalculationInfo : SiSListItemInfoBase
     {
+        public ECAIAreaType m_eAreaType;
+        public string m_sGUID;
+        public int m_iCalculationProgress;
     }
 }

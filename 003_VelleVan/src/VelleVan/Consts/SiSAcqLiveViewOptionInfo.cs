@@ -3,7 +3,11 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSAcqLiveViewOptionInfo
+    public class SiSAcqLiveViewOptionInfo : SiSListItemInfoBase
     {
+        public SiEAcqLiveViewOption m_eOption;
+        public string m_sText;
+        public bool? m_SliderActive;
+        public SiSRangeInfo m_SliderInfo;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSBaudRateDescItem
+    public class SiSBaudRateDescItem : SiSItemInfoBase
     {
+        public uint m_uiBaudRate;
     }
 }

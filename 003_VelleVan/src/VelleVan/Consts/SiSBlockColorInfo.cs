@@ -3,7 +3,10 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSBlockColorInfo
+    public class SiSBlockColorInfo : SiSListItemInfoBase
     {
+        public uint m_uiBlockColorID;
+        public uint m_uiBlockColorGroupID;
+        public string m_sBlockColorName;
     }
 }

@@ -3,7 +3,11 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSBridgeElementInfo
+    public class SiSBridgeElementInfo : SiSListItemInfoBase
     {
+        public EInterfaceRestorationType m_eRestorationType;
+        public EDesignMode m_eDesignMode;
+        public int m_nToothNumber;
+        public string m_sRestorationElementID;
     }
 }

@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSCAISetValueMsgData
     {
+        public ECAIValueDataObject eDataObject;
+        public SiSCAIValueData ValueData;
     }
 }

@@ -3,7 +3,11 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSCaseDetailsOptionInfo
+    public class SiSCaseDetailsOptionInfo : SiSListItemInfoBase
     {
+        public SiEToolAidFunction m_eToolAidFunction;
+        public bool? m_tsHasSubContent;
+        public bool? m_tsIsSubContentChecked;
+        public string m_sDisabledMessage;
     }
 }

@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSCaseRestorationInfo
+    public class SiSCaseRestorationInfo : SiSItemInfoBase
     {
+        public string m_sMaterialName;
+        public string m_sDeviceName;
     }
 }

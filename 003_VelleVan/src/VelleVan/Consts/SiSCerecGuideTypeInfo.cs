@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSCerecGuideTypeInfo
+    public class SiSCerecGuideTypeInfo : SiSListItemInfoBase
     {
+        public SiECerecGuideType m_eCerecGuideType;
     }
 }

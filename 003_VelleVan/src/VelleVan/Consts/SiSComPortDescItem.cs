@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSComPortDescItem
+    public class SiSComPortDescItem : SiSItemInfoBase
     {
+        public string m_sComPort;
     }
 }

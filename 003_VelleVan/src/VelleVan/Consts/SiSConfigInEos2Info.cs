@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSConfigInEos2Info
+    public class SiSConfigInEos2Info : SiSListItemInfoBase
     {
+        public bool? m_completeReconstruction;
+        public SiSRangeInfo m_AcquisitionMode;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSConfigInEos2MInfo
+    public class SiSConfigInEos2MInfo : SiSListItemInfoBase
     {
+        public SiSRangeInfo m_AcquisitionMode;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSConfigInfo
+    public class SiSConfigInfo : SiSListItemInfoBase
     {
+        public SiEConfig m_eConfig;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSConfigServerInfo
+    public class SiSConfigServerInfo : SiSItemInfoBase
     {
+        public string m_sServerName;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSDesignModeInfo
+    public class SiSDesignModeInfo : SiSListItemInfoBase
     {
+        public EInterfaceRestorationDesignMode eDesignMode;
     }
 }

@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSDetailLevel
+    public class SiSDetailLevel : SiSListItemInfoBase
     {
+        public EDetailLevel eDetailLevel;
+        public EMillModeFeedback eMillModeFeedback;
     }
 }

@@ -5,5 +5,8 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSDeviceChangeData
     {
+        public EDeviceChangeAction eAction;
+        public string sDeviceGUID;
+        public IntPtr hDevNotify;
     }
 }

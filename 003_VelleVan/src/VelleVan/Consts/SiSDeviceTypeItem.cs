@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSDeviceTypeItem
+    public class SiSDeviceTypeItem : SiSListItemInfoBase
     {
+        public SiEDeviceType m_eDeviceType;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSDialogDeleteFileInfo
+    public class SiSDialogDeleteFileInfo : SiSItemInfoBase
     {
+        public SiEDeleteFileTimePeriod m_eDeleteFileTimePeriod;
     }
 }

@@ -5,5 +5,15 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSDialogPreExportInfo
     {
+        public string m_sSelectedFormat;
+        public bool? m_tsIsStlType1Selected;
+        public bool? m_tsIsStlType2Selected;
+        public bool? m_tsIsStlType3Selected;
+        public bool? m_tsIsCasesType1Selected;
+        public bool? m_tsIsCasesType2Selected;
+        public bool? m_tsIsPrintCompatibleSelected;
+        public string m_sPath;
+        public string m_sFileName;
+        public bool? m_tsIsCheckboxVisible;
     }
 }

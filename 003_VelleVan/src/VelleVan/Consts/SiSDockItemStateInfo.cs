@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSDockItemStateInfo
     {
+        public string m_sBridgeID;
+        public bool? m_isExpandedDockItem;
     }
 }

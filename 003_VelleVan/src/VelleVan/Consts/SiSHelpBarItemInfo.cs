@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSHelpBarItemInfo
+    public class SiSHelpBarItemInfo : SiSItemInfoBase
     {
+        public SiEHelpContext m_eHelpItemContext;
+        public int m_nHelpInfoID;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSImplantConnectionTypeInfo
+    public class SiSImplantConnectionTypeInfo : SiSListItemInfoBase
     {
+        public EImplantConnection m_eImplantConnectionType;
     }
 }

@@ -1,0 +1,8 @@
+namespace VelleVan.Consts
+{
+    public enum EDeviceChangeAction
+    {
+        REGISTER,
+        UNREGISTER,
+    }
+}

@@ -1,0 +1,9 @@
+namespace VelleVan.Consts
+{
+    public enum SiEAcqLiveViewOption
+    {
+        CustomText,
+        CustomButton1,
+        CustomButton2,
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEPopupCorner
+    {
+        UpperLeft,
+        UpperRight,
+        LowerLeft,
+        LowerRight,
+    }
+}
