@@ -6,6 +6,15 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSBagelItemInfo : SiSListItemInfoBase
     {
+        public SiSBagelItemInfo()
+        {
+        }
+
+        public SiSBagelItemInfo(SiEBagelItemType eBagelItemType)
+        {
+            m_eBagelItemType = eBagelItemType;
+        }
+
         public SiEBagelItemType m_eBagelItemType;
         public List<SiSBagelItemInfo> m_aBagelItemList;
         public SiEDisabledToolTip m_eDisabledToolTip;
