@@ -1,13 +1,14 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
+using FenraNo.Data;
 
 namespace FenraNo.Base
 {
     /// <summary>
     /// Base of the item view models: visibility and enabled state with change notification.
     /// </summary>
-    public class SiCItemNotifyObject : DependencyObject, INotifyPropertyChanged
+    public class SiCItemNotifyObject : DependencyObject, SiIChildObject, SiIItemObject
     {
         private bool _isVisible = true;
         private bool _isEnabled = true;
@@ -17,6 +18,11 @@ namespace FenraNo.Base
         public event EventHandler IsVisibleChanged;
 
         public event EventHandler IsEnabledChanged;
+
+        /// <summary>
+        /// The list or item that holds this one; set when it is added there.
+        /// </summary>
+        public object Parent { get; set; }
 
         public bool IsVisible
         {

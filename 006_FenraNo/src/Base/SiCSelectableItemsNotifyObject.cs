@@ -1,6 +1,7 @@
 using System;
-using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
+using FenraNo.Collection;
 
 namespace FenraNo.Base
 {
@@ -12,25 +13,41 @@ namespace FenraNo.Base
     {
         public SiCSelectableItemsNotifyObject()
         {
-            Items = new ObservableCollection<T>();
-            SelectedItems = new ObservableCollection<T>();
+            Items = new SiCObservableCollection<T>();
+            SelectedItems = new SiCObservableCollection<T>();
             Items.CollectionChanged += (s, e) => OnItemsChanged(e);
             SelectedItems.CollectionChanged += (s, e) => OnSelectedItemsChanged(e);
         }
 
         public event NotifyCollectionChangedEventHandler SelectedItemsChanged;
 
-        public ObservableCollection<T> Items { get; private set; }
+        public SiCObservableCollection<T> Items { get; private set; }
 
-        public ObservableCollection<T> SelectedItems { get; private set; }
+        public SiCObservableCollection<T> SelectedItems { get; private set; }
 
         protected virtual void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
+            if (e.NewItems != null)
+            {
+                foreach (object item in e.NewItems)
+                {
+                    if (item is SiIChildObject child)
+                    {
+                        child.Parent = this;
+                        child.PropertyChanged += Child_PropertyChanged;
+                    }
+                }
+            }
             // An item that leaves the list leaves the selection too.
             if (e.OldItems != null)
             {
                 foreach (T item in e.OldItems)
                 {
+                    if (item is SiIChildObject child)
+                    {
+                        child.PropertyChanged -= Child_PropertyChanged;
+                        child.Parent = null;
+                    }
                     SelectedItems.Remove(item);
                 }
             }
@@ -38,6 +55,18 @@ namespace FenraNo.Base
             {
                 SelectedItems.Clear();
             }
+        }
+
+        /// <summary>
+        /// Called for every property change of a child item in Items.
+        /// </summary>
+        protected virtual void OnItemPropertyChanged(SiIChildObject item, string propertyName)
+        {
+        }
+
+        private void Child_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            OnItemPropertyChanged((SiIChildObject)sender, e.PropertyName);
         }
 
         protected virtual void OnSelectedItemsChanged(NotifyCollectionChangedEventArgs e)

@@ -1,6 +1,12 @@
+using System.ComponentModel;
+
 namespace FenraNo.Base
 {
-    public interface SiIChildObject
+    /// <summary>
+    /// An object held by a parent that follows its property changes.
+    /// </summary>
+    public interface SiIChildObject : INotifyPropertyChanged
     {
+        object Parent { get; set; }
     }
 }

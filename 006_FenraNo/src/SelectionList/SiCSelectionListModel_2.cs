@@ -1,6 +1,0 @@
-namespace FenraNo.SelectionList
-{
-    public class SiCSelectionListModel<TItem, TInfo>
-    {
-    }
-}
