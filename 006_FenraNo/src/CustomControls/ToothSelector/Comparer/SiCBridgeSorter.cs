@@ -1,6 +1,0 @@
-namespace FenraNo.CustomControls.ToothSelector.Comparer
-{
-    public class SiCBridgeSorter
-    {
-    }
-}
