@@ -1,6 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using FenraNo.Base;
+
 namespace FenraNo.StepMenu
 {
-    public class SiCStepMenuProxy<T>
+    /// <summary>
+    /// View model of a step menu: its items of function type T, the key that places it and its
+    /// offset from that place.
+    /// </summary>
+    public class SiCStepMenuProxy<T> : SiCSelectableItemsNotifyObject<object, SiCStepMenuItemProxy<T>>
     {
+        // The offsets of the menu for the acquisition fields, with and without the dock bar. No
+        // file gives their sizes; they are zero until the layout names them.
+        public static readonly Thickness AcquireObjectListFieldPositionOffset = new Thickness(0);
+        public static readonly Thickness AcquireObjectListFieldPositionOffsetNoDockBar = new Thickness(0);
+        public static readonly Thickness AcquireFieldPositionOffset = new Thickness(0);
+        public static readonly Thickness AcquireFieldPositionOffsetNoDockBar = new Thickness(0);
+        public static readonly Thickness DefaultPositionOffset = new Thickness(0);
+        public static readonly Thickness ReducedPositionOffset = new Thickness(0);
+
+        public static readonly DependencyProperty AreOptionalsExpandedProperty =
+            DependencyProperty.Register(
+                "AreOptionalsExpanded",
+                typeof(bool),
+                typeof(SiCStepMenuProxy<T>),
+                new FrameworkPropertyMetadata(false, OnAreOptionalsExpandedChanged));
+
+        public static readonly DependencyProperty PositionOffsetProperty =
+            DependencyProperty.Register(
+                "PositionOffset",
+                typeof(Thickness),
+                typeof(SiCStepMenuProxy<T>),
+                new FrameworkPropertyMetadata(new Thickness(0)));
+
+        public bool AreOptionalsExpanded
+        {
+            get { return (bool)GetValue(AreOptionalsExpandedProperty); }
+            set { SetValue(AreOptionalsExpandedProperty, value); }
+        }
+
+        public Thickness PositionOffset
+        {
+            get { return (Thickness)GetValue(PositionOffsetProperty); }
+            set { SetValue(PositionOffsetProperty, value); }
+        }
+
+        /// <summary>
+        /// A step menu is identified by the key that places it.
+        /// </summary>
+        public override object ItemKey
+        {
+            get { return GuiElementKey; }
+        }
+
+        /// <summary>
+        /// Returns the item with the given function, or null.
+        /// </summary>
+        public SiCStepMenuItemProxy<T> GetItem(T menuItemFunction)
+        {
+            return Items.FirstOrDefault(item => EqualityComparer<T>.Default.Equals(item.MenuItemFunction, menuItemFunction));
+        }
+
+        protected virtual void OnAreOptionalsExpandedPropertyChanged(bool oldValue, bool newValue)
+        {
+            OnPropertyChanged(nameof(AreOptionalsExpanded));
+        }
+
+        private static void OnAreOptionalsExpandedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((SiCStepMenuProxy<T>)d).OnAreOptionalsExpandedPropertyChanged((bool)e.OldValue, (bool)e.NewValue);
+        }
     }
 }
