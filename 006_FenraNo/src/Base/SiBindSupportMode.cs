@@ -1,6 +1,10 @@
 namespace FenraNo.Base
 {
+    /// <summary>
+    /// How a generated class supports binding.
+    /// </summary>
     public enum SiBindSupportMode
     {
+        RootElement
     }
 }

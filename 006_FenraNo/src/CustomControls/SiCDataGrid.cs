@@ -1,6 +1,30 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
 namespace FenraNo.CustomControls
 {
-    public class SiCDataGrid
+    /// <summary>
+    /// Represents a data grid in the theme's style.
+    /// </summary>
+    public class SiCDataGrid : DataGrid
     {
+        static SiCDataGrid()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCDataGrid), new FrameworkPropertyMetadata(typeof(SiCDataGrid)));
+        }
+
+        /// <summary>
+        /// Returns the nearest visual parent of type T of the element, or null.
+        /// </summary>
+        public static T FindVisualParent<T>(DependencyObject child) where T : DependencyObject
+        {
+            DependencyObject parent = child != null ? VisualTreeHelper.GetParent(child) : null;
+            while (parent != null && !(parent is T))
+            {
+                parent = VisualTreeHelper.GetParent(parent);
+            }
+            return parent as T;
+        }
     }
 }
