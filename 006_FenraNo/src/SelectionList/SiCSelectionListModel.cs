@@ -1,6 +1,9 @@
 namespace FenraNo.SelectionList
 {
-    public class SiCSelectionListModel<T>
+    /// <summary>
+    /// Selection list whose item models are any SiISelectionListItem.
+    /// </summary>
+    public abstract class SiCSelectionListModel<T> : SiCommonGUI.Controls.SelectionList.SiCSelectionListModel<SiISelectionListItem, T>
     {
     }
 }

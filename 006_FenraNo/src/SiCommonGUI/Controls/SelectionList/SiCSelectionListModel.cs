@@ -1,0 +1,205 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using FenraNo.Base;
+using FenraNo.SelectionList;
+using VelleVan.Consts;
+
+namespace SiCommonGUI.Controls.SelectionList
+{
+    /// <summary>
+    /// Selection list that keeps one item model of type TItem for each info of type TInfo the host
+    /// sends: an info without a model adds one, an info with a model updates it.
+    /// Its users in 007 name it in this namespace; it is here because FenraNo's
+    /// SiCSelectionListModel&lt;T&gt; builds on it.
+    /// </summary>
+    public abstract class SiCSelectionListModel<TItem, TInfo> : SiCSelectableItemsNotifyObject<SiCSelectionListKey, TItem>, SiISelectionList<TInfo, SiESelectionListType>
+        where TItem : class, SiISelectionListItem
+    {
+        private readonly Dictionary<TItem, TInfo> _infos = new Dictionary<TItem, TInfo>();
+        private SiESelectionListType _selectionListType;
+        private ListSortDirection _sortDirection;
+
+        public SiESelectionListType SelectionListType
+        {
+            get { return _selectionListType; }
+            set
+            {
+                _selectionListType = value;
+                OnPropertyChanged(nameof(SelectionListType));
+            }
+        }
+
+        public ListSortDirection SortDirection
+        {
+            get { return _sortDirection; }
+            set
+            {
+                if (_sortDirection != value)
+                {
+                    _sortDirection = value;
+                    OnSortDirectionChanged(value);
+                }
+            }
+        }
+
+        public virtual Type ContainerType
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Adds a model for the info, or updates the model that is there for it.
+        /// </summary>
+        public virtual void AddItem(TInfo info)
+        {
+            TItem itemModel = GetItemModel(info);
+            if (itemModel != null)
+            {
+                _infos[itemModel] = info;
+                OnItemUpdated(info, itemModel);
+                return;
+            }
+            itemModel = CreateItemModel(info);
+            if (itemModel == null)
+            {
+                return;
+            }
+            _infos[itemModel] = info;
+            Items.Add(itemModel);
+            OnItemAdded(info, itemModel);
+        }
+
+        /// <summary>
+        /// Adds or updates the models of all infos in the list, then reports the added and the
+        /// updated ones as a range.
+        /// </summary>
+        public virtual void AddRange(IList list)
+        {
+            List<TInfo> added = new List<TInfo>();
+            List<TInfo> updated = new List<TInfo>();
+            foreach (TInfo info in list)
+            {
+                if (GetItemModel(info) != null)
+                {
+                    updated.Add(info);
+                }
+                else
+                {
+                    added.Add(info);
+                }
+                AddItem(info);
+            }
+            OnItemRangeAdded(added);
+            OnItemRangeUpdated(updated);
+        }
+
+        public virtual bool UpdateItem(TInfo info)
+        {
+            TItem itemModel = GetItemModel(info);
+            if (itemModel == null)
+            {
+                return false;
+            }
+            _infos[itemModel] = info;
+            OnItemUpdated(info, itemModel);
+            return true;
+        }
+
+        public virtual bool RemoveItem(TInfo info)
+        {
+            TItem itemModel = GetItemModel(info);
+            if (itemModel == null)
+            {
+                return false;
+            }
+            _infos.Remove(itemModel);
+            Items.Remove(itemModel);
+            OnItemRemoved(info, itemModel);
+            return true;
+        }
+
+        public virtual void ClearItems()
+        {
+            _infos.Clear();
+            Items.Clear();
+            OnItemsCleared();
+        }
+
+        public virtual bool ShowOnCrystalLayer()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Returns the first selected item, or null.
+        /// </summary>
+        public virtual object GetSelectedItem()
+        {
+            foreach (TItem item in Items)
+            {
+                if (item.IsSelected)
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Creates an empty model for the info; the list fills it through OnItemAdded.
+        /// </summary>
+        protected abstract TItem CreateItemModel(TInfo info);
+
+        /// <summary>
+        /// Returns the model that was added or last updated with this info, or null.
+        /// </summary>
+        protected virtual TItem GetItemModel(TInfo info)
+        {
+            foreach (KeyValuePair<TItem, TInfo> pair in _infos)
+            {
+                if (Equals(pair.Value, info))
+                {
+                    return pair.Key;
+                }
+            }
+            return null;
+        }
+
+        protected virtual void OnItemAdded(TInfo info, TItem itemModel)
+        {
+            itemModel.Update(info);
+        }
+
+        protected virtual void OnItemUpdated(TInfo info, TItem itemModel)
+        {
+            itemModel.Update(info);
+        }
+
+        protected virtual void OnItemRemoved(TInfo info, TItem itemModel)
+        {
+        }
+
+        protected virtual void OnItemsCleared()
+        {
+        }
+
+        protected virtual void OnItemRangeAdded(IList list)
+        {
+        }
+
+        protected virtual void OnItemRangeUpdated(IList list)
+        {
+        }
+
+        protected virtual void OnItemRangeRemoved(IList list)
+        {
+        }
+
+        protected virtual void OnSortDirectionChanged(ListSortDirection sortDirection)
+        {
+            OnPropertyChanged(nameof(SortDirection));
+        }
+    }
+}
