@@ -1,13 +1,16 @@
 namespace FenraNo.Diagnostics
 {
     /// <summary>
-    /// Levels of the debug trace, from the most detailed up.
+    /// Levels of the debug trace and of the log entries it passes on.
     /// </summary>
     public enum SiEDebugReason
     {
         Debug,
         Filter,
         WARNING,
-        ERROR
+        ERROR,
+        LOG1,
+        LOG2,
+        LOG3
     }
 }
