@@ -14,6 +14,8 @@ namespace SiCommonGUI.ConnectPortal
     using VelleVan.Consts;
 
     using SiCommonPortalInterface;
+    using PortalOrder = SiCommonPortalInterface.PortalOrder;
+    using PortalReceiveOrder = SiCommonPortalInterface.PortalReceiveOrder;
     #endregion
 
     /// <summary>
