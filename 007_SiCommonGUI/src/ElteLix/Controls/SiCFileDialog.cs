@@ -6,7 +6,7 @@ using VelleVan.Consts;
 using FenraNo.CustomControls;
 using System.IO;
 
-namespace ElteLix.Controls
+namespace SiCommonGUI.Controls
 {
     /// <summary>
     /// Static entry for one dialog request: shows the system open or save dialog, writes the user's

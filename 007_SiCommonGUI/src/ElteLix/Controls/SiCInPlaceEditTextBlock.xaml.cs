@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 
-namespace ElteLix.Controls
+namespace SiCommonGUI.Controls
 {
     /// <summary>
     /// A control like a TextBlock but with a TextBox for editing

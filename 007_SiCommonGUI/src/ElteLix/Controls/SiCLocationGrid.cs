@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 
-namespace ElteLix.Controls
+namespace SiCommonGUI.Controls
 {
     /// <summary>
     /// A grid with offset properties of TopMargin and LeftMargin. 

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace ElteLix.Controls
+namespace SiCommonGUI.Controls
 {
     /// <summary>
     /// Interaction logic for SiCLockLoopControl.xaml

@@ -1,9 +1,9 @@
 using System;
-using ElteLix;
-using ElteLix.Managers;
-using ElteLix.Converters;
+using SiCommonGUI;
+using SiCommonGUI.Managers;
+using SiCommonGUI.Converters;
 
-namespace ElteLix.Effects
+namespace SiCommonGUI.Effects
 {
     /// <summary>
     /// Blur layer for the 3D scene, switched on or off by a system-scope setting in the main window

@@ -3,7 +3,7 @@ using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 
 
-namespace ElteLix.Managers
+namespace SiCommonGUI.Managers
 {
     /// <summary>
     /// Lazily created singleton that holds the visibility, text and progress of the

@@ -6,13 +6,13 @@ using System.Runtime.CompilerServices;
 using VelleVan;
 using VelleVan.Consts;
 
-using ElteLix.ViewModels;
+using SiCommonGUI.ViewModels;
 
 using FenraNo;
 using ControlCommands = FenraNo.Commands;
-using ElteLix.Views;
+using SiCommonGUI.Views;
 
-namespace ElteLix.Managers
+namespace SiCommonGUI.Managers
 {
     /// <summary>
     /// Singleton that holds the embedded browser's visibility and address. It is fed by

@@ -10,10 +10,10 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Point = System.Windows.Point;
 using FenraNo.CustomControls;
-using ElteLix.Helpers;
+using SiCommonGUI.Helpers;
 using System.Windows.Controls;
 using Path = System.Windows.Shapes.Path;
-using ElteLix.Controls.CrystalLayer;
+using SiCommonGUI.Controls.CrystalLayer;
 
 namespace ElteLix.Managers
 {
@@ -477,7 +477,7 @@ namespace ElteLix.Managers
                     data2.m_ToolAidItemInfo.isSelected = true;
                     data2.m_ToolAidItemInfo.m_eCheckState = SiEThreeStateCheckState.eTSCS_Checked;
 
-                    ElteLix.Controls.SelectionList.SiCSelectionListManager.Instance.Send(data2);
+                    SiCommonGUI.Controls.SelectionList.SiCSelectionListManager.Instance.Send(data2);
                 });
                 return command;
             }

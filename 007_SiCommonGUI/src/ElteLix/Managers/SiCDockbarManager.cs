@@ -6,14 +6,14 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Commands.WorkflowMessage.Level1;
-using ElteLix.Helpers;
+using SiCommonGUI.Commands.WorkflowMessage.Level1;
+using SiCommonGUI.Helpers;
 using FenraNo;
 using FenraNo.Commands;
 using FenraNo.Base;
 using Vector = System.Windows.Vector;
 
-namespace ElteLix.Managers
+namespace SiCommonGUI.Managers
 {
     /// <summary>
     /// Holds two dock bar visibility flags. Dock bar menu API messages set one, and the current tab

@@ -1,10 +1,10 @@
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Controls.Legend;
+using SiCommonGUI.Controls.Legend;
 using System.Linq;
 using System.Collections.Generic;
  
-namespace ElteLix.Managers
+namespace SiCommonGUI.Managers
 {
     /// <summary>
     /// Single shared instance that owns the legend model and applies incoming legend messages to

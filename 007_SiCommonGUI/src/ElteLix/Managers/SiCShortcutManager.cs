@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Commands.UI;
+using SiCommonGUI.Commands.UI;
 using System.Windows.Input;
 using FenraNo;
 using System.Windows;
@@ -11,11 +11,11 @@ using FenraNo.Manager;
 using FenraNo.Bindings;
 using FenraNo.Diagnostics;
 using FenraNo.Helper;
-using ElteLix.Commands.WorkflowMessage.Level1;
-using ElteLix.Commands.WorkflowMessage.Level2;
-using ElteLix.Commands.WorkflowMessage.Level1.Warnings;
+using SiCommonGUI.Commands.WorkflowMessage.Level1;
+using SiCommonGUI.Commands.WorkflowMessage.Level2;
+using SiCommonGUI.Commands.WorkflowMessage.Level1.Warnings;
 using System.Windows.Threading;
-using ElteLix.Diagnostics;
+using SiCommonGUI.Diagnostics;
 
 namespace ElteLix.Managers
 {

@@ -1,5 +1,5 @@
-using ElteLix.Controls.Acquire;
-using ElteLix.Managers;
+using SiCommonGUI.Controls.Acquire;
+using SiCommonGUI.Managers;
 using FenraNo.Collections;
 using FenraNo.CustomControls;
 using System;
@@ -12,7 +12,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Media = VelleVan.Consts.SiEMediaType;
 
-namespace ElteLix.Controls.CrystalLayer
+namespace SiCommonGUI.Controls.CrystalLayer
 {
 	[TemplatePart(Name = "PART_TrashButton", Type = typeof(Button))]
 	[TemplatePart(Name = "PART_MediaItem", Type = typeof(SiCMediaElement))]

@@ -2,20 +2,20 @@ using System.Windows;
 using System.Windows.Controls;
 
 
-using ElteLix.Common;
-using ElteLix.Common.Enums;
+using SiCommonGUI.Common;
+using SiCommonGUI.Common.Enums;
 
 using VelleVan;
 using ElleTorResources.Localization;
-using ElteLix.Managers;
+using SiCommonGUI.Managers;
 using System.Windows.Media.Animation;
-using ElteLix.Resources.Images;
+using SiCommonGUI.Resources.Images;
 
 using ElleTorResoures.Styles.Consts;
 using ElleTorResources;
-using ElteLix.Common.ValueConverters;
+using SiCommonGUI.Common.ValueConverters;
 
-namespace ElteLix.Controls.Legend
+namespace SiCommonGUI.Controls.Legend
 {
     /// <summary>
     /// Supported moving legend styles

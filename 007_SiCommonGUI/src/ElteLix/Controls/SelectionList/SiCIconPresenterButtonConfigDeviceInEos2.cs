@@ -4,10 +4,10 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Automation;
-using ElteLix.Converters;
+using SiCommonGUI.Automation;
+using SiCommonGUI.Converters;
 
-namespace ElteLix.Controls.SelectionList
+namespace SiCommonGUI.Controls.SelectionList
 {
     /// <summary>
     /// Entry for scanner capture settings: a slider for the acquisition mode plus a

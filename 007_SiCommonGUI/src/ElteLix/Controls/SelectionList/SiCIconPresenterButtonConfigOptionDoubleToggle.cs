@@ -7,10 +7,10 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Automation;
-using ElteLix.Converters;
+using SiCommonGUI.Automation;
+using SiCommonGUI.Converters;
 
-namespace ElteLix.Controls.SelectionList
+namespace SiCommonGUI.Controls.SelectionList
 {
     /// <summary>
     /// Selection list entry with two yes/no radio pairs. Buttons 1 and 2 carry m_boolValue, buttons

@@ -5,8 +5,8 @@ using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Media.Effects;
 using VelleVan.Consts;
-using ElteLix.Controls.Icons;
-using ElteLix.ViewModel.Data;
+using SiCommonGUI.Controls.Icons;
+using SiCommonGUI.ViewModel.Data;
 using FenraNo.Manager;
 
 namespace ElteLix.Controls.SelectionList

@@ -4,10 +4,10 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Automation;
-using ElteLix.Converters;
+using SiCommonGUI.Automation;
+using SiCommonGUI.Converters;
 
-namespace ElteLix.Controls.SelectionList
+namespace SiCommonGUI.Controls.SelectionList
 {
     /// <summary>
     /// Entry for one recent file; every entry uses the same icon and shows the file description.

@@ -3,10 +3,10 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Automation;
-using ElteLix.Converters;
+using SiCommonGUI.Automation;
+using SiCommonGUI.Converters;
 
-namespace ElteLix.Controls.SelectionList
+namespace SiCommonGUI.Controls.SelectionList
 {
     /// <summary>
     /// Toggle entry for one stack export kind; icon and text are keyed by the enum name.

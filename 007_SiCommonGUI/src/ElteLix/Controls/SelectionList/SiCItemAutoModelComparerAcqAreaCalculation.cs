@@ -1,6 +1,6 @@
 using VelleVan.Consts;
 
-namespace ElteLix.Controls.SelectionList
+namespace SiCommonGUI.Controls.SelectionList
 {
     internal class SiCItemAutoModelComparerAcqAreaCalculation : SiISelectionListItemAutoModelComparer
     {

@@ -7,33 +7,33 @@ using System.Linq;
 using System.Windows;
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Controls;
-using ElteLix.Controls.Bagel;
-using ElteLix.Controls.CrystalLayer;
-using ElteLix.Controls.Legend;
-using ElteLix.Controls.Mill.Status;
-using ElteLix.Controls.Model;
-using ElteLix.Controls.SelectionList;
-using ElteLix.Controls.SelectionList.Config;
-using ElteLix.Controls.SelectionList.DockIconPresenter;
-using ElteLix.Controls.SelectionList.FilterOptions;
-using ElteLix.Controls.SelectionList.Generic;
-using ElteLix.Controls.SelectionList.ModelAnalysis;
-using ElteLix.Controls.SelectionList.SmileDesign;
-using ElteLix.Controls.SelectionList.Stack;
-using ElteLix.Controls.SelectionList.ToothSelector;
-using ElteLix.Events;
-using ElteLix.Helpers;
-using ElteLix.Managers;
-using ElteLix.ViewModel;
-using ElteLix.ViewModel.SidePanel;
+using SiCommonGUI.Controls;
+using SiCommonGUI.Controls.Bagel;
+using SiCommonGUI.Controls.CrystalLayer;
+using SiCommonGUI.Controls.Legend;
+using SiCommonGUI.Controls.Mill.Status;
+using SiCommonGUI.Controls.Model;
+using SiCommonGUI.Controls.SelectionList;
+using SiCommonGUI.Controls.SelectionList.Config;
+using SiCommonGUI.Controls.SelectionList.DockIconPresenter;
+using SiCommonGUI.Controls.SelectionList.FilterOptions;
+using SiCommonGUI.Controls.SelectionList.Generic;
+using SiCommonGUI.Controls.SelectionList.ModelAnalysis;
+using SiCommonGUI.Controls.SelectionList.SmileDesign;
+using SiCommonGUI.Controls.SelectionList.Stack;
+using SiCommonGUI.Controls.SelectionList.ToothSelector;
+using SiCommonGUI.Events;
+using SiCommonGUI.Helpers;
+using SiCommonGUI.Managers;
+using SiCommonGUI.ViewModel;
+using SiCommonGUI.ViewModel.SidePanel;
 using FenraNo;
 using FenraNo.Base;
 using FenraNo.Data;
 using FenraNo.Diagnostics;
 
 
-namespace ElteLix.Controls.SelectionList
+namespace SiCommonGUI.Controls.SelectionList
 {
     [SiCLuaAutoRegisterAttribute("cadcam.gui.selectionlist")]
     public class SiCSelectionListManager : SiCControlManagerBase<SiCSelectionListKey, SiSMessageGUISelectionListData, SiSMessageWFASelectionListData>

@@ -1,10 +1,10 @@
 using Newtonsoft.Json;
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Controls.Primitives;
-using ElteLix.Data;
-using ElteLix.Helpers;
-using ElteLix.ViewModel.Data;
+using SiCommonGUI.Controls.Primitives;
+using SiCommonGUI.Data;
+using SiCommonGUI.Helpers;
+using SiCommonGUI.ViewModel.Data;
 using FenraNo.Manager;
 using FenraNo.Ranges;
 using FenraNo.Tools;
@@ -18,7 +18,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 
-namespace ElteLix.Controls.SelectionList
+namespace SiCommonGUI.Controls.SelectionList
 {
     /// <summary>
     /// Repräsentiert die SiCTilePresenterItemControl Unterklasse zur Darstellung der generischen Maschine.

@@ -7,12 +7,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using VelleVan.Consts;
-using ElteLix.Managers;
+using SiCommonGUI.Managers;
 using FenraNo.CustomControls;
 using FenraNo.Commands;
 using FenraNo.Manager;
 
-namespace ElteLix.Controls.SelectionList
+namespace SiCommonGUI.Controls.SelectionList
 {
     /// <summary>
     /// Presenter zur Konfiguration der WFA Server

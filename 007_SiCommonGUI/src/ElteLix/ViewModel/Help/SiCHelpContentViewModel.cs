@@ -1,8 +1,8 @@
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Commands.WorkflowMessage.Level1;
-using ElteLix.Controls.StepMenu;
-using ElteLix.Managers;
+using SiCommonGUI.Commands.WorkflowMessage.Level1;
+using SiCommonGUI.Controls.StepMenu;
+using SiCommonGUI.Managers;
 using FenraNo.Commands;
 using FenraNo.Diagnostics;
 using FenraNo.SelectionList;

@@ -1,5 +1,5 @@
 using VelleVan.Consts;
-using ElteLix.ViewModel.SidePanel.Adapters;
+using SiCommonGUI.ViewModel.SidePanel.Adapters;
 using FenraNo;
 using FenraNo.Manager;
 using System;
@@ -10,7 +10,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
-using SiCWin32Helper = ElteLix.Helpers.SiCWin32Helper;
+using SiCWin32Helper = SiCommonGUI.Helpers.SiCWin32Helper;
 
 namespace ElteLix.ViewModel.SidePanel
 {

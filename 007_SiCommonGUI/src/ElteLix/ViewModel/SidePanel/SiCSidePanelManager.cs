@@ -1,7 +1,7 @@
 using VelleVan.Consts;
-using ElteLix.Controls.SelectionList;
-using ElteLix.Managers;
-using ElteLix.ViewModel.SidePanel.Content;
+using SiCommonGUI.Controls.SelectionList;
+using SiCommonGUI.Managers;
+using SiCommonGUI.ViewModel.SidePanel.Content;
 using FenraNo;
 using System;
 using System.Collections.Generic;

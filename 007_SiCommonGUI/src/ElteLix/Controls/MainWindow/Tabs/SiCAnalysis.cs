@@ -1,6 +1,6 @@
 using System.Windows;
 
-namespace ElteLix.Controls.MainWindow.Tabs
+namespace SiCommonGUI.Controls.MainWindow.Tabs
 {
     public class SiCAnalysis : SiCTabBase
     {

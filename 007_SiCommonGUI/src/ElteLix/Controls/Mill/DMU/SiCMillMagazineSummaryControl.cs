@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace ElteLix.Controls.Mill.DMU
+namespace SiCommonGUI.Controls.Mill.DMU
 {
   /// <summary>
   /// Shows a magazine selection list and posts OK or Cancel for its SelectionListKey back to the

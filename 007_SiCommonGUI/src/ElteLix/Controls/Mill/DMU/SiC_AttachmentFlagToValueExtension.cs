@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
 
-namespace ElteLix.Controls.Mill.DMU
+namespace SiCommonGUI.Controls.Mill.DMU
 {
   /// <summary>
   /// XAML markup extension that produces a converter testing a magazine flag mask against

@@ -8,7 +8,7 @@ using System.Windows.Markup;
 using VelleVan.Consts;
 using FenraNo.Markup;
 
-namespace ElteLix.Controls.Mill.DMU
+namespace SiCommonGUI.Controls.Mill.DMU
 {
   /// <summary>
   /// XAML markup extension that produces a converter testing a bur flag mask against CompareValue.

@@ -1,4 +1,4 @@
-namespace ElteLix.Controls.Mill.Status
+namespace SiCommonGUI.Controls.Mill.Status
 {
   /// <summary>
   /// Class which is used for generate list of restorations.

@@ -1,7 +1,7 @@
 using VelleVan;
 using VelleVan.Consts;
 
-namespace ElteLix.Controls.Mill.Status
+namespace SiCommonGUI.Controls.Mill.Status
 {
   /// <summary>
   /// Base for a step menu tied to one restoration. The menu key uses RestorationID, so each

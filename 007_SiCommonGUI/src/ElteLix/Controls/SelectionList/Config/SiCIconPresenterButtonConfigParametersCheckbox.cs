@@ -1,9 +1,9 @@
 using System.ComponentModel;
 using VelleVan;
 using VelleVan.Consts;
-using ElteLix.Controls.SelectionList.Base;
-using ElteLix.Helpers;
-using ElteLix.ViewModel.Data;
+using SiCommonGUI.Controls.SelectionList.Base;
+using SiCommonGUI.Helpers;
+using SiCommonGUI.ViewModel.Data;
 
 namespace ElteLix.Controls.SelectionList.Config {
   /// <summary>

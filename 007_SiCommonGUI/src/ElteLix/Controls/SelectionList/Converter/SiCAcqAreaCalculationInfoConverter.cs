@@ -1,11 +1,11 @@
 using FenraNo.Manager;
-using ElteLix.Helpers;
+using SiCommonGUI.Helpers;
 using VelleVan.Consts;
 using System;
 using System.Windows;
 using System.Windows.Media;
 
-namespace ElteLix.Controls.SelectionList.Converter
+namespace SiCommonGUI.Controls.SelectionList.Converter
 {
     /// <summary>
     /// Aufgrund des Flächenberechnungstyps eines Eintrags werden die Infos zur Anzeige im UI

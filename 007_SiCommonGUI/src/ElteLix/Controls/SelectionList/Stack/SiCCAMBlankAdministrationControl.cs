@@ -12,7 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 
-namespace ElteLix.Controls.SelectionList.Stack
+namespace SiCommonGUI.Controls.SelectionList.Stack
 {
     [TemplatePart(Name = TemplatePartDateFilter, Type = typeof(SiCFilterDateControl))]
     [TemplatePart(Name = TemplatePartDataGrid, Type = typeof(SiCDataGrid))]

@@ -1,5 +1,5 @@
 using VelleVan.Consts;
-using ElteLix.ViewModel.Data;
+using SiCommonGUI.ViewModel.Data;
 using FenraNo.Base;
 using FenraNo.SelectionList;
 using System;

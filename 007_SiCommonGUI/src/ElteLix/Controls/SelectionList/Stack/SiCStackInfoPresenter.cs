@@ -1,6 +1,6 @@
 using VelleVan.Consts;
-using ElteLix.Converters;
-using ElteLix.ViewModel.Data;
+using SiCommonGUI.Converters;
+using SiCommonGUI.ViewModel.Data;
 using SiConfiguration;
 
 using System.Collections.Generic;

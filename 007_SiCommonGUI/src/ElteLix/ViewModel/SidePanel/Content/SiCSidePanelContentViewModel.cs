@@ -1,6 +1,6 @@
 using VelleVan.Consts;
-using ElteLix.Controls.SelectionList;
-using ElteLix.ViewModel.SidePanel.Adapters;
+using SiCommonGUI.Controls.SelectionList;
+using SiCommonGUI.ViewModel.SidePanel.Adapters;
 using FenraNo;
 using FenraNo.Automation;
 using FenraNo.SelectionList;
@@ -19,7 +19,7 @@ namespace ElteLix.ViewModel.SidePanel.Content
     /// has the SideArea list type. Derived classes provide the item handling.
     /// </summary>
     [DebuggerDisplay("SiCSidePanelContentViewModel(GuiElementKey={GuiElementKey}, IsVisible={IsVisible}, IsEnabled={IsEnabled}, IsTopLevel={IsTopLevel})")]
-    public abstract class SiCSidePanelContentViewModel : SiCViewModelBase, ElteLix.Controls.SelectionList.SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, FenraNo.Automation.SiIAutomationIdProvider
+    public abstract class SiCSidePanelContentViewModel : SiCViewModelBase, SiCommonGUI.Controls.SelectionList.SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, FenraNo.Automation.SiIAutomationIdProvider
     {
 
         #region Private Fields

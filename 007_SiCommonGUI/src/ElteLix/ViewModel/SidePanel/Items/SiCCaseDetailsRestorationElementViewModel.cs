@@ -9,9 +9,9 @@ using FenraNo;
 using FenraNo.Collections;
 using FenraNo.Commands;
 using FenraNo.CustomControls.ToothSelector.Comparer;
-using ElteLix.Controls.SelectionList.RestorationSelector.ResourceHelper;
-using ElteLix.Managers;
-using ElteLix.ViewModel.SidePanel.Adapters;
+using SiCommonGUI.Controls.SelectionList.RestorationSelector.ResourceHelper;
+using SiCommonGUI.Managers;
+using SiCommonGUI.ViewModel.SidePanel.Adapters;
 
 
 namespace ElteLix.ViewModel.SidePanel.Items

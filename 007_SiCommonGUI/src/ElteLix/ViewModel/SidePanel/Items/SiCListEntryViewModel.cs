@@ -1,11 +1,11 @@
 using VelleVan.Consts;
-using ElteLix.Controls.SelectionList;
-using ElteLix.ViewModel.SidePanel.Adapters;
+using SiCommonGUI.Controls.SelectionList;
+using SiCommonGUI.ViewModel.SidePanel.Adapters;
 using FenraNo.Commands;
 using System.Windows;
 using System.Windows.Input;
 
-namespace ElteLix.ViewModel.SidePanel.Items
+namespace SiCommonGUI.ViewModel.SidePanel.Items
 {
     /// <summary>
     /// This represents a UI "Entry" control, which has a mandatory text child and optional text (descriptive) child, plus

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace ElteLix.Controls.SelectionList.Config.Print
+namespace SiCommonGUI.Controls.SelectionList.Config.Print
 {
   public class SiC3DPrinterCartridgeControl : Control
   {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace ElteLix.Controls.SelectionList.ToothSelector.Comparer
+namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer
 {
     /// <summary>
     /// Orders tooth numbers (quadrant*10 + position) together with four-digit gap keys made of the

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace ElteLix.Controls.SelectionList.ToothSelector.Comparer
+namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer
 {
     /// <summary>
     /// Same ordering as the tooth step of SiCSmartiesComparer: 18..11, 21..28, 48..41, 31..38.

@@ -1,4 +1,4 @@
-namespace ElteLix.Controls.SelectionList.ToothSelector.Manager
+namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Manager
 {
     /// <summary>
     /// Eagerly created singleton. The private constructor leaves Instance as the only way to reach

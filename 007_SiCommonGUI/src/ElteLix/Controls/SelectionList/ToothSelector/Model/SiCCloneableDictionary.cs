@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace ElteLix.Controls.SelectionList.ToothSelector.Model
+namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Model
 {
     /// <summary>
     /// Clone copies each value through its own Clone so entries are not shared, while keys are

@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using ElteLix.Controls.SelectionList.ToothSelector.Controller;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Controller;
 
-namespace ElteLix.Controls.SelectionList.ToothSelector.Model
+namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Model
 {
     public class SiCSmartyRespresentation : SiCToothSelectorElementRepresentationBase
     {

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using ElteLix.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations;
-using ElteLix.Controls.SelectionList.ToothSelector.Controller;
+using SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Controller;
 
-namespace ElteLix.Controls.SelectionList.ToothSelector.Model
+namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Model
 {
     public class SiCToothRespresentation : SiCToothSelectorElementRepresentationBase
     {

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace ElteLix.Controls.SelectionList.ToothSelector.Model
+namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Model
 {
     public class ToothAndRestorationData
     {

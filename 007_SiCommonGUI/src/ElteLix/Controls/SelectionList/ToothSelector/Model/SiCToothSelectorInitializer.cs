@@ -1,7 +1,7 @@
-using ElteLix.Controls.SelectionList.RestorationSelector.ToolTip.Manager;
-using ElteLix.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations;
+using SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Manager;
+using SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations;
 
-namespace ElteLix.Controls.SelectionList.ToothSelector.Model
+namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Model
 {
     /// <summary>
     /// Static default chart shared by every reader of these properties. Changes made to the

@@ -1,0 +1,1 @@
+namespace SiCommonGUI.Commands.WorkflowMessage.Level1.Warnings { }

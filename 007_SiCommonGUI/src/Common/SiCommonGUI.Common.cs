@@ -1,0 +1,2 @@
+namespace SiCommonGUI.Common.Enums { }
+namespace SiCommonGUI.Common.ValueConverters { }

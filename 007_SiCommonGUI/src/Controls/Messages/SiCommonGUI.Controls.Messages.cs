@@ -1,0 +1,1 @@
+namespace SiCommonGUI.Controls.Messages.Level1Messages { }

@@ -1,0 +1,2 @@
+namespace SiCommonGUI.Dialog.RestorationTypeDesignModeSelection { }
+namespace SiCommonGUI.Dialog.SwitchUser { }

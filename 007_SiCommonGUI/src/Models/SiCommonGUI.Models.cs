@@ -1,0 +1,2 @@
+namespace SiCommonGUI.Models.SelectionJobInfo { }
+namespace SiCommonGUI.Models.SelectionList.Stack { }

@@ -1,0 +1,2 @@
+namespace SiCommonGUI.PropertyDependancy.Binding.Generic { }
+namespace SiCommonGUI.PropertyDependancy.Notify.Consts { }

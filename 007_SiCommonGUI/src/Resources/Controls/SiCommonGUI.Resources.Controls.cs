@@ -1,0 +1,1 @@
+namespace SiCommonGUI.Resources.Controls.SidePanel.SidePanelItems { }

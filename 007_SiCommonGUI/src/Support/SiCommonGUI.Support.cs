@@ -1,0 +1,1 @@
+namespace SiCommonGUI.Support.WorkflowMessage.Level1.SiCWFM1Bundles { }

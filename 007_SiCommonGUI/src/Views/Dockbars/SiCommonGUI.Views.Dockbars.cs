@@ -1,0 +1,2 @@
+namespace SiCommonGUI.Views.Dockbars.DockbarManaging { }
+namespace SiCommonGUI.Views.Dockbars.RestorationSelectorDockbar { }
