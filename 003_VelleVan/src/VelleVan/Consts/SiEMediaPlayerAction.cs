@@ -1,22 +1,19 @@
 namespace VelleVan.Consts
 {
-    /// <summary>
-    /// Action of the media player.
-    /// </summary>
     public enum SiEMediaPlayerAction
     {
-        Ignore,
-        Play,
+        ViewMode,
+        SnapShot,
         Pause,
-        Stop,
+        Play,
         Record,
         Toggle,
-        SnapShot,
+        Stop,
+        SetCapture,
+        SetOverview,
+        SetView,
         SetAutoStart,
         UnsetAutoStart,
-        SetCapture,
-        SetView,
-        SetOverview,
-        ViewMode
+        Ignore
     }
 }
