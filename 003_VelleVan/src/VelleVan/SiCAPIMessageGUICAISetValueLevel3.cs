@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Message from the core that sets a value of the acquisition window.
+	 * </summary>
+	 */
+	public class SiCAPIMessageGUICAISetValueLevel3 : SiCAPIMessageHandlerRT<SCAISetValueMsgData>
+	{
+	}
+}
