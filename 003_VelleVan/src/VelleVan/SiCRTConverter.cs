@@ -10,7 +10,7 @@ namespace VelleVan
     /// Converts the data classes from and to their native records (rt). A record holds the
     /// public fields of the class, base class first, each at its natural alignment: a string as
     /// a pointer to UTF-16 text, IntPtr as a pointer, bool in 1 byte, bool? in 2 (has value,
-    /// value), int, uint and enums in 4, double in 8, a class inline, a list or array as a
+    /// value), int, uint, float and enums in 4, double in 8, a class inline, a list or array as a
     /// pointer to its elements (each laid out as a field, one after the other) followed by the
     /// int count. The data bases (SiSItemInfoBase, SiSPortalItemInfoBase) are polymorphic
     /// native classes: their records begin with the
@@ -121,7 +121,7 @@ namespace VelleVan
                 align = 1;
                 return type == typeof(bool) ? 1 : 2;
             }
-            if (type == typeof(int) || type == typeof(uint) || type.IsEnum)
+            if (type == typeof(int) || type == typeof(uint) || type == typeof(float) || type.IsEnum)
             {
                 align = 4;
                 return 4;
@@ -159,6 +159,10 @@ namespace VelleVan
             if (type == typeof(uint))
             {
                 return *(uint*)p;
+            }
+            if (type == typeof(float))
+            {
+                return *(float*)p;
             }
             if (type == typeof(int))
             {
@@ -213,6 +217,10 @@ namespace VelleVan
             {
                 p[0] = (byte)(value != null ? 1 : 0);
                 p[1] = (byte)(value != null && (bool)value ? 1 : 0);
+            }
+            else if (type == typeof(float))
+            {
+                *(float*)p = (float)value;
             }
             else if (type == typeof(int) || type == typeof(uint) || type.IsEnum)
             {
