@@ -1,5 +1,9 @@
 namespace VelleVan.Consts
 {
+    /// <summary>
+    /// Administration through Configuration and Export through ModelAnalysis are ranges the
+    /// option drawer checks.
+    /// </summary>
     public enum ESubsystemMap
     {
         NONE,
@@ -90,10 +94,10 @@ namespace VelleVan.Consts
         StackCollect,
         StackDesign,
         StackMill,
-        ModelAnalysis,
         Treatment,
-        Export,
         Configuration,
+        Export,
+        ModelAnalysis,
         SUB_SYSTEM_MAP_STACK_MILL,
         SUB_SYSTEM_MAP_NONE,
         SCANNER,
