@@ -16,6 +16,7 @@ namespace SiManagedCAMServerWrapper
     public SiEProductionState m_eProductionState;
     public SiEDeviceGroupType m_eDeviceType;
     public bool m_bIsArchived;
+    public bool m_bIsVisible;
     public bool m_bIsValid;
     public bool m_bIsUndefined;
     public bool m_bIsUpperJaw;
@@ -45,10 +46,23 @@ namespace SiManagedCAMServerWrapper
     public List<SImplantData> m_Implants = new List<SImplantData>();
     public List<SManagedCamJobInfo> m_Jobs;
 
+    public SManagedCamRestorationInfo()
+    {
+    }
+
+    /// <summary>A copy of the given restoration, sharing its lists.</summary>
+    public SManagedCamRestorationInfo(SManagedCamRestorationInfo restoration)
+    {
+      foreach (var field in typeof(SManagedCamRestorationInfo).GetFields())
+        field.SetValue(this, field.GetValue(restoration));
+    }
+
     public bool IsInitializedViaJobs() => m_Jobs != null;
 
     /// <summary>Fills m_Jobs with the server's jobs that hold this restoration.</summary>
     public void InitializeViaJobs() => m_Jobs = SiCCAMServerStandIn.JobsHolding(this);
+
+    public void InitializeViaJobs(List<SManagedCamJobInfo> jobs) => m_Jobs = jobs;
 
     public static SiCAMManagedApiBlankDB.SiManagedRestorationData ConvertIntoSiManagedRestorationData(SManagedCamRestorationInfo restoration) =>
       new SiCAMManagedApiBlankDB.SiManagedRestorationData { m_sGUID = restoration.m_sId, m_uiMaterialID = restoration.m_uiMaterialID, m_iIndicationTypeEnum = restoration.m_iIndicationTypeEnum };
@@ -149,7 +163,11 @@ namespace SiManagedCAMServerWrapper
 
     public void InitializeBlank() => m_Blank = SiCCAMServerStandIn.Blank(m_sBlankGUID);
 
+    public void InitializeBlank(SManagedCamBlankInfo blank) => m_Blank = blank;
+
     public void InitializePrintingJobInfo() => m_PrintingJobInfo = SiCCAMServerStandIn.PrintingJob(m_sPrintingJobInfoGUID);
+
+    public void InitializePrintingJobInfo(SManagedCamPrintingJobInfo printingJob) => m_PrintingJobInfo = printingJob;
 
     /// <summary>Reads the restorations placed in this job from the server.</summary>
     public void InitializePlacedItems() => m_PlacedItems = SiCCAMServerStandIn.PlacedItems(m_sJobGUID);
