@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSImplantInfo
+    public class SiSImplantInfo : SiSListItemInfoBase
     {
+        public string m_sImplantName;
+        public uint m_uiImplantID;
     }
 }

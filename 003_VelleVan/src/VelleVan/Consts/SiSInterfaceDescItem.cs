@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSInterfaceDescItem
+    public class SiSInterfaceDescItem : SiSItemInfoBase
     {
+        public SiEInterfaces m_eInterface;
     }
 }

@@ -8,7 +8,20 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSListItemInfoBase : SiSItemInfoBase
     {
+        /// <summary>
+        /// The sort index that is "not sent": the receiver keeps the current position.
+        /// </summary>
+        private const ulong SortindexIgnore = ulong.MaxValue;
+
         public string m_sGroupID;
-        public uint m_uiSortIndex;
+        public string m_sHorizontalGroupID;
+        public string m_sGroupDescription;
+        public SiEGroupMode m_eGroupMode;
+        public ulong m_uiSortIndex;
+
+        public static bool IsSortindexIgnore(ulong sortIndex)
+        {
+            return sortIndex == SortindexIgnore;
+        }
     }
 }

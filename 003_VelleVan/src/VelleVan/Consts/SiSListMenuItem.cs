@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSListMenuItem
+    public class SiSListMenuItem : SiSItemInfoBase
     {
+        public SiEListMenuItemFunction eMenuItemFunction;
+        public string sData;
     }
 }

@@ -3,7 +3,12 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSMagazineSummary
+    public class SiSMagazineSummary : SiSListItemInfoBase
     {
+        public SiSDMUMagazine aMagazine;
+        public EMagazineChangeMode m_eMagazineMode;
+        public string m_sAdditionalInstruction;
+        public string m_sMainInstruction;
+        public string m_sTitle;
     }
 }

@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSMainSceneHintInfo
+    public class SiSMainSceneHintInfo : SiSListItemInfoBase
     {
+        public SiEHintId m_eHintId;
+        public SiEHintType m_eHintType;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSMaterialProcessing
+    public class SiSMaterialProcessing : SiSListItemInfoBase
     {
+        public EProcessingMode eProcessingMode;
     }
 }

@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSMillModeInfo
+    public class SiSMillModeInfo : SiSListItemInfoBase
     {
+        public EMillMode eMillMode;
+        public EMillModeFeedback eMillModeFeedback;
     }
 }

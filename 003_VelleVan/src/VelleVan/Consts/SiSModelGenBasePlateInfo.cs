@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSModelGenBasePlateInfo
+    public class SiSModelGenBasePlateInfo : SiSListItemInfoBase
     {
+        public SiEInterfaceModelGenBaseplate m_ePlateType;
     }
 }

@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSMultiUnitAbutmentInfo
+    public class SiSMultiUnitAbutmentInfo : SiSListItemInfoBase
     {
+        public string m_sMultiUnitAbutmentName;
+        public uint m_uiMultiUnitAbutmentID;
     }
 }

@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSMultiblockAdapterItemInfo
+    public class SiSMultiblockAdapterItemInfo : SiSListItemInfoBase
     {
+        public SiEMultiBlockAdapterPosition m_eItemPos;
+        public SiEMultiBlockAdapterItemState m_eItemState;
     }
 }

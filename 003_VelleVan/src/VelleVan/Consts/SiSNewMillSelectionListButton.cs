@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSNewMillSelectionListButton
+    public class SiSNewMillSelectionListButton : SiSItemInfoBase
     {
+        public SiENewMillSelectionListButtonType eButtonType;
     }
 }

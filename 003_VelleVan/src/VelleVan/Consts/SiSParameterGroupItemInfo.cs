@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSParameterGroupItemInfo
+    public class SiSParameterGroupItemInfo : SiSListItemInfoBase
     {
+        public SiEParameterGroup m_eParameterGroupType;
     }
 }

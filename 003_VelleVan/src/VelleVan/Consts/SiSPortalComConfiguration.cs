@@ -3,7 +3,7 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSPortalComConfiguration
+    public class SiSPortalComConfiguration : SiSPortalItemInfoBase
     {
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSPortalLabProfileInfo
+    public class SiSPortalLabProfileInfo : SiSListItemInfoBase
     {
+        public string m_Name;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSPrinterPixelSizeItem
+    public class SiSPrinterPixelSizeItem : SiSItemInfoBase
     {
+        public SiEPrinterPixelSize m_ePrinterPixelSize;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSPrintingModeItem
+    public class SiSPrintingModeItem : SiSItemInfoBase
     {
+        public SiEPrintingMode m_ePrintingMode;
     }
 }

@@ -24,6 +24,7 @@ namespace VelleVan.Consts
         public bool? m_bIsSnapToTickEnabled;
         public bool? m_tsHasValueChanges;
         public bool? m_tsIsMinMaxGUIValidationActive;
+        public SiERangeManipulation m_eRangeManipulation;
 
         /// <summary>
         /// True when the value and both limits are sent.

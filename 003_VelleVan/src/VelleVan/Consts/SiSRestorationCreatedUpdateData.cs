@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 
 namespace VelleVan.Consts
 {
     [Serializable]
     public class SiSRestorationCreatedUpdateData
     {
+        public List<SiSRestorationCreatedUpdateInfo> aElementList;
     }
 }

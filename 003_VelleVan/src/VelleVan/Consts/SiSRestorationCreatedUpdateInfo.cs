@@ -5,5 +5,8 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSRestorationCreatedUpdateInfo
     {
+        public ETSCUBoolType eActive;
+        public ETSCUBoolType eSelected;
+        public string sRestorationElementID;
     }
 }

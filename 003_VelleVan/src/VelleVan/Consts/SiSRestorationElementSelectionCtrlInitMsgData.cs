@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 
 namespace VelleVan.Consts
 {
     [Serializable]
     public class SiSRestorationElementSelectionCtrlInitMsgData
     {
+        public List<SiSRestorationElementSelectionInfo> aElementList;
+        public ERestorationElementSelectionMessageType eMessageType;
     }
 }

@@ -3,7 +3,12 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSRestorationElementSelectionInfo
+    public class SiSRestorationElementSelectionInfo : SiSItemInfoBase
     {
+        public EInterfaceRestorationDesignMode eDesignMode;
+        public EInterfaceRestorationType eType;
+        public uint nToothNumber;
+        public string sBridgeID;
+        public string sRestorationElementID;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSRestorationImportTypeItem
+    public class SiSRestorationImportTypeItem : SiSListItemInfoBase
     {
+        public SiERestorationImportType m_eRestorationType;
     }
 }

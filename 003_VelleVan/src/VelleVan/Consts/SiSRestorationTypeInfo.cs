@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSRestorationTypeInfo
+    public class SiSRestorationTypeInfo : SiSListItemInfoBase
     {
+        public EInterfaceRestorationType eType;
+        public int m_nToothNumber;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSScanbodyTypeInfo
+    public class SiSScanbodyTypeInfo : SiSListItemInfoBase
     {
+        public EScanbodyType m_eScanbodyType;
     }
 }

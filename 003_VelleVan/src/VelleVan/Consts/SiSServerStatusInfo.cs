@@ -3,7 +3,10 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSServerStatusInfo
+    public class SiSServerStatusInfo : SiSItemInfoBase
     {
+        public SiEServerStatusType m_eServerStatusType;
+        public string m_sDescription;
+        public string m_sDetails;
     }
 }

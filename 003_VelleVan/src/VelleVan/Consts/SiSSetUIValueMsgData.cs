@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSSetUIValueMsgData
     {
+        public eUIValue eDataObject;
+        public SiSCAIValueData ValueData;
     }
 }

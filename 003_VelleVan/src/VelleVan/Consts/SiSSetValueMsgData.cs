@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSSetValueMsgData
     {
+        public EValueDataObject eDataObject;
+        public SiSCAIValueData ValueData;
     }
 }

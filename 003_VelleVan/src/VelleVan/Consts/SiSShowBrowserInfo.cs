@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSShowBrowserInfo
     {
+        public string m_sURL;
+        public bool? m_tsIsVisible;
     }
 }

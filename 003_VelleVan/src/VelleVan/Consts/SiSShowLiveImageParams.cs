@@ -5,5 +5,6 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSShowLiveImageParams
     {
+        public bool m_bShow;
     }
 }

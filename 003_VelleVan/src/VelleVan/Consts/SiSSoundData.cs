@@ -5,5 +5,6 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSSoundData
     {
+        public ESoundType eType;
     }
 }

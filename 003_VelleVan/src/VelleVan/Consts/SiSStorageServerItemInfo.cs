@@ -5,5 +5,9 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSStorageServerItemInfo
     {
+        public SiEItemAction m_eItemAction;
+        public SiEItemKind m_eItemKind;
+        public int m_iDeviceGroupTypeEnum;
+        public string m_sGUID;
     }
 }

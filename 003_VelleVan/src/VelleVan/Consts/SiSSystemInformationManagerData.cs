@@ -5,5 +5,8 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSSystemInformationManagerData
     {
+        public bool bUpdateFirst;
+        public string sProperty;
+        public string sValue;
     }
 }

@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSSystemStatusInfo
     {
+        public SiEBatteryStatus m_eBatteryStatus;
+        public uint m_uiBatteryCapacity;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSThumbnailFilterInfo
+    public class SiSThumbnailFilterInfo : SiSListItemInfoBase
     {
+        public ECAIThumbnailFilter m_eThumbnailFilter;
     }
 }

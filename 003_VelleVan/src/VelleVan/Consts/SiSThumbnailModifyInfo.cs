@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSThumbnailModifyInfo
+    public class SiSThumbnailModifyInfo : SiSListItemInfoBase
     {
+        public ECAIThumbnailModify m_eThumbnailModify;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSThumbnailOptionsInfo
+    public class SiSThumbnailOptionsInfo : SiSListItemInfoBase
     {
+        public ECAIThumbnailOptions m_eThumbnailOptions;
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSThumbnailSelectInfo
+    public class SiSThumbnailSelectInfo : SiSListItemInfoBase
     {
+        public ECAIThumbnailSelect m_eThumbnailSelect;
     }
 }

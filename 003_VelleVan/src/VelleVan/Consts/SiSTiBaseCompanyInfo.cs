@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSTiBaseCompanyInfo
+    public class SiSTiBaseCompanyInfo : SiSListItemInfoBase
     {
+        public string m_Name;
+        public uint m_uiID;
     }
 }

@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSTiBaseInfo
+    public class SiSTiBaseInfo : SiSListItemInfoBase
     {
+        public string m_sTiBaseName;
+        public uint m_uiTiBaseID;
     }
 }

@@ -3,7 +3,9 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSTiScanInfo
+    public class SiSTiScanInfo : SiSListItemInfoBase
     {
+        public string m_sTiScanName;
+        public uint m_uiTiScanID;
     }
 }

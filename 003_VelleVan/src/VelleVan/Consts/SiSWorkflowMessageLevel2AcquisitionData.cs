@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSWorkflowMessageLevel2AcquisitionData
     {
+        public bool bEnableWindow;
+        public EWorkflowMessageMapLevel2Acquisition eElement;
     }
 }

@@ -5,5 +5,8 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSWorkflowMessageLevel2AdministrationData
     {
+        public bool bEnableWindow;
+        public bool bIsVisible;
+        public EWorkflowMessageMapLevel2Administration eElement;
     }
 }

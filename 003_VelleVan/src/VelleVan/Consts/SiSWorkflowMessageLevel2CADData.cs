@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSWorkflowMessageLevel2CADData
     {
+        public bool bEnableWindow;
+        public EWorkflowMessageMapCAD eElement;
     }
 }

@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSWorkflowMessageLevel2MillData
     {
+        public bool bEnableWindow;
+        public EWorkflowMessageMapLevel2Mill eElement;
     }
 }

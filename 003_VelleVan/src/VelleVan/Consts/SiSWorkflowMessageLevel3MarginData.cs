@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSWorkflowMessageLevel3MarginData
     {
+        public bool bEnableWindow;
+        public EWorkflowMessageMapLevel3Margin eElement;
     }
 }

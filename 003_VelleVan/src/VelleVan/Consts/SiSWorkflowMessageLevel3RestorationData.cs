@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSWorkflowMessageLevel3RestorationData
     {
+        public bool bEnableWindow;
+        public EWorkflowMessageMapLevel3Restoration eElement;
     }
 }

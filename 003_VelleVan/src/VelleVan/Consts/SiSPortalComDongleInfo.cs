@@ -3,7 +3,8 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSPortalMessageBoxData
+    public class SiSPortalComDongleInfo
     {
+        public string m_sGUID;
     }
 }

@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum SiEListType
+    {
+        ComboBox,
+        SegmentedControl,
+        RadioButton,
+        Combobox,
+        List
+    }
+}

@@ -1,0 +1,11 @@
+namespace VelleVan.Consts
+{
+    public enum SiEMachineControlType
+    {
+        ComboBox,
+        List,
+        RadioButton,
+        Slider,
+        TextBox
+    }
+}

@@ -1,0 +1,12 @@
+namespace VelleVan.Consts
+{
+    public enum SiEMenuItemStatebarVisibility
+    {
+        Cockpit,
+        SimpleTV,
+        Hidden,
+        Undefined,
+        Visible,
+        Collapsed
+    }
+}

@@ -1,0 +1,15 @@
+namespace VelleVan.Consts
+{
+    public enum SiEServerStatusType
+    {
+        Working,
+        Required,
+        Recommended,
+        Impossible,
+        Scheduled,
+        Finished,
+        Canceled,
+        Checking,
+        UsbStick
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelleVan.Consts
+{
+    public enum SiEToolAidAlignment
+    {
+        Horizontal,
+        Vertical,
+        eToolAidAlignment_Horizontal,
+        eToolAidAlignment_Vertical
+    }
+}

@@ -1,0 +1,13 @@
+namespace VelleVan.Consts
+{
+    public enum SiEVolumeImportAction
+    {
+        Import,
+        Cancel,
+        ImportOnDoubleClick,
+        FolderButton,
+        FileButton,
+        LoadButton,
+        Idle
+    }
+}

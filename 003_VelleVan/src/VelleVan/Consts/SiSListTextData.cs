@@ -1,0 +1,11 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    [Serializable]
+    public class SiSListTextData : SiSItemInfoBase
+    {
+        public string sTextData;
+        public uint uiListId;
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    [Serializable]
+    public class SiSPortalComCaseInfo
+    {
+        public string m_sCaseID;
+    }
+}

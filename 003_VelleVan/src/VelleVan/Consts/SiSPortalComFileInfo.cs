@@ -1,0 +1,11 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    [Serializable]
+    public class SiSPortalComFileInfo
+    {
+        public string m_sFileName;
+        public string m_sGUID;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    [Serializable]
+    public class SiSPortalComProductInfo
+    {
+        public string m_sProduct;
+        public string m_sVersion;
+    }
+}

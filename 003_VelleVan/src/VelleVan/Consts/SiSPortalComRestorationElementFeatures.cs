@@ -1,0 +1,11 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    [Serializable]
+    public class SiSPortalComRestorationElementFeatures
+    {
+        public bool m_bBaseLine;
+        public bool m_bPreparationMargin;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    [Serializable]
+    public class SiSPortalComShadeInfo
+    {
+        public string m_sShadeColor;
+        public string m_sShadeGuide;
+    }
+}

@@ -1,0 +1,26 @@
+using VelleVan.Consts;
+using Xunit;
+
+namespace Tests.VelleVanParts
+{
+    /// <summary>
+    /// The "not sent" markers: an update that carries them leaves the receiver's value alone.
+    /// </summary>
+    public class SiSStringTemplatesTests
+    {
+        [Fact]
+        public void OnlyTheIgnoreMarkerIsIgnored()
+        {
+            Assert.True(SiSStringTemplates.GetIgnore().IsIgnore());
+            Assert.False(SiSStringTemplates.IsIgnore(""));
+            Assert.False(SiSStringTemplates.IsIgnore(null));
+        }
+
+        [Fact]
+        public void ASortIndexOfZeroIsSent()
+        {
+            Assert.False(SiSListItemInfoBase.IsSortindexIgnore(new SiSMenuItem().m_uiSortIndex));
+            Assert.True(SiSListItemInfoBase.IsSortindexIgnore(ulong.MaxValue));
+        }
+    }
+}
