@@ -5,5 +5,7 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSInterfaceSetValueMsgData
     {
+        public EInterfaceValueDataObject eDataObject;
+        public SiSCAIValueData ValueData;
     }
 }
