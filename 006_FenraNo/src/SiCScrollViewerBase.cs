@@ -1,6 +1,11 @@
+using System.Windows.Controls;
+
 namespace FenraNo
 {
-    public class SiCScrollViewerBase
+    /// <summary>
+    /// The scroll viewer that the lists of the control library scroll their items in.
+    /// </summary>
+    public class SiCScrollViewerBase : ScrollViewer
     {
     }
 }
