@@ -1,0 +1,10 @@
+namespace FenraNo.Tools
+{
+    /// <summary>
+    /// Tools of the controls. The files of the program import this namespace and call nothing from
+    /// it yet; this class only makes the namespace exist.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
