@@ -7,7 +7,7 @@ namespace FenraNo.CustomControls
     /// <summary>
     /// Represents a data grid in the theme's style.
     /// </summary>
-    public class SiCDataGrid : DataGrid
+    public class SiCDataGrid : System.Windows.Controls.DataGrid
     {
         static SiCDataGrid()
         {
