@@ -1,5 +1,4 @@
 using NLog;
-using VelleVan.Consts;
 
 namespace FenraNo.Diagnostics
 {
@@ -71,8 +70,16 @@ namespace FenraNo.Diagnostics
             LogWithLoggerName(level, ProductLoggerName, message);
         }
 
-        public static void LogWithLoggerName(SiELogLevel level, string loggerName, string message)
+        /// <summary>
+        /// Logs <paramref name="message"/> to the logger <paramref name="loggerName"/> and, when
+        /// given, the place it was written from.
+        /// </summary>
+        public static void LogWithLoggerName(SiELogLevel level, string loggerName, string message, string method = null, string file = null, int line = 0)
         {
+            if (method != null)
+            {
+                message += string.Format(" {0} {1} ({2}:{3})", Separator, method, file, line);
+            }
             LogManager.GetLogger(loggerName).Log(ToLogLevel(level), message);
         }
 
@@ -84,11 +91,7 @@ namespace FenraNo.Diagnostics
             SiCMessageMemberFormat.OutputVerbosity verbosity, string method = null, string file = null, int line = 0)
         {
             string text = message + " " + Separator + " " + SiCMessageMemberFormat.MemberToString(obj, sourceCodeMode, verbosity);
-            if (method != null)
-            {
-                text += string.Format(" {0} {1} ({2}:{3})", Separator, method, file, line);
-            }
-            LogWithLoggerName(level, loggerName, text);
+            LogWithLoggerName(level, loggerName, text, method, file, line);
         }
 
         public static void Trace(string message, params object[] args) => ProductLogger.Trace(Format(message, args));

@@ -1,4 +1,4 @@
-namespace VelleVan.Consts
+namespace FenraNo.Diagnostics
 {
     public enum SiELogLevel
     {
