@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
-namespace SiCommonGUI.Containers
+namespace SiCommonGUI.Controls.Acquire
 {
     class SiCDockBarThumbnailInformation
     {

@@ -1,5 +1,6 @@
 using System;
 using SiCommonGUI.Managers;
+using SiConfiguration;
 using FenraNo;
 
 namespace SiCommonGUI.Helpers

@@ -4,6 +4,7 @@ using System.Linq;
 using SiCommonGUI.Managers;
 using FenraNo.CustomControls.ToothSelector.Comparer;
 using FenraNo.Manager;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 namespace SiCommonGUI.Helpers
 {

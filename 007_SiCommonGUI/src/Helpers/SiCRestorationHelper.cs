@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Controls;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 namespace SiCommonGUI.Helpers
 {

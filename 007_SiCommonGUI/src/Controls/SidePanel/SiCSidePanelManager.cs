@@ -8,6 +8,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using VelleVan.Consts;
 using SiCommonGUI.MessageHandler;
+using SiCommonGUI.Controls.SidePanel.Models;
 using FenraNo;
 using FenraNo.Collections;
 using FenraNo.SelectionList;

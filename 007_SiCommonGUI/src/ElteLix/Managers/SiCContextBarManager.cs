@@ -14,6 +14,7 @@ using SiCommonGUI.Helpers;
 using System.Windows.Controls;
 using Path = System.Windows.Shapes.Path;
 using SiCommonGUI.Controls.CrystalLayer;
+using SiCommonGUI.Managers;
 
 namespace ElteLix.Managers
 {

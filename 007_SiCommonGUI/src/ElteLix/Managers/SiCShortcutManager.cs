@@ -16,6 +16,7 @@ using SiCommonGUI.Commands.WorkflowMessage.Level2;
 using SiCommonGUI.Commands.WorkflowMessage.Level1.Warnings;
 using System.Windows.Threading;
 using SiCommonGUI.Diagnostics;
+using SiCommonGUI.Managers;
 
 namespace ElteLix.Managers
 {

@@ -11,6 +11,7 @@ using SiCommonGUI.Managers;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.Controller;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.Model;
 using SiCommonGUI.Helpers;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 namespace SiCommonGUI.Controls.SelectionList.ToothSelector
 {

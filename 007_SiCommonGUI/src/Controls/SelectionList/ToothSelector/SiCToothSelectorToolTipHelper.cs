@@ -14,6 +14,7 @@ using SiCommonGUI.ViewModel.Data;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.Model;
 using SiCommonGUI.ViewModel.SidePanel.Adapters;
 using FenraNo.CustomControls.ToothSelector.Comparer;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 #endregion
 

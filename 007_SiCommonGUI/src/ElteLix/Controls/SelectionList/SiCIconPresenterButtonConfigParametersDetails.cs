@@ -8,6 +8,7 @@ using VelleVan.Consts;
 using SiCommonGUI.Controls.Icons;
 using SiCommonGUI.ViewModel.Data;
 using FenraNo.Manager;
+using SiCommonGUI.Controls.SelectionList;
 
 namespace ElteLix.Controls.SelectionList
 {

@@ -18,6 +18,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
+using SiCommonGUI.ViewModel.Help;
 
 namespace ElteLix.ViewModel.Help
 {

@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using SiCWin32Helper = SiCommonGUI.Helpers.SiCWin32Helper;
+using SiCommonGUI.ViewModel.SidePanel;
 
 namespace ElteLix.ViewModel.SidePanel
 {

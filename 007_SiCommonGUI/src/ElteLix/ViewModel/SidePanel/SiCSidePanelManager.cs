@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
+using SiCommonGUI.ViewModel.SidePanel;
 
 namespace ElteLix.ViewModel.SidePanel
 {

@@ -15,6 +15,7 @@ using FenraNo.CustomControls.ToothSelector.Comparer;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.ResourceHelper;
 using SiCommonGUI.Managers;
 using SiCommonGUI.ViewModel.SidePanel.Adapters;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 namespace SiCommonGUI.ViewModel.SidePanel.Items
 {

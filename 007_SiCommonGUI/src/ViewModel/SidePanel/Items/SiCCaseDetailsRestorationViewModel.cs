@@ -23,6 +23,7 @@ using FenraNo.Commands;
 using FenraNo.Data;
 using FenraNo.Manager;
 using System.Text.RegularExpressions;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 
 

@@ -15,6 +15,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
 using VelleVan.Consts;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 using SiCRestorationInformationBase = SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations.SiCRestorationInformationBase;
 using SiCElementRestorationInformation = SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations.SiCElementRestorationInformation;
 using SiCLayerHeaderRestorationInformation = SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations.SiCLayerHeaderRestorationInformation;

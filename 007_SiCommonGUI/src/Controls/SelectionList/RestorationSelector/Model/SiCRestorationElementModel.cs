@@ -4,6 +4,7 @@ using FenraNo.CustomControls.ToothSelector.Comparer;
 using System;
 using System.ComponentModel;
 using System.Windows;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
 {

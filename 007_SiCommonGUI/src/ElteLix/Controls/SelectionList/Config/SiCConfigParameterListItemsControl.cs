@@ -5,6 +5,7 @@ using FenraNo.SelectionList;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using SiCommonGUI.Controls.SelectionList.Config;
 
 namespace ElteLix.Controls.SelectionList.Config {
   /// <summary>

@@ -4,6 +4,7 @@ using VelleVan.Consts;
 using SiCommonGUI.Controls.SelectionList.Base;
 using SiCommonGUI.Helpers;
 using SiCommonGUI.ViewModel.Data;
+using SiCommonGUI.Controls.SelectionList.Config;
 
 namespace ElteLix.Controls.SelectionList.Config {
   /// <summary>

@@ -5,6 +5,7 @@ using FenraNo.SelectionList;
 using System;
 using System.Collections.Generic;
 using System.Windows.Data;
+using SiCommonGUI.Controls.SelectionList.Stack;
 
 namespace ElteLix.Controls.SelectionList.Stack
 {

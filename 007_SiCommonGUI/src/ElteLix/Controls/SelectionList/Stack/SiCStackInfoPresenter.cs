@@ -5,6 +5,7 @@ using SiConfiguration;
 
 using System.Collections.Generic;
 using System.ComponentModel;
+using SiCommonGUI.Controls.SelectionList.Stack;
 
 namespace ElteLix.Controls.SelectionList.Stack
 {

@@ -11,6 +11,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
+using SiCommonGUI.ViewModel.SidePanel.Content;
 
 namespace ElteLix.ViewModel.SidePanel.Content
 {

@@ -12,6 +12,8 @@ using FenraNo.CustomControls.ToothSelector.Comparer;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.ResourceHelper;
 using SiCommonGUI.Managers;
 using SiCommonGUI.ViewModel.SidePanel.Adapters;
+using SiCommonGUI.ViewModel.SidePanel.Items;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 
 namespace ElteLix.ViewModel.SidePanel.Items

@@ -1,5 +1,6 @@
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Manager;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Model
 {

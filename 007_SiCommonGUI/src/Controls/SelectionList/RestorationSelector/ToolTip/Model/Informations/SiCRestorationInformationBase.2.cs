@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using FenraNo.CustomControls.ToothSelector.Comparer;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
 
 // ReSharper disable once CheckNamespace
 namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations
