@@ -36,6 +36,10 @@ namespace Tests.VelleVanParts
             IntPtr message = Native(64);
             Marshal.WriteIntPtr(message, 48, info);
             SiSMessageBoxResetInfo received = null;
+            SiCAPIMessageLogData logged = null;
+            EventHandler<SiCAPIMessageLogData> log = (sender, e) => logged = e;
+            SiCAPIMessageLogger.IsMessageLoggingEnabled = true;
+            SiCAPIMessageLogger.SiCAPILogMessageAvailable += log;
             SiCAPIMessageHandlerBase handler = SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIMessageBoxReset));
             handler.Register(new SiCAPIMessageHandler<SiSMessageBoxResetInfo>.MsgDelegate(data => received = data));
             try
@@ -45,10 +49,14 @@ namespace Tests.VelleVanParts
             finally
             {
                 handler.UnregisterAll();
+                SiCAPIMessageLogger.SiCAPILogMessageAvailable -= log;
+                SiCAPIMessageLogger.IsMessageLoggingEnabled = false;
             }
 
             Assert.Equal((SiEMessageAction)3, received.eMsgAction);
             Assert.Equal(new List<string> { "box-1", "box-2" }, received.m_idList);
+            Assert.Equal("SiCAPIMessageGUIMessageBoxReset", logged.SourceObject);
+            Assert.Same(received, logged.Message);
         }
 
         [Fact]

@@ -76,6 +76,7 @@ namespace VelleVan
 
         protected void raise_MessageArrived(T data)
         {
+            SiCAPIMessageLogger.Log(MessageType, data, "arrived");
             GetDelegate()?.DynamicInvoke(data);
         }
 
@@ -108,6 +109,7 @@ namespace VelleVan
 
         internal override void PostImpl()
         {
+            SiCAPIMessageLogger.Log(MessageType, m_Data, "posted");
             SiCMessageServer.Post(MessageType, CreateMessage());
         }
     }

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+
+namespace VelleVan
+{
+    /**
+     * <summary>
+     * Builds the key of a performance probe from its group, its id and its restoration element.
+     * </summary>
+     */
+    public class SiCPPIdAPI : IDisposable
+    {
+        private readonly List<string> m_Parts = new List<string>();
+
+        public SiCPPIdAPI Grp(string group)
+        {
+            m_Parts.Add(group);
+            return this;
+        }
+
+        public SiCPPIdAPI Id(string id)
+        {
+            m_Parts.Add(id);
+            return this;
+        }
+
+        public SiCPPIdAPI RE(string restorationElementId)
+        {
+            m_Parts.Add("RE:" + restorationElementId);
+            return this;
+        }
+
+        public override string ToString()
+        {
+            return string.Join("/", m_Parts);
+        }
+
+        public void Dispose()
+        {
+            m_Parts.Clear();
+        }
+    }
+}
