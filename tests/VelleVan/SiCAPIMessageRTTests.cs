@@ -80,5 +80,24 @@ namespace Tests.VelleVanParts
             Assert.NotEqual(IntPtr.Zero, data);
             Assert.Equal(IntPtr.Zero, Marshal.ReadIntPtr(data, 24));
         }
+
+        [Fact]
+        public void DialogQueryGetsTheAnswerOfTheRegisteredCallback()
+        {
+            IntPtr info = Native(512);
+            IntPtr query = Native(72);
+            Marshal.WriteIntPtr(query, 48, info);
+            SiCAPIDialogManager.Instance.RegisterProxyCallback(data => 7);
+            try
+            {
+                Assert.True(SiCMessageServer.Send("SiCAPIDialogManager", query));
+            }
+            finally
+            {
+                SiCAPIDialogManager.Instance.UnregisterAll();
+            }
+
+            Assert.Equal(7, Marshal.ReadInt32(query, 56));
+        }
     }
 }

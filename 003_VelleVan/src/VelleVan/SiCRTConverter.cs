@@ -10,7 +10,7 @@ namespace VelleVan
     /// Converts the data classes from and to their native records (rt). A record holds the
     /// public fields of the class, base class first, each at its natural alignment: a string as
     /// a pointer to UTF-16 text, IntPtr as a pointer, bool in 1 byte, bool? in 2 (has value,
-    /// value), int, uint, float and enums in 4, double in 8, a class inline, a list or array as a
+    /// value), int, uint, float and enums in 4, long, ulong and double in 8, a class inline, a list or array as a
     /// pointer to its elements (each laid out as a field, one after the other) followed by the
     /// int count. The data bases (SiSItemInfoBase, SiSPortalItemInfoBase) are polymorphic
     /// native classes: their records begin with the
@@ -106,7 +106,7 @@ namespace VelleVan
 
         private static int Size(Type type, out int align)
         {
-            if (type == typeof(string) || type == typeof(double) || type == typeof(IntPtr))
+            if (type == typeof(string) || type == typeof(double) || type == typeof(IntPtr) || type == typeof(long) || type == typeof(ulong))
             {
                 align = 8;
                 return 8;
@@ -147,6 +147,14 @@ namespace VelleVan
             if (type == typeof(IntPtr))
             {
                 return *(IntPtr*)p;
+            }
+            if (type == typeof(long))
+            {
+                return *(long*)p;
+            }
+            if (type == typeof(ulong))
+            {
+                return *(ulong*)p;
             }
             if (type == typeof(bool))
             {
@@ -208,6 +216,14 @@ namespace VelleVan
             else if (type == typeof(IntPtr))
             {
                 *(IntPtr*)p = (IntPtr)value;
+            }
+            else if (type == typeof(long))
+            {
+                *(long*)p = (long)value;
+            }
+            else if (type == typeof(ulong))
+            {
+                *(ulong*)p = (ulong)value;
             }
             else if (type == typeof(bool))
             {
