@@ -7,9 +7,9 @@ namespace VelleVan
 	 * The GUI's answer to a value of the acquisition window.
 	 * </summary>
 	 */
-	public class SiCAPIMessageGUICAISetValueResponseLevel3 : SiCAPIMessageHandlerRT<SCAISetValueResponse>
+	public class SiCAPIMessageGUICAISetValueResponseLevel3 : SiCAPIMessageHandlerRT<SiSCAISetValueResponse>
 	{
-		public SiCAPIMessageGUICAISetValueResponseLevel3(SCAISetValueResponse data)
+		public SiCAPIMessageGUICAISetValueResponseLevel3(SiSCAISetValueResponse data)
 			: base(data)
 		{
 		}
