@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace VelleVan.Consts
 {
@@ -7,5 +8,6 @@ namespace VelleVan.Consts
     {
         public string m_sMaterialName;
         public string m_sDeviceName;
+        public List<SiSRestorationElement> m_aRestorationElementList;
     }
 }

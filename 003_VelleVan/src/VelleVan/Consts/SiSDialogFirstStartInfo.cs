@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSDialogFirstStartInfo
+    public class SiSDialogFirstStartInfo : SiSItemInfoBase
     {
         public int m_iActiveStep;
         public List<SiSConfigLanguageInfo> m_aLanguageList;

@@ -10,6 +10,7 @@ namespace VelleVan.Consts
         public bool? m_tsRememberAnswer;
         public string m_sSubHeader;
         public string m_sImageResourceId;
+        public List<SiSStringKeyValuePair> m_optionalParameters;
         public List<SiSDialogDeleteFileInfo> m_deleteFileInfoList;
         public SiSDialogFirstStartInfo m_firstStartInfo;
         public string m_sID;

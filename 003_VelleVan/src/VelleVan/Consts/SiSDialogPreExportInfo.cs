@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 
 namespace VelleVan.Consts
 {
     [Serializable]
     public class SiSDialogPreExportInfo
     {
+        public List<SiSStringKeyValuePair> m_aDefaultFileNames;
         public string m_sSelectedFormat;
         public bool? m_tsIsStlType1Selected;
         public bool? m_tsIsStlType2Selected;
@@ -15,5 +17,6 @@ namespace VelleVan.Consts
         public string m_sPath;
         public string m_sFileName;
         public bool? m_tsIsCheckboxVisible;
+        public List<SiSStringKeyValuePair> m_aExtensions;
     }
 }
