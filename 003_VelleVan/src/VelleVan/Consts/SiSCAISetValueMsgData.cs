@@ -3,7 +3,7 @@ using System;
 namespace VelleVan.Consts
 {
     [Serializable]
-    public class SiSCAISetValueMsgData
+    public class SiSCAISetValueMsgData : SiSItemInfoBase
     {
         public ECAIValueDataObject eDataObject;
         public SiSCAIValueData ValueData;
