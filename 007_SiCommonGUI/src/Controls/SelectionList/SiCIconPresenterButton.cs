@@ -1,6 +1,211 @@
+using System.Windows;
+using System.Windows.Automation;
+using System.Windows.Controls;
+using System.Windows.Input;
+using FenraNo.Base;
+using SiCommonGUI.Data;
+using VelleVan;
+using VelleVan.Consts;
+
 namespace SiCommonGUI.Controls.SelectionList
 {
-    public class SiCIconPresenterButton
+    /// <summary>
+    /// Button of a selection list that shows one item info through an icon presenter whose
+    /// template is named by TemplateName. The info's values are kept in DataObject for the
+    /// template, its flags set the selected, enabled and visible state of the button, and a click
+    /// goes to OnIconClicked, where subclasses send the response for their info.
+    /// </summary>
+    public class SiCIconPresenterButton : Button
     {
+        public static readonly DependencyProperty ItemInfoProperty =
+            DependencyProperty.Register("ItemInfo", typeof(SiSListItemInfoBase), typeof(SiCIconPresenterButton),
+                new PropertyMetadata(null, (d, e) => ((SiCIconPresenterButton)d).OnItemInfoChanged((SiSListItemInfoBase)e.OldValue, (SiSListItemInfoBase)e.NewValue)));
+
+        public static readonly DependencyProperty SelectedProperty =
+            DependencyProperty.Register("Selected", typeof(bool), typeof(SiCIconPresenterButton),
+                new PropertyMetadata(false, (d, e) => ((SiCIconPresenterButton)d).UpdateVisualStates(true)));
+
+        public static readonly DependencyProperty TextProperty =
+            DependencyProperty.Register("Text", typeof(string), typeof(SiCIconPresenterButton), new PropertyMetadata(string.Empty));
+
+        public static readonly DependencyProperty IconNameProperty =
+            DependencyProperty.Register("IconName", typeof(string), typeof(SiCIconPresenterButton), new PropertyMetadata(string.Empty));
+
+        public SiCIconPresenterButton()
+        {
+            IconPresenter = new Control();
+            Content = IconPresenter;
+            DataObject = new SiCDynamicGuiObject();
+        }
+
+        public SiSListItemInfoBase ItemInfo
+        {
+            get { return (SiSListItemInfoBase)GetValue(ItemInfoProperty); }
+            set { SetValue(ItemInfoProperty, value); }
+        }
+
+        public bool Selected
+        {
+            get { return (bool)GetValue(SelectedProperty); }
+            set { SetValue(SelectedProperty, value); }
+        }
+
+        public string Text
+        {
+            get { return (string)GetValue(TextProperty); }
+            set { SetValue(TextProperty, value); }
+        }
+
+        public string IconName
+        {
+            get { return (string)GetValue(IconNameProperty); }
+            set { SetValue(IconNameProperty, value); }
+        }
+
+        /// <summary>
+        /// The key of the list the button is shown in; its responses carry it.
+        /// </summary>
+        public SiCSelectionListKey ListKey { get; set; }
+
+        /// <summary>
+        /// The values of the item info under their property names, for the template.
+        /// </summary>
+        public SiCDynamicObject DataObject { get; private set; }
+
+        /// <summary>
+        /// The control that shows the item; its template is the resource named TemplateName.
+        /// </summary>
+        protected Control IconPresenter { get; private set; }
+
+        protected virtual string TemplateName
+        {
+            get { return "SiRIconPresenterTemplate"; }
+        }
+
+        /// <summary>
+        /// True if info stands for the item this button shows.
+        /// </summary>
+        public virtual bool IsInfoMatchesTo(SiSListItemInfoBase info)
+        {
+            return Equals(ItemInfo, info);
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            LoadTemplate();
+            UpdateVisualStates(false);
+        }
+
+        protected void LoadTemplate()
+        {
+            ControlTemplate template = TryFindResource(TemplateName) as ControlTemplate;
+            if (template != null)
+            {
+                IconPresenter.Template = template;
+            }
+        }
+
+        /// <summary>
+        /// Takes the values and the flags of the new info over; a flag the info leaves null stays.
+        /// </summary>
+        protected virtual void OnItemInfoChanged(SiSListItemInfoBase oldItemInfo, SiSListItemInfoBase newItemInfo)
+        {
+            if (newItemInfo == null)
+            {
+                return;
+            }
+            DataObject.Update(newItemInfo);
+            if (newItemInfo.isSelected.HasValue)
+            {
+                Selected = newItemInfo.isSelected.Value;
+            }
+            if (newItemInfo.isEnabled.HasValue)
+            {
+                GetEnableControl().IsEnabled = newItemInfo.isEnabled.Value;
+            }
+            if (newItemInfo.isVisible.HasValue)
+            {
+                Visibility = newItemInfo.isVisible.Value ? Visibility.Visible : Visibility.Collapsed;
+            }
+            object identification = GetAutomationIdentification();
+            if (identification != null)
+            {
+                AutomationProperties.SetAutomationId(this, GetType().Name + "_" + identification);
+            }
+            UpdateVisualStates(true);
+        }
+
+        /// <summary>
+        /// Called on a click of the button; subclasses send the response for their info.
+        /// </summary>
+        protected virtual void OnIconClicked(object sender, SiESelectionClickType clickType)
+        {
+        }
+
+        /// <summary>
+        /// The value that tells this button from the others of its list in its automation id, or
+        /// null for none.
+        /// </summary>
+        protected virtual object GetAutomationIdentification()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The element that the enabled flag of the item info enables or disables.
+        /// </summary>
+        protected virtual UIElement GetEnableControl()
+        {
+            return this;
+        }
+
+        protected virtual void UpdateVisualStates(bool useTransitions)
+        {
+            VisualStateManager.GoToState(IconPresenter, IsEnabled ? (IsMouseOver ? "MouseOver" : "Normal") : "Disabled", useTransitions);
+            VisualStateManager.GoToState(IconPresenter, Selected ? "Selected" : "Unselected", useTransitions);
+        }
+
+        protected void SetText(string text)
+        {
+            Text = text;
+        }
+
+        /// <summary>
+        /// Shows the icon of the given name, or the fallback icon when no resource has that name.
+        /// </summary>
+        protected void SetIconName(string iconName, string fallbackIconName = "")
+        {
+            IconName = TryFindResource(iconName) != null ? iconName : fallbackIconName;
+        }
+
+        protected void SendResponse(SiSMessageWFASelectionListData data)
+        {
+            new SiCAPIMessageWFASelectionListLevel2(data).Post();
+        }
+
+        protected override void OnClick()
+        {
+            base.OnClick();
+            OnIconClicked(this, SiESelectionClickType.SingleClick);
+        }
+
+        protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            OnIconClicked(this, SiESelectionClickType.DoubleClick);
+        }
+
+        protected override void OnMouseEnter(MouseEventArgs e)
+        {
+            base.OnMouseEnter(e);
+            UpdateVisualStates(true);
+        }
+
+        protected override void OnMouseLeave(MouseEventArgs e)
+        {
+            base.OnMouseLeave(e);
+            UpdateVisualStates(true);
+        }
     }
 }

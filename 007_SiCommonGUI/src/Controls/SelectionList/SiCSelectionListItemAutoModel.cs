@@ -1,6 +1,60 @@
+using System;
+using System.Collections.Generic;
+using FenraNo.Base;
+using FenraNo.SelectionList;
+using SiCommonGUI.Data;
+
 namespace SiCommonGUI.Controls.SelectionList
 {
-    public class SiCSelectionListItemAutoModel
+    /// <summary>
+    /// Item model whose values are the fields of the info type it is initialized with, held by a
+    /// dynamic object and read by their property names.
+    /// </summary>
+    public class SiCSelectionListItemAutoModel : SiCSelectionListItemModel
     {
+        /// <summary>
+        /// Without a dynamic object the item keeps its values in a SiCDynamicGuiObject.
+        /// </summary>
+        public SiCSelectionListItemAutoModel(SiCDynamicObject dynamicObject)
+        {
+            DynamicObject = dynamicObject ?? new SiCDynamicGuiObject();
+        }
+
+        public SiCDynamicObject DynamicObject { get; private set; }
+
+        /// <summary>
+        /// The info type the item was initialized with.
+        /// </summary>
+        public Type InitType { get; private set; }
+
+        public IDictionary<string, object> Data
+        {
+            get { return DynamicObject.Values; }
+        }
+
+        public void Initialize(Type type)
+        {
+            InitType = type;
+            DynamicObject.Initialize(type);
+        }
+
+        /// <summary>
+        /// The value of the named property, or null if the item has none of that name.
+        /// </summary>
+        public object GetProperty(string name)
+        {
+            object value;
+            DynamicObject.TryGetValue(name, out value);
+            return value;
+        }
+
+        protected override void Update(object info)
+        {
+            base.Update(info);
+            foreach (string name in DynamicObject.Update(info))
+            {
+                OnPropertyChanged(name);
+            }
+        }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using FenraNo.Base;
 using FenraNo.SelectionList;
 using VelleVan.Consts;
@@ -20,6 +22,7 @@ namespace SiCommonGUI.Controls.SelectionList
         private readonly Dictionary<TItem, TInfo> _infos = new Dictionary<TItem, TInfo>();
         private SiESelectionListType _selectionListType;
         private ListSortDirection _sortDirection;
+        private bool _isAnyItemVisible;
 
         public SiESelectionListType SelectionListType
         {
@@ -40,6 +43,22 @@ namespace SiCommonGUI.Controls.SelectionList
                 {
                     _sortDirection = value;
                     OnSortDirectionChanged(value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// True while the list is visible and holds a visible item.
+        /// </summary>
+        public bool IsAnyItemVisible
+        {
+            get { return _isAnyItemVisible; }
+            private set
+            {
+                if (_isAnyItemVisible != value)
+                {
+                    _isAnyItemVisible = value;
+                    OnIsAnyItemVisible(EventArgs.Empty);
                 }
             }
         }
@@ -195,6 +214,37 @@ namespace SiCommonGUI.Controls.SelectionList
 
         protected virtual void OnItemRangeRemoved(IList list)
         {
+        }
+
+        protected virtual void OnIsAnyItemVisible(EventArgs eventArgs)
+        {
+            OnPropertyChanged(nameof(IsAnyItemVisible));
+        }
+
+        protected override void OnIsVisibleChanged(EventArgs e)
+        {
+            base.OnIsVisibleChanged(e);
+            UpdateIsAnyItemVisible();
+        }
+
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            UpdateIsAnyItemVisible();
+        }
+
+        protected override void OnItemPropertyChanged(SiIChildObject item, string propertyName)
+        {
+            base.OnItemPropertyChanged(item, propertyName);
+            if (propertyName == nameof(IsVisible))
+            {
+                UpdateIsAnyItemVisible();
+            }
+        }
+
+        private void UpdateIsAnyItemVisible()
+        {
+            IsAnyItemVisible = IsVisible && Items.Any(item => item.IsVisible);
         }
 
         protected virtual void OnSortDirectionChanged(ListSortDirection sortDirection)
