@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
+using FenraNo;
 using FenraNo.Collection;
 using FenraNo.Collections;
 using Xunit;
@@ -63,6 +64,17 @@ namespace Tests.FenraNo
             IList<string> sorted = items.ToSortedList(Comparer<string>.Create((x, y) => x.Length.CompareTo(y.Length)));
 
             Assert.Equal(new[] { "a", "d", "bb", "cc" }, sorted);
+        }
+        [Fact]
+        public void DefaultThenSourceIndexComparerUsesTheSourceOrderWhereItemsDoNotCompare()
+        {
+            object first = new object();
+            object second = new object();
+            var plain = new SiCDefaultThenSourceIndexComparer<object>(new List<object> { second, first });
+            var texts = new SiCDefaultThenSourceIndexComparer<string>(new List<string> { "b", "a" });
+
+            Assert.True(plain.Compare(first, second) > 0);
+            Assert.True(texts.Compare("a", "b") < 0);
         }
     }
 }
