@@ -10,6 +10,15 @@ namespace FenraNo
             Data = data;
         }
 
+        /// <summary>
+        /// Lets the sender preset whether the event counts as handled.
+        /// </summary>
+        public SiCHandledEventArgs(T data, bool handled)
+            : this(data)
+        {
+            Handled = handled;
+        }
+
         public T Data { get; private set; }
     }
 }
