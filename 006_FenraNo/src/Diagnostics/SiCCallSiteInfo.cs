@@ -14,6 +14,14 @@ namespace FenraNo.Diagnostics
             LineNumber = lineNumber;
         }
 
+        /// <summary>
+        /// The call site of the caller.
+        /// </summary>
+        public static SiCCallSiteInfo Create([CallerMemberName] string memberName = "", [CallerFilePath] string filePath = "", [CallerLineNumber] int lineNumber = 0)
+        {
+            return new SiCCallSiteInfo(memberName, filePath, lineNumber);
+        }
+
         public string MemberName { get; private set; }
 
         public string FilePath { get; private set; }
