@@ -13,5 +13,10 @@ namespace FenraNo
         }
 
         public T Value { get; private set; }
+
+        /// <summary>
+        /// The carried value, as the handlers of the program name it.
+        /// </summary>
+        public T Data => Value;
     }
 }

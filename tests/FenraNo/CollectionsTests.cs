@@ -22,10 +22,11 @@ namespace Tests.FenraNo
 
             collection.Add("b");
             collection.Remove("a");
+            collection.AddRange(new[] { "c", "d" });
 
-            Assert.Equal(new[] { NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Remove }, changes);
+            Assert.Equal(new[] { NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Remove, NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Add }, changes);
             Assert.Contains("Count", properties);
-            Assert.Equal(new[] { "b" }, collection);
+            Assert.Equal(new[] { "b", "c", "d" }, collection);
         }
 
         [Fact]

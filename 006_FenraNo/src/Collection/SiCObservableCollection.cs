@@ -15,5 +15,16 @@ namespace FenraNo.Collection
         public SiCObservableCollection(IEnumerable<T> collection) : base(collection)
         {
         }
+
+        /// <summary>
+        /// Adds the items one by one, so each is reported as added.
+        /// </summary>
+        public void AddRange(IEnumerable<T> items)
+        {
+            foreach (T item in items)
+            {
+                Add(item);
+            }
+        }
     }
 }

@@ -1,17 +1,29 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 
 namespace FenraNo.Collections
 {
     /// <summary>
     /// A dictionary whose values can be bound to: <see cref="Values"/> reports every add and
-    /// remove.
+    /// remove, and so does the dictionary itself.
     /// </summary>
-    public class SiCObservableDictionary<TKey, TValue>
+    public class SiCObservableDictionary<TKey, TValue> : INotifyCollectionChanged
     {
         private readonly Dictionary<TKey, TValue> _dictionary = new Dictionary<TKey, TValue>();
 
+        public SiCObservableDictionary()
+        {
+            Values.CollectionChanged += (sender, e) => CollectionChanged?.Invoke(this, e);
+        }
+
+        public event NotifyCollectionChangedEventHandler CollectionChanged;
+
         public ObservableCollection<TValue> Values { get; } = new ObservableCollection<TValue>();
+
+        public Dictionary<TKey, TValue>.KeyCollection Keys => _dictionary.Keys;
+
+        public int Count => _dictionary.Count;
 
         public TValue this[TKey key] => _dictionary[key];
 
@@ -35,6 +47,12 @@ namespace FenraNo.Collections
             _dictionary.Remove(key);
             Values.Remove(value);
             return true;
+        }
+
+        public void Clear()
+        {
+            _dictionary.Clear();
+            Values.Clear();
         }
     }
 }

@@ -18,6 +18,14 @@ namespace FenraNo.Helpers
             ItITName = itName;
         }
 
+        /// <summary>
+        /// The numeric code as a number.
+        /// </summary>
+        public int NumericCodeInt()
+        {
+            return int.Parse(NumericCode, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         public string NumericCode { get; private set; }
         public string ThreeLetterCode { get; private set; }
         public string DeDEName { get; private set; }
