@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using VelleVan.Consts;
 using SiCommonGUI.Controls.SelectionList;
+using FenraNo.SelectionList;
 
 namespace SiCommonGUI.Controls;
 

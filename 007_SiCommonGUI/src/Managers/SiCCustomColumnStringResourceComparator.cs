@@ -5,6 +5,7 @@ using FenraNo.Controls;
 using FenraNo.Data;
 using FenraNo.Helpers;
 using FenraNo.Manager;
+using SiCommonGUI.Helpers;
 
 namespace SiCommonGUI.Managers
 {    

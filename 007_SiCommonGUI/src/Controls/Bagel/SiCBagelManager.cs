@@ -7,6 +7,7 @@ using SiCommonGUI.Managers;
 using FenraNo.Base;
 using FenraNo.Data;
 using FenraNo.Diagnostics;
+using FenraNo.SelectionList;
 
 namespace SiCommonGUI.Controls.Bagel
 {

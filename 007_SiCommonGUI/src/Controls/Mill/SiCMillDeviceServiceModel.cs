@@ -7,6 +7,7 @@ namespace SiCommonGUI.Controls.Mill
     using FenraNo.SelectionList;
     using SiCommonGUI.Controls.SelectionList;
     using SiCommonGUI.ViewModel.Data;
+    using SiCommonGUI.Controls.TilePresenter;
 
     /// <summary>
     /// Selection list model for one machine's service actions. Incoming service updates are merged

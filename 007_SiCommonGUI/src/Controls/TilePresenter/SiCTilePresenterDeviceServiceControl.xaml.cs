@@ -13,6 +13,7 @@ using SiCommonResources;
 using VelleVan.Consts;
 using NLog;
 using System.Windows.Media.Animation;
+using SiCommonGUI.Controls.SelectionList;
 
 namespace SiCommonGUI.Controls.TilePresenter
 {

@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using Path = System.Windows.Shapes.Path;
 using SiCommonGUI.Controls.CrystalLayer;
 using SiCommonGUI.Managers;
+using SiCommonGUI.Controls;
 
 namespace ElteLix.Managers
 {

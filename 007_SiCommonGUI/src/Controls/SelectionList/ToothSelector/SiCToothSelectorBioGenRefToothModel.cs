@@ -12,6 +12,7 @@ using FenraNo.Manager;
 using SiCommonGUI.Windows;
 using SiCommonGUI.Aspects;
 using SiCommonGUI.Aspects.Interfaces;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Model;
 
 namespace SiCommonGUI.Controls.SelectionList.ToothSelector
 {

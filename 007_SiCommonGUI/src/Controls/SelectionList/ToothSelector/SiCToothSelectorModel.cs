@@ -9,6 +9,7 @@ using FenraNo.CustomControls.ToothSelector.Model;
 using FenraNo.SelectionList;
 using VelleVan.Consts;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.Controller;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Model;
 
 #endregion
 

@@ -19,6 +19,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 using SiCommonGUI.ViewModel.Help;
+using SiCommonGUI.ViewModel;
 
 namespace ElteLix.ViewModel.Help
 {

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using SiCommonGUI.ViewModel.SidePanel;
+using SiCommonGUI.ViewModel;
 
 namespace ElteLix.ViewModel.SidePanel
 {

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using VelleVan.Consts;
 using SiCommonGUI.ViewModel.Data;
 using FenraNo;
+using SiCommonGUI.Controls.SelectionList;
 
 namespace SiCommonGUI.ViewModel.SelectionList.Stack
 {

@@ -6,6 +6,7 @@ using SiCommonGUI.Controls.CrystalLayer;
 using SiCommonGUI.ViewModel.Data;
 using FenraNo;
 using FenraNo.SelectionList;
+using SiCommonGUI.Controls.SelectionList.Stack;
 
 namespace SiCommonGUI.ViewModel.SelectionList.Stack
 {

@@ -14,6 +14,7 @@ using SiCommonGUI.Managers;
 using SiCommonGUI.ViewModel.SidePanel.Adapters;
 using SiCommonGUI.ViewModel.SidePanel.Items;
 using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
+using SiCommonGUI.ViewModel;
 
 
 namespace ElteLix.ViewModel.SidePanel.Items

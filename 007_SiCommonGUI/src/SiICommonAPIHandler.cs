@@ -1,0 +1,16 @@
+using System.Globalization;
+using SiCommonGUI.SiCProduct;
+
+namespace SiCommonGUI
+{
+    /// <summary>
+    /// What the hosting product offers the common GUI: its product information, and word of a
+    /// changed culture.
+    /// </summary>
+    public interface SiICommonAPIHandler
+    {
+        SiSProductInfo GetProductInfo();
+
+        void OnCultureChanged(CultureInfo culture);
+    }
+}
