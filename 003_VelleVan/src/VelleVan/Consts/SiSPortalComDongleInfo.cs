@@ -1,0 +1,10 @@
+using System;
+
+namespace VelleVan.Consts
+{
+    [Serializable]
+    public class SiSPortalComDongleInfo
+    {
+        public string m_sGUID;
+    }
+}
