@@ -1,5 +1,5 @@
 using System.Globalization;
-using SiCommonGUI.SiCProduct;
+using VelleVan.Consts;
 
 namespace SiCommonGUI
 {

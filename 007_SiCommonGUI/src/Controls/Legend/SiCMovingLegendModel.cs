@@ -9,7 +9,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using VelleVan.Consts;
 using SiCommonGUI.Controls.SelectionList;
-using SiCommonGUI.Enum;
 using SiCommonGUI.Managers;
 using FenraNo.Base;
 using FenraNo.Commands;

@@ -12,7 +12,6 @@ using SiCommonGUI.ViewModel.Data;
 using System.Windows.Data;
 using SiCommonGUI.ViewModel.Configuration;
 using SiCommonResources.Controls;
-using SiCommonGUI.Style.SelectionList;
 using FenraNo.Commands;
 using SiCommonGUI.Managers;
 

@@ -10,7 +10,6 @@ using VelleVan;
 using VelleVan.Consts;
 using SiCommonGUI.Controls.ContextBar;
 using SiCommonGUI.Controls.HistoryBar;
-using SiCommonGUI.Controls.StepMenu.Control;
 using SiCommonGUI.Managers;
 using FenraNo;
 using FenraNo.ContextFx;

@@ -33,6 +33,16 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         enum EDisplayMode { CERECMode, inLabMode }
 
         /// <summary>
+        /// A restoration element as the bridge sorter orders it: its tooth, and whether it is the
+        /// connector after that tooth.
+        /// </summary>
+        public class SiCRestorationElementInfo
+        {
+            public int ToothNumber { get; set; }
+            public bool IsConnector { get; set; }
+        }
+
+        /// <summary>
         /// Built once at type initialization, so the product, and with it the display mode, is read
         /// only once.
         /// </summary>

@@ -10,10 +10,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Media = VelleVan.Consts.SiEMediaType;
 
 namespace SiCommonGUI.Controls.CrystalLayer
 {
+	using Media = VelleVan.Consts.SiEMediaType;
 	[TemplatePart(Name = "PART_TrashButton", Type = typeof(Button))]
 	[TemplatePart(Name = "PART_MediaItem", Type = typeof(SiCMediaElement))]
 	[TemplatePart(Name = "PART_VideoButton", Type= typeof(Button))]

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using SiCommonGUI.Controls.SelectionList.Config;
+using SiCommonGUI.Controls.SelectionList;
 
 namespace ElteLix.Controls.SelectionList.Config {
   /// <summary>

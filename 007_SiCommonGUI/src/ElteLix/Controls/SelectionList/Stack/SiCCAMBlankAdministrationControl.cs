@@ -17,7 +17,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     [TemplatePart(Name = TemplatePartDateFilter, Type = typeof(SiCFilterDateControl))]
     [TemplatePart(Name = TemplatePartDataGrid, Type = typeof(SiCDataGrid))]
     [TemplatePart(Name = TemplatePartMaterialClassFilter, Type = typeof(SiCFilterListControl))]
-    public class SiCCAMBlankAdministrationControl : Control, VelleVan.Consts.SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, INotifyPropertyChanged
+    public class SiCCAMBlankAdministrationControl : Control, SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, INotifyPropertyChanged
     {
         #region TEMPLATES
         private const string TemplatePartDateFilter = "PART_DateFilter";
