@@ -185,6 +185,7 @@ namespace SiCommonGUI.Controls.Acquire
         /// </summary>
         bool SiICountdownControl.IsEnabled
         {
+            get { return this.IsEnabled; }
             set
             {
                 IsEnabled = value;

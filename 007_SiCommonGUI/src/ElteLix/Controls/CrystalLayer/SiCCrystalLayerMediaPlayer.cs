@@ -997,6 +997,7 @@ namespace SiCommonGUI.Controls.CrystalLayer
 		/// </summary>
 		bool SiIMediaPlayer.IsEnabled
 		{
+			get { return this.IsEnabled; }
 			set { this.IsEnabled = value; }
 		}
 
