@@ -130,5 +130,13 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 			// Detach after base cleanup so the handler cannot fire on a cleaned up instance.
 			_itemsProvider.ItemsView.CollectionChanged -= HandleItemsChanged;
 		}
+
+		/// <summary>
+		/// Sends the entry's response as a click, e.g. after a choice in the combo box.
+		/// </summary>
+		public void SendResponse()
+		{
+			SendResponse(true, null);
+		}
     }
 }
