@@ -1,0 +1,6 @@
+namespace FenraNo.CustomControls.ToothSelector.ToolTips.Informations
+{
+    public class SiCToothSelectorToolTipHeaderInformation : SiCToothSelectorToolTipInformationBase
+    {
+    }
+}
