@@ -14,6 +14,8 @@ using SiCommonGUI.Helpers;
 using System.Windows.Controls;
 using Path = System.Windows.Shapes.Path;
 using SiCommonGUI.Controls.CrystalLayer;
+using SiCommonGUI.Managers;
+using SiCommonGUI.Controls;
 
 namespace ElteLix.Managers
 {

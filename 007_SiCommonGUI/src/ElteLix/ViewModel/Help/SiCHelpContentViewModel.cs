@@ -18,6 +18,8 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
+using SiCommonGUI.ViewModel.Help;
+using SiCommonGUI.ViewModel;
 
 namespace ElteLix.ViewModel.Help
 {

@@ -10,6 +10,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
+using SiCommonGUI.ViewModel.SidePanel;
+using SiCommonGUI.ViewModel;
 
 namespace ElteLix.ViewModel.SidePanel
 {

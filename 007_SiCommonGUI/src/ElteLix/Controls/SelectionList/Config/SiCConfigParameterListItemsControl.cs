@@ -5,6 +5,8 @@ using FenraNo.SelectionList;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using SiCommonGUI.Controls.SelectionList.Config;
+using SiCommonGUI.Controls.SelectionList;
 
 namespace ElteLix.Controls.SelectionList.Config {
   /// <summary>

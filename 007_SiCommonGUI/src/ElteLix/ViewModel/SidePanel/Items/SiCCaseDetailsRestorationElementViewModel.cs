@@ -12,6 +12,9 @@ using FenraNo.CustomControls.ToothSelector.Comparer;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.ResourceHelper;
 using SiCommonGUI.Managers;
 using SiCommonGUI.ViewModel.SidePanel.Adapters;
+using SiCommonGUI.ViewModel.SidePanel.Items;
+using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
+using SiCommonGUI.ViewModel;
 
 
 namespace ElteLix.ViewModel.SidePanel.Items

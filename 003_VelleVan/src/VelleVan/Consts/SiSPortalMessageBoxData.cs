@@ -1,9 +1,0 @@
-using System;
-
-namespace VelleVan.Consts
-{
-    [Serializable]
-    public class SiSPortalMessageBoxData
-    {
-    }
-}
