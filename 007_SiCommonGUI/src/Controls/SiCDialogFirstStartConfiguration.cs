@@ -220,7 +220,7 @@ namespace SiCommonGUI.Controls
                     SiCConfigurationManager.SiEConfigSection.MainWindow,
                     string.Empty,
                     _registryKeyLicense,
-                    hkuSupport: true);
+                    defaultValue: false);
             }
 
             // The dialog is queued only while the licence is not accepted; once start has saved
@@ -408,7 +408,7 @@ namespace SiCommonGUI.Controls
                 // sees the stored value.
                 SiCConfigurationManager.Instance.SetLicenseAgreementAccepted(eulaAccepted == true);
                 //Save the value in the user config to ensure the changes will be set
-                SiCConfigurationManager.Instance.SetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.FirstStartDialog, string.Empty, _registryKeyParticipation, participationAccepted == true, deleteIfFalse: false);
+                SiCConfigurationManager.Instance.SetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.FirstStartDialog, string.Empty, _registryKeyParticipation, participationAccepted == true);
 
                 // The start button is passed as the parameter so the parent window treats this as
                 // a normal button click.

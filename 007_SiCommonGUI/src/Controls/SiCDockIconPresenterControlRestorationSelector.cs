@@ -328,7 +328,7 @@ namespace SiCommonGUI.Controls
                 // we look for bridge event cause like this for all teeth only one event is needed
                 if (!info.isVisible.Value && SiCRestorationElementHelper.IsBridgeElement(info.m_sRestorationElementID, info.m_sBridgeID))
                 {
-                    var selector = this.FindParent<SiCRestorationSelectorControl>();
+                    var selector = this.TryFindParent<SiCRestorationSelectorControl>();
                     if (selector != null)
                     {
                         // One hidden bridge member hides the bridge region only when every member
@@ -373,7 +373,7 @@ namespace SiCommonGUI.Controls
                 // comes from RestorationData here because the incoming info may carry IGNORE.
                 if (SiCRestorationElementHelper.IsBridgeElement(info.m_sRestorationElementID, this.RestorationData.m_sBridgeID))
                 {
-                    var selector = this.FindParent<SiCRestorationSelectorControl>();
+                    var selector = this.TryFindParent<SiCRestorationSelectorControl>();
                     if (selector != null)
                     {
                         foreach (var button in selector.GetButtonControlsForBridge(this.RestorationData.m_sBridgeID))
@@ -450,7 +450,7 @@ namespace SiCommonGUI.Controls
                 // anchors the step menu to the whole bridge group there.
                 while (parent != null)
                 {
-                    parent = parent.FindParent<System.Windows.Controls.ItemsPresenter>(includeCurrent: false);
+                    parent = parent.TryFindParent<System.Windows.Controls.ItemsPresenter>();
                     if (parent != null && parent.Name == "ItemsPresenter")
                     {
                         SiCPositionAnchor.SetKey(parent, new SiCStepMenuPositionKey(SiEMenuTarget.MENU_TARGET_PREPARATION_RESTORATION_ELEMENT, SiEMenuTargetKind.MENU_TARGET_KIND_IDENT, this.RestorationInfo.m_sBridgeID));
@@ -468,7 +468,7 @@ namespace SiCommonGUI.Controls
             // before the first layout pass.
             this.ApplyTemplate();
 
-            var parent = this.FindParent<System.Windows.Controls.Grid>();
+            var parent = this.TryFindParent<System.Windows.Controls.Grid>();
             if (parent != null)
             {
                 var selectorButton = parent.FindName("BridgeSelectorRegion") as System.Windows.Controls.Button;
@@ -489,7 +489,7 @@ namespace SiCommonGUI.Controls
         {
             this.ApplyTemplate();
 
-            var parent = this.FindParent<System.Windows.Controls.Grid>();
+            var parent = this.TryFindParent<System.Windows.Controls.Grid>();
             if (parent != null)
             {
                 var selectorButton = parent.FindName("BridgeSelectorRegion") as System.Windows.Controls.Button;
@@ -514,7 +514,7 @@ namespace SiCommonGUI.Controls
                             RestorationInfo.m_isBridgeSelected == true ? "Selected" : "Unselected",
                             true);
 
-                        var selector = this.FindParent<SiCRestorationSelectorControl>();
+                        var selector = this.TryFindParent<SiCRestorationSelectorControl>();
                         if (selector != null)
                         {
                             foreach (var button in selector.GetButtonControlsForBridge(this.RestorationInfo.m_sBridgeID))

@@ -426,7 +426,7 @@ namespace SiCommonGUI.Controls
             }
 
             // The ToggleActivation group defines only Inactive and Active.
-            if (_activeState != Acquire.SiEToggleActivationStates.Normal)
+            if (_activeState != Acquire.SiEToggleActivationStates.Ignore)
             {
                 VisualStateManager.GoToState(this, _activeState.ToString(), useTransitions);
             }

@@ -7,5 +7,9 @@ public enum SiELegendStyles
     /// </summary>
     LegendStyleLittle,
     LegendStyleLarge,
-    LegendStyleExternalImage
+    LegendStyleExternalImage,
+    /// <summary>
+    /// The one style of the moving legend bubble.
+    /// </summary>
+    LegendStyle
 }

@@ -85,6 +85,16 @@ namespace SiCommonGUI.Controls.SelectionList
 
 		#region public explicit interface implementations of SiIDragableItemModel
 		/// <summary>
+		/// Prioritizes the item as copy candidate of a drag gesture
+		/// </summary>
+		public bool IsDragableCopy { get; set; }
+
+		/// <summary>
+		/// Prioritizes the item as move candidate of a drag gesture
+		/// </summary>
+		public bool IsDragableMove { get; set; }
+
+		/// <summary>
 		/// Raises the SelectionRequested event
 		/// </summary>
 		public void RequestSelection()

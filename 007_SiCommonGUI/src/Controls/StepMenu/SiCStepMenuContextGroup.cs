@@ -78,9 +78,9 @@ namespace SiCommonGUI.Controls.StepMenu
 						result = nodeX.IsViewSelected.CompareTo(nodeY.IsViewSelected);
 					else
 					{
-						// Priority and creation order only count once one side is Active or above;
-						// below that, primary visibility and the wanted node decide first.
-						bool isPriorityRelevant = menuX.Priority >= SiEStepMenuPriorities.Active || menuY.Priority >= SiEStepMenuPriorities.Active;
+						// Priority and creation order only count once one side is MillProgress or
+						// above; below that, primary visibility and the wanted node decide first.
+						bool isPriorityRelevant = menuX.Priority >= SiEStepMenuPriorities.MillProgress || menuY.Priority >= SiEStepMenuPriorities.MillProgress;
 
 						if (isPriorityRelevant && menuX.Priority != menuY.Priority)
 							result = menuX.Priority.CompareTo(menuY.Priority);

@@ -429,7 +429,7 @@ namespace SiCommonGUI.Controls.StepMenu
                 // Priority.
                 proxy.Priority = data.menuKey.GetTarget() == SiEMenuTarget.eMenuTarget_HomeAcquisition
                     ? SiEStepMenuPriorities.IncreaseBecauseItIsHomeAcquisitionStepMenu
-                    : SiEStepMenuPriorities.Default;
+                    : SiEStepMenuPriorities.Normal;
             }
 
             bool fullUpdate = (data.eMsgAction == SiEMessageAction.eMA_Add);

@@ -12,6 +12,10 @@ namespace SiCommonGUI.Controls.StepMenu
         // Normal operations e.g. browsing, editing
         Normal,
 
+        // A normal menu of the home acquisition, preferred over the other normal menus of its node
+        IncreaseBecauseItIsHomeAcquisitionStepMenu,
+
+
         // Mill Progress, eg. " Mill Progress: 50 %"
         MillProgress,
 

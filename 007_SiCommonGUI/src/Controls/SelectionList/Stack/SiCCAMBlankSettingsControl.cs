@@ -771,7 +771,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
                     switch (_config)
                     {
-                        case SiEBlankSettingsConfiguration.eBSC_StackBlankOverview:
+                        case SiEBlankSettingsConfiguration.eBSC_CollectTab:
                             SiCStackBlockModel.Instance.ScrollBlankIntoViewViaServerItem(storageServerItemInfo);
                             break;
 
@@ -964,7 +964,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             // In the stack overview with selected items, each item is queried and the results are
             // unioned with the comparer. An entry offered by any item therefore appears once, in
             // first-seen order. Otherwise there is a single query without an item.
-            if (_config == SiEBlankSettingsConfiguration.eBSC_StackBlankOverview
+            if (_config == SiEBlankSettingsConfiguration.eBSC_CollectTab
                 && _elementsForBlankDBQuery != null && _elementsForBlankDBQuery.Count > 0)
             {
                 collection = new List<SiCAMManagedStructures.SiSCAMManufacturer>();
@@ -993,7 +993,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             SiCAMManagedStructures.SiEDeviceGroupType deviceType = _machineTypeCollection.ElementAt(_selectedMachineTypeIndex);
             uint manufacturerID = _manufacturerCollection.ElementAt(_selectedManufacturerIndex).ManufacturerID;
 
-            if (_config == SiEBlankSettingsConfiguration.eBSC_StackBlankOverview
+            if (_config == SiEBlankSettingsConfiguration.eBSC_CollectTab
                 && _elementsForBlankDBQuery != null && _elementsForBlankDBQuery.Count > 0)
             {
                 collection = new List<SiCAMManagedStructures.SiSCAMMaterial>();
@@ -1022,7 +1022,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             SiCAMManagedStructures.SiEDeviceGroupType deviceType = _machineTypeCollection.ElementAt(_selectedMachineTypeIndex);
             uint materialID = _materialCollection.ElementAt(_selectedMaterialIndex).MaterialID;
 
-            if (_config == SiEBlankSettingsConfiguration.eBSC_StackBlankOverview
+            if (_config == SiEBlankSettingsConfiguration.eBSC_CollectTab
                 && _elementsForBlankDBQuery != null && _elementsForBlankDBQuery.Count > 0)
             {
                 collection = new List<SiCAMManagedStructures.SiSCAMProcessingMode>();
@@ -1050,7 +1050,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             List<SiCAMManagedStructures.SiSCAMBlank> collection;
             SiCAMManagedStructures.SiEDeviceGroupType deviceType = _machineTypeCollection.ElementAt(_selectedMachineTypeIndex);
 
-            if (_config == SiEBlankSettingsConfiguration.eBSC_StackBlankOverview
+            if (_config == SiEBlankSettingsConfiguration.eBSC_CollectTab
                 && _elementsForBlankDBQuery != null && _elementsForBlankDBQuery.Count > 0)
             {
                 collection = new List<SiCAMManagedStructures.SiSCAMBlank>();
@@ -1080,7 +1080,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             int selectedMachineTypeIndex = -1;
 
-            if (_config == SiEBlankSettingsConfiguration.eBSC_StackBlankOverview)
+            if (_config == SiEBlankSettingsConfiguration.eBSC_CollectTab)
             {
                 foreach (SiCAMManagedStructures.SiEDeviceGroupType machineType in _machineTypeCollection)
                 {
@@ -1387,7 +1387,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             _config = configuration;
 
-            if (_config == SiEBlankSettingsConfiguration.eBSC_StackBlankOverview)
+            if (_config == SiEBlankSettingsConfiguration.eBSC_CollectTab)
             {
                 // Fetched before the collections are filled, because every query depends on it.
                 _elementsForBlankDBQuery = SiCStackJobModel.Instance.GetSelectedItemsForBlankDBQuery();

@@ -592,7 +592,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             _instance = new SiCStackOrderModel();
             CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(ItemSelectionChangedCommand, Instance.DoItemSelectionChangedCommand));
-            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(ItemLeftDoubleClickedCommand, Instance.DoItemLeftDoubleClickedCommandCommand, Instance.CanDoItemLeftDoubleClickedCommandCommand));
+            CommandManager.RegisterClassCommandBinding(typeof(DataGrid), new CommandBinding(ItemLeftDoubleClickedCommand, Instance.DoItemLeftDoubleClickedCommandCommand));
             CommandManager.RegisterClassCommandBinding(typeof(Button), new CommandBinding(ItemDeleteClickedCommand, Instance.DoItemDeleteClickedCommand, Instance.CanDoItemDeleteClickedCommand));
             CommandManager.RegisterClassCommandBinding(typeof(Button), new CommandBinding(ItemExportClickedCommand, Instance.DoItemExportClickedCommand, Instance.CanDoItemExportClickedCommand));
             CommandManager.RegisterClassCommandBinding(typeof(Button), new CommandBinding(ItemOpenClickedCommand, Instance.DoItemOpenClickedCommand, Instance.CanDoItemOpenClickedCommand));

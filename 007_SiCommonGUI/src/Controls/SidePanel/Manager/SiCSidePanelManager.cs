@@ -1577,7 +1577,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
         this.BubbleNupsyTarget =((UIElement) button);
         // Only the restoration, guide and administration cases assign selectedGroupButton. Other
         // targets keep its previous value, so the last such button is marked Selected again.
-        if (this.selectedGroupButton != SiEGroupButton.Invalid)
+        if (this.selectedGroupButton != SiEGroupButton.Unknown)
           this.SelectedGroupButtonChange();
       }
       // Raised unconditionally because IsToolAidCollapsed depends on TargetGroupButton, which has

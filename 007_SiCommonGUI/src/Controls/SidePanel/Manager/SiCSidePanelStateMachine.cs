@@ -301,6 +301,10 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
             RestorationModeBubbleFilled //When Restoration Mode Bubble gets filled
             ,
             RestorationModeBubbleCleared //When Restoration Mode Bubble gets cleared
+            ,
+            SelectionChanged //When the tool aid admin selection changes and is not empty
+            ,
+            SelectionCleared //When the tool aid admin selection gets empty
             #endregion contents
         }
 

@@ -21,13 +21,13 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
         }
 
         /// <summary>
-        /// Converts <see cref="SiEGroupMode"/> to <see cref="NotificationStates"/>
+        /// Converts <see cref="SiEGroupMode"/> to <see cref="GroupedStates"/>
         /// </summary>
         /// <param name="value"></param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
         /// <param name="culture"></param>
-        /// <returns>The conversion result as <see cref="NotificationStates"/> value</returns>
+        /// <returns>The conversion result as <see cref="GroupedStates"/> value</returns>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Null and values of any other type give UnsetValue.
@@ -38,9 +38,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
                 switch ((SiEGroupMode)value)
                 {
                     case SiEGroupMode.RestorationSelectionListGroupMode_Grouped:
-                        return NotificationStates.Grouped;
+                        return GroupedStates.Grouped;
                     case SiEGroupMode.RestorationSelectionListGroupMode_Ungrouped:
-                        return NotificationStates.UnGrouped;
+                        return GroupedStates.UnGrouped;
                 }
             }
             return DependencyProperty.UnsetValue;

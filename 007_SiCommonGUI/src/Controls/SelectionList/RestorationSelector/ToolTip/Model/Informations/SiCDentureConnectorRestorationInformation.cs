@@ -103,9 +103,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.I
 			{
 				// A negative StartTooth wraps to a large unsigned value here.
 				SiCOdontogramManager.SiEJawType xType = SiCommonGUI.Managers.SiCOdontogramManager.GetJawType((uint)StartTooth);
-				// Undefined yields an empty string; any other jaw type yields its enum name
+				// None yields an empty string; any other jaw type yields its enum name
 				// followed by "Jaw".
-				if (xType == SiCOdontogramManager.SiEJawType.Undefined)
+				if (xType == SiCOdontogramManager.SiEJawType.None)
 					return string.Empty;
 				return xType.ToString() + "Jaw";
 			}

@@ -72,7 +72,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.I
             {
                 SiCOdontogramManager.SiEJawType jawType = SiCOdontogramManager.GetJawType((uint)ToothNumber);
 
-                if (jawType == SiCOdontogramManager.SiEJawType.Unknown)
+                if (jawType == SiCOdontogramManager.SiEJawType.None)
                 {
                     return string.Empty;
                 }
