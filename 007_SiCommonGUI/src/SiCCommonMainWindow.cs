@@ -60,6 +60,7 @@ using WorkflowMessageMacros = SiCommonGUI.Commands.WorkflowMessage;
 using Win32Helper = FenraNo.Helpers.SiCWin32Helper;
 using SiCommonGUI.Events.Lua;
 using FenraNo.Behaviors;
+using ElteLix.ViewModel.SidePanel;
 
 namespace SiCommonGUI
 {

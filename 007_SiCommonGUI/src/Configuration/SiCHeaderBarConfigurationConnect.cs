@@ -1,5 +1,6 @@
 using System.Windows;
 using SiCommonGUI.Controls.CrystalLayer;
+using SiCommonGUI.Controls;
 
 namespace SiCommonGUI.Configuration
 {

@@ -1,6 +1,7 @@
 using SiCommonGUI.Controls.CrystalLayer;
 using System.Windows;
 using System.Windows.Controls;
+using SiCommonGUI.Controls;
 
 namespace SiCommonGUI.Configuration
 {

@@ -1,5 +1,6 @@
 using SiCommonGUI.Controls.CrystalLayer;
 using System.Windows;
+using SiCommonGUI.Controls;
 
 namespace SiCommonGUI.Configuration
 {

@@ -3,6 +3,7 @@ using System.Windows;
 using VelleVan.Consts;
 using SiCommonGUI.Controls.CrystalLayer;
 using SiCommonGUI.Managers;
+using SiCommonGUI.Controls;
 
 namespace SiCommonGUI.Configuration
 {

@@ -1,6 +1,7 @@
 using FenraNo;
 using SiCommonGUI.Controls.CrystalLayer;
 using System.Windows;
+using SiCommonGUI.Controls;
 
 namespace SiCommonGUI.Configuration
 {

@@ -93,7 +93,7 @@ namespace SiCommonGUI.Configuration
                 case SiEConfigParameters.CR_MarginThickness:
                     return new SiCParameterEditorCompactItemCheckBoxViewModel(parameter, parameterGroup);
             }
-            return new SiCParameterEditorCompactItemSliderViewModel(parameter, parameterGroup);
+            return new SiCParameterEditorCompactItemSliderViewModel(parameter);
         }
 
         /// <see cref="SiIParameterConfiguration.GetUnit" />

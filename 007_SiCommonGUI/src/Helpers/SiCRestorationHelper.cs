@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Controls;
 using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
+using SiCommonGUI.Controls.SelectionList.ToothSelector;
 
 namespace SiCommonGUI.Helpers
 {

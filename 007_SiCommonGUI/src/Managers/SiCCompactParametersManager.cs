@@ -1249,7 +1249,7 @@ namespace SiCommonGUI.Managers
                     param.m_tsIsReadOnly = false;
                     // Parameters are made writable; those the configuration marks lockable start
                     // locked.
-                    if (SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.GetIsLockable(param.m_eParameterID))
+                    if (SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.GetIsLockable(param.m_eParameterID, GetParameterGroup()))
                     {
                         param.m_tsIsLocked = true;
                     }

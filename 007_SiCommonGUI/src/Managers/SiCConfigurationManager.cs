@@ -5,6 +5,7 @@ using SiConfiguration;
 using FenraNo;
 using FenraNo.Base;
 using VelleVan.Consts;
+using SiCommonGUI.Helpers;
 
 namespace SiCommonGUI.Managers
 {

@@ -9,6 +9,7 @@ using FenraNo.Diagnostics;
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using SiCommonGUI.Helpers;
 
 namespace SiCommonGUI.Managers
 {

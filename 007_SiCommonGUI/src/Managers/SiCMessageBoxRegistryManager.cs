@@ -3,6 +3,7 @@ using VelleVan;
 using VelleVan.Consts;
 using SiConfiguration;
 using FenraNo.Manager;
+using SiCommonGUI.Helpers;
 
 namespace SiCommonGUI.Managers
 {

@@ -8,6 +8,7 @@ using FenraNo.CustomControls.ToothSelector;
 using VelleVan;
 using VelleVan.Consts;
 using SiCommonGUI.MessageHandler;
+using SiCommonGUI.Controls.SelectionList.ToothSelector;
 
 namespace SiCommonGUI.Managers;
 

@@ -30,6 +30,8 @@ using SiCommonPortalInterface;
 using SiCommonPortalInterface.PortalOrder;
 using SiCommonPortalInterface.PortalReceiveOrder;
 using SiCommonGUI.ConnectPortal.CommonContext;
+using SiCommonGUI.Controls;
+using SiCommonGUI.Controller;
 
 namespace SiCommonGUI.Managers
 {

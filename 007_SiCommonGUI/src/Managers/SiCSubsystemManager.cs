@@ -869,7 +869,7 @@ namespace SiCommonGUI.Managers
         case ESubsystemMap.StackDesign: return SiCWFM1Tabs.StackDesignActivate;
         case ESubsystemMap.StackMill: return SiCWFM1Tabs.StackMillActivate;
         case ESubsystemMap.ModelAnalysis: return SiCWFM1Tabs.ModelAnalysisActivate;
-        case ESubsystemMap.Treatment: return SiCWFM1Tabs.SimulationActivate;
+        case ESubsystemMap.Treatment: return SiCWFM1Tabs.TreatmentActivate;
         case ESubsystemMap.Export: return SiCWFM1Tabs.ExportActivate;
       }
 

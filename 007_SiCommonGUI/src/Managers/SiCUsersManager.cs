@@ -11,6 +11,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
+using ElteLix.ViewModel.SidePanel;
 
 namespace SiCommonGUI.Managers
 {

@@ -33,7 +33,7 @@ namespace SiCommonGUI.ViewModel
 
         #region Constructor
 
-        public SiCParameterEditorCompactItemCheckBoxViewModel(SiSParameterValueCompactInfo originalValue, SiEParameterGroup parameterGroup) : base(originalValue, parameterGroup)
+        public SiCParameterEditorCompactItemCheckBoxViewModel(SiSParameterValueCompactInfo originalValue, SiEParameterGroup parameterGroup) : base(originalValue)
         {
             _hasBeenIndirectlyModifiedTimer.Tick += IndirectlyModifiedTimer_Elapsed;
             _hasBeenIndirectlyModifiedTimer.Interval = _hasBeenIndirectlyModifiedTimerThreshold;

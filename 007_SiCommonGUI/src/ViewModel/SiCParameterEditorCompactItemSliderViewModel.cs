@@ -417,7 +417,7 @@ namespace SiCommonGUI.ViewModel
       Unit = GetUnitStringFromEnum(SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.GetUnit(ParameterID));
 
       Precision = SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.GetPrecision(ParameterID);
-      if(SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.GetIsLockable(ParameterID))
+      if(SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.GetIsLockable(ParameterID, SiCCompactParametersManager.Instance.GetParameterGroup()))
         SetCurrentValue(LockVisibilityProperty, Visibility.Visible);
       TickFrequency = SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.GetTickFrequency(ParameterID);
     }

@@ -226,7 +226,7 @@ namespace SiCommonGUI.ViewModel
 
                     if (isVisible)
                     {
-                        SiCParameterEditorCompactItemViewModel newItem = SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.GetParameterViewModel(item);
+                        SiCParameterEditorCompactItemViewModel newItem = SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.GetParameterViewModel(item, SiCCompactParametersManager.Instance.GetParameterGroup());
                         newItem.ParentPreset = this;
                         // Every handler attached here is detached again in Clean.
                         newItem.ParameterChanged += OnParameterChanged;

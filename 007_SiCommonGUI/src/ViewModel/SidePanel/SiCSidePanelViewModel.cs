@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using ElteLix.ViewModel.SidePanel;
 
 
 namespace SiCommonGUI.ViewModel.SidePanel {

@@ -1,3 +1,4 @@
+using ElteLix.ViewModel.SidePanel;
 namespace SiCommonGUI.Views.SidePanel
 {
     using System;

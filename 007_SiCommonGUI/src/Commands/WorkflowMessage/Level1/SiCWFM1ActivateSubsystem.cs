@@ -10,11 +10,7 @@ namespace SiCommonGUI.Commands.WorkflowMessage.Level1
     /// </summary>
     public class SiCWFM1ActivateSubsystem : SiCWFMLevel<SiCAPIMessageGUIActivateSubsystemLevel1, SiCWFM1ActivateSubsystem>
     {
-        /// <summary>
-        /// As with the tab commands, the base default is a NONE subsystem message with a predicate
-        /// that always returns true.
-        /// </summary>
-        public SiCWFM1ActivateSubsystem() : base(new SiCAPIMessageGUIActivateSubsystemLevel1(ESubsystemMap.NONE), (wc, o) => true)
+        public SiCWFM1ActivateSubsystem()
         {
 
 		}

@@ -11,12 +11,7 @@ namespace SiCommonGUI.Commands.WorkflowMessage.Level1
     /// </summary>
     public class SiCWFM1Tabs : SiCWFMLevel<SiCAPIMessageWorkflowActionLevel1, SiCWFM1Tabs>
     {
-        /// <summary>
-        /// The base gets a NONE action message and a predicate that returns true for any arguments.
-        /// The class-level default therefore maps to no concrete action, and the predicate never
-        /// blocks anything.
-        /// </summary>
-        public SiCWFM1Tabs() : base(new SiCAPIMessageWorkflowActionLevel1(EWorkflowMessageMapLevel1.NONE), (wc, o) => true)
+        public SiCWFM1Tabs()
         {
 
         }
@@ -356,6 +351,14 @@ namespace SiCommonGUI.Commands.WorkflowMessage.Level1
 			false,
 			false,
 			new SiCAPIMessageWorkflowActionLevel1(EWorkflowMessageMapLevel1.SiCAPIMessageWorkflowActivateTreatmentTabLevel1));
+
+		public static readonly SiCWFMCommand<SiCAPIMessageWorkflowActionLevel1> ModelAnalysisActivate = new SiCWFMCommand<SiCAPIMessageWorkflowActionLevel1>(
+			"Activate Model Analysis Tab",
+			nameof(ModelAnalysisActivate),
+			typeof(SiCWFM1Tabs),
+			false,
+			false,
+			new SiCAPIMessageWorkflowActionLevel1(EWorkflowMessageMapLevel1.eWFA_1_ANALYSIS_ACTIVATE));
 
 		/// <summary>
 		/// Like QuitRequest, this uses the field name as its display text.

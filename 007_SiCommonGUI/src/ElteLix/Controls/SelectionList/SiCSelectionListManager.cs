@@ -31,6 +31,8 @@ using FenraNo;
 using FenraNo.Base;
 using FenraNo.Data;
 using FenraNo.Diagnostics;
+using ElteLix.ViewModel.SidePanel;
+using SiCommonGUI.ViewModel.SelectionList.Stack;
 
 
 namespace SiCommonGUI.Controls.SelectionList

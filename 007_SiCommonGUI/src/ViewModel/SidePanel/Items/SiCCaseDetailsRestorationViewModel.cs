@@ -24,6 +24,7 @@ using FenraNo.Data;
 using FenraNo.Manager;
 using System.Text.RegularExpressions;
 using SiCommonGUI.Controls.SelectionList.ToothSelector.Comparer;
+using SiCommonGUI.Controls.SelectionList.ToothSelector;
 
 
 
