@@ -21,6 +21,7 @@ namespace VelleVan.Consts
         public EProcessingMode m_eMaterialProcessing;
         public EMillMode m_eMillMode;
         public EMillOptions m_eMillOptions;
+        public EInterfaceRestorationDesignMode m_eDesignMode;
         public EInterfaceRestorationType m_eType;
         public uint m_uiBlockColorID;
         public uint m_uiDeviceSerialNo;

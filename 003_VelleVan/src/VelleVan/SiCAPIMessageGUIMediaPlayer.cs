@@ -1,0 +1,13 @@
+using VelleVan.Consts;
+
+namespace VelleVan
+{
+	/**
+	 * <summary>
+	 * Message from the core that creates, controls or removes a media player.
+	 * </summary>
+	 */
+	public class SiCAPIMessageGUIMediaPlayer : SiCAPIMessageHandlerRT<SiSMessageGUIMediaPlayerData>
+	{
+	}
+}
