@@ -73,6 +73,14 @@ namespace SiCommonGUI.Controls.SelectionList
         public SiCDynamicObject DataObject { get; private set; }
 
         /// <summary>
+        /// The values of the item info read as members, e.g. UserControl.GroupID.
+        /// </summary>
+        public dynamic UserControl
+        {
+            get { return DataObject; }
+        }
+
+        /// <summary>
         /// The control that shows the item; its template is the resource named TemplateName.
         /// </summary>
         protected Control IconPresenter { get; private set; }

@@ -1,0 +1,7 @@
+namespace FenraNo.CustomControls
+{
+    public enum SiEStylePatternSeparator
+    {
+        eSPS_IconListVerticalDifferentBackground
+    }
+}
