@@ -5,5 +5,6 @@ namespace FenraNo.CustomControls
     /// </summary>
     public class SiCButtonDefinition : SiCControlDefinition
     {
+        public bool IsDefault { get; set; }
     }
 }

@@ -3,7 +3,7 @@ namespace FenraNo.CustomControls
     /// <summary>
     /// Describes a check box that a notification bubble shows.
     /// </summary>
-    public class SiCCheckBoxDefinition : SiCControlDefinition
+    public class SiCCheckBoxDefinition : SiCToggleButtonDefinition
     {
     }
 }

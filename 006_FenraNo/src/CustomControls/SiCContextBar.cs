@@ -267,6 +267,55 @@ namespace FenraNo.CustomControls
         /// <summary>
         /// The static constructor for this custom control.
         /// </summary>
+        /// <summary>
+        /// Whether the left, centre, right and other groups of items are locked, and the tool tip
+        /// of the lock screen button.
+        /// </summary>
+        public static readonly DependencyProperty IsLeftItemsLockedProperty =
+            DependencyProperty.Register(nameof(IsLeftItemsLocked), typeof(bool), typeof(SiCContextBar), new FrameworkPropertyMetadata(false));
+
+        public bool IsLeftItemsLocked
+        {
+            get { return (bool)GetValue(IsLeftItemsLockedProperty); }
+            set { SetValue(IsLeftItemsLockedProperty, value); }
+        }
+
+        public static readonly DependencyProperty IsCenterItemsLockedProperty =
+            DependencyProperty.Register(nameof(IsCenterItemsLocked), typeof(bool), typeof(SiCContextBar), new FrameworkPropertyMetadata(false));
+
+        public bool IsCenterItemsLocked
+        {
+            get { return (bool)GetValue(IsCenterItemsLockedProperty); }
+            set { SetValue(IsCenterItemsLockedProperty, value); }
+        }
+
+        public static readonly DependencyProperty IsRightItemsLockedProperty =
+            DependencyProperty.Register(nameof(IsRightItemsLocked), typeof(bool), typeof(SiCContextBar), new FrameworkPropertyMetadata(false));
+
+        public bool IsRightItemsLocked
+        {
+            get { return (bool)GetValue(IsRightItemsLockedProperty); }
+            set { SetValue(IsRightItemsLockedProperty, value); }
+        }
+
+        public static readonly DependencyProperty IsOtherItemsLockedProperty =
+            DependencyProperty.Register(nameof(IsOtherItemsLocked), typeof(bool), typeof(SiCContextBar), new FrameworkPropertyMetadata(false));
+
+        public bool IsOtherItemsLocked
+        {
+            get { return (bool)GetValue(IsOtherItemsLockedProperty); }
+            set { SetValue(IsOtherItemsLockedProperty, value); }
+        }
+
+        public static readonly DependencyProperty LockScreenToolTipProperty =
+            DependencyProperty.Register(nameof(LockScreenToolTip), typeof(string), typeof(SiCContextBar), new FrameworkPropertyMetadata(null));
+
+        public string LockScreenToolTip
+        {
+            get { return (string)GetValue(LockScreenToolTipProperty); }
+            set { SetValue(LockScreenToolTipProperty, value); }
+        }
+
         static SiCContextBar()
         {
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCContextBar),
@@ -607,7 +656,17 @@ namespace FenraNo.CustomControls
             Info,
             NoWarning,
             Warning,
-            Critical
+            Critical,
+            NoBattery,
+            Full,
+            Charging,
+            Discharging,
+            // Names other callers give the levels above.
+            eNone = Ignore,
+            eNormal = NoWarning,
+            eWarning = Warning,
+            eCritical = Critical,
+            eFullyCharged = Full
         }
     }
 }

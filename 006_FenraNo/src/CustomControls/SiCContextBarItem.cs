@@ -78,6 +78,27 @@ namespace FenraNo.CustomControls
             }
         }
 
+        /// <summary>
+        /// Whether the item shows a hint, and its text.
+        /// </summary>
+        public static readonly DependencyProperty HasHintProperty =
+            DependencyProperty.Register(nameof(HasHint), typeof(bool), typeof(SiCContextBarItem), new FrameworkPropertyMetadata(false));
+
+        public bool HasHint
+        {
+            get { return (bool)GetValue(HasHintProperty); }
+            set { SetValue(HasHintProperty, value); }
+        }
+
+        public static readonly DependencyProperty HintTextProperty =
+            DependencyProperty.Register(nameof(HintText), typeof(string), typeof(SiCContextBarItem), new FrameworkPropertyMetadata(null));
+
+        public string HintText
+        {
+            get { return (string)GetValue(HintTextProperty); }
+            set { SetValue(HintTextProperty, value); }
+        }
+
         public SiEContextBarItemType ItemType
         {
             get
@@ -231,7 +252,21 @@ namespace FenraNo.CustomControls
             Next,
             NextWithLabel,
             Copy,
-            Move
+            Move,
+            AreaCopy,
+            AreaMove,
+            SilentRed,
+            eCBI_ResetButton,
+            eCBI_Transparent,
+            // Names other callers give the types above.
+            Ok = Positive,
+            Cancel = Negative,
+            eCBI_ApplyButton = Positive,
+            eCBI_CancelButton = Negative,
+            eCBI_BackButton = Back,
+            eCBI_NextButton = Next,
+            eCBI_CopyButton = Copy,
+            eCBI_MoveButton = Move
         }
         #endregion //NESTED DECLARATIONS
     }

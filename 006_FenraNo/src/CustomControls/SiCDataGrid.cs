@@ -15,6 +15,18 @@ namespace FenraNo.CustomControls
         }
 
         /// <summary>
+        /// Removes the column that has the name (x:Name) in the grid's name scope, if there is one.
+        /// </summary>
+        public void RemoveColumn(string name)
+        {
+            DataGridColumn column = FindName(name) as DataGridColumn;
+            if (column != null)
+            {
+                Columns.Remove(column);
+            }
+        }
+
+        /// <summary>
         /// Returns the nearest visual parent of type T of the element, or null.
         /// </summary>
         public static T FindVisualParent<T>(DependencyObject child) where T : DependencyObject

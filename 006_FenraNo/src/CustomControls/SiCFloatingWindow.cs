@@ -1,4 +1,3 @@
-using System;
 using System.Windows;
 
 namespace FenraNo.CustomControls
@@ -6,7 +5,7 @@ namespace FenraNo.CustomControls
     /// <summary>
     /// A window that floats above its owner and can be docked into the dock areas it names.
     /// </summary>
-    public class SiCFloatingWindow : Window, SiIBasicDockInfo
+    public class SiCFloatingWindow : SiCWindow, SiIBasicDockInfo
     {
         public static readonly DependencyProperty IsDockedProperty =
             DependencyProperty.Register("IsDocked", typeof(bool), typeof(SiCFloatingWindow), new PropertyMetadata(false));
@@ -40,8 +39,6 @@ namespace FenraNo.CustomControls
         /// </summary>
         public double? DockedOffset { get; set; }
 
-        public bool HasBeenClosed { get; private set; }
-
         /// <summary>
         /// Fits the window to the size of its content again.
         /// </summary>
@@ -49,12 +46,6 @@ namespace FenraNo.CustomControls
         {
             SizeToContent = SizeToContent.Manual;
             SizeToContent = SizeToContent.WidthAndHeight;
-        }
-
-        protected override void OnClosed(EventArgs e)
-        {
-            HasBeenClosed = true;
-            base.OnClosed(e);
         }
     }
 }

@@ -3,7 +3,7 @@ namespace FenraNo.CustomControls
     /// <summary>
     /// Describes a radio button that a notification bubble shows.
     /// </summary>
-    public class SiCRadioButtonDefinition : SiCControlDefinition
+    public class SiCRadioButtonDefinition : SiCToggleButtonDefinition
     {
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
@@ -19,6 +20,8 @@ namespace FenraNo.CustomControls
             public int Bottom;
         }
 
+        private static readonly Dictionary<object, List<Window>> s_hiddenWindows = new Dictionary<object, List<Window>>();
+
         [DllImport("user32")]
         private static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
 
@@ -37,6 +40,40 @@ namespace FenraNo.CustomControls
             var bounds = new Rect(rect.Left, rect.Top, rect.Right - rect.Left, rect.Bottom - rect.Top);
             bounds.Transform(source.CompositionTarget.TransformFromDevice);
             return bounds;
+        }
+   
+        /// <summary>
+        /// Hides the visible windows that have an owner, but the requester; UnhideAllChildWindows
+        /// with the same requester shows them again.
+        /// </summary>
+        public static void HideAllChildWindows(object requester)
+        {
+            List<Window> hidden = new List<Window>();
+            foreach (Window window in Application.Current.Windows)
+            {
+                if (window.Owner != null && window.IsVisible && !ReferenceEquals(window, requester))
+                {
+                    window.Hide();
+                    hidden.Add(window);
+                }
+            }
+            s_hiddenWindows[requester] = hidden;
+        }
+
+        /// <summary>
+        /// Shows the windows again that HideAllChildWindows hid for the requester.
+        /// </summary>
+        public static void UnhideAllChildWindows(object requester)
+        {
+            List<Window> hidden;
+            if (s_hiddenWindows.TryGetValue(requester, out hidden))
+            {
+                s_hiddenWindows.Remove(requester);
+                foreach (Window window in hidden)
+                {
+                    window.Show();
+                }
+            }
         }
     }
 }
