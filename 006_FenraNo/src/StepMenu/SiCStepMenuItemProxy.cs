@@ -203,6 +203,17 @@ namespace FenraNo.StepMenu
             set { Set(ref _isControlledFeatureHintEnabled, value, nameof(IsControlledFeatureHintEnabled)); }
         }
 
+        private bool _isNarrow;
+
+        /// <summary>
+        /// Whether the item is shown in its narrow form.
+        /// </summary>
+        public bool IsNarrow
+        {
+            get { return _isNarrow; }
+            set { Set(ref _isNarrow, value, nameof(IsNarrow)); }
+        }
+
         private bool _isHeating;
 
         public bool IsHeating

@@ -1,6 +1,11 @@
+using SiCommonGUI.Controls.SidePanel.Models;
+
 namespace SiCommonGUI.Controls.SidePanel
 {
-    public class SiCSidePanelViewSelectionWrapper
+    /// <summary>
+    /// The side panel manager of this namespace names the view selection wrapper so.
+    /// </summary>
+    public class SiCSidePanelViewSelectionWrapper : SiCSidePanelViewSelectionWrapperModel
     {
     }
 }
