@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using FenraNo.Base;
 using FenraNo.SelectionList;
 using SiCommonGUI.Data;
@@ -7,30 +6,23 @@ using SiCommonGUI.Data;
 namespace SiCommonGUI.Controls.SelectionList
 {
     /// <summary>
-    /// Item model whose values are the fields of the info type it is initialized with, held by a
-    /// dynamic object and read by their property names.
+    /// Item model whose values are the fields of the info type it is initialized with, read by
+    /// their property names.
     /// </summary>
-    public class SiCSelectionListItemAutoModel : SiCSelectionListItemModel
+    public class SiCSelectionListItemAutoModel : SiCSelectionListItemDynamicModel
     {
         /// <summary>
         /// Without a dynamic object the item keeps its values in a SiCDynamicGuiObject.
         /// </summary>
         public SiCSelectionListItemAutoModel(SiCDynamicObject dynamicObject)
+            : base(dynamicObject ?? new SiCDynamicGuiObject())
         {
-            DynamicObject = dynamicObject ?? new SiCDynamicGuiObject();
         }
-
-        public SiCDynamicObject DynamicObject { get; private set; }
 
         /// <summary>
         /// The info type the item was initialized with.
         /// </summary>
         public Type InitType { get; private set; }
-
-        public IDictionary<string, object> Data
-        {
-            get { return DynamicObject.Values; }
-        }
 
         public void Initialize(Type type)
         {
@@ -46,15 +38,6 @@ namespace SiCommonGUI.Controls.SelectionList
             object value;
             DynamicObject.TryGetValue(name, out value);
             return value;
-        }
-
-        protected override void Update(object info)
-        {
-            base.Update(info);
-            foreach (string name in DynamicObject.Update(info))
-            {
-                OnPropertyChanged(name);
-            }
         }
     }
 }
