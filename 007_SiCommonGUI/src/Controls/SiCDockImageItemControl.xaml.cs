@@ -72,6 +72,19 @@ namespace SiCommonGUI.Controls
             return false;
         }
 
+        // A drag over the tile shows the same highlight as the mouse over it.
+        public void OnDragEnter()
+        {
+            _mouseOver = true;
+            UpdateVisualStates(true);
+        }
+
+        public void OnDragLeave()
+        {
+            _mouseOver = false;
+            UpdateVisualStates(true);
+        }
+
         #region Dependency Properties
         
         public VelleVan.Consts.SiSAcqAreaInfo AcqAreaInfo

@@ -51,7 +51,7 @@ namespace SiCommonGUI.Controls
                     _messageData.sText = string.Format(SiCLanguageManager.TranslateString("IDS_ContralateralCopy_BioReference_Question") ?? "Is tooth {0} a source for contralateral copy <Yes> or a biogeneric reference <No> ?", SiCOdontogramManager.Instance.GetToothNoForActualOdontogram((uint) button.ToothNumber));
                     _messageData.eType = EMessageBoxType.QuestionContralateralCopyBiogenRef;
                     _messageData.eFlags = EMessageBoxFlags.MesageBoxFlagUseActiveWorkflow | EMessageBoxFlags.MesageBoxFlagSendResult;
-                    SiCMessageBoxWindow.Show(Application.Current.MainWindow, _messageData);
+                    SiCMessageBoxWindow.Show(Application.Current.MainWindow, _messageData, IntPtr.Zero);
                     switch (_messageData.eResult)
                     {
                         case EMessageBoxResult.Yes:

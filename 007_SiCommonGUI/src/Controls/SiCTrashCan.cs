@@ -125,6 +125,19 @@ namespace SiCommonGUI.Controls
             // SiCIconPresenterButtonThumbnail are not accepted.
             return dragData.GetType() == typeof(SiCIconPresenterButtonThumbnail);
         }
+
+        // A drag over the can shows the same highlight as the mouse over it.
+        public void OnDragEnter()
+        {
+            _mouseOver = true;
+            UpdateVisualStates(true);
+        }
+
+        public void OnDragLeave()
+        {
+            _mouseOver = false;
+            UpdateVisualStates(true);
+        }
         #endregion /Drag and drop
 
         #region Method overrides

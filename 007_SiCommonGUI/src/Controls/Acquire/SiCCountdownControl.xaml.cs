@@ -181,10 +181,11 @@ namespace SiCommonGUI.Controls.Acquire
         }
 
         /// <summary>
-        /// The interface setter forwards to UIElement.IsEnabled.
+        /// The interface property forwards to UIElement.IsEnabled.
         /// </summary>
         bool SiICountdownControl.IsEnabled
         {
+            get { return IsEnabled; }
             set
             {
                 IsEnabled = value;

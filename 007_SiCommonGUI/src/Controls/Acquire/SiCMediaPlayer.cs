@@ -1641,6 +1641,7 @@ namespace SiCommonGUI.Controls.Acquire
         /// </summary>
         bool SiIMediaPlayer.IsEnabled
         {
+            get { return this.IsEnabled; }
             set
             {
                 // This sets the WPF IsEnabled property.

@@ -31,7 +31,7 @@ namespace SiCommonGUI.Controls.SelectionList
 		private static SiISelectionListItemViewModelComparer CreateComparer(Type type)
 		{
 			SiISelectionListItemViewModelComparer result = null;
-			if (type == typeof(SiSPatient) || type == typeof(SiCPatientViewModel))
+			if (type == typeof(SiSPatient) || type == typeof(SiCommonGUI.ViewModel.Data.SiCPatientViewModel))
 			{
 				result = new SiCItemViewModelComparerPatient();
 			}

@@ -22,7 +22,7 @@ namespace SiCommonGUI.Controls.SelectionList
             // passes for subclasses, so when one listed type derives from another, the derived
             // type must be tested first or it gets the base type's builder. A new kind of entry
             // needs a branch here as well as its own builder class.
-            if (item is SiCPatientViewModel)
+            if (item is SiCommonGUI.ViewModel.Data.SiCPatientViewModel)
             {
                 responseBuilder = new SiCPatientViewModelResponseBuilder();
             }

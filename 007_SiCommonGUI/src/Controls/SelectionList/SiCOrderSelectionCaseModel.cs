@@ -705,7 +705,7 @@ namespace SiCommonGUI.Controls.SelectionList
             msgBoxData.sText = SiCLanguageManager.TranslateString("IDS_DeleteCaseMsg", "") ?? string.Empty;
             // Show is used as a blocking call, and its result is read back from
             // msgBoxData.eResult. Any answer other than Yes leaves the case in place.
-            SiCMessageBoxWindow.Show(Application.Current.MainWindow, msgBoxData);
+            SiCMessageBoxWindow.Show(Application.Current.MainWindow, msgBoxData, IntPtr.Zero);
 
             if (msgBoxData.eResult == EMessageBoxResult.Yes)
             {

@@ -562,7 +562,7 @@ namespace SiCommonGUI.Controls.SelectionList
       bool stepByStepActivated = SiCThemeSettings.CurrentColorScheme == EColorSchemes.SixtyFifty && SiCThemeSettings.CurrentControlStyle == EControlStyle.Wizard;
       messageBoxData.eType = stepByStepActivated ? EMessageBoxType.YESNOGUIDED : EMessageBoxType.YESNO;
       messageBoxData.sText = SiCLanguageManager.TranslateString("IDS_DeleteCustomerMsg") ?? string.Empty;
-      SiCMessageBoxWindow.Show(Application.Current.MainWindow, messageBoxData);
+      SiCMessageBoxWindow.Show(Application.Current.MainWindow, messageBoxData, IntPtr.Zero);
       if (messageBoxData.eResult == EMessageBoxResult.Yes)
       {
         SiSMessageWFASelectionListData selectionListData = new SiSMessageWFASelectionListData();

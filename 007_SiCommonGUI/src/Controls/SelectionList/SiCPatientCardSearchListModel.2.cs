@@ -20,14 +20,14 @@ namespace SiCommonGUI.Controls.SelectionList
     public class SiCPatientCardSearchListModel : SiCSelectionListModel<SiSPatient>, SiIMonolithicList
     {
         /// <summary>
-        /// The selected <see cref="SiCPatientViewModel"/>
+        /// The selected <see cref="SiCommonGUI.ViewModel.Data.SiCPatientViewModel"/>
         /// </summary>
         [Browsable(true)]
         [Category("Evvovik")]
         [Description("SelectedItem")]
-        public new SiCPatientViewModel SelectedItem
+        public new SiCommonGUI.ViewModel.Data.SiCPatientViewModel SelectedItem
         {
-            get { return (SiCPatientViewModel)GetValue(SelectedItemProperty); }
+            get { return (SiCommonGUI.ViewModel.Data.SiCPatientViewModel)GetValue(SelectedItemProperty); }
             set { SetValue(SelectedItemProperty, value); }
         }
 
@@ -37,7 +37,7 @@ namespace SiCommonGUI.Controls.SelectionList
         public static readonly DependencyProperty SelectedItemProperty =
             DependencyProperty.Register(
                             "SelectedItem",
-                            typeof(SiCPatientViewModel),
+                            typeof(SiCommonGUI.ViewModel.Data.SiCPatientViewModel),
                             typeof(SiCPatientCardSearchListModel));
 
         #region member
@@ -176,7 +176,7 @@ namespace SiCommonGUI.Controls.SelectionList
 
             if (!String.IsNullOrEmpty(id))
             {
-                isContaining = this.ViewCollection.OfType<SiCPatientViewModel>().Any(patientVM => patientVM.ExtId == id);
+                isContaining = this.ViewCollection.OfType<SiCommonGUI.ViewModel.Data.SiCPatientViewModel>().Any(patientVM => patientVM.ExtId == id);
             }
 
             return isContaining;
@@ -204,7 +204,7 @@ namespace SiCommonGUI.Controls.SelectionList
 
             if (selection != null)
             {
-                var item = selection.CurrentItem as SiCPatientViewModel;
+                var item = selection.CurrentItem as SiCommonGUI.ViewModel.Data.SiCPatientViewModel;
                 if (item == null)
                 {
                     return;
@@ -222,7 +222,7 @@ namespace SiCommonGUI.Controls.SelectionList
             }
         }
 
-        private SiSMessageWFASelectionListData PrepareMessage(SiCPatientViewModel item)
+        private SiSMessageWFASelectionListData PrepareMessage(SiCommonGUI.ViewModel.Data.SiCPatientViewModel item)
         {
             var result = new SiSMessageWFASelectionListData();
             result.m_sUUID = item.UUID;
@@ -258,7 +258,7 @@ namespace SiCommonGUI.Controls.SelectionList
 
         protected override SiISelectionListItem CreateItemModel(SiSPatient info)
         {
-            var result = new SiCPatientViewModel();
+            var result = new SiCommonGUI.ViewModel.Data.SiCPatientViewModel();
             return result;
         }
 
@@ -274,7 +274,7 @@ namespace SiCommonGUI.Controls.SelectionList
                 return null;
             }
 
-            foreach (SiCPatientViewModel item in Items)
+            foreach (SiCommonGUI.ViewModel.Data.SiCPatientViewModel item in Items)
             {
                 if (comparer.Compare(item, info))
                 {

@@ -24,7 +24,7 @@ namespace SiCommonGUI.Controls.SelectionList
                 return false;
             }
 
-            if (item is SiCPatientViewModel patientInfo)
+            if (item is SiCommonGUI.ViewModel.Data.SiCPatientViewModel patientInfo)
             {
                 // Only the UUID is sent; the receiver has to find the patient from this value
                 // alone.

@@ -366,7 +366,7 @@ namespace SiCommonGUI.Controls.SelectionList
             if (vm != null)
             {
                 bool isSelected = vm.IsSelected;
-                ECAIAreaType area = vm.ThumbnailArea;
+                ECAIAreaType area = vm.AcqArea;
 
                 // anpassung der selectionList
                 if (isSelected)

@@ -149,9 +149,9 @@ namespace SiCommonGUI.Controls.StepMenu {
             // Enabled state changes only the existing items, so an UPDATE_ITEM message is enough;
             // nothing is sent while the adapter is hidden.
             if (IsVisible) {
-                SiSMessageGUIMenuData menu = CreateMenuData();
+                SiSMessageGUIMenuData menu = CreateMenuData(SiEMessageAction.Config);
                 CreateConfirmItems(menu, SiEMessageAction.UPDATE_ITEM);
-                SendToMenuManager(menu);
+                SendToMenuManager(menu, null);
             }
         }
 

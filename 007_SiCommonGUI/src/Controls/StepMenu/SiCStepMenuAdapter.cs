@@ -564,7 +564,7 @@ namespace SiCommonGUI.Controls.StepMenu
             {
                 SiSMessageGUIMenuData menu = CreateMenuData(SiEMessageAction.Config);
                 CreateConfirmItems(menu, SiEMessageAction.Update);
-                SendToMenuManager(menu);
+                SendToMenuManager(menu, null);
             }
         }
 

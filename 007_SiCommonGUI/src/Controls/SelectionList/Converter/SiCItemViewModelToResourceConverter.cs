@@ -70,7 +70,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
             else if (item is SiCMultiUnitAbutmentInfoViewModel) converter = new SiCMultiUnitAbutmentInfoViewModelToResourceConverter();
             else if (item is SiCOrthoExportInfoViewModel) converter = new SiCOrthoExportInfoViewModelToResourceConverter();
             else if (item is SiCParameterGroupItemInfoViewModel) converter = new SiCParameterGroupItemInfoViewModelToResourceConverter();
-            else if (item is SiCPatientViewModel) converter = new SiCPatientViewModelToResourceConverter();
+            else if (item is SiCommonGUI.ViewModel.Data.SiCPatientViewModel) converter = new SiCPatientViewModelToResourceConverter();
             else if (item is SiCPickPointInfoViewModel) converter = new SiCPickPointInfoViewModelToResourceConverter();
             else if (item is SiCScanBodyOnePieceInfoViewModel) converter = new SiCScanBodyOnePieceInfoViewModelToResourceConverter();
             else if (item is SiCScanbodyTypeInfoViewModel) converter = new SiCScanbodyTypeInfoViewModelToResourceConverter();

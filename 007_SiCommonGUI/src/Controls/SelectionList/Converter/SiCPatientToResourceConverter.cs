@@ -61,9 +61,9 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                     String firstName = Item.GetProperty("FirstName") as String;
                     String dateOfBirth = Item.GetProperty("DateOfBirth") as String;
                     String patientID = Item.GetProperty("ExtId") as String;
-                    // Default display type and product are passed, so every patient tile uses the
-                    // helper's formatting for those default values.
-                    return SiCPatientHelper.GetPatientInfoToDisplay(lastName, firstName, dateOfBirth, patientID, default(SiEDisplayType), default(EProduct));
+                    // The default display type is passed, so every patient tile uses the helper's
+                    // formatting for that default value.
+                    return SiCPatientHelper.GetPatientInfoToDisplay(lastName, firstName, dateOfBirth, patientID, default(SiEDisplayType));
                 }
 
             }

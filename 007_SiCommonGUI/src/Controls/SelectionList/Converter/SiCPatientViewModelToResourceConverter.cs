@@ -22,12 +22,12 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
         return DependencyProperty.UnsetValue;
       }
 
-      if (value is SiCPatientViewModel == false)
+      if (value is SiCommonGUI.ViewModel.Data.SiCPatientViewModel == false)
       {
         return DependencyProperty.UnsetValue;
       }
 
-      var aIViewModel = value as SiCPatientViewModel;
+      var aIViewModel = value as SiCommonGUI.ViewModel.Data.SiCPatientViewModel;
 
       if (targetType == typeof(Brush))
       {

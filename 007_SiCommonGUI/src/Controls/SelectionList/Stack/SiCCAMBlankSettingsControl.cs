@@ -793,7 +793,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                     eType = VelleVan.Consts.EMessageBoxType.eCATYSTOK,
                     sCaption = SiCommonGUI.ViewModel.SidePanel.SiCSidePanelHelper.GetApplicationStringResource("IDS_ERROR", null, "Error", false),
                     sText = SiCommonGUI.ViewModel.SidePanel.SiCSidePanelHelper.GetApplicationStringResource("IDS_Forbidden_Characters", null, null, false)
-                });
+                }, IntPtr.Zero);
             }
         }
         #endregion private functions

@@ -856,7 +856,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             messageBoxData.sText = (itemsToNotDeselect.Count == 1
                                      ? SiCLanguageManager.TranslateString("IDS_ConfirmDeselectItemMsg")
                                      : SiCLanguageManager.TranslateString("IDS_ConfirmDeselectItemsMsg")) ?? string.Empty;
-            SiCMessageBoxWindow.Show(System.Windows.Application.Current.MainWindow, messageBoxData);
+            SiCMessageBoxWindow.Show(System.Windows.Application.Current.MainWindow, messageBoxData, IntPtr.Zero);
 
             // On Yes the items are deselected for good and lose the flag, so a later deselection
             // is not asked about again. On No they go back into the selection and are left out of
@@ -1058,7 +1058,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         messageBoxData.sText = (items.Count() == 1
                                  ? SiCLanguageManager.TranslateString("IDS_ArchiveItemMsg")
                                  : SiCLanguageManager.TranslateString("IDS_ArchiveItemsMsg")) ?? string.Empty;
-        SiCMessageBoxWindow.Show(System.Windows.Application.Current.MainWindow, messageBoxData);
+        SiCMessageBoxWindow.Show(System.Windows.Application.Current.MainWindow, messageBoxData, IntPtr.Zero);
 
         if (messageBoxData.eResult == EMessageBoxResult.eMBRYes)
         {
@@ -1170,7 +1170,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         messageBoxData.sText = (itemsToDelete.Count() == 1
                                  ? SiCLanguageManager.TranslateString("IDS_DeleteItemMsg")
                                  : SiCLanguageManager.TranslateString("IDS_DeleteItemsMsg")) ?? string.Empty;
-        SiCMessageBoxWindow.Show(System.Windows.Application.Current.MainWindow, messageBoxData);
+        SiCMessageBoxWindow.Show(System.Windows.Application.Current.MainWindow, messageBoxData, IntPtr.Zero);
         isDeletionConfirmed = messageBoxData.eResult == EMessageBoxResult.eMBRYes;
       }
 
@@ -1185,7 +1185,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
           messageBoxData.sText = (countItemsUsedInActiveJob == 1 && serverItemsToDelete.Count == 0
                                    ? SiCLanguageManager.TranslateString("IDS_NoDeleteItemUsedInActiveJob")
                                    : SiCLanguageManager.TranslateString("IDS_NoDeleteItemsUsedInActiveJob")) ?? string.Empty;
-          SiCMessageBoxWindow.Show(System.Windows.Application.Current.MainWindow, messageBoxData);
+          SiCMessageBoxWindow.Show(System.Windows.Application.Current.MainWindow, messageBoxData, IntPtr.Zero);
         }
 
         if (serverItemsToDelete.Count > 0)

@@ -44,8 +44,8 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         /// comparer's key order, so that order decides which teeth count as lying between two
         /// others.
         /// </summary>
-        private SortedList<int, SiCSmartyRespresentation> _smarties = new SortedList<int, SiCSmartyRespresentation>(SiCToothSelectorInitializer.Smarties.Clone(), new SiCSmartiesComparer());
-        private SortedList<int, SiCToothRespresentation> _tooths = new SortedList<int, SiCToothRespresentation>(SiCToothSelectorInitializer.Tooths.Clone(), new SiCToothComparer());
+        private SortedList<int, SiCSmartyRespresentation> _smarties = new SortedList<int, SiCSmartyRespresentation>((IDictionary<int, SiCSmartyRespresentation>)SiCToothSelectorInitializer.Smarties.Clone(), new SiCSmartiesComparer());
+        private SortedList<int, SiCToothRespresentation> _tooths = new SortedList<int, SiCToothRespresentation>((IDictionary<int, SiCToothRespresentation>)SiCToothSelectorInitializer.Tooths.Clone(), new SiCToothComparer());
         private SiEToothRestorationType _activeRestorationType;
         private SiEToothOverlaySmartyType _activeSmartyType;
         #endregion
@@ -171,7 +171,33 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
                 return _instance;
             }
         }
+
+        /// <summary>
+        /// The display mode that the product chose when the controller was built.
+        /// </summary>
+        public static SiEToothSelectorDisplayMode ToothSelectorDisplayMode
+        {
+            get
+            {
+                return _instance._currentDisplayMode == EDisplayMode.inLabMode ? SiEToothSelectorDisplayMode.LabModeSinglePage : SiEToothSelectorDisplayMode.Cerec;
+            }
+        }
+
+        /// <summary>
+        /// The odontogram the tooth numbers are shown in; the odontogram manager sets it.
+        /// </summary>
+        public static SiEOdontogramType ToothFormType { get; set; }
         #endregion
+
+        /// <summary>
+        /// A restoration element as the bridge sorter orders it.
+        /// </summary>
+        public class SiCRestorationElementInfo
+        {
+            public int ToothNumber { get; set; }
+            public bool IsConnector { get; set; }
+            public string RestorationElementID { get; set; }
+        }
 
         #region Descriptions
         /// <summary>

@@ -4,6 +4,7 @@ using VelleVan.Consts;
 
 using SiCommonGUI.Controls.SelectionList;
 using SiCommonGUI.Controls.SidePanel.Controls;
+using SiCIconPresenterButtonSidePanel = SiCommonGUI.Controls.SidePanel.Controls.SiCIconPresenterButtonSidePanel;
 
 namespace SiCommonGUI.Controls.SidePanel.Models
 {

@@ -23,6 +23,7 @@ using SiCommonGUI.ViewModel.Data;
 using FenraNo;
 using FenraNo.Commands;
 using FenraNo.CustomControls.ToothSelector;
+using SiCommonGUI.Controls.SelectionList.ToothSelector;
 using FenraNo.CustomControls.ToothSelector.Comparer;
 using FenraNo.CustomControls.ToothSelector.Model;
 

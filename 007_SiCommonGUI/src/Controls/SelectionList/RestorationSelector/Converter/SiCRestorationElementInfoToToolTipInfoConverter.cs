@@ -3,6 +3,7 @@ using SiCommonGUI.Controls.SelectionList.RestorationSelector.Model;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations;
 using SiCommonGUI.Helpers;
 using SiCommonGUI.Managers;
+using SiCommonGUI.Controls.SelectionList.ToothSelector;
 using FenraNo.CustomControls.ToothSelector;
 using FenraNo.CustomControls.ToothSelector.Comparer;
 using FenraNo.CustomControls.ToothSelector.Model;
@@ -31,7 +32,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
         /// This is a static initializer, so the display mode is read once when the type is first
         /// used. A later change of the tooth selector mode is not seen by this converter.
         /// </summary>
-        private static bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.eTSDM_Cerec;
+        private static bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.Cerec;
 
         /// <summary>
         /// Returns a header row followed by one row per layer, in the order the sequence yields

@@ -86,7 +86,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter {
                                       && elem.Type != EInterfaceRestorationType.UnknownTypeCAD
                                       && elem.Type != EInterfaceRestorationType.HybridDirect);
             if (hasUnknownType) {
-                return SiCSidePanelHelper.GetApplicationStringResource("IDS_CERECGuide");
+                return SiCSidePanelHelper.GetApplicationStringResource("IDS_CERECGuide", null);
             }
 
             EInterfaceRestorationType type = (EInterfaceRestorationType)(-1);

@@ -28,6 +28,7 @@ using FenraNo.CustomControls.ToothSelector.Comparer;
 using FenraNo.CustomControls.ToothSelector.Model;
 using FenraNo.SelectionList;
 using SiCommonGUI.Managers;
+using SiCommonGUI.Controls.SelectionList.ToothSelector;
 
 namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
 {
@@ -40,7 +41,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
         /// Evaluated once, on first use of the type; a later change of the tooth selector display
         /// mode does not change how new instances sort.
         /// </summary>
-        private static bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.TS_STANDARD;
+        private static bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.Cerec;
 
         public ListCollectionView FluentVisibleItems;
         public ListCollectionView HiddenItems;
