@@ -181,11 +181,11 @@ namespace SiCommonGUI.Controls.Acquire
         }
 
         /// <summary>
-        /// The interface property forwards to UIElement.IsEnabled.
+        /// The interface setter forwards to UIElement.IsEnabled.
         /// </summary>
         bool SiICountdownControl.IsEnabled
         {
-            get { return IsEnabled; }
+            get { return this.IsEnabled; }
             set
             {
                 IsEnabled = value;
