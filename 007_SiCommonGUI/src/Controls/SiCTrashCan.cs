@@ -5,6 +5,7 @@ using VelleVan;
 using VelleVan.Consts;
 using FenraNo;
 using FenraNo.Collections;
+using FenraNo.Base;
 using FenraNo.DragDrop;
 using SiCommonGUI.Managers;
 using SiCommonGUI.Controls.BackgroundExtensions;

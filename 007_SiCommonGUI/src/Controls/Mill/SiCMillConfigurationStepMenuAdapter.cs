@@ -14,7 +14,7 @@ namespace SiCommonGUI.Controls.Mill
         /// visible.
         /// </summary>
         public SiCMillConfigurationStepMenuAdapter()
-            : base(isContainer: null, isVisible: false)
+            : base()
         {
         }
               

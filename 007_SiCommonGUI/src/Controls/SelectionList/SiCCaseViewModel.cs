@@ -156,7 +156,7 @@ namespace SiCommonGUI.Controls.SelectionList
             _restorationDet.IsLiveGrouping = true;
 
             // CompareTo sorts cases by Casename with the alphanumeric comparer.
-            _defaultComparer = new SiCAlphanumComparatorFast() { PropertyName = nameof(Casename) };
+            _defaultComparer = new SiCommonGUI.Helpers.SiCAlphanumComparatorFast() { PropertyName = nameof(Casename) };
         }
 
         /// <summary>

@@ -20,7 +20,6 @@ using SiCommonGUI.Commands.WorkflowMessage.Level1;
 
 namespace SiCommonGUI.Controls.StepMenu
 {
-  [SiCLuaAutoRegister("cadcam.gui.stepmenu")]
   public partial class SiCStepMenuManager :
       SiCControlManagerBase<SiCMenuKey, SiSMessageGUIMenuData, SiSMessageWFAMenuSelectedData>
   {

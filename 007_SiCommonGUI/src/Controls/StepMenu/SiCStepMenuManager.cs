@@ -326,7 +326,7 @@ namespace SiCommonGUI.Controls.StepMenu
             {
                 if (SiCLogger.IsDevelopmentLoggingEnabled)
                 {
-                    SiCDebugHelper.ErrorWithSource("UpdateExdata", this, "UpdateExdata(), StepMenu ({0}) is not existing: itemFunction = {1}, exMember = {2}, value = '{3}'.", menuKey, itemFunction, exMember, value);
+                    SiCDebugHelper.ErrorWithSource(SiCCallSiteInfo.Create(), this, "UpdateExdata(), StepMenu ({0}) is not existing: itemFunction = {1}, exMember = {2}, value = '{3}'.", menuKey, itemFunction, exMember, value);
                 }
                 return false;
             }
@@ -336,7 +336,7 @@ namespace SiCommonGUI.Controls.StepMenu
             {
                 if (SiCLogger.IsDevelopmentLoggingEnabled)
                 {
-                    SiCDebugHelper.ErrorWithSource("UpdateExdata", this, "UpdateExdata(), StepMenu ({0}): Item {1} not existing: exMember = {2}, value = '{3}'.", menuKey, itemFunction, exMember, value);
+                    SiCDebugHelper.ErrorWithSource(SiCCallSiteInfo.Create(), this, "UpdateExdata(), StepMenu ({0}): Item {1} not existing: exMember = {2}, value = '{3}'.", menuKey, itemFunction, exMember, value);
                 }
                 return false;
             }
@@ -800,11 +800,11 @@ namespace SiCommonGUI.Controls.StepMenu
                      item.eMenuItemFunction == SiEMenuItemFunction.eMIF_ConfigDeviceSetupNavigationAlignmentApply ||
                      item.eMenuItemFunction == SiEMenuItemFunction.eMIF_ConfigDeviceSetupNavigationAlignmentSkip)
                 {
-                    proxy.ConfirmType = SiEConfirmType.Confirmation;
+                    proxy.ConfirmType = FenraNo.StepMenu.SiEConfirmType.Confirmation;
                 }
                 else
                 {
-                    proxy.ConfirmType = SiEConfirmType.Default;
+                    proxy.ConfirmType = FenraNo.StepMenu.SiEConfirmType.Default;
                 }
             }
 

@@ -40,7 +40,7 @@ namespace SiCommonGUI.Controls.StepMenu
             {
                 if (SiCLogger.IsDevelopmentLoggingEnabled)
                 {
-                    SiCDebugHelper.Error(new SiCCallSiteInfo(), "SiCStepMenuCommandBase: parameter is not a SiCStepMenuItemProxy<SiEMenuItemFunction>");
+                    SiCDebugHelper.Error("SiCStepMenuCommandBase: parameter is not a SiCStepMenuItemProxy<SiEMenuItemFunction>");
                 }
                 return null;
             }
@@ -88,7 +88,7 @@ namespace SiCommonGUI.Controls.StepMenu
             {
                 if (SiCLogger.IsDevelopmentLoggingEnabled)
                 {
-                    SiCDebugHelper.Error(new SiCCallSiteInfo(), "SiCStepMenuCommandBase: parameter is or has not a SiCStepMenuProxy<SiEMenuItemFunction>");
+                    SiCDebugHelper.Error("SiCStepMenuCommandBase: parameter is or has not a SiCStepMenuProxy<SiEMenuItemFunction>");
                 }
                 return null;
             }

@@ -40,6 +40,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         {
             public int ToothNumber { get; set; }
             public bool IsConnector { get; set; }
+            public string RestorationElementID { get; set; }
         }
 
         /// <summary>
@@ -198,16 +199,6 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         /// </summary>
         public static SiEOdontogramType ToothFormType { get; set; }
         #endregion
-
-        /// <summary>
-        /// A restoration element as the bridge sorter orders it.
-        /// </summary>
-        public class SiCRestorationElementInfo
-        {
-            public int ToothNumber { get; set; }
-            public bool IsConnector { get; set; }
-            public string RestorationElementID { get; set; }
-        }
 
         #region Descriptions
         /// <summary>

@@ -44,12 +44,8 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
                     {
                         // True only for container elements. The casts require each item to hold
                         // these properties with these types.
-                        var index = SiCRestorationElementHelper.IsContainerElement((string)selectionListItemModel.GetProperty("RestorationElementID"),
-                            (string)selectionListItemModel.GetProperty("BridgeID"),
-                            (int)selectionListItemModel.GetProperty("ToothNumber"),
-                            (EInterfaceRestorationType)selectionListItemModel.GetProperty("Type"),
-                            (EInterfaceRestorationDesignMode)selectionListItemModel.GetProperty("DesignMode"),
-                            (SiERestorationMode)selectionListItemModel.GetProperty("RestorationMode"));
+                        var index = SiCRestorationElementHelper.IsContainerElement((int)selectionListItemModel.GetProperty("ToothNumber"),
+                            (EInterfaceRestorationType)selectionListItemModel.GetProperty("Type"));
                         // Bridge ids match case-insensitively, so "B1" and "b1" are the same
                         // bridge. An unlocked match does not end the search; the first locked one
                         // does.
