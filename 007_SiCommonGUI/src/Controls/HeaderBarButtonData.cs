@@ -67,5 +67,6 @@ namespace SiCommonGUI.Controls
         public static System.Windows.ComponentResourceKey CerecOrthoHeaderBarStyle = new ComponentResourceKey(typeof(Control), "SiRCerecOrthoHeaderBarStyle");
         public static System.Windows.ComponentResourceKey CerecHeaderBarStyle = new ComponentResourceKey(typeof(Control), "SiRCerecHeaderBarStyle");
         public static System.Windows.ComponentResourceKey CommonHeaderBarStyle = new ComponentResourceKey(typeof(Control), "SiRCommonHeaderBarStyle");
+        public static System.Windows.ComponentResourceKey PrepCheckHeaderBarStyle = new ComponentResourceKey(typeof(Control), "SiRPrepCheckHeaderBarStyle");
     }
 }

@@ -101,7 +101,7 @@ namespace SiCommonGUI.Controls
         /// <summary>
         /// Constructor. Setup member variables.
         /// </summary>
-        public SiCPopupWindow(string ID)
+        public SiCPopupWindow(string ID, bool isSidePanelsHidden) : base(isSidePanelsHidden)
         {
             InitializeComponent();
             // The constructor argument goes to the dialog content. The ID dependency property
