@@ -34,7 +34,7 @@ namespace SiCommonGUI.Controls.StepMenu
             {
                 // The start value comes from the current user's stored setting, with false when
                 // nothing is stored. Without the configuration flag, the base default applies.
-                this.AreOptionalsExpanded = SiCConfigurationManager.Instance.GetConfigBool(SiEConfigScope.CurrentUser, SiEConfigSection.UserSettings, "AreOptionalsExpanded", false, true);
+                this.AreOptionalsExpanded = SiCConfigurationManager.Instance.GetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.StepMenu, "AreOptionalsExpanded", false, true);
             }
         }
         #endregion
@@ -139,7 +139,7 @@ namespace SiCommonGUI.Controls.StepMenu
             {
                 // Every change is written while the flag is on, so the next model built reads the
                 // last state the user chose.
-                SiCConfigurationManager.Instance.SetConfigBool(SiEConfigScope.CurrentUser, SiEConfigSection.UserSettings, "AreOptionalsExpanded", newValue);
+                SiCConfigurationManager.Instance.SetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.StepMenu, "AreOptionalsExpanded", newValue);
             }
             base.OnAreOptionalsExpandedPropertyChanged(oldValue, newValue);
         }
