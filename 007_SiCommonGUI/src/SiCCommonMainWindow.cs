@@ -68,7 +68,7 @@ namespace SiCommonGUI
     ///    main-window of all application
     /// </summary>
     [SiCLuaAutoRegister("cadcam")]
-    public partial class SiCCommonMainWindow : Window, SiICommonMainWindowApi, SiIDragDropWindow
+    public abstract partial class SiCCommonMainWindow : Window, SiICommonMainWindowApi, SiIDragDropWindow
     {
         #region Lua Interface Definition
         //static Property for external usage in LUA
@@ -1896,6 +1896,16 @@ namespace SiCommonGUI
         private bool _isMainSceneNull = true;
 
         #region interface functions to/from SiCCommonApp
+
+        // Each product GUI derives its main window from this class and implements its API.
+        public abstract SiICommonAPIHandler ApiHandler { get; }
+        public abstract bool IsAppRequirements();
+        public abstract int GetAppRequirementsDetailCode();
+        public abstract bool IsGuiStarted();
+        public abstract bool StartGui();
+        public abstract bool StopGui();
+        protected abstract bool CheckStartupConditions();
+        protected abstract void LoadLanguageResources();
 
         /// <summary>
         /// Basis Konstruktor für die SiCCommonMainWindow

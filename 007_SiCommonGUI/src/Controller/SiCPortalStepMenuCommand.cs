@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Input;
 
 using SiCommonPortalInterface;
@@ -37,6 +38,11 @@ namespace SiCommonGUI.Controller
 
         public event Action<SiCommonPortalInterface.SiEPortalStepMenuItemFunction> ExecuteCommand;
 
+        /// <summary>
+        /// Raised on Execute with Type and IsSelectable; the returned task is not awaited.
+        /// </summary>
+        public event Func<SiCommonPortalInterface.SiEPortalStepMenuItemFunction, bool?, Task> ExecuteAsyncCommand;
+
         public void Execute(Object parameter)
         {
             if (this.ExecuteCommand != null)
@@ -45,6 +51,7 @@ namespace SiCommonGUI.Controller
                 // receive Type.
                 this.ExecuteCommand(this.Type);
             }
+            this.ExecuteAsyncCommand?.Invoke(this.Type, this.IsSelectable);
         }
 
         #endregion
@@ -53,6 +60,16 @@ namespace SiCommonGUI.Controller
         #region Public members for Binding
 
         public SiCommonPortalInterface.SiEPortalStepMenuItemFunction Type
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Whether executing the command selects its step menu item; null selects it without
+        /// clearing the others.
+        /// </summary>
+        public bool? IsSelectable
         {
             get;
             set;

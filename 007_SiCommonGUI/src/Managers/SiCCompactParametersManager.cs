@@ -333,6 +333,22 @@ namespace SiCommonGUI.Managers
             }
         }
 
+        public bool IsOnUpperJaw { get; set; }
+
+        public bool HasDentureBiogenericParameters { get; set; }
+
+        public bool HasDentureDatabaseParameters { get; set; }
+
+        /// <summary>
+        /// True while ResetChanges restores the values, so the editors send no dependency check.
+        /// </summary>
+        public bool IsResetting { get; private set; }
+
+        /// <summary>
+        /// Raised when a ShowParameters payload selects a parameter group, after Title is set.
+        /// </summary>
+        public event EventHandler ParameterGroupSelected;
+
         /// <summary>
         /// Repeated calls do nothing: Register runs only with the first instance, so the handler is
         /// not added twice.
@@ -522,13 +538,13 @@ namespace SiCommonGUI.Managers
         }
 
         /// <summary>
-        /// Asks for a dependency check after a dependant slider changed; any other parameter sends
-        /// nothing. The request is a copy of the selected preset's stored data, with the parameter
+        /// Asks for a dependency check after a dependant slider or check box changed; any other
+        /// parameter sends nothing. The request is a copy of the selected preset's stored data, with the parameter
         /// list rebuilt from the current editor values and the changed parameter flagged with
         /// m_tsIsCurrent. The answer comes back as DependencyCheckResult and is applied to whatever
         /// preset is selected at that time.
         /// </summary>
-        public void SendDependencyCheckMessage(SiCParameterEditorCompactItemSliderViewModel changedParameter)
+        public void SendDependencyCheckMessage(SiCParameterEditorCompactItemViewModel changedParameter)
         {
             if ((changedParameter != null) && changedParameter.IsDependant)
             {
@@ -708,6 +724,7 @@ namespace SiCommonGUI.Managers
         public void ResetChanges(object obj)
         {
             _isUpdating = true;
+            IsResetting = true;
             // Runs first, while the edited preset is still the selection. After the selection
             // moves back to the original, this call would reach the original instead.
             SelectedPreset.ResetChangedParameters();
@@ -745,6 +762,7 @@ namespace SiCommonGUI.Managers
                 }
             }
 
+            IsResetting = false;
             _isUpdating = false;
         }
 
@@ -988,6 +1006,21 @@ namespace SiCommonGUI.Managers
                 HasExtendedLicense = data.m_tsHasExtendedLicense.Value;
             }
 
+            if (data.m_tsIsOnUpperJaw.HasValue)
+            {
+                IsOnUpperJaw = data.m_tsIsOnUpperJaw.Value;
+            }
+
+            if (data.m_tsHasDentureBiogenericParameters.HasValue)
+            {
+                HasDentureBiogenericParameters = data.m_tsHasDentureBiogenericParameters.Value;
+            }
+
+            if (data.m_tsHasDentureDatabaseParameters.HasValue)
+            {
+                HasDentureDatabaseParameters = data.m_tsHasDentureDatabaseParameters.Value;
+            }
+
             if (data.m_PresetList != null)
             {
                 CreateList(data.m_PresetList);
@@ -1008,6 +1041,7 @@ namespace SiCommonGUI.Managers
             {
                 Title = title;
             }
+            ParameterGroupSelected?.Invoke(this, EventArgs.Empty);
             // The add button appears only when the payload states whether creation is allowed, and
             // never for the virtual articulator group; that flag then only enables or disables it.
             // When the button is hidden, IsAddButtonEnabled keeps its last value.

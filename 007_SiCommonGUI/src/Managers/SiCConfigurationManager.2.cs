@@ -47,6 +47,8 @@ namespace SiCommonGUI.Managers
             StepMenu,
             Root,
             Sounds,
+            GUIConfig,
+            FirstStartDialog,
         }
 
         private SiIConfiguration _configuration;

@@ -37,7 +37,6 @@ namespace SiCommonGUI.Managers
 					// RegistryManagementConfiguration is read directly, so the factory's
 					// configuration and this member must be non-null here.
 					SiCConfigurationManagerBase.Instance.UseVersionSpecificSettings = instance.Configuration.RegistryManagementConfiguration.UseVersionSpecificRegistrySettings;
-					SiCRegistryHelper.CompanyKey = instance.Configuration.RegistryManagementConfiguration.CompanyKey;
 					// A missing ProductInfo leaves Version null rather than throwing.
 					SiCConfigurationManagerBase.Instance.Version = SiCApplicationInformationManager.Instance.ProductInfo?.sVersion;
 					SiCConfigurationManagerBase.Instance.IsBeta = SiCApplicationInformationManager.Instance.IsBeta;
@@ -135,15 +134,15 @@ namespace SiCommonGUI.Managers
 			if (args.Data.eDataObject == EValueDataObject.GUIConfig)
 			{
 				//CleanConfigurationSection does not delete empty subkeys.
-				SiCConfigurationManagerBase.Instance.CleanConfigurationSection(SiEConfigScope.HKEY_LOCAL_MACHINE, SiEConfigSection.GUIConfig);
+				CleanConfigurationSection(SiEConfigScope.System, SiEConfigSection.GUIConfig);
 
 				// The section's values are cleaned first. The key itself is deleted only if a
 				// value still remains under it afterwards, so a key left with no values stays in
 				// place.
 				var _key = SiEConfigSection.GUIConfig.ToString();
-				if (SiCRegistryHelper.HasRegistryKeyAnyValue(SiCRegistryHelper.SiERegistryScope.HKEY_LOCAL_MACHINE, _key, false))
+				if (SiCRegistryHelper.HasRegistryKeyAnyValue(SiCRegistryHelper.SiERegistryScope.System, _key, false))
 				{
-					SiCRegistryHelper.DeleteConfigKey(SiCRegistryHelper.SiERegistryScope.HKEY_LOCAL_MACHINE, _key, false);
+					SiCRegistryHelper.DeleteConfigKey(SiCRegistryHelper.SiERegistryScope.System, _key, false);
 				}
 			}
 		}

@@ -275,14 +275,14 @@ namespace SiCommonGUI.Managers
 		/// </summary>
 		public void RememberAnswer(SiSDialogInfo info, int value)
 		{
-			SiCConfigurationManagerBase.Instance.SetConfigInt(SiEConfigScope.CS_USER, SiEConfigSection.CS_RESPONSES, GenerateRememberKey(info), value);
+			SiCConfigurationManager.Instance.SetConfigInt(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.RememberedAnswers, GenerateRememberKey(info), value);
 		}
 
 		public int GetRememberedAnswer(SiSDialogInfo info)
 		{
 			// -1 means no answer has been remembered for this key.
 			int defValue = -1;
-			return SiCConfigurationManagerBase.Instance.GetConfigInt(SiEConfigScope.CS_USER, SiEConfigSection.CS_RESPONSES, GenerateRememberKey(info), defValue);
+			return SiCConfigurationManager.Instance.GetConfigInt(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.RememberedAnswers, GenerateRememberKey(info), defValue);
 		}
 
 		/// <summary>

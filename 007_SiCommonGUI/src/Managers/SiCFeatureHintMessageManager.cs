@@ -280,35 +280,35 @@ namespace SiCommonGUI.Managers
 
         public void ResetFeatureHints(bool allowFeatureHints)
         {
-            SiCConfigurationManager.Instance.CleanConfigurationSection(SiEConfigScope.CONFIG_SCOPE_CURRENT_USER, SiEConfigSection.CONFIG_SECTION_GUI);
+            SiCConfigurationManager.Instance.CleanConfigurationSection(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability);
             // Cleaning removes every entry in the user's GUI section, including all
             // "FeatureHint_<ID>" keys. The global flag must be written after the clean, or it is
             // wiped too.
-            SiCConfigurationManager.Instance.SetConfigBool(SiEConfigScope.CONFIG_SCOPE_CURRENT_USER, SiEConfigSection.CONFIG_SECTION_GUI, EnableFeatureHintsKeyName, allowFeatureHints);
+            SiCConfigurationManager.Instance.SetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability, EnableFeatureHintsKeyName, allowFeatureHints);
         }
 
         public bool AreAllFeatureHintsVisible()
         {
             string[] enableName = { EnableFeatureHintsKeyName };
             // Checks only the current user's GUI section itself, without sub keys.
-            return !SiCConfigurationManager.Instance.HasRegistryKeyAnySetValues(SiEConfigScope.CONFIG_SCOPE_CURRENT_USER, SiEConfigSection.CONFIG_SECTION_GUI, hasSubKeys: false, names: enableName);
+            return !SiCConfigurationManager.Instance.HasRegistryKeyAnySetValues(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability, 0, enableName);
         }
 
         private bool AreFeatureHintsEnabled()
         {
             // An unset value reads as true, so new users see hints.
-            return SiCConfigurationManager.Instance.GetConfigBool(SiEConfigScope.CONFIG_SCOPE_CURRENT_USER, SiEConfigSection.CONFIG_SECTION_GUI, EnableFeatureHintsKeyName, true, true);
+            return SiCConfigurationManager.Instance.GetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability, EnableFeatureHintsKeyName, true, true);
         }
 
         private bool CanShowHint(SiCFeatureHint hint)
         {
             // Key is "FeatureHint_" plus the hint ID. An unset value reads as true.
-            return SiCConfigurationManager.Instance.GetConfigBool(SiEConfigScope.CONFIG_SCOPE_CURRENT_USER, SiEConfigSection.CONFIG_SECTION_GUI, "FeatureHint_" + hint.ID, true, false);
+            return SiCConfigurationManager.Instance.GetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability, "FeatureHint_" + hint.ID, true, false);
         }
 
         private void ToggleFeatureHint(string hintID, bool canBeShown)
         {
-            SiCConfigurationManager.Instance.SetConfigBool(SiEConfigScope.CONFIG_SCOPE_CURRENT_USER, SiEConfigSection.CONFIG_SECTION_GUI, "FeatureHint_" + hintID, canBeShown);
+            SiCConfigurationManager.Instance.SetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability, "FeatureHint_" + hintID, canBeShown);
         }
 
         public void ShowNextHintMessage(object obj)

@@ -163,17 +163,14 @@ namespace SiCommonGUI.Managers
                 var productInfo = (Application.Current?.MainWindow as SiCCommonMainWindow)?.ApiHandler.GetProductInfo();
                 var version = productInfo?.sVersion;
 
-                SiCConfigurationManagerBase.Instance.SetConfigInt(
-                    SiEConfigScope.GLOBAL, SiEConfigSection.TFCONFIG_NEVER_SHOW_AGAIN_SECTION, version, GenerateRememberKey(data), value, false);
+                SiCConfigurationManager.Instance.SetConfigInt(
+                    SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.RememberedAnswers, version, GenerateRememberKey(data), value, false);
             }
             else
             {
-                SiCConfigurationManagerBase.Instance.SetConfigInt(
-                    SiEConfigScope.GLOBAL, SiEConfigSection.TFCONFIG_NEVER_SHOW_AGAIN_SECTION, GenerateRememberKey(data), value);
+                SiCConfigurationManager.Instance.SetConfigInt(
+                    SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.RememberedAnswers, GenerateRememberKey(data), value);
             }
-
-            // write to parameter file
-            SiCUsersManager.Instance.UpdateParameterFiles();
         }
 
         /// <summary>
@@ -191,8 +188,8 @@ namespace SiCommonGUI.Managers
             if (data.eType == EMessageBoxType.CONFIRMATION)
             {
                 // automatic tests may confirm all confirmation boxes
-                var skipRemembering = SiCConfigurationManagerBase.Instance.GetConfigInt
-                    (SiEConfigScope.GLOBAL, SiEConfigSection.TFCONFIG_NEVER_SHOW_AGAIN_SECTION, "ConfirmAllOkCheckboxesForAutomaticTests", 0, true) != 0;
+                var skipRemembering = SiCConfigurationManager.Instance.GetConfigInt
+                    (SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.RememberedAnswers, "ConfirmAllOkCheckboxesForAutomaticTests", 0, true) != 0;
 
                 if (skipRemembering)
                 {
@@ -205,11 +202,11 @@ namespace SiCommonGUI.Managers
                 var productInfo = (Application.Current?.MainWindow as SiCCommonMainWindow)?.ApiHandler.GetProductInfo();
                 var version = productInfo?.sVersion;
 
-                return SiCConfigurationManagerBase.Instance.GetConfigInt
-                    (SiEConfigScope.GLOBAL, SiEConfigSection.TFCONFIG_NEVER_SHOW_AGAIN_SECTION, version, GenerateRememberKey(data), TIMEOUTINT, false, false);
+                return SiCConfigurationManager.Instance.GetConfigInt
+                    (SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.RememberedAnswers, version, GenerateRememberKey(data), TIMEOUTINT, false, false);
             }
-            return SiCConfigurationManagerBase.Instance.GetConfigInt
-                (SiEConfigScope.GLOBAL, SiEConfigSection.TFCONFIG_NEVER_SHOW_AGAIN_SECTION, GenerateRememberKey(data), TIMEOUTINT, false);
+            return SiCConfigurationManager.Instance.GetConfigInt
+                (SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.RememberedAnswers, GenerateRememberKey(data), TIMEOUTINT, false);
         }
         #endregion
 

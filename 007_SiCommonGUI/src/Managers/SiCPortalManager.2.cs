@@ -354,6 +354,12 @@ namespace SiCommonGUI.Managers
       portalController.GetGuiControl -= _portalController_GetGuiControl;
     }
 
+    public void OnPortalControlMessageArrived(SiSMessageGUIPortalControlData data)
+    {
+      SiCLogger.Debug("PortalControlMessageArrived");
+      messageQueuePortalControlData.Enqueue(data);
+    }
+
     void onPortalChatMessageArrived(SiSMessageGUIPortalChatData data)
     {
       SiCLogger.Debug("PortalChatMessageArrived");

@@ -81,5 +81,23 @@ namespace SiCommonGUI.Managers
         /// Append new switches after QCCOff, because inserting earlier renumbers all later ones.
         /// </summary>
         QCCOff,
+        CadOn,
+        CadOff,
+        CapOn,
+        CapOff,
+        CrystalOn,
+        CrystalOff,
+        PreScanOn,
+        PreScanOff,
+        EquiaOn,
+        EquiaOff,
+        ICamOn,
+        ICamOff,
+        CecAcqOn,
+        CecAcqOff,
+        InLab_UsbCamOn,
+        InLab_UsbCamOff,
+        ICamFhdOn,
+        ICamFhdOff,
     }
 }

@@ -24,9 +24,26 @@ namespace SiCommonGUI.ViewModel
         public static readonly DependencyProperty IsCheckedProperty =
             DependencyProperty.Register("IsChecked", typeof(bool), typeof(SiCParameterEditorCompactItemCheckBoxViewModel), new FrameworkPropertyMetadata(false, new PropertyChangedCallback(IsCheckedPropertyChanged)));
 
+        /// <summary>
+        /// Highlights a value that a dependency check changed, until the timer clears it.
+        /// </summary>
+        public bool IsValueOutOfRange
+        {
+            get { return (bool)base.GetValue(IsValueOutOfRangeProperty); }
+            set { base.SetValue(IsValueOutOfRangeProperty, value); }
+        }
+
+        public static readonly DependencyProperty IsValueOutOfRangeProperty =
+            DependencyProperty.Register("IsValueOutOfRange", typeof(bool), typeof(SiCParameterEditorCompactItemCheckBoxViewModel), new FrameworkPropertyMetadata(false));
+
         #endregion
 
         public bool IsUpdatingDependency { get; set; }
+
+        public void SendDependencyMessage()
+        {
+            SiCCompactParametersManager.Instance.SendDependencyCheckMessage(this);
+        }
 
         private readonly TimeSpan _hasBeenIndirectlyModifiedTimerThreshold = new TimeSpan(0, 0, 3);
         private DispatcherTimer _hasBeenIndirectlyModifiedTimer = new DispatcherTimer();
@@ -139,7 +156,7 @@ namespace SiCommonGUI.ViewModel
             }
         }
 
-        public override bool HasFactoryValue()
+        public bool HasFactoryValue()
         {
             bool isChecked = (FactorySettingsValue == 1) ? true : false;
 
@@ -282,7 +299,7 @@ namespace SiCommonGUI.ViewModel
 
         #endregion
 
-        public override bool HaveSameValues(SiCParameterEditorCompactItemViewModel compareToParameter)
+        public bool HaveSameValues(SiCParameterEditorCompactItemViewModel compareToParameter)
         {
             if (!(compareToParameter is SiCParameterEditorCompactItemCheckBoxViewModel compareTo))
             {
