@@ -22,10 +22,19 @@ namespace SiCommonGUI.Managers
     /// </summary>
     public partial class SiCConfigurationManager
     {
+        /// <summary>
+        /// The names after System and User are spellings of SiConfiguration.SiEConfigScope, which
+        /// SiCConfigurationHelper maps here by name.
+        /// </summary>
         public enum SiEConfigScope
         {
             System,
-            User
+            User,
+            HKEY_LOCAL_MACHINE = System,
+            CONFIG_SCOPE_CURRENT_USER = User,
+            CS_USER = User,
+            CurrentUser = User,
+            esiUser = User
         }
 
         public enum SiEConfigSection
@@ -47,6 +56,10 @@ namespace SiCommonGUI.Managers
             StepMenu,
             Root,
             Sounds,
+            FirstStartDialog,
+            GUIConfig,
+            CS_RESPONSES = RememberedAnswers,
+            TFCONFIG_NEVER_SHOW_AGAIN_SECTION = RememberedAnswers,
         }
 
         private SiIConfiguration _configuration;

@@ -135,7 +135,7 @@ namespace SiCommonGUI.Managers
 			if (args.Data.eDataObject == EValueDataObject.GUIConfig)
 			{
 				//CleanConfigurationSection does not delete empty subkeys.
-				SiCConfigurationManagerBase.Instance.CleanConfigurationSection(SiEConfigScope.HKEY_LOCAL_MACHINE, SiEConfigSection.GUIConfig);
+				SiCConfigurationManagerBase.Instance.CleanConfigurationSection(SiConfiguration.SiEConfigScope.HKEY_LOCAL_MACHINE, SiConfiguration.SiEConfigSection.GUIConfig);
 
 				// The section's values are cleaned first. The key itself is deleted only if a
 				// value still remains under it afterwards, so a key left with no values stays in
