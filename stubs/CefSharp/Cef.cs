@@ -1,4 +1,4 @@
-// Stands in for CefSharp's Cef: the browser engine's start.
+// Stands in for CefSharp's Cef: the browser engine's start and shutdown.
 namespace CefSharp
 {
     public static class Cef
@@ -9,6 +9,11 @@ namespace CefSharp
         {
             IsInitialized = true;
             return true;
+        }
+
+        public static void Shutdown()
+        {
+            IsInitialized = false;
         }
     }
 }

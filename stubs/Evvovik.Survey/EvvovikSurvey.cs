@@ -1,4 +1,4 @@
-// Stands in for the survey library's EvvovikSurvey: its Initialize starts the browser engine.
+// Stands in for the survey library's EvvovikSurvey: its Initialize starts the browser engine, its UnInitialize shuts it down.
 using System.Reflection;
 using CefSharp;
 
@@ -9,6 +9,11 @@ namespace Evvovik.Survey
         public static void Initialize(Assembly dataAssembly)
         {
             Cef.Initialize();
+        }
+
+        public static void UnInitialize()
+        {
+            Cef.Shutdown();
         }
     }
 }

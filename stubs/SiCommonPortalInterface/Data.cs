@@ -70,6 +70,7 @@ namespace SiCommonPortalInterface
     }
 
     public string m_sPortalClientId;
+    public VelleVan.Consts.SiEPortalManagerSessionType m_ePortalManagerSessionType;
     public SiSPortalGuiConfigurationInfo m_infoConfigGui = new SiSPortalGuiConfigurationInfo();
     public SiSPortalComConfigInfo m_infoConfig = new SiSPortalComConfigInfo();
     public SiSPortalComProductInfo m_infoProduct = new SiSPortalComProductInfo();

@@ -116,6 +116,8 @@ namespace SiCAMManagedApiBlankDB
       return blank != null && Materials(deviceType, null).Any(material => material.MaterialID == blank.MaterialID);
     }
 
+    public bool HasDiscShape(uint blankID) => DB.Blanks.FirstOrDefault(b => b.BlankID == blankID)?.IsRonde ?? false;
+
     public bool IsBlowFactorEnabled(uint materialID) => Material(materialID)?.IsBlowFactorEnabled ?? false;
 
     public float GetDefaultBlowFactor(uint materialID) => Material(materialID)?.DefaultBlowFactor ?? 1.0f;
@@ -123,11 +125,11 @@ namespace SiCAMManagedApiBlankDB
     public bool GetMaterialDescription(uint materialID, out string name, out uint materialClassGroupColorRGB, out uint manufacturerID, out string manufacturer, out bool nonInterfaceColor, out bool coloringMaterial)
     {
       SiSCAMMaterial material = Material(materialID);
-      name = material?.Name;
+      name = material?.MaterialName;
       materialClassGroupColorRGB = material?.MaterialClassGroupColorRGB ?? 0;
       manufacturerID = material?.ManufacturerID ?? 0;
       uint id = manufacturerID;
-      manufacturer = DB.Manufacturers.FirstOrDefault(m => m.ManufacturerID == id)?.Name;
+      manufacturer = DB.Manufacturers.FirstOrDefault(m => m.ManufacturerID == id)?.ManufacturerName;
       nonInterfaceColor = false;
       coloringMaterial = false;
       return material != null;
@@ -136,7 +138,7 @@ namespace SiCAMManagedApiBlankDB
     public bool GetBlankDescription(uint blankID, out string name, out uint materialID, out uint manufacturerID, out string manufacturer, out string materialName, out uint materialClassGroupColorRGB)
     {
       SiSCAMBlank blank = DB.Blanks.FirstOrDefault(b => b.BlankID == blankID);
-      name = blank?.Name;
+      name = blank?.BlankName;
       materialID = blank?.MaterialID ?? 0;
       bool found = GetMaterialDescription(materialID, out materialName, out materialClassGroupColorRGB, out manufacturerID, out manufacturer, out _, out _);
       return blank != null && found;
@@ -198,6 +200,8 @@ namespace SiCAMManagedApiParameter
     public static bool EnableExportButton() => Get("EnableExportButton");
 
     public static bool HideItemsForOtherActiveJobs() => Get("HideItemsForOtherActiveJobs");
+
+    public static bool Is3DPrinterEnabled() => Get("3DPrinterEnabled");
 
     private static bool Get(string name)
     {

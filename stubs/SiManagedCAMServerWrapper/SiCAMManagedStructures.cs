@@ -9,6 +9,8 @@ namespace SiCAMManagedStructures
 
   public enum SiEEvaluationState { eOk, eNotActiveDC, eDeselectionNotAllowed, eUnsuitable, eIndicationUnsuitable, eOtherMachineRequired, eAlignmentOnOtherMachineRequired, eUnavailableInRegion }
 
+  public enum SiEProductionState { eJobsToStack, eProcessingJobs, eCalculatingStackSuccess, eCalculatingStackFailed, eStackPreviewAvailable, eStackPrintingPreviewAvailable, eCompletedByMSR, eArchived, FINISHED, SURVOLFINISHED }
+
   public enum SiEOperation { ADD, UPDATE, CHANGE, REMOVE, FORCE_DOWN }
 
   /// <summary>One change the CAM server reports: what happened to the object with this GUID.</summary>
@@ -32,14 +34,14 @@ namespace SiCAMManagedStructures
   public class SiSCAMManufacturer
   {
     public uint ManufacturerID { get; set; }
-    public string Name { get; set; }
+    public string ManufacturerName { get; set; }
   }
 
   public class SiSCAMMaterial
   {
     public uint MaterialID { get; set; }
     public uint ManufacturerID { get; set; }
-    public string Name { get; set; }
+    public string MaterialName { get; set; }
     public SiEDeviceGroupType DeviceType { get; set; }
     public uint MaterialClassGroupColorRGB { get; set; }
     public bool IsPrintingMaterial { get; set; }
@@ -61,14 +63,16 @@ namespace SiCAMManagedStructures
   {
     public uint BlankID { get; set; }
     public uint MaterialID { get; set; }
-    public string Name { get; set; }
+    public string BlankName { get; set; }
+    /// <summary>True for a disc (ronde) blank.</summary>
+    public bool IsRonde { get; set; }
   }
 
   public class SiSCAMColor
   {
     public uint ColorID { get; set; }
     public uint BlankID { get; set; }
-    public string Name { get; set; }
+    public string ColorName { get; set; }
   }
 
   public class SiSCAMMaterialClass

@@ -6,8 +6,6 @@ using SiCAMManagedStructures;
 
 namespace SiManagedCAMServerWrapper
 {
-  public enum SiEProductionState { eJobsToStack, eProcessingJobs, eCalculatingStackSuccess, eCalculatingStackFailed, eStackPreviewAvailable, eStackPrintingPreviewAvailable, eCompletedByMSR, eArchived, FINISHED, SURVOLFINISHED }
-
   public class SManagedCamRestorationInfo
   {
     public string m_sId;
@@ -22,6 +20,7 @@ namespace SiManagedCAMServerWrapper
     public bool m_bIsUpperJaw;
     public bool m_bIsPrintingMaterial;
     public string m_sPreviewGUID;
+    public string m_sResourceKey;
     public string m_sPatientFullName;
     public string m_sDentistFullName;
     public string m_sTechnicianFullName;

@@ -11,8 +11,8 @@ namespace Tests.SiCommonGUI
         [Fact]
         public void UnionOfTheBlankQueriesListsEachManufacturerOnce()
         {
-            var first = new List<SiSCAMManufacturer> { new SiSCAMManufacturer { ManufacturerID = 1, Name = "A" }, new SiSCAMManufacturer { ManufacturerID = 2, Name = "B" } };
-            var second = new List<SiSCAMManufacturer> { new SiSCAMManufacturer { ManufacturerID = 2, Name = "B" }, new SiSCAMManufacturer { ManufacturerID = 3, Name = "C" } };
+            var first = new List<SiSCAMManufacturer> { new SiSCAMManufacturer { ManufacturerID = 1, ManufacturerName = "A" }, new SiSCAMManufacturer { ManufacturerID = 2, ManufacturerName = "B" } };
+            var second = new List<SiSCAMManufacturer> { new SiSCAMManufacturer { ManufacturerID = 2, ManufacturerName = "B" }, new SiSCAMManufacturer { ManufacturerID = 3, ManufacturerName = "C" } };
 
             var union = first.Union(second, new SiCCAMManufacturerComparer()).Select(m => m.ManufacturerID);
 
