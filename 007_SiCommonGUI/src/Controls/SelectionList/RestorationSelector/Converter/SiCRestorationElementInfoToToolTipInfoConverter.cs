@@ -188,13 +188,13 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
                             returnValue.Add(new SiCFullDentureRestorationInformation { RestorationElementId = item.RestorationElementID, ToothNumber = item.ToothNumber, RestorationType = item.Type });
                             break;
 
-                        // These types put the type into the element row and also add a separate
-                        // type row.
+                        // These types add the element row and a separate type row that carries
+                        // the type.
                         case EInterfaceRestorationType.eIRT_DentureShade:
                         case EInterfaceRestorationType.eIRT_DentureTeethLine:
                         case EInterfaceRestorationType.eIRT_PartialDenture:
                         case EInterfaceRestorationType.eIRT_PartialFrame:
-                            returnValue.Add(new SiCElementRestorationInformation { RestorationElementId = item.RestorationElementID, ToothNumber = item.ToothNumber, RestorationType = item.Type });
+                            returnValue.Add(new SiCElementRestorationInformation { RestorationElementId = item.RestorationElementID, ToothNumber = item.ToothNumber });
                             returnValue.Add(new SiCRestorationTypeRestorationInformation { RestorationElementId = item.RestorationElementID, RestorationType = item.Type });
                             break;
 
