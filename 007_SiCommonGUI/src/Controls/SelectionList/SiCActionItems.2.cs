@@ -228,6 +228,12 @@ namespace SiCommonGUI.Controls.SelectionList
             _messageQueueActionItemsMenu.Enqueue(data);
         }
 
+        private void RegisterMessages()
+        {
+            VelleVan.SiCAPIMessageManager.Instance.GetHandler(typeof(VelleVan.SiCAPIMessageGUIListMenuLevel2)).Register(
+                (VelleVan.SiCAPIMessageHandler<SiSMessageGUIListMenuData>.MsgDelegate)SiCActionItemsMenu_MessageArrived);
+        }
+
         private void messageQueueActionItemsMenu_ProcessCommand(object sender, SiCHandledEventArgs<SiSMessageGUIListMenuData> e)
         {
             // Null event args throw, while null Data or a null item list is silently ignored.

@@ -517,6 +517,12 @@ namespace SiCommonGUI.Controls.SelectionList
       messageQueuePatientListMenu.Enqueue(data);
     }
 
+    private void RegisterMessages()
+    {
+      SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIListMenuLevel2)).Register(
+        (SiCAPIMessageHandler<SiSMessageGUIListMenuData>.MsgDelegate)SiCPatientListMenu_MessageArrived);
+    }
+
     /// <summary>
     /// Handles one queued list-menu message, with its items applied in list order. A null event
     /// argument throws. Null Data or a null item list is ignored. Items whose function matches no

@@ -29,7 +29,7 @@ namespace SiCommonGUI.Controls.SelectionList
             {
                 // Items that are not model-based view models, including null, get the basic tile
                 // rather than an error.
-                return App.Current.TryFindResource("TilePresenterItemBasic") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemBasic") as DataTemplate;
             }
 
             // The branches compare WrappedItemInfoType with ==, so only the exact type matches. A
@@ -38,15 +38,15 @@ namespace SiCommonGUI.Controls.SelectionList
             // branch.
             if (_Model.WrappedItemInfoType == typeof(SiSDeviceInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemBasic") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemBasic") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSConfigDeviceInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemAddonConfigDevice") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemAddonConfigDevice") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSConfigPluginInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemAddonPlugin") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemAddonPlugin") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSBlockInfo))
             {
@@ -57,28 +57,28 @@ namespace SiCommonGUI.Controls.SelectionList
                 if (_Block != null
                     && _Block.ShowCheckbox)
                 {
-                    return App.Current.TryFindResource("TilePresenterItemWithCheckbox") as DataTemplate;
+                    return Application.Current.TryFindResource("TilePresenterItemWithCheckbox") as DataTemplate;
                 }
                 else
                 {
-                    return App.Current.TryFindResource("TilePresenterItemAddonBlock") as DataTemplate;
+                    return Application.Current.TryFindResource("TilePresenterItemAddonBlock") as DataTemplate;
                 }
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSDeviceConfigurationMCL))
             {
-                return App.Current.TryFindResource("TilePresenterItemDeviceMCLDetails") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemDeviceMCLDetails") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSDeviceConfigurationMCXL))
             {
-                return App.Current.TryFindResource("TilePresenterItemDeviceMCXLDetails") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemDeviceMCXLDetails") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSBlockCompanyInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemWithCheckbox") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemWithCheckbox") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSMaterial))
             {
-                return App.Current.TryFindResource("TilePresenterItemWithCheckboxMaterialFavorit") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemWithCheckboxMaterialFavorit") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSConfigOptionInfo))
             {
@@ -115,7 +115,7 @@ namespace SiCommonGUI.Controls.SelectionList
                         case SiEConfigOptions.AllowPrintInterruption:
                             // All these options are plain on/off settings and share one
                             // toggle-detail template.
-                            return App.Current.TryFindResource("TilePresenterItemConfigOptionsToggleDetail") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterItemConfigOptionsToggleDetail") as DataTemplate;
                         case SiEConfigOptions.WarningMessages:
                             // The warning-messages tile depends on the running product, read fresh
                             // on every call. Primescan, EMachine and SPrint get the dedicated
@@ -126,9 +126,9 @@ namespace SiCommonGUI.Controls.SelectionList
                                 case EProduct.Primescan:
                                 case EProduct.EMachine:
                                 case EProduct.SPrint:
-                                    return App.Current.TryFindResource("TilePresenterItemConfigOptionsWarningMessages") as DataTemplate;
+                                    return Application.Current.TryFindResource("TilePresenterItemConfigOptionsWarningMessages") as DataTemplate;
                                 default:
-                                    return App.Current.TryFindResource("TilePresenterItemConfigOptionsButtonDetail") as DataTemplate;
+                                    return Application.Current.TryFindResource("TilePresenterItemConfigOptionsButtonDetail") as DataTemplate;
                             }
                         case SiEConfigOptions.LastMillingCutter:
                             // The last-milling-cutter tile also depends on the product. MC_X,
@@ -139,32 +139,32 @@ namespace SiCommonGUI.Controls.SelectionList
                                 case EProduct.MC_X:
                                 case EProduct.MC_XL:
                                 case EProduct.MC_Move:
-                                    return App.Current.TryFindResource("TilePresenterItemConfigOptionsStackDatabase") as DataTemplate;
+                                    return Application.Current.TryFindResource("TilePresenterItemConfigOptionsStackDatabase") as DataTemplate;
                                 default:
-                                    return App.Current.TryFindResource("TilePresenterItemConfigOptionsToggleExtendDetail") as DataTemplate;
+                                    return Application.Current.TryFindResource("TilePresenterItemConfigOptionsToggleExtendDetail") as DataTemplate;
                             }
                         case SiEConfigOptions.Language:
-                            return App.Current.TryFindResource("TilePresenterItemConfigOptionsLanguageDetail") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterItemConfigOptionsLanguageDetail") as DataTemplate;
                         case SiEConfigOptions.SpecialRestorative_Cutters:
-                            return App.Current.TryFindResource("TilePresenterItemConfigOptionsDoubleToggle") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterItemConfigOptionsDoubleToggle") as DataTemplate;
                         case SiEConfigOptions.EvvovikServerDetail:
-                            return App.Current.TryFindResource("TilePresenterItemConfigOptionsEvvovikServerDetail") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterItemConfigOptionsEvvovikServerDetail") as DataTemplate;
                         case SiEConfigOptions.AllowAutoSave:
-                            return App.Current.TryFindResource("TilePresenterItemConfigOptionsAutoSaveDetail") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterItemConfigOptionsAutoSaveDetail") as DataTemplate;
                         case SiEConfigOptions.ToolWheelInterval:
-                            return App.Current.TryFindResource("TilePresenterItemConfigOptionsToolWheelDetail") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterItemConfigOptionsToolWheelDetail") as DataTemplate;
                         case SiEConfigOptions.SeatPosition:
-                            return App.Current.TryFindResource("TilePresenterItemConfigOptionsSeatPositionDetail") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterItemConfigOptionsSeatPositionDetail") as DataTemplate;
                         case SiEConfigOptions.Agreement:
-                            return App.Current.TryFindResource("TilePresenterItemConfigOptionsAgreementDetail") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterItemConfigOptionsAgreementDetail") as DataTemplate;
                         case SiEConfigOptions.ServerDetail:
-                            return App.Current.TryFindResource("TilePresenterServerConfigOptionsDetail") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterServerConfigOptionsDetail") as DataTemplate;
                         case SiEConfigOptions.Archive:
                             // The Archive option uses the same template as items that wrap
                             // SiSConfigArchiveInfo, so changing that resource affects both.
-                            return App.Current.TryFindResource("TilePresenterConfigArchive") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterConfigArchive") as DataTemplate;
                         case SiEConfigOptions.AllowParallelMilling:
-                            return App.Current.TryFindResource("TilePresenterItemConfigOptionsParallelMillingDetail") as DataTemplate;
+                            return Application.Current.TryFindResource("TilePresenterItemConfigOptionsParallelMillingDetail") as DataTemplate;
                         default:
                             // Any option that reaches this switch in detail view without its own
                             // case throws here, during template selection. A new option shown in
@@ -174,16 +174,16 @@ namespace SiCommonGUI.Controls.SelectionList
                 }
                 else
                 {
-                    return App.Current.TryFindResource("TilePresenterItemBasic") as DataTemplate;
+                    return Application.Current.TryFindResource("TilePresenterItemBasic") as DataTemplate;
                 }
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSAcqAreaInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemAcqArea") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemAcqArea") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSThumbnailInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemThumbnail") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemThumbnail") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSThumbnailFilterInfo)
                 || _Model.WrappedItemInfoType == typeof(SiSThumbnailOptionsInfo)
@@ -193,7 +193,7 @@ namespace SiCommonGUI.Controls.SelectionList
             {
                 // Thumbnail filter, options, modify and select entries, and add-area entries, all
                 // share the thumbnail details tile.
-                return App.Current.TryFindResource("TilePresenterItemThumbnailDetails") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemThumbnailDetails") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSTiBaseInfo)
                     || _Model.WrappedItemInfoType == typeof(SiSTiBaseConnectionInfo)
@@ -203,59 +203,59 @@ namespace SiCommonGUI.Controls.SelectionList
                     || _Model.WrappedItemInfoType == typeof(SiSScanBodyOnePieceInfo))
             {
                 // Implant-related parts share the reduced basic tile.
-                return App.Current.TryFindResource("TilePresenterItemBasicReduced") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemBasicReduced") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSConfigInEosBlueInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemDeviceDetailsInEosBlue") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemDeviceDetailsInEosBlue") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSConfigInEos2Info))
             {
-                return App.Current.TryFindResource("TilePresenterItemDeviceDetailsInEos2") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemDeviceDetailsInEos2") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSConfigInEos2MInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemDeviceDetailsInEos2M") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemDeviceDetailsInEos2M") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSConfigBlueCamInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemDeviceDetailsBlueCam") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemDeviceDetailsBlueCam") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSAddDeviceInfo))
             {
-                return App.Current.TryFindResource("TilePresenterItemDeviceAddDetails") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemDeviceAddDetails") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSConfigCCTCamInfo)
                     || _Model.WrappedItemInfoType == typeof(SiSConfigQCCCamInfo))
             {
                 // CCT and QCC camera configurations share one device-details template.
-                return App.Current.TryFindResource("TilePresenterItemDeviceDetailsCCT") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemDeviceDetailsCCT") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSPickPointInfo))
             {
-                return App.Current.TryFindResource("TilePresenterPickPointItem") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterPickPointItem") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSMainSceneHintInfo))
             {
-                return App.Current.TryFindResource("TilePresenterMainSceneHintItem") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterMainSceneHintItem") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSConfigArchiveInfo))
             {
-                return App.Current.TryFindResource("TilePresenterConfigArchive") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterConfigArchive") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSAcqAreaCalculationInfo))
             {
-                return App.Current.TryFindResource("TilePresenterAcqAreaCalculationItem") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterAcqAreaCalculationItem") as DataTemplate;
             }
             else if (_Model.WrappedItemInfoType == typeof(SiSGenericMachineInfo))
             {
-                return App.Current.TryFindResource("TilePresenterGenericMachineInfo") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterGenericMachineInfo") as DataTemplate;
             }
             else
             {
                 // Unknown info types fall back to the basic tile rather than throwing, unlike
                 // unknown config options in detail view.
-                return App.Current.TryFindResource("TilePresenterItemBasic") as DataTemplate;
+                return Application.Current.TryFindResource("TilePresenterItemBasic") as DataTemplate;
             }
         }
 

@@ -63,6 +63,14 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
             }
         }
 
+        /// <summary>
+        /// Null when the application has no Geometry resource of that key.
+        /// </summary>
+        protected Geometry FindGeometry(string resName)
+        {
+            return System.Windows.Application.Current.TryFindResource(resName) as Geometry;
+        }
+
         protected ImageSource FindImageSource(string resName)
         {
             ImageSource retVal = SiCResourceHelper.FindImageSource(resName);

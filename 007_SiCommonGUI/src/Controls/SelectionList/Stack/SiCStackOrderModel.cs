@@ -725,6 +725,12 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             this.messageQueuePatientSearch.Enqueue(data);
         }
 
+        private void RegisterMessages()
+        {
+            VelleVan.SiCAPIMessageManager.Instance.GetHandler(typeof(VelleVan.SiCAPIMessageGUIStepMenuLevel2)).Register(
+                (VelleVan.SiCAPIMessageHandler<SiSMessageGUIMenuData>.MsgDelegate)SiCStackOrderModel_MessageArrived);
+        }
+
         private void messageQueuePatientSearch_ProcessCommand(object sender, SiCHandledEventArgs<SiSMessageGUIMenuData> e)
         {
             if (e == null) { throw new ArgumentNullException(nameof(e)); }
