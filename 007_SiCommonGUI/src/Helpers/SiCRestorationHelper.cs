@@ -23,7 +23,7 @@ namespace SiCommonGUI.Helpers
     public static class SiCRestorationHelper
     {
         // CEREC 4.9 - Ignore intrasession spaces for sorting algorithm.
-        private static readonly bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.Cerec4;
+        private static readonly bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.Cerec;
         /// <summary>
         /// Shared by every caller and reassigned at the start of each call to the int overload, so
         /// it always holds the comparer chosen by the most recent call.

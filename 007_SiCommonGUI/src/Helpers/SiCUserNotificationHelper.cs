@@ -144,6 +144,11 @@ namespace SiCommonGUI.Helpers
 
 
         /// <summary>
+        /// Set by the restoration selector button while its element shows the mill progress.
+        /// </summary>
+        public bool IsMillProgressModeActive { get; set; }
+
+        /// <summary>
         /// True if the dialog is shown.
         /// </summary>
         public bool CurrentNotificationDialogVisible
@@ -834,7 +839,7 @@ namespace SiCommonGUI.Helpers
 
                 if (iconResourceKey != null)
                 {
-                    var exData = text.ExData = new System.Dynamic.ExpandoObject();
+                    IDictionary<string, object> exData = text.ExData = new System.Dynamic.ExpandoObject();
                     exData["IconResourceKey"] = iconResourceKey;
                     exData["FlatIconResourceKey"] = flatIconResouceKey;
                     exData["FlatIconForegroundKey"] = flatIconForegroundKey;

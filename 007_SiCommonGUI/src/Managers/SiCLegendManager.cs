@@ -92,8 +92,8 @@ namespace SiCommonGUI.Managers
                     // Each item is routed by its own action, in the order add, modify, delete.
                     // Items with any other action are ignored.
                     _LegendModel.AddRange(data.aLegendItemList.Where(x => x.eMsgAction == SiEMessageAction.Add).ToList());
-                    _LegendModel.UpdateRange(data.aLegendItemList.Where(x => x.eMsgAction == SiEMessageAction.Modify).ToList());
-                    _LegendModel.RemoveRange(data.aLegendItemList.Where(x => x.eMsgAction == SiEMessageAction.Delete).ToList());
+                    data.aLegendItemList.Where(x => x.eMsgAction == SiEMessageAction.Modify).ToList().ForEach(x => _LegendModel.UpdateItem(x));
+                    data.aLegendItemList.Where(x => x.eMsgAction == SiEMessageAction.Delete).ToList().ForEach(x => _LegendModel.RemoveItem(x));
                 }
 
                 // A null flag leaves the current visibility unchanged, and this applies to every

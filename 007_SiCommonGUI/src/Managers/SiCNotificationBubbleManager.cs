@@ -181,7 +181,7 @@ namespace SiCommonGUI.Managers
 
             {
 
-                SiCDebugHelper.ErrorWithSource("eMA_Create - No ID has been specified when creating a NotificationBubble!");
+                SiCDebugHelper.ErrorWithSource(this, "eMA_Create - No ID has been specified when creating a NotificationBubble!");
 
                 return;
 
@@ -193,7 +193,7 @@ namespace SiCommonGUI.Managers
 
             {
 
-                SiCDebugHelper.ErrorWithSource("eMA_Create - A NotificationBubble with the ID '{0}' already exists!", data.m_sId);
+                SiCDebugHelper.ErrorWithSource(this, "eMA_Create - A NotificationBubble with the ID '{0}' already exists!", data.m_sId);
 
                 return;
 

@@ -18,10 +18,12 @@ namespace SiCommonGUI.Managers
     public class SiCUsersManager : INotifyPropertyChanged
     {
         /// <summary>
-        /// Idle time after the last mouse move or key press on the main window before the login
-        /// screen is shown again.
+        /// Default idle time after the last mouse move or key press on the main window before the
+        /// login screen is shown again; the user's choice is stored under LockTimeoutIntervalKey.
         /// </summary>
         private readonly TimeSpan _lockTimeoutInterval = TimeSpan.FromMinutes(5);
+        private const string LockTimeoutIntervalKey = "LockTimeoutInterval";
+        private const string IsLockTimeoutEnabledKey = "IsLockTimeoutEnabled";
 
         private static SiCUsersManager _instance;
         private DispatcherTimer _userInteractionTimer;
@@ -485,7 +487,7 @@ namespace SiCommonGUI.Managers
         /// </summary>
         public void StartTimer()
         {
-            // Stop followed by Start makes the five minutes count from this call, not from the
+            // Stop followed by Start makes the lock timeout count from this call, not from the
             // previous start.
             if(_userInteractionTimer!=null)
                 _userInteractionTimer.Stop();
@@ -495,11 +497,11 @@ namespace SiCommonGUI.Managers
                 // Each tick locks only when the hub has answered and login at startup is on. While
                 // the scanner subsystem has an acquisition started, the lock waits until the
                 // status is EXPORT_END. A skipped tick leaves the timer running, so the check
-                // repeats every five minutes.
+                // repeats every lock timeout period.
                 _userInteractionTimer.Tick += (object sender, EventArgs args) =>
                 {
                     // If HUB is accessible, show login only if inactive during treatment
-                    if (_hubAvailable && _showLoginAtStartup)
+                    if (_hubAvailable && _showLoginAtStartup && GetIsLockTimeoutEnabled())
                     {
                         // Show login screen only if not treatment
                         if (SiCSubsystemManager.Instance.CurrentSubSystem != ESubsystemMap.SCANNER || 
@@ -510,15 +512,45 @@ namespace SiCommonGUI.Managers
                             ShowLoginWindow();
                             // ShowLoginWindow blocks in ShowDialog, so this stop runs only after
                             // the login screen closes. The next mouse move or key press on the
-                            // main window starts a new five-minute period.
+                            // main window starts a new lock timeout period.
                             _userInteractionTimer.Stop();
                         }
                     }
                 };
-                _userInteractionTimer.Interval = _lockTimeoutInterval;
+                _userInteractionTimer.Interval = TimeSpan.FromMinutes(GetLockTimeoutInterval());
             }
             
             _userInteractionTimer.Start();
+        }
+
+        /// <summary>
+        /// The stored idle time in minutes before the login screen locks the GUI.
+        /// </summary>
+        public int GetLockTimeoutInterval()
+        {
+            return SiCConfigurationManager.Instance.GetConfigInt(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability, LockTimeoutIntervalKey, (int)_lockTimeoutInterval.TotalMinutes);
+        }
+
+        /// <summary>
+        /// Stores the idle time in minutes; a running timer takes it for its next period.
+        /// </summary>
+        public void SetLockTimeoutInterval(int minutes)
+        {
+            SiCConfigurationManager.Instance.SetConfigInt(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability, LockTimeoutIntervalKey, minutes);
+            if (_userInteractionTimer != null)
+            {
+                _userInteractionTimer.Interval = TimeSpan.FromMinutes(minutes);
+            }
+        }
+
+        public bool GetIsLockTimeoutEnabled()
+        {
+            return SiCConfigurationManager.Instance.GetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability, IsLockTimeoutEnabledKey, true);
+        }
+
+        public void SetIsLockTimeoutEnabled(bool isEnabled)
+        {
+            SiCConfigurationManager.Instance.SetConfigBool(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.Usability, IsLockTimeoutEnabledKey, isEnabled);
         }
 
         /// <summary>

@@ -48,7 +48,8 @@ namespace SiCommonGUI.ViewModel
         public static readonly DependencyProperty IsTextEditableProperty = DependencyProperty.Register(
                                                                                                   "IsTextEditable",
                                                                                                   typeof (bool),
-                                                                                                  typeof(SiCMachineEditorItemViewModel));
+                                                                                                  typeof(SiCMachineEditorItemViewModel),
+                                                                                                  new FrameworkPropertyMetadata(false, (sender, args) => (sender as SiCMachineEditorItemViewModel)?.IsTextEditingChanged?.Invoke(sender, args)));
 
         public static readonly DependencyProperty IsMachineEditableProperty = DependencyProperty.Register(
                                                                                                  "IsMachineEditable",
@@ -82,6 +83,10 @@ namespace SiCommonGUI.ViewModel
 		#endregion Properties
 
 		#region Delegates, events, enums and its EventArgs
+		/// <summary>
+		/// Raised when IsTextEditable changes, that is when a rename starts or ends.
+		/// </summary>
+		public event DependencyPropertyChangedEventHandler IsTextEditingChanged;
 		#endregion Delegates, events, enums and its EventArgs
 
 		#region Constructors

@@ -292,6 +292,14 @@ namespace SiCommonGUI.ViewModel
         #endregion
 
         public SiCSelectionListKey GuiElementKey { get; set; }
+        public void AddRange(System.Collections.IList list)
+        {
+            foreach (var item in list)
+            {
+                AddItem(item as SiSListItemInfoBase);
+            }
+        }
+
         public void AddItem(SiSListItemInfoBase info)
         {
             // The order matters: this view model takes the value first, then both panes, then the

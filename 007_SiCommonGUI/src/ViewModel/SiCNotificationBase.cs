@@ -79,6 +79,22 @@ namespace SiCommonGUI.ViewModel
 			return true;
 		}
 
+		/// <summary>
+		/// Notifies that the property the expression names, e.g. () => Name, has changed.
+		/// </summary>
+		protected void OnPropertyChanged<TProperty>(Expression<Func<TProperty>> property)
+		{
+			OnPropertyChanged(((MemberExpression)property.Body).Member.Name);
+		}
+
+		/// <summary>
+		/// Set field value and notify if value changed; the expression, e.g. () => Name, names the property.
+		/// </summary>
+		protected bool SetField<TProperty>(ref TProperty field, TProperty value, Expression<Func<TProperty>> property)
+		{
+			return SetField(ref field, value, ((MemberExpression)property.Body).Member.Name);
+		}
+
 		#endregion
 	}
 }

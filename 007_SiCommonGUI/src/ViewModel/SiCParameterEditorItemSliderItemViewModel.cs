@@ -32,6 +32,15 @@ namespace SiCommonGUI.ViewModel
 
         public static readonly DependencyProperty CurrentTextProperty = DependencyProperty.Register("CurrentText",
             typeof(String), typeof(SiCParameterEditorItemSliderItemViewModel), new FrameworkPropertyMetadata(null, CurrentTextPropertyChanged, CurrentTextCoerceValue));
+
+        public static readonly DependencyProperty IsQualitativeProperty = DependencyProperty.Register("IsQualitative",
+            typeof(bool), typeof(SiCParameterEditorItemSliderItemViewModel), new FrameworkPropertyMetadata(false));
+
+        public static readonly DependencyProperty QualitativeMinimumProperty = DependencyProperty.Register("QualitativeMinimum",
+            typeof(String), typeof(SiCParameterEditorItemSliderItemViewModel), new FrameworkPropertyMetadata(null));
+
+        public static readonly DependencyProperty QualitativeMaximumProperty = DependencyProperty.Register("QualitativeMaximum",
+            typeof(String), typeof(SiCParameterEditorItemSliderItemViewModel), new FrameworkPropertyMetadata(null));
        
         /// <summary>
         /// When the text box loses focus, a number outside the limits is replaced by the nearer
@@ -97,6 +106,30 @@ namespace SiCommonGUI.ViewModel
         {
             get { return (String)GetValue(CurrentTextProperty); }
             set { SetValue(CurrentTextProperty, value); }
+        }
+
+        /// <summary>
+        /// A qualitative slider shows QualitativeMinimum and QualitativeMaximum as its end labels.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public bool IsQualitative
+        {
+            get { return (bool)GetValue(IsQualitativeProperty); }
+            set { SetValue(IsQualitativeProperty, value); }
+        }
+
+        [System.ComponentModel.Browsable(false)]
+        public String QualitativeMinimum
+        {
+            get { return (String)GetValue(QualitativeMinimumProperty); }
+            set { SetValue(QualitativeMinimumProperty, value); }
+        }
+
+        [System.ComponentModel.Browsable(false)]
+        public String QualitativeMaximum
+        {
+            get { return (String)GetValue(QualitativeMaximumProperty); }
+            set { SetValue(QualitativeMaximumProperty, value); }
         }
 
         /// <summary>

@@ -447,7 +447,7 @@ namespace SiCommonGUI.Managers.SystemInformation
                             args.type = typename;
                             args.unit = unit;
                             args.limitValue = Limit.ToString();
-                            args.limitType = (isUpper ? SiCSystemInformationLimitReachedEventArgs.LimitType.Upper : SiCSystemInformationLimitReachedEventArgs.LimitType.Lower);
+                            args.limitType = (isUpper ? SiCSystemInformationLimitReachedEventArgs.LimitType.UpperLimit : SiCSystemInformationLimitReachedEventArgs.LimitType.LowerLimit);
                         }
                         //---------------------------------------
                         RaiseLimitReachedEvent(args);

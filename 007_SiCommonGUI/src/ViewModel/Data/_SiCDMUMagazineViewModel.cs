@@ -18,7 +18,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_name != value)
                 {
                     _name = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(Name));
                 }
             }
         }
@@ -31,7 +31,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_colorHEXRGB != value)
                 {
                     _colorHEXRGB = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(ColorHEXRGB));
                 }
             }
         }
@@ -48,7 +48,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (!ReferenceEquals(_burListPosition1, value))
                 {
                     _burListPosition1 = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(BurListPosition1));
                 }
             }
         }
@@ -61,7 +61,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (!ReferenceEquals(_burListPosition2, value))
                 {
                     _burListPosition2 = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(BurListPosition2));
                 }
             }
         }
@@ -74,7 +74,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (!ReferenceEquals(_burListPosition3, value))
                 {
                     _burListPosition3 = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(BurListPosition3));
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (!ReferenceEquals(_burListPosition4, value))
                 {
                     _burListPosition4 = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(BurListPosition4));
                 }
             }
         }
@@ -100,7 +100,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (!ReferenceEquals(_burListPosition5, value))
                 {
                     _burListPosition5 = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(BurListPosition5));
                 }
             }
         }
@@ -113,7 +113,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (!ReferenceEquals(_burListPosition6, value))
                 {
                     _burListPosition6 = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(BurListPosition6));
                 }
             }
         }
@@ -126,7 +126,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (!ReferenceEquals(_listOfInsertedBurs, value))
                 {
                     _listOfInsertedBurs = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(ListOfInsertedBurs));
                 }
             }
         }
@@ -139,7 +139,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_imageID != value)
                 {
                     _imageID = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(ImageID));
                 }
             }
         }
@@ -152,7 +152,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_magazineID != value)
                 {
                     _magazineID = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(MagazineID));
                 }
             }
         }
@@ -165,7 +165,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_tsEditMode != value)
                 {
                     _tsEditMode = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(TsEditMode));
                 }
             }
         }
@@ -178,7 +178,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_material != value)
                 {
                     _material = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(Material));
                 }
             }
         }
@@ -191,7 +191,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_machineName != value)
                 {
                     _machineName = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(MachineName));
                 }
             }
         }
@@ -204,7 +204,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_magazineFlags != value)
                 {
                     _magazineFlags = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(MagazineFlags));
                 }
             }
         }

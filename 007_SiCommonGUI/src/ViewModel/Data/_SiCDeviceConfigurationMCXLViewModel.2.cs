@@ -21,7 +21,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_mCXLType != value)
                 {
                     _mCXLType = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(MCXLType));
                 }
             }
         }
@@ -34,7 +34,7 @@ namespace SiCommonGUI.ViewModel.Data
                 if (_isAdvancedOptionsVisible != value)
                 {
                     _isAdvancedOptionsVisible = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(IsAdvancedOptionsVisible));
                 }
             }
         }

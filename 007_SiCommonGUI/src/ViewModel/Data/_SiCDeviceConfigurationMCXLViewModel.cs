@@ -440,27 +440,27 @@ namespace SiCommonGUI.ViewModel.Data {
          // The property is assigned before the nested view model is updated, and both get the same
          // item info. The same order holds for every pair below.
          IsManualBlockFixation = updateInfo.m_isManualBlockFixation;
-         IsManualBlockFixationVM.Update(updateInfo.m_isManualBlockFixation, useDefault: true);
+         IsManualBlockFixationVM.Update(updateInfo.m_isManualBlockFixation);
          IsTwoBursets = updateInfo.m_isTwoBursets;
-         IsTwoBursetsVM.Update(updateInfo.m_isTwoBursets, useDefault: true);
+         IsTwoBursetsVM.Update(updateInfo.m_isTwoBursets);
          IsBurSet1Enabled = updateInfo.m_isBurSet1Enabled;
-         IsBurSet1EnabledVM.Update(updateInfo.m_isBurSet1Enabled, useDefault: true);
+         IsBurSet1EnabledVM.Update(updateInfo.m_isBurSet1Enabled);
          IsBurSet2Enabled = updateInfo.m_isBurSet2Enabled;
-         IsBurSet2EnabledVM.Update(updateInfo.m_isBurSet2Enabled, useDefault: true);
+         IsBurSet2EnabledVM.Update(updateInfo.m_isBurSet2Enabled);
          IsScanner = updateInfo.m_isScanner;
-         IsScannerVM.Update(updateInfo.m_isScanner, useDefault: true);
+         IsScannerVM.Update(updateInfo.m_isScanner);
          IsBarCodeReader = updateInfo.m_isBarCodeReader;
-         IsBarCodeReaderVM.Update(updateInfo.m_isBarCodeReader, useDefault: true);
+         IsBarCodeReaderVM.Update(updateInfo.m_isBarCodeReader);
          IsLargeWaterTank = updateInfo.m_isLargeWaterTank;
-         IsLargeWaterTankVM.Update(updateInfo.m_isLargeWaterTank, useDefault: true);
+         IsLargeWaterTankVM.Update(updateInfo.m_isLargeWaterTank);
          IsCleaningProcessDry = updateInfo.m_isCleaningProcessDry;
-         IsCleaningProcessDryVM.Update(updateInfo.m_isCleaningProcessDry, useDefault: true);
+         IsCleaningProcessDryVM.Update(updateInfo.m_isCleaningProcessDry);
          IsCleaningProcessWet = updateInfo.m_isCleaningProcessWet;
-         IsCleaningProcessWetVM.Update(updateInfo.m_isCleaningProcessWet, useDefault: true);
+         IsCleaningProcessWetVM.Update(updateInfo.m_isCleaningProcessWet);
          IsExtractionUnitConnected = updateInfo.m_isExtractionUnitConnected;
-         IsExtractionUnitConnectedVM.Update(updateInfo.m_isExtractionUnitConnected, useDefault: true);
+         IsExtractionUnitConnectedVM.Update(updateInfo.m_isExtractionUnitConnected);
          IsSpindleTouch = updateInfo.m_isSpindleTouch;
-         IsSpindleTouchVM.Update(updateInfo.m_isSpindleTouch, useDefault: true);
+         IsSpindleTouchVM.Update(updateInfo.m_isSpindleTouch);
          // Same null-means-not-sent rule as IsIpSettingsAutomatically.
          if(updateInfo.m_isFirmwareDownload != null)
             IsFirmwareDownload = updateInfo.m_isFirmwareDownload.Value;

@@ -1063,6 +1063,11 @@ namespace SiCommonGUI.ViewModel.Help
             return false;
         }
 
+        public object GetSelectedItem()
+        {
+            return SelectedItem;
+        }
+
         // Private variables for properties and fields
         private Thickness _controlMargin = new Thickness(0, 0, 0, 0);
         private HorizontalAlignment _controlHorizontalAlignment = HorizontalAlignment.Center;

@@ -18,7 +18,7 @@ namespace SiCommonGUI.ViewModel.SidePanel
 {
     public static class SiCSidePanelHelper
     {
-        public static void InitializeCollectionView<TItem>(ICollectionView collectionView, Func<TItem, bool> filterExpression, IEnumerable<string> filterProperties = null, IEnumerable<string> sortProperties = null) where TItem : class
+        public static void InitializeCollectionView<TItem>(this ICollectionView collectionView, Func<TItem, bool> filterExpression, IEnumerable<string> filterProperties = null, IEnumerable<string> sortProperties = null) where TItem : class
         {
             if (collectionView != null && collectionView.CanFilter)
             {
@@ -81,7 +81,7 @@ namespace SiCommonGUI.ViewModel.SidePanel
             }
         }
 
-        public static string GetApplicationStringResource(string resourceKeyFormat, object arg, string fallbackValue = null, bool isFallbackValueResourceKey = false)
+        public static string GetApplicationStringResource(string resourceKeyFormat, object arg = null, string fallbackValue = null, bool isFallbackValueResourceKey = false, bool proposeDefaultText = true)
         {
             string text = GetFormattedResourceKey(resourceKeyFormat, arg);
             string value = null;
@@ -93,10 +93,10 @@ namespace SiCommonGUI.ViewModel.SidePanel
             // as is.
             if (value == null)
             {
-                if (fallbackValue == null)
+                if (fallbackValue == null && proposeDefaultText)
                 {
                     // Without an explicit fallback, arg itself becomes the visible text, e.g. arg
-                    // 42 gives "42".
+                    // 42 gives "42"; proposeDefaultText false leaves the text null.
                     fallbackValue = GetTextFallbackValue(arg);
                 }
                 if (fallbackValue != null)
@@ -115,16 +115,17 @@ namespace SiCommonGUI.ViewModel.SidePanel
             return value;
         }
 
-        public static ImageSource GetApplicationImageResource(string resourceKeyFormat, object arg, object fallbackValue = null, bool isFallbackValueResourceKey = false)
+        public static ImageSource GetApplicationImageResource(string resourceKeyFormat, object arg = null, object fallbackValue = null, bool isFallbackValueResourceKey = false, bool proposeDefaultIcon = true)
         {
             string resourceKey = GetFormattedResourceKey(resourceKeyFormat, arg);
             ImageSource imageSourceFromResource = GetImageSourceFromResource(resourceKey);
             if (imageSourceFromResource == null)
             {
-                if (fallbackValue == null)
+                if (fallbackValue == null && proposeDefaultIcon)
                 {
                     // With no fallback given, the default icon key is used and treated as a
-                    // resource key, whatever the caller passed for isFallbackValueResourceKey.
+                    // resource key, whatever the caller passed for isFallbackValueResourceKey;
+                    // proposeDefaultIcon false leaves the icon null.
                     fallbackValue = GetIconFallbackResourceId();
                     isFallbackValueResourceKey = true;
                 }

@@ -67,7 +67,7 @@ namespace SiCommonGUI.ViewModel.SystemMenu
             // The menu binds to this view, not to the collection. The view shows only visible
             // items, ordered by SortIndex.
             _subMenuItemsView = new ListCollectionView(_subMenuItems);
-            SiCSidePanelHelper.InitializeCollectionView(_subMenuItemsView, systemMenuItemVM => systemMenuItemVM.IsVisible, new[] { "IsVisible" }, new string[] { "SortIndex" });
+            SiCSidePanelHelper.InitializeCollectionView<SiCSystemMenuItemViewModel>(_subMenuItemsView, systemMenuItemVM => systemMenuItemVM.IsVisible, new[] { "IsVisible" }, new string[] { "SortIndex" });
             // A handler on this static event keeps the item reachable until Cleanup removes it, so
             // call Cleanup when the item is discarded.
             SiCLanguageManager.CultureChanged += HandleCultureChanged;

@@ -10,7 +10,7 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
     /// Singleton list of stack jobs, sorted by ExportDate, newest first. Changes to a sort key are
     /// collected during a list update and applied with a single refresh at its end.
     /// </summary>
-    public class SiCStackElementModel : SiCExtendedSelectionListViewModel<SiCStackJobInfoViewModel, SiSStackJobInfo>, SiIMonolithicList
+    public class SiCStackElementModel : SiCExtendedSelectionListViewModel<Data.SiCStackJobInfoViewModel, SiSStackJobInfo>, SiIMonolithicList
     {
         private bool _sortedPropertyChanged;
         
@@ -39,14 +39,14 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
             this.ItemsView.SortDescriptions.Add(new SortDescription("ExportDate", ListSortDirection.Descending));
         }
 
-        protected override SiCStackJobInfoViewModel CreateItemModel(SiSStackJobInfo info)
+        protected override Data.SiCStackJobInfoViewModel CreateItemModel(SiSStackJobInfo info)
         {
-            SiCStackJobInfoViewModel viewModel = new SiCStackJobInfoViewModel();
+            Data.SiCStackJobInfoViewModel viewModel = new Data.SiCStackJobInfoViewModel();
             viewModel.Update(info, true);
             return viewModel;
         }
         
-        protected override SiCStackJobInfoViewModel GetItemModel(SiSStackJobInfo info)
+        protected override Data.SiCStackJobInfoViewModel GetItemModel(SiSStackJobInfo info)
         {
             // This is a linear search by StackJobID, and it returns null when no item matches. A
             // null m_sStackJobID in info throws.

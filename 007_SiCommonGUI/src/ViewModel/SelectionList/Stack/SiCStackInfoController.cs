@@ -60,7 +60,7 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
             // Only the first selected item that is on the edit card is used, because of the break.
             foreach (SiISelectionListItem selectedItem in this.StackInfos.SelectedItems)
             {
-                SiCStackOrderInfoViewModel curViewModel = selectedItem as SiCStackOrderInfoViewModel;
+                Data.SiCStackOrderInfoViewModel curViewModel = selectedItem as Data.SiCStackOrderInfoViewModel;
                 if (curViewModel != null && curViewModel.IsOnStackEditCard == true)
                 {
                     // TryFindResource returns null when the key is missing, which leaves the card

@@ -100,7 +100,7 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
         
         protected override SiISelectionListItem CreateItemModel(SiSStackOrderInfo info)
         {
-            SiCStackOrderInfoViewModel viewModel = new SiCStackOrderInfoViewModel();
+            Data.SiCStackOrderInfoViewModel viewModel = new Data.SiCStackOrderInfoViewModel();
             return viewModel;
         }
 
@@ -108,7 +108,7 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
         {
             // The cast in the foreach throws if Items holds anything other than
             // SiCStackOrderInfoViewModel.
-            foreach (SiCStackOrderInfoViewModel itemModel in Items)
+            foreach (Data.SiCStackOrderInfoViewModel itemModel in Items)
             {
                 if (info.m_sStackOrderID.Equals(itemModel.StackOrderID))
                 {

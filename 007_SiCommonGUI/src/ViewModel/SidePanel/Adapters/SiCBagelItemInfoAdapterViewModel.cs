@@ -14,7 +14,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
     {
         public override SiSRangeInfo RangeInfo { get { return ItemInfo.m_rangeInfo; } }
 
-        public override string ToolTip
+        public override object ToolTip
         {
             get
             {

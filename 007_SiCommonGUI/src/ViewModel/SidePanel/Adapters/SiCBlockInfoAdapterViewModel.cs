@@ -52,7 +52,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
       get { return true; }
     }
 
-    public override string ToolTip
+    public override object ToolTip
     {
       get
       {

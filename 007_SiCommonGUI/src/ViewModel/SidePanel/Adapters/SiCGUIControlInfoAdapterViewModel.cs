@@ -131,7 +131,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
                     new ListCollectionView(_controlOptionsList);
                 // The view hides options whose adapter is not visible. The property paths name
                 // what it reacts to and sorts on, so options appear in SortIndex order.
-                SiCSidePanelHelper.InitializeCollectionView(ItemsView, itemVM => itemVM.Adapter.IsVisible, new []{"Adapter.IsVisible"}, new []{ "Adapter.SortIndex" });
+                SiCSidePanelHelper.InitializeCollectionView<SiCSidePanelItemViewModel>(ItemsView, itemVM => itemVM.Adapter.IsVisible, new []{"Adapter.IsVisible"}, new []{ "Adapter.SortIndex" });
 
                 // The list was just created, so the reset here clears nothing.
                 if (itemInfo.m_aControlOptionsList?.Count > 0)
@@ -458,7 +458,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
                             // carries the new choice. The response goes through the combo box
                             // item, so GetSidePanelItemVM must have created it.
                             ItemInfo.m_iSelectedControlOptionID = (int)selectedOption;
-                            _comboBoxVM.SendResponse(true);
+                            _comboBoxVM.SendResponse();
                         }
                     }
                 }

@@ -151,7 +151,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         /// The tooltip mirrors Description. The PropertyChanged handler below re-raises ToolTip
         /// whenever Description changes.
         /// </summary>
-        public virtual string ToolTip
+        public virtual object ToolTip
         {
             get
             {
@@ -321,6 +321,23 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
                 return false;
             }
         }
+
+        public virtual bool IsSeparatedFromTopGroup => false;
+
+        public virtual bool IsSeparatedFromBottomGroup => false;
+
+        public virtual bool IsSeparatedFromRightGroup => false;
+
+        public virtual SiESidePanelItemGroup SidePanelItemGroup => SiESidePanelItemGroup.NONE;
+
+        public bool HasSidePanelItemGroup => SidePanelItemGroup != SiESidePanelItemGroup.NONE;
+
+        /// <summary>
+        /// Whether the item's own tooltip source is used; false leaves the tooltip to the base.
+        /// </summary>
+        public virtual bool IsToolTipEnabled => false;
+
+        public virtual bool ShowDisabledToolTip => false;
         #endregion
 
         public event System.EventHandler IsCheckedChanged;
@@ -360,7 +377,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
             RegisterForPropertyChanged();
         }
 
-        protected SiCListItemInfoAdapterViewModel(TListItemInfo itemInfo, Func<TListItemInfo, string> descriptionGetter, string iconResourceKeyFormat) : base(itemInfo)
+        protected SiCListItemInfoAdapterViewModel(TListItemInfo itemInfo, Func<TListItemInfo, string> descriptionGetter, string iconResourceKeyFormat = null) : base(itemInfo)
         {
             _descriptionGetter = descriptionGetter;
             _iconResourceKeyFormat = iconResourceKeyFormat;

@@ -12,7 +12,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
       get { return SiESelectionTargetKind.MillMode; }
     }
 
-    public override string ToolTip
+    public override object ToolTip
     {
       get
       {

@@ -11,7 +11,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
     /// </summary>
     public class SiCTreatmentStepInfoAdapterViewModel : SiCListItemInfoAdapterViewModel<SiSTreatmentStepInfo>
     {
-        public override string ToolTip
+        public override object ToolTip
         {
             // A non-empty tooltip from the host wins unless it is the ignore template. Otherwise
             // the base tooltip, built from the "IDS_{0}" pattern, is used.

@@ -75,7 +75,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         /// <value>
         /// The tool tip.
         /// </value>
-        string ToolTip { get; }
+        object ToolTip { get; }
 
         /// <summary>
         /// Returns whether a tool-tip is provided.
@@ -214,7 +214,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         /// <param name="responseData">The response data.</param>
         /// <param name="newSelectionStatus">The new selection status.</param>
         /// <param name="newRangeInfo">The new range information.</param>
-        void FillResponseData(SiSMessageWFASelectionListData responseData, Nullable<bool> newSelectionStatus, SiSRangeInfo newRangeInfo);
+        void FillResponseData(SiSMessageWFASelectionListData responseData, Nullable<bool> newSelectionStatus = null, SiSRangeInfo newRangeInfo = null);
 
         /// <summary>
         /// Updates the adapter view model with new item info data.

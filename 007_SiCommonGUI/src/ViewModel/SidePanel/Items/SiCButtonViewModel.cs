@@ -21,6 +21,15 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
       /// </summary>
       public Geometry IconGeometry { get { return _iconGeometry; } set { SetField(ref _iconGeometry, value, nameof(IconGeometry)); OnPropertyChanged(nameof(HasIconGeometry)); } }
       public bool HasIconGeometry { get { return IconGeometry != null; } }
+      /// <summary>
+      /// The button takes the width of its content instead of the panel width.
+      /// </summary>
+      public bool ShrinkToContent { get; }
+      public bool RenderTransformAnimationEnabled { get; }
+      /// <summary>
+      /// The button acts on a double click.
+      /// </summary>
+      public bool DoubleButton { get; }
 
 
       public override bool NeedsVerticalMargin { get
@@ -40,8 +49,11 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
          }
       }
 
-      public SiCButtonViewModel(SiIListItemInfoAdapterViewModel adapter, bool isWide = false, bool hasIcon = false, bool isSmall = false) : base(adapter)
+      public SiCButtonViewModel(SiIListItemInfoAdapterViewModel adapter, bool isWide = false, bool hasIcon = false, bool isSmall = false, bool shrinkToContent = false, bool renderTransformAnimationEnabled = false, bool doubleButton = false) : base(adapter)
       {
+         ShrinkToContent = shrinkToContent;
+         RenderTransformAnimationEnabled = renderTransformAnimationEnabled;
+         DoubleButton = doubleButton;
          // The wide-only and wide-with-icon flags never both hold. With isWide and hasIcon both
          // true, both flags stay false.
          IsWideOnly = isWide && !hasIcon;

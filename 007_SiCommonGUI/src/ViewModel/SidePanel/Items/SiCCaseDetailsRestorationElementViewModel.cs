@@ -864,8 +864,8 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             // Materials are sorted and grouped by IsFavorite, so favorites form their own group.
             _material = new SiCCaseDetailsRestorationPropertyViewModel<SiSMaterial, SiCMaterialAdapterViewModel>
             (
-                sortDescriptor: new[] { "IsFavorite" },
-                groupDescriptor: new []
+                liveSortingProperties: new[] { "IsFavorite" },
+                groupDescriptions: new []
                 {
                     new SiCDelegateGroupDescription<SiCMaterialAdapterViewModel, bool>(material => material.IsFavorite),
                 }

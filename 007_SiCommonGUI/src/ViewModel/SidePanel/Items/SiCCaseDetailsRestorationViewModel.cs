@@ -968,7 +968,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             _finalShadeColor.SelectedItemChanged += HandleAnySelectedItemChanged;
             // Every property change from the host or the user goes through one handler and is sent
             // as ApplyChanges.
-            SiCSidePanelHelper.InitializeCollectionView(RestorationElementsView, item => item.IsVisible, new[] { nameof(SiCCaseDetailsRestorationElementViewModel.IsVisible) }, new[] { nameof(SiCCaseDetailsRestorationElementViewModel.ToothNumber) });
+            SiCSidePanelHelper.InitializeCollectionView<SiCCaseDetailsRestorationElementViewModel>(RestorationElementsView, item => item.IsVisible, new[] { nameof(SiCCaseDetailsRestorationElementViewModel.IsVisible) }, new[] { nameof(SiCCaseDetailsRestorationElementViewModel.ToothNumber) });
         }
 
         //------------------------------------------------------------------------------------------

@@ -15,6 +15,8 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 	{
 		private SiIItemsProvider _itemsProvider;
 		private bool _showHeader = false;
+		private bool _isEditable = false;
+		private object _toolTip;
 		/// <summary>
 		/// Datenprovider
 		/// </summary>
@@ -94,6 +96,24 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 				SetField(ref _showHeader, value);
 				OnPropertyChanged("HeightCategory");
 			}
+		}
+
+		/// <summary>
+		/// An editable combo box also takes typed text.
+		/// </summary>
+		public bool IsEditable
+		{
+			get { return _isEditable; }
+			set { SetField(ref _isEditable, value); }
+		}
+
+		/// <summary>
+		/// The tooltip the adapter hands over, text or image.
+		/// </summary>
+		public object ToolTip
+		{
+			get { return _toolTip; }
+			set { SetField(ref _toolTip, value); }
 		}
 
 		public override SiEHeightCategory HeightCategory

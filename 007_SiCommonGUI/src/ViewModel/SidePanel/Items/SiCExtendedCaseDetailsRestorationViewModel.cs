@@ -454,14 +454,14 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             // elements and the top view shows visible TOP-layer elements, both sorted by
             // SortIndex. Listing IsVisible and ElementLayer as live properties keeps the filters
             // current when those values change on an element.
-            SiCSidePanelHelper.InitializeCollectionView(RestorationElementsView,
+            SiCSidePanelHelper.InitializeCollectionView<SiCExtendedCaseDetailsRestorationElementViewModel>(RestorationElementsView,
                                                          item => item.IsVisible && item.ElementLayer == SiERestorationLayer.RestorationLayer_BASE,
                                                         new string[] { nameof(SiCExtendedCaseDetailsRestorationElementViewModel.IsVisible),
                                                                        nameof(SiCExtendedCaseDetailsRestorationElementViewModel.ElementLayer)},
                                                         new string[] { nameof(SiCExtendedCaseDetailsRestorationElementViewModel.SortIndex) });
 
             TopLayerElementsView = new System.Windows.Data.ListCollectionView(_restorationElements);
-            SiCSidePanelHelper.InitializeCollectionView(TopLayerElementsView,
+            SiCSidePanelHelper.InitializeCollectionView<SiCExtendedCaseDetailsRestorationElementViewModel>(TopLayerElementsView,
                                                          item => item.IsVisible && item.ElementLayer == SiERestorationLayer.RestorationLayer_TOP,
                                                         new string[] { nameof(SiCExtendedCaseDetailsRestorationElementViewModel.IsVisible),
                                                                        nameof(SiCExtendedCaseDetailsRestorationElementViewModel.ElementLayer)},

@@ -27,6 +27,13 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             private set { SetField(ref _filePath, value); }
         }
         private string _filePath = "";
+
+        public bool ShowHeader
+        {
+            get => _showHeader;
+            set => SetField(ref _showHeader, value);
+        }
+        private bool _showHeader;
         #endregion
 
         #region Constructor

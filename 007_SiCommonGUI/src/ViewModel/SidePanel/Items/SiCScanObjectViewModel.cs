@@ -763,7 +763,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 				_subItems = new ObservableCollection<SiCScanObjectSubItemViewModel>();
 				_subItems.CollectionChanged += SubItemsCollectionChanged;
 				SubItemsView = new ListCollectionView(_subItems);
-				SiCSidePanelHelper.InitializeCollectionView(SubItemsView, item => item.IsVisible, new[] { nameof(SiCScanObjectSubItemViewModel.IsVisible) }, new[] { "SortIndex" });
+				SiCSidePanelHelper.InitializeCollectionView<SiCScanObjectSubItemViewModel>(SubItemsView, item => item.IsVisible, new[] { nameof(SiCScanObjectSubItemViewModel.IsVisible) }, new[] { "SortIndex" });
 
 				_scanObjectList = _scanObjectList ?? new Collection<SiCScanObjectViewModel>();
 				_scanObjectList.Add(this);
