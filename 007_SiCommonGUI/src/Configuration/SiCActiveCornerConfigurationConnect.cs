@@ -21,15 +21,15 @@ namespace SiCommonGUI.Configuration
 
                 // List order is menu order. Each tuple holds the command, then the IDS_ key, then
                 // the IDI_ key. Closing the case is shown here as returning to the start screen.
-                tmp.Add(new Tuple<ICommand, string, string>(WorkflowMessage.Level1.SiCWFM1.CloseCaseActivate, "IDS_ActiveCorner_StartScreen", "IDI_ActiveCorner_StartScreen"));
-                tmp.Add(new Tuple<ICommand, string, string>(WorkflowMessage.Level1.SiCWFM1.Save, "IDS_ActiveCorner_SaveCase", "IDI_ActiveCorner_SaveCase"));
-                tmp.Add(new Tuple<ICommand, string, string>(WorkflowMessage.Level1.SiCWFM1.SaveAs, "IDS_ActiveCorner_SaveCaseAs", "IDI_ActiveCorner_SaveCaseAs"));
-                tmp.Add(new Tuple<ICommand, string, string>(WorkflowMessage.Level2.SiCWFM2.AdministrationImportCase, "IDS_ActiveCorner_ImportCase", "IDI_ActiveCorner_ImportCase"));
-                tmp.Add(new Tuple<ICommand, string, string>(WorkflowMessage.Level2.SiCWFM2.AdministrationExportCase, "IDS_ActiveCorner_ExportCase", "IDI_ActiveCorner_ExportCase"));
-                tmp.Add(new Tuple<ICommand, string, string>(WorkflowMessage.Level1.SiCWFM1.PluginsActivate, "IDS_ActiveCorner_Plugins", "IDI_ActiveCorner_Plugins"));
+                tmp.Add(new Tuple<ICommand, string, string>(Commands.WorkflowMessage.Level1.SiCWFM1.CloseCaseActivate, "IDS_ActiveCorner_StartScreen", "IDI_ActiveCorner_StartScreen"));
+                tmp.Add(new Tuple<ICommand, string, string>(Commands.WorkflowMessage.Level1.SiCWFM1.Save, "IDS_ActiveCorner_SaveCase", "IDI_ActiveCorner_SaveCase"));
+                tmp.Add(new Tuple<ICommand, string, string>(Commands.WorkflowMessage.Level1.SiCWFM1.SaveAs, "IDS_ActiveCorner_SaveCaseAs", "IDI_ActiveCorner_SaveCaseAs"));
+                tmp.Add(new Tuple<ICommand, string, string>(Commands.WorkflowMessage.Level2.SiCWFM2.AdministrationImportCase, "IDS_ActiveCorner_ImportCase", "IDI_ActiveCorner_ImportCase"));
+                tmp.Add(new Tuple<ICommand, string, string>(Commands.WorkflowMessage.Level2.SiCWFM2.AdministrationExportCase, "IDS_ActiveCorner_ExportCase", "IDI_ActiveCorner_ExportCase"));
+                tmp.Add(new Tuple<ICommand, string, string>(Commands.WorkflowMessage.Level1.SiCWFM1.PluginsActivate, "IDS_ActiveCorner_Plugins", "IDI_ActiveCorner_Plugins"));
                 // Only this edition ends the list with the start-application command; the inLab
                 // list stops at plugins.
-                tmp.Add(new Tuple<ICommand, string, string>(WorkflowMessage.Level1.SiCWFM1.StartApplication, "IDS_ActiveCorner_StartCerec", "IDI_ActiveCorner_StartCerec"));
+                tmp.Add(new Tuple<ICommand, string, string>(Commands.WorkflowMessage.Level1.SiCWFM1.StartApplication, "IDS_ActiveCorner_StartCerec", "IDI_ActiveCorner_StartCerec"));
 
                 return tmp;
             }

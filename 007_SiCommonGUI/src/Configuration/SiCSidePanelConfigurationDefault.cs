@@ -47,5 +47,7 @@ namespace SiCommonGUI.Configuration {
         public virtual bool                   HideArticulatorLegendCheckBoxes           { get => false; }
 
         public virtual bool                   AreMillExportElementsAsTextOnlyRadioButtons    { get => true; }
+        public virtual bool                   IsVerticalScrollbarVisibilityThresholdEnabled  { get => false; }
+        public virtual bool                   UseMoreSpaceInLegendSidePanel                  { get => false; }
     }
 }

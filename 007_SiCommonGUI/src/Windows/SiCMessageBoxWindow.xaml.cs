@@ -128,7 +128,7 @@ namespace SiCommonGUI.Windows
       return (true);
     }
 
-		public static void Show(Window owner, SiSMessageBoxData data, IntPtr ptrData, bool isException = false, string fullPathToScreenshot = null)
+		public static void Show(Window owner, SiSMessageBoxData data, IntPtr ptrData = default(IntPtr), bool isException = false, string fullPathToScreenshot = null)
 	  {
       // The splash screen is closed first so it cannot cover the modal box.
       SiCWin32Helper.EnumWindows(CloseSplashScreen_NotifyAllProcessWindows, SiCWin32Helper.GetCurrentProcessId());

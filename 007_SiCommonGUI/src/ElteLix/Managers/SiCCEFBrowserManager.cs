@@ -115,7 +115,7 @@ namespace SiCommonGUI.Managers
 
             // An empty or whitespace-only URL hides the browser, overriding m_tsIsVisible from the
             // same message. The previous BrowserURL is kept.
-            if (data.m_sURL.IsNullOrEmpty() || data.m_sURL.IsNullOrWhiteSpace())
+            if (data.m_sURL.IsNullOrEmpty() || string.IsNullOrWhiteSpace(data.m_sURL))
             {
                 IsBrowserVisible = false;
                 return;
