@@ -24,6 +24,12 @@ namespace VelleVan
             return this;
         }
 
+        public SiCPPIdAPI Part(string part)
+        {
+            m_Parts.Add(part);
+            return this;
+        }
+
         public SiCPPIdAPI RE(string restorationElementId)
         {
             m_Parts.Add("RE:" + restorationElementId);

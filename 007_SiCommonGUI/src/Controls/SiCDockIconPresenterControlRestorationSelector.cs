@@ -129,7 +129,7 @@ namespace SiCommonGUI.Controls
             if (newInfo.m_isBridgeSelected.HasValue)
                 RestorationData.m_isBridgeSelected = newInfo.m_isBridgeSelected;
 
-            if (newInfo.m_eBlankType != EInterfaceBlankType.IBLANK_INVALID)
+            if (newInfo.m_eBlankType != EBlankType.INVALID)
                 RestorationData.m_eBlankType = newInfo.m_eBlankType;
 
             // A created message also sets the notification target and the position anchor, then

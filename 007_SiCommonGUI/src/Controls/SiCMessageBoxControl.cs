@@ -824,15 +824,15 @@ namespace SiCommonGUI.Controls
             this._button3.IsDefault = false;
             this._button4.IsDefault = false;
 
-            if ((this.Data.eFlags & VelleVan.Consts.EMessageBoxFlag.ERROR_REPORT_HINT) ==
-                VelleVan.Consts.EMessageBoxFlag.ERROR_REPORT_HINT)
+            if ((this.Data.eFlags & VelleVan.Consts.EMessageBoxFlags.ERROR_REPORT_HINT) ==
+                VelleVan.Consts.EMessageBoxFlags.ERROR_REPORT_HINT)
             {
                 this._errorReportHint.Visibility = Visibility.Collapsed;
             }
 
             // The remember-answer checkbox appears only when the REMEMBER_ANSWER flag is set.
-            if ((this.Data.eFlags & VelleVan.Consts.EMessageBoxFlag.REMEMBER_ANSWER) ==
-                VelleVan.Consts.EMessageBoxFlag.REMEMBER_ANSWER)
+            if ((this.Data.eFlags & VelleVan.Consts.EMessageBoxFlags.FlagsRememberAnswer) ==
+                VelleVan.Consts.EMessageBoxFlags.FlagsRememberAnswer)
             {
                 RememberAnswerVisibility = Visibility.Visible;
             }
@@ -850,7 +850,7 @@ namespace SiCommonGUI.Controls
         {
             // The NO_BUTTONS flag is read from Data, not from the parameter. Both callers assign
             // Data first, so the two are the same object here.
-            if ((Data.eFlags & VelleVan.Consts.EMessageBoxFlag.NO_BUTTONS) == VelleVan.Consts.EMessageBoxFlag.NO_BUTTONS)
+            if ((Data.eFlags & VelleVan.Consts.EMessageBoxFlags.NO_BUTTONS) == VelleVan.Consts.EMessageBoxFlags.NO_BUTTONS)
             {
                 this._button1.Content = "";
                 this._button2.Content = "";

@@ -48,7 +48,7 @@ namespace SiCommonGUI.Managers
         /// </summary>
         public bool IsPreparedForAutoConfirmation
         {
-            get { return (((this.Data.eFlags & SiEUserNotificationFlags.SI_USER_NOTIFICATION_AUTO_CONFIRM) == SiEUserNotificationFlags.SI_USER_NOTIFICATION_AUTO_CONFIRM) && (this.Data.uiAutoConfirmTimeout != 0)); }
+            get { return (((this.Data.eFlags & EUserNotificationFlags.SI_USER_NOTIFICATION_AUTO_CONFIRM) == EUserNotificationFlags.SI_USER_NOTIFICATION_AUTO_CONFIRM) && (this.Data.uiAutoConfirmTimeout != 0)); }
         }
 
         #endregion

@@ -618,7 +618,7 @@ namespace SiCommonGUI.Managers
                             // product is neither ePrimeScanAC nor ePrimeAC. For example, ePrimeAC
                             // with eUndefined device gets no thumbnail bar, and the hint moves to
                             // left 370, top 20.
-                            if (SiCAcquireDeviceModel.Instance.AcquireDevice != EAcquireDevice.eUndefined ||
+                            if (SiCAcquireDeviceModel.Instance.AcquireDevice != EGUIAcquireDevice.eUndefined ||
                                 (appInfo.ProductInfo.eProduct != EProduct.ePrimeScanAC &&
                                 appInfo.ProductInfo.eProduct != EProduct.ePrimeAC))
                             {

@@ -148,7 +148,7 @@ namespace SiCommonGUI.Managers
                 // The order is fixed: before-switch callbacks, then EvalAndSwitchSubSystem, then
                 // the after-switch callback only if a switch really ran. OK is set first because
                 // EvalAndSwitchSubSystem skips any result other than OK or USER_OTHER.
-                if (((data.eFlags & UserNotificationFlags.discardSubSystemSwitchBeforeInformCallback) == 0) && (args.BeforeSubSystemSwitchDelegateList != null))
+                if (((data.eFlags & EUserNotificationFlags.discardSubSystemSwitchBeforeInformCallback) == 0) && (args.BeforeSubSystemSwitchDelegateList != null))
                 {
                     foreach (SiCShowUserNotificationEventArgs.CallBeforeSubSystemSwitchDelegate nfy in args.BeforeSubSystemSwitchDelegateList)
                     {
@@ -158,7 +158,7 @@ namespace SiCommonGUI.Managers
                         }
                     }
                 }
-                if (EvalAndSwitchSubSystem(data) && ((data.eFlags & UserNotificationFlags.discardSubSystemSwitchAfterInformCallback) == 0) && (args.CallAfterSubSystemSwitch != null))
+                if (EvalAndSwitchSubSystem(data) && ((data.eFlags & EUserNotificationFlags.discardSubSystemSwitchAfterInformCallback) == 0) && (args.CallAfterSubSystemSwitch != null))
                 {
                     args.CallAfterSubSystemSwitch(data);
                 }
@@ -184,7 +184,7 @@ namespace SiCommonGUI.Managers
                     Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                     {
                         args.Data.eResult = data.eResult = EUserNotificationResult.OK;                        
-                        if (((data.eFlags & UserNotificationFlags.discardSubSystemSwitchBeforeInformCallback) == 0) && (args.BeforeSubSystemSwitchDelegateList != null))
+                        if (((data.eFlags & EUserNotificationFlags.discardSubSystemSwitchBeforeInformCallback) == 0) && (args.BeforeSubSystemSwitchDelegateList != null))
                         {
                             foreach (SiCShowUserNotificationEventArgs.CallBeforeSubSystemSwitchDelegate nfy in args.BeforeSubSystemSwitchDelegateList)
                             {
@@ -194,7 +194,7 @@ namespace SiCommonGUI.Managers
                                 }
                             }
                         }
-                        if (EvalAndSwitchSubSystem(data) && ((data.eFlags & UserNotificationFlags.discardSubSystemSwitchAfterInformCallback) == 0) && (args.CallAfterSubSystemSwitch != null))
+                        if (EvalAndSwitchSubSystem(data) && ((data.eFlags & EUserNotificationFlags.discardSubSystemSwitchAfterInformCallback) == 0) && (args.CallAfterSubSystemSwitch != null))
                         {
                             args.CallAfterSubSystemSwitch(data);
                         }
@@ -309,7 +309,7 @@ namespace SiCommonGUI.Managers
                 else if (data.eAction == EUserNotificationAction.NOTIFY_ASYNC_END)
                 {
                     args.Data.eResult = data.eResult = EUserNotificationResult.OK;
-                    if (((data.eFlags & UserNotificationFlags.discardSubSystemSwitchBeforeInformCallback) == 0) && (args.BeforeSubSystemSwitchDelegateList != null))
+                    if (((data.eFlags & EUserNotificationFlags.discardSubSystemSwitchBeforeInformCallback) == 0) && (args.BeforeSubSystemSwitchDelegateList != null))
                     {
                         foreach (SiCShowUserNotificationEventArgs.CallBeforeSubSystemSwitchDelegate nfy in args.BeforeSubSystemSwitchDelegateList)
                         {
@@ -319,7 +319,7 @@ namespace SiCommonGUI.Managers
                             }
                         }
                     }
-                    if (EvalAndSwitchSubSystem(data) && ((data.eFlags & UserNotificationFlags.discardSubSystemSwitchAfterInformCallback) == 0) && (args.CallAfterSubSystemSwitch != null))
+                    if (EvalAndSwitchSubSystem(data) && ((data.eFlags & EUserNotificationFlags.discardSubSystemSwitchAfterInformCallback) == 0) && (args.CallAfterSubSystemSwitch != null))
                     {
                         args.CallAfterSubSystemSwitch(data);
                     }
@@ -391,7 +391,7 @@ namespace SiCommonGUI.Managers
                                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                                 {
                                     savedArgs.Data.eResult = data.eResult = EUserNotificationResult.OK;
-                                    if (((data.eFlags & UserNotificationFlags.discardSubSystemSwitchBeforeInformCallback) == 0) && (savedArgs.BeforeSubSystemSwitchDelegateList != null))
+                                    if (((data.eFlags & EUserNotificationFlags.discardSubSystemSwitchBeforeInformCallback) == 0) && (savedArgs.BeforeSubSystemSwitchDelegateList != null))
                                     {
                                         foreach (SiCShowUserNotificationEventArgs.CallBeforeSubSystemSwitchDelegate nfy in savedArgs.BeforeSubSystemSwitchDelegateList)
                                         {
@@ -401,7 +401,7 @@ namespace SiCommonGUI.Managers
                                             }
                                         }
                                     }
-                                    if (EvalAndSwitchSubSystem(data) && ((data.eFlags & UserNotificationFlags.discardSubSystemSwitchAfterInformCallback) == 0) && (savedArgs.CallAfterSubSystemSwitch != null))
+                                    if (EvalAndSwitchSubSystem(data) && ((data.eFlags & EUserNotificationFlags.discardSubSystemSwitchAfterInformCallback) == 0) && (savedArgs.CallAfterSubSystemSwitch != null))
                                     {
                                         savedArgs.CallAfterSubSystemSwitch(data);
                                     }
@@ -478,7 +478,7 @@ namespace SiCommonGUI.Managers
         public static bool EvalAndSwitchSubSystem(SiSUserNotificationData data)
         {
             // All bits of discardSubSystemSwitch must be set for the skip to apply.
-            if ((data.eFlags & UserNotificationFlags.discardSubSystemSwitch) == UserNotificationFlags.discardSubSystemSwitch)
+            if ((data.eFlags & EUserNotificationFlags.discardSubSystemSwitch) == EUserNotificationFlags.discardSubSystemSwitch)
             {
                 // skip
                 return false;

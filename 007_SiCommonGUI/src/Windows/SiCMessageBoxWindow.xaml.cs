@@ -135,7 +135,7 @@ namespace SiCommonGUI.Windows
       
 	    Nullable<bool> res;
 
-      if (data.eFlags.HasFlag(SiEMessageBoxFlags.APIMESSAGE_FLAG_MSGBOX_WITH_VOICE))
+      if (data.eFlags.HasFlag(EMessageBoxFlags.APIMESSAGE_FLAG_MSGBOX_WITH_VOICE))
       {
         // test if there is a remembered answer
         const int remembAnswerUndefined = 32000;

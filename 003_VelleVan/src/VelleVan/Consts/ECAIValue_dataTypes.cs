@@ -5,6 +5,6 @@ namespace VelleVan.Consts
     /// </summary>
     public enum ECAIValue_dataTypes
     {
-        CAIVALUE_DATATYPE_CHAR = 0x8
+        CAIVALUE_DATATYPE_CHAR = 0x2
     }
 }

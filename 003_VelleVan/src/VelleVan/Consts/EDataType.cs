@@ -6,6 +6,6 @@ namespace VelleVan.Consts
     public enum EDataType
     {
         eDataUnknown = 0,
-        eString = 0x8
+        eString = 0x2
     }
 }

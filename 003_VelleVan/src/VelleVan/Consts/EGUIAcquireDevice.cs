@@ -1,5 +1,9 @@
 namespace VelleVan.Consts
 {
+    /// <summary>
+    /// The acquire device. The code names the devices in two ways (eBlueCam, BlueCam, ...); both
+    /// names of a device have one number, and an undefined device is no device.
+    /// </summary>
     public enum EGUIAcquireDevice
     {
         eNoDevice,
@@ -12,16 +16,18 @@ namespace VelleVan.Consts
         eFile,
         eApolloDI2,
         eQCC,
-        NoDevice,
-        BlueCam,
-        InEosBLUE,
-        ApolloDI,
-        InEosBLUE2,
-        CCTCam,
-        File,
-        InEosBLUE2M,
-        ApolloDI2,
-        QCC,
+        eUndefined = eNoDevice,
+        undefined = eNoDevice,
+        NoDevice = eNoDevice,
+        BlueCam = eBlueCam,
+        InEosBLUE = eInEosBlue,
+        ApolloDI = eApolloDI,
+        InEosBLUE2 = eInEos2,
+        CCTCam = eCCTCam,
+        File = eFile,
+        InEosBLUE2M = eInEos2M,
+        ApolloDI2 = eApolloDI2,
+        QCC = eQCC,
         EGUIAcqDevice_ConnectionError,
         EGUIAcqDevice_Unknown,
         NoChange,

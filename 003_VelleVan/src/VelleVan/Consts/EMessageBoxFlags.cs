@@ -22,6 +22,9 @@ namespace VelleVan.Consts
         Warning = 0x4000,
         MesageBoxFlagUseActiveWorkflow = 0x8000,
         MesageBoxFlagSendResult = 0x10000,
-        FlagsRememberAnswer = 0x20000
+        FlagsRememberAnswer = 0x20000,
+        ERROR_REPORT_HINT = 0x40000,
+        NO_BUTTONS = 0x80000,
+        APIMESSAGE_FLAG_MSGBOX_WITH_VOICE = 0x100000
     }
 }

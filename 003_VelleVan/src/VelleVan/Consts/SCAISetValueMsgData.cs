@@ -3,12 +3,11 @@ using System;
 namespace VelleVan.Consts
 {
     /// <summary>
-    /// A value (ValueData) that the core sets on the acquisition object eDataObject.
+    /// The CAI set-value data under its other name: a handler of this type serves the delegates
+    /// of both names.
     /// </summary>
     [Serializable]
-    public class SCAISetValueMsgData : SiSItemInfoBase
+    public class SCAISetValueMsgData : SiSCAISetValueMsgData
     {
-        public ECAIValueDataObject eDataObject;
-        public SiSCAIValueData ValueData;
     }
 }

@@ -1,5 +1,9 @@
 namespace VelleVan.Consts
 {
+    /// <summary>
+    /// The type of a media item. Photo, Panorama and Video are the GUI's names of IMAGE, PANORAMA
+    /// and VIDEO, which it sends.
+    /// </summary>
     public enum SiEMediaType
     {
         NONE,
@@ -7,8 +11,8 @@ namespace VelleVan.Consts
         PANORAMA,
         VIDEO,
         Ignore,
-        Video,
-        Photo,
-        Panorama
+        Video = VIDEO,
+        Photo = IMAGE,
+        Panorama = PANORAMA
     }
 }

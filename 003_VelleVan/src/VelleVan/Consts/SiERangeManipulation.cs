@@ -40,6 +40,7 @@ namespace VelleVan.Consts
         ManipulationRequiredInformationAcquisition,
         ManipulationRequiredUserInteraction,
         ManipulationRequiredStateChanged,
-        ManipulationRequiredUnknown
+        ManipulationRequiredUnknown,
+        Ignore
     }
 }

@@ -111,5 +111,10 @@ namespace VelleVan.Consts
         TAF_INFO_INARLAY,
         TAF_INFO_BRIDGEABUTMENT,
         TAF_INFO_CUSTOMPOST,
+        eTAF_ToothTypeBiogeneric,
+        eTAF_ToothTypeMenuShape,
+        eTAF_ToothTypeMenuDatabase,
+        eTAF_GuideSlotBuccal,
+        eTAF_GuideSlotLingual,
     }
 }

@@ -11,5 +11,6 @@ namespace VelleVan.Consts
     {
         public SiEMultiBlockAdapterType eBlockHolderType;
         public List<SiSBlockHolderUsage> aBlockHolderUsage;
+        public uint uiBlockHolderFlags;
     }
 }

@@ -12,5 +12,6 @@ namespace VelleVan.Consts
         public string m_sBlankGUID;
         public string m_sBlankName;
         public string m_sBlankColorHEXRGB;
+        public string m_sBlankDetails;
     }
 }

@@ -34,5 +34,6 @@ namespace VelleVan.Consts
         public SiSMaterial m_material;
         public SiSBlockCompanyInfo m_materialCompany;
         public SiSDeviceInfo m_millDevice;
+        public int m_nJawNumber;
     }
 }

@@ -57,5 +57,6 @@ namespace VelleVan.Consts
         public EInterfaceRestorationDesignMode m_connectorDesignMode;
         public List<EInterfaceRestorationDesignMode> m_aAvailableConnectorDesignModes;
         public List<SiSCaseDetailsRestorationElementInfo> m_aRestorationElements;
+        public SiEManipulationMode m_eManipulationMode;
     }
 }

@@ -25,5 +25,6 @@ namespace VelleVan.Consts
         public bool? m_tsIsCameraAutoStartEnabled;
         public SiSRangeInfo m_VolumeLevel;
         public string m_sCustomSoundText;
+        public bool? m_tsAcquisitionHints;
     }
 }

@@ -30,5 +30,6 @@ namespace VelleVan.Consts
         public string m_sDefaultPathPatientDB;
         public string m_sDefaultPathBlankDB;
         public string m_sDefaultPathToolDB;
+        public string m_sDefaultPath;
     }
 }

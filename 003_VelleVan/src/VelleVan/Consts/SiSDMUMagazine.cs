@@ -6,6 +6,11 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSDMUMagazine : SiSListItemInfoBase
     {
+        /// <summary>
+        /// The magazine id of the entry that stands for no instrument.
+        /// </summary>
+        private const string NoInstrumentKey = "#NOINSTRUMENT#";
+
         public string m_sName;
         public string m_sColorHEXRGB;
         public List<SiSNewMillAvailableBur> aBurListPosition1;
@@ -21,5 +26,10 @@ namespace VelleVan.Consts
         public SiEMaterialClassMPGroupColor m_eMaterial;
         public string m_sMachineName;
         public uint m_uiMagazineFlags;
+
+        public static string GetNoInstrumentKey()
+        {
+            return NoInstrumentKey;
+        }
     }
 }

@@ -20,5 +20,6 @@ namespace VelleVan.Consts
         public List<SiSExtendedCaseDetailsRestorationElementInfo> m_aRestorationItems;
         public bool? m_tsIsExpandable;
         public bool? m_tsIsExpanded;
+        public bool m_bIsSelectAll;
     }
 }

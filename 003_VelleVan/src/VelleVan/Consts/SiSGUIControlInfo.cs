@@ -18,5 +18,6 @@ namespace VelleVan.Consts
         public bool? m_tsIsSeparatorHidden;
         public string m_sToolTipPath;
         public bool m_bIsToolTipEnabled;
+        public SiEGUIControlGroupStackDirection m_eGroupStackDirection;
     }
 }

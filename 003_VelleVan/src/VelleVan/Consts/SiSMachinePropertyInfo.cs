@@ -15,5 +15,6 @@ namespace VelleVan.Consts
         public string m_sDialogFilter;
         public string m_sHeader;
         public string m_sInputText;
+        public int m_ListItemID;
     }
 }

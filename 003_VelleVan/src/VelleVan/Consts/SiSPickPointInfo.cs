@@ -12,5 +12,8 @@ namespace VelleVan.Consts
         public string m_sRestorationLabel;
         public string m_sToothColor;
         public uint m_uiID;
+        public string m_sName;
+        public string m_sColorType;
+        public string m_sQualityColor;
     }
 }

@@ -6,5 +6,6 @@ namespace VelleVan.Consts
     public class SiSPortalComCaseInfo
     {
         public string m_sCaseID;
+        public string m_sOrdernumber;
     }
 }

@@ -12,5 +12,6 @@ namespace VelleVan.Consts
         public SiEToolAidItemType m_eToolAidItemType;
         public SiSRangeInfo m_rangeInfo;
         public string m_sText;
+        public string m_sEntryID;
     }
 }

@@ -9,5 +9,6 @@ namespace VelleVan.Consts
         public int m_nStartTooth;
         public int m_nStopTooth;
         public string m_sRestorationElementID;
+        public string m_sBridgeID;
     }
 }

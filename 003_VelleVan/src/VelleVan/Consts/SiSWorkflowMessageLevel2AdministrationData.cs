@@ -8,5 +8,6 @@ namespace VelleVan.Consts
         public bool bEnableWindow;
         public bool bIsVisible;
         public EWorkflowMessageMapLevel2Administration eElement;
+        public string sPath;
     }
 }

@@ -141,7 +141,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     message.m_DentineBlock.m_riIncisalEdge = SliderValue;
 
                     // A range marked Ignore still updates the slider but is never sent.
-                    if (message.m_DentineBlock.m_riIncisalEdge.m_eRangeManipulation  != VelleVan.Consts.SiEMessageStoreAction.Ignore)
+                    if (message.m_DentineBlock.m_riIncisalEdge.m_eRangeManipulation  != VelleVan.Consts.SiERangeManipulation.Ignore)
                     {
                         SiCSelectionListManager.Instance.Send(message);
                     }
@@ -227,7 +227,7 @@ namespace SiCommonGUI.Controls.SelectionList
 
                     // incisalSliderValue was just set to value, so this tests the incoming range's
                     // manipulation flag.
-                    if (incisalSliderValue.m_eRangeManipulation   != VelleVan.Consts.SiEMessageStoreAction.Ignore)
+                    if (incisalSliderValue.m_eRangeManipulation   != VelleVan.Consts.SiERangeManipulation.Ignore)
                     {
                         SiCSelectionListManager.Instance.Send(message);
                     }
@@ -309,7 +309,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     // Same truncating conversion as the incisal deviation, e.g. -1.0 becomes -1.
                     message.m_DentineBlock.m_eCervicalDeviation = (VelleVan.Consts.SiEColorDeviation)(int)value.m_dValue;
 
-                    if (cervicalSliderValue.m_eRangeManipulation   != VelleVan.Consts.SiEMessageStoreAction.Ignore)
+                    if (cervicalSliderValue.m_eRangeManipulation   != VelleVan.Consts.SiERangeManipulation.Ignore)
                     {
                         SiCSelectionListManager.Instance.Send(message);
                     }

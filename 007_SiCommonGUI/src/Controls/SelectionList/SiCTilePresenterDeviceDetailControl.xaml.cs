@@ -1537,7 +1537,7 @@ namespace SiCommonGUI.Controls.SelectionList
                 if (sliderValue != value)
                 {
                     sliderValue = value;
-                    if (SliderValue.m_eRangeManipulation != SiERange.Invalid && SliderValue.IsValid())
+                    if (SliderValue.m_eRangeManipulation != SiERangeManipulation.RANGE_MANIPULATION_INVALID && SliderValue.IsValid())
                     {
                         var viewModelBlue = DataContext as SiCConfigBlueCamInfoViewModel;
                         var viewModelInEosBlue = DataContext as SiCConfigInEosBlueInfoViewModel;

@@ -141,11 +141,11 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                 if (hideSeparator == false && (SiCThemeSettings.CurrentControlStyle == EControlStyle.ModernImperial))
                 {
                     if (!AllVisibleItems.Any(itemVM =>
-                        itemVM.Adapter.Identifier.ToString().Contains(nameof(SiESelectionListKey.eTAF_ToothTypeBiogeneric)) 
-                        || itemVM.Adapter.Identifier.ToString().Contains(nameof(SiESelectionListKey.eTAF_ToothTypeMenuShape))
-                        || itemVM.Adapter.Identifier.ToString().Contains(nameof(SiESelectionListKey.eTAF_ToothTypeMenuDatabase))
-                        || itemVM.Adapter.Identifier.ToString().Contains(nameof(SiESelectionListKey.eTAF_GuideSlotBuccal))
-                        || itemVM.Adapter.Identifier.ToString().Contains(nameof(SiESelectionListKey.eTAF_GuideSlotLingual))))
+                        itemVM.Adapter.Identifier.ToString().Contains(nameof(SiEToolAidFunction.eTAF_ToothTypeBiogeneric)) 
+                        || itemVM.Adapter.Identifier.ToString().Contains(nameof(SiEToolAidFunction.eTAF_ToothTypeMenuShape))
+                        || itemVM.Adapter.Identifier.ToString().Contains(nameof(SiEToolAidFunction.eTAF_ToothTypeMenuDatabase))
+                        || itemVM.Adapter.Identifier.ToString().Contains(nameof(SiEToolAidFunction.eTAF_GuideSlotBuccal))
+                        || itemVM.Adapter.Identifier.ToString().Contains(nameof(SiEToolAidFunction.eTAF_GuideSlotLingual))))
                     {
                         hideSeparator = true;
                     }

@@ -50,7 +50,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
             // A blank with a concrete BlankType uses the blank image, even though it passed the
             // tooth-number checks above. A Blank with BlankType NONE falls through to the generic
             // element image.
-            if (i_cOriginalRestorationElementSelection.Type == SiERestorationElements.Blank && i_cOriginalRestorationElementSelection.BlankType != SiEBlankMode.NONE)
+            if (i_cOriginalRestorationElementSelection.Type == EInterfaceRestorationType.eIRT_Blank && i_cOriginalRestorationElementSelection.BlankType != EBlankType.NONE)
             {
                 return SiCRestorationElementsRecourceNamesHelper.GetBlankElementResource(i_cOriginalRestorationElementSelection.BlankType, SiEImageType.BitmapImage);
             }

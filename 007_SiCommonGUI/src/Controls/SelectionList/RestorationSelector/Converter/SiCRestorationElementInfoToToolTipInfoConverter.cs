@@ -106,7 +106,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
                 EInterfaceRestorationType interfaceRestarationType = item.Type;
                 // A non-mock blank shows only its blank row here, with no design mode row. The
                 // material rows below are still added.
-                if (interfaceRestarationType == EInterfaceRestorationType.eIRT_Blank && item.BlankType != EInterfaceBlankType.eIBT_Mock)
+                if (interfaceRestarationType == EInterfaceRestorationType.eIRT_Blank && item.BlankType != EBlankType.eIBT_Mock)
                 {
                     returnValue.Add(new SiCBlankInformation { RestorationElementId = item.RestorationElementID, BlankID = item.BlankID, ItemPos = item.ItemPos, MillingDeviceSerialNumber = item.MillingDeviceSerialNumber, MillingDeviceName = item.MillingDeviceName, TooltipDetails = item.TooltipDetails });
                 }

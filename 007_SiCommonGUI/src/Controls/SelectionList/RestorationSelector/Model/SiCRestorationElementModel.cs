@@ -19,7 +19,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
             // update. This is so it shows as a distinct state instead of undefined. The incoming
             // info object itself is modified.
             if (updateInfo != null && updateInfo.m_eType == EInterfaceRestorationType.ERT_UNDEFINED &&
-                updateInfo.m_eBlankType != (ERestorationElementBlankType) (-1))
+                updateInfo.m_eBlankType != (EBlankType) (-1))
             {
                 updateInfo.m_eType = (EInterfaceRestorationType) (-2);
             }

@@ -64,7 +64,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
             {
                 // An info of unknown type that still has a known blank type is shown as
                 // AutoDetect. This mutates the passed info object before the base update.
-                if (newInfo.m_eType == EInterfaceRestorationType.Unknown && newInfo.m_eBlankType != ERestorationElementBlankType.Unknown)
+                if (newInfo.m_eType == EInterfaceRestorationType.Unknown && newInfo.m_eBlankType != EBlankType.Unknown)
                 {
                     newInfo.m_eType = EInterfaceRestorationType.AutoDetect;
                 }

@@ -1,8 +1,0 @@
-namespace VelleVan.Consts
-{
-    public enum EInterfaceBlankType
-    {
-        eIBT_Mock,
-        IBLANK_INVALID
-    }
-}

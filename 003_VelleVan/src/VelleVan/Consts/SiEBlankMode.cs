@@ -1,7 +1,0 @@
-namespace VelleVan.Consts
-{
-    public enum SiEBlankMode
-    {
-        NONE
-    }
-}

@@ -1,8 +1,0 @@
-namespace VelleVan.Consts
-{
-    public enum SiEConfirmType
-    {
-        Confirmation,
-        Default
-    }
-}
