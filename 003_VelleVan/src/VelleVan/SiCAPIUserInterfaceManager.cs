@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using VelleVan.Consts;
+
 namespace VelleVan
 {
 	/**
@@ -8,6 +12,8 @@ namespace VelleVan
 	public class SiCAPIUserInterfaceManager
 	{
 		private static readonly SiCAPIUserInterfaceManager _instance = new SiCAPIUserInterfaceManager();
+
+		private readonly Dictionary<ED3DImageScenes, SiCAPID3DImageScene> _scenes = new Dictionary<ED3DImageScenes, SiCAPID3DImageScene>();
 
 		public static SiCAPIUserInterfaceManager Instance
 		{
@@ -32,6 +38,55 @@ namespace VelleVan
 		public void UnregisterDelegate(SiCAPIGetSystemInformationManagerValueCallback.Delegate theDelegate)
 		{
 			SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIGetSystemInformationManagerValueCallback)).Unregister(theDelegate);
+		}
+
+		/**
+		 * <summary>
+		 * Creates the scene on the window; it replaces an earlier scene of the same id.
+		 * </summary>
+		 */
+		public SiCAPID3DImageScene CreateD3DImageScene(ED3DImageScenes scene, IntPtr window, string name, int width, int height)
+		{
+			_scenes[scene] = new SiCAPID3DImageScene(width, height);
+			return _scenes[scene];
+		}
+
+		/**
+		 * <summary>
+		 * The scene of the id; null before it is created.
+		 * </summary>
+		 */
+		public SiCAPID3DImageScene GetD3DImageScene(ED3DImageScenes scene)
+		{
+			SiCAPID3DImageScene imageScene;
+			_scenes.TryGetValue(scene, out imageScene);
+			return imageScene;
+		}
+
+		/**
+		 * <summary>
+		 * Hands the window message to the scene and returns its answer; zero, handled, when there
+		 * is no scene.
+		 * </summary>
+		 */
+		public IntPtr DispatchSendMessage(ED3DImageScenes scene, int message, IntPtr wParam, IntPtr lParam)
+		{
+			return GetD3DImageScene(scene)?.Dispatch(message, wParam, lParam) ?? IntPtr.Zero;
+		}
+
+		public void DispatchPostMessage(ED3DImageScenes scene, int message, IntPtr wParam, IntPtr lParam)
+		{
+			DispatchSendMessage(scene, message, wParam, lParam);
+		}
+
+		/**
+		 * <summary>
+		 * The spaceball moves a scene that exists.
+		 * </summary>
+		 */
+		public bool IsSpaceballActive(ED3DImageScenes scene)
+		{
+			return GetD3DImageScene(scene) != null;
 		}
 	}
 }
