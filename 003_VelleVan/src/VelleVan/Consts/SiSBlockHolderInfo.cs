@@ -15,6 +15,5 @@ namespace VelleVan.Consts
         /// </summary>
         public uint uiBlockHolderFlags;
         public List<SiSBlockHolderUsage> aBlockHolderUsage;
-        public uint uiBlockHolderFlags;
     }
 }
