@@ -559,11 +559,7 @@ namespace SiCommonGUI.Managers
               // The thumbnail bar is shown when an acquire device is set, or when the product is
               // none of the three scanner products. Otherwise the bar stays hidden and the hint
               // moves to (370, 20, 0, 0) instead.
-<<<<<<< HEAD
-              if (SiCAcquireDeviceModel.Instance.AcquireDevice != EGUIAcquireDevice.NoDevice || (SiCApplicationInformationManager.Instance.ProductInfo.eProduct != EProduct.scanner_CP && SiCApplicationInformationManager.Instance.ProductInfo.eProduct != EProduct.scanner_LP && SiCApplicationInformationManager.Instance.ProductInfo.eProduct != EProduct.scanner_ORBIS))
-=======
               if (SiCAcquireDeviceModel.Instance.AcquireDevice != EGUIAcquireDevice.undefined || (SiCApplicationInformationManager.Instance.ProductInfo.eProduct != EProduct.scanner_CP && SiCApplicationInformationManager.Instance.ProductInfo.eProduct != EProduct.scanner_LP && SiCApplicationInformationManager.Instance.ProductInfo.eProduct != EProduct.scanner_ORBIS))
->>>>>>> s1
               {
                 thumbnailBarVisibility = Visibility.Visible;
               }
