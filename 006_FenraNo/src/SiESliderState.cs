@@ -1,12 +1,29 @@
 namespace FenraNo
 {
     /// <summary>
-    /// How a slider's value is being changed.
+    /// The state of a slider's value manipulation. The first three values match
+    /// FenraNo.CustomControls.SiESliderState, as callers read a value of one as the other.
     /// </summary>
     public enum SiESliderState
     {
         KEYBOARD_MOVE,
         MOUSE_MOVE,
-        NONE
+        NONE,
+        Unknown,
+        HasValueBeenManipulatedByTarget,
+        EndValueManipulation,
+        DoesValueManipulationNeedUserInteraction,
+        Normal,
+        Curser,
+        NotCurser,
+        ValueChanged,
+        NS,
+        StartDrag,
+        Dragging,
+        StopDrag,
+        Start,
+        Change,
+        Completed,
+        Aborted
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Data;
 
@@ -22,6 +23,14 @@ namespace FenraNo.Collections
         public event EventHandler<SiCCurrentItemChangedEventArgs<T>> CurrentItemChanged;
 
         public ICollectionView View { get; private set; }
+
+        /// <summary>
+        /// How the view groups the items.
+        /// </summary>
+        public ObservableCollection<GroupDescription> GroupDescriptions
+        {
+            get { return View.GroupDescriptions; }
+        }
 
         private void View_CurrentChanged(object sender, EventArgs e)
         {

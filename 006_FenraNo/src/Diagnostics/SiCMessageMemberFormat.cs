@@ -109,6 +109,13 @@ namespace FenraNo.Diagnostics
             OmitEnumDefault = 32,
             OmitDefaultValues = 64,
 
+            // Which parts of the sending place a message log names.
+            eOV_DeclaringType = 128,
+            eOV_MethodName = 256,
+            eOV_FileName = 512,
+
+            None = 0,
+            Verbose = Everything,
 
             OmitAllDefaults = OmitNullValues | OmitEmptyStrings | OmitIgnoreValues | OmitNumericDefault | OmitBooleanDefault | OmitEnumDefault | OmitDefaultValues,
             Default = OmitAllDefaults

@@ -6,6 +6,7 @@ using VelleVan.Consts;
 using FenraNo;
 using FenraNo.Collections;
 using FenraNo.DragDrop;
+using FenraNo.Base;
 using SiCommonGUI.Managers;
 using SiCommonGUI.Controls.BackgroundExtensions;
 using SiCommonGUI.Controls.Enums;

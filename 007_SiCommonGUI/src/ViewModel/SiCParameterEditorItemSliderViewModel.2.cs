@@ -8,6 +8,7 @@ using FenraNo;
 using FenraNo.Collection;
 using FenraNo.Collections;
 using FenraNo.CustomControls;
+using SiESliderState = FenraNo.SiESliderState; // FenraNo.CustomControls has an enum of this name too
 using FenraNo.Manager;
 
 namespace SiCommonGUI.ViewModel

@@ -7,6 +7,7 @@ using SiCommonGUI.Helpers;
 using SiCommonGUI.ViewModel.ParameterEditor;
 using FenraNo;
 using FenraNo.CustomControls;
+using SiESliderState = FenraNo.SiESliderState; // FenraNo.CustomControls has an enum of this name too
 using FenraNo.Manager;
 
 namespace SiCommonGUI.ViewModel

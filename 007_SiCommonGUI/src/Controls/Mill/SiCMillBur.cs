@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Media;
-using Helper = SiCommonGUI.Helpers.SiCWin32Helper;
 using ApiResourceMgr = VelleVan.SiCAPIResourceManager;
 using FenraNo.Manager;
 using VelleVan.Consts;
@@ -8,6 +7,9 @@ using System.ComponentModel;
 
 namespace SiCommonGUI.Controls.Mill
 {
+    // Inside the namespace, so that Helper names the class and not the namespace SiCommonGUI.Helper.
+    using Helper = SiCommonGUI.Helpers.SiCWin32Helper;
+
     /// <summary>
     /// Display model for one milling tool entry. Every property raises PropertyChanged, and all
     /// setters except IsLastElement are protected, so values come from the Bur setter or from

@@ -8,6 +8,7 @@ using VelleVan.Consts;
 using SiCommonGUI.Controls.CrystalLayer;
 using SiCommonGUI.Controls.Mill.Status;
 using SiCommonGUI.Controls.SelectionList;
+using SiCommonGUI.Controls.TilePresenter;
 using SiCommonGUI.Controls.StepMenu;
 using SiCommonGUI.Managers;
 using FenraNo;

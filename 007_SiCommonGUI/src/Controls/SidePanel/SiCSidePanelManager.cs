@@ -12,6 +12,7 @@ using SiCommonGUI.Controls.SidePanel.Models;
 using FenraNo;
 using FenraNo.Collections;
 using FenraNo.SelectionList;
+using FenraNo.Base;
 
 namespace SiCommonGUI.Controls.SidePanel
 {

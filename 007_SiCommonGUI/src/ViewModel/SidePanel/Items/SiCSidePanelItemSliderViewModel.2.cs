@@ -10,6 +10,7 @@ using System.Windows.Threading;
 using VelleVan.Consts;
 using FenraNo;
 using FenraNo.CustomControls;
+using SiESliderState = FenraNo.SiESliderState; // FenraNo.CustomControls has an enum of this name too
 using SiCommonGUI.Diagnostics;
 using SiCommonGUI.ViewModel.SidePanel.Adapters;
 

@@ -6,6 +6,7 @@ using SiCommonGUI.ViewModel.SidePanel.Adapters;
 using SiCommonResources;
 using FenraNo;
 using FenraNo.CustomControls;
+using SiESliderState = FenraNo.SiESliderState; // FenraNo.CustomControls has an enum of this name too
 using FenraNo.Primitives;
 using System;
 using System.ComponentModel;
