@@ -72,6 +72,21 @@ namespace SiCommonGUI.Controls
             return false;
         }
 
+        /// <summary>
+        /// A drag over the image highlights it like the mouse does.
+        /// </summary>
+        public void OnDragEnter()
+        {
+            _mouseOver = true;
+            UpdateVisualStates(true);
+        }
+
+        public void OnDragLeave()
+        {
+            _mouseOver = false;
+            UpdateVisualStates(true);
+        }
+
         #region Dependency Properties
         
         public VelleVan.Consts.SiSAcqAreaInfo AcqAreaInfo

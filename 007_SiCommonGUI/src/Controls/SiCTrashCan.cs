@@ -126,6 +126,21 @@ namespace SiCommonGUI.Controls
             // SiCIconPresenterButtonThumbnail are not accepted.
             return dragData.GetType() == typeof(SiCIconPresenterButtonThumbnail);
         }
+
+        /// <summary>
+        /// A drag over the trash can highlights it like the mouse does.
+        /// </summary>
+        public void OnDragEnter()
+        {
+            _mouseOver = true;
+            UpdateVisualStates(true);
+        }
+
+        public void OnDragLeave()
+        {
+            _mouseOver = false;
+            UpdateVisualStates(true);
+        }
         #endregion /Drag and drop
 
         #region Method overrides
