@@ -6,26 +6,21 @@ using System.Windows.Data;
 namespace FenraNo.Markup
 {
     /// <summary>
-    /// Gives the resource whose key is the value put into <see cref="ResourceKeyFormat"/>: with
-    /// "IDS_{0}" the text resource named after an enum value. Null gives null, as does a key that
-    /// no resource has.
+    /// Gives the application resource whose key is the value put into a key format, e.g. the
+    /// value Scan with the format "IDS_{0}" gives the resource IDS_Scan; null if there is none.
     /// </summary>
     public class SiCResourceSelectorConverter : IValueConverter
     {
-        public SiCResourceSelectorConverter(string resourceKeyFormat)
-        {
-            ResourceKeyFormat = resourceKeyFormat;
-        }
+        private readonly string _keyFormat;
 
-        public string ResourceKeyFormat { get; }
+        public SiCResourceSelectorConverter(string keyFormat)
+        {
+            _keyFormat = keyFormat;
+        }
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value == null)
-            {
-                return null;
-            }
-            return Application.Current?.TryFindResource(string.Format(ResourceKeyFormat, value));
+            return Application.Current?.TryFindResource(string.Format(_keyFormat, value));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -72,9 +72,7 @@ namespace SiCommonGUI.Controls
             return false;
         }
 
-        /// <summary>
-        /// A drag over the image highlights it like the mouse does.
-        /// </summary>
+        // A drag over the tile shows the same highlight as the mouse over it.
         public void OnDragEnter()
         {
             _mouseOver = true;
@@ -479,7 +477,7 @@ namespace SiCommonGUI.Controls
             int thumbnails = _thumbnailList.Count;
             if (thumbnails > 0)
             {
-                SiCTilePresenterThumbBar hostControl = SiCWpfHelper.FindVisualChild<SiCTilePresenterThumbBar>(Application.Current.MainWindow);
+                SiCIconPresenterBarThumbnail hostControl = SiCWpfHelper.FindVisualChild<SiCIconPresenterBarThumbnail>(Application.Current.MainWindow);
                 hostControl.DeleteItemForArea(_thumbnailList[thumbnails - 1].BmpGuid, AcqAreaInfo.m_eAreaType);
             }
         }

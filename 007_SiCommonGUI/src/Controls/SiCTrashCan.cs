@@ -5,8 +5,8 @@ using VelleVan;
 using VelleVan.Consts;
 using FenraNo;
 using FenraNo.Collections;
-using FenraNo.DragDrop;
 using FenraNo.Base;
+using FenraNo.DragDrop;
 using SiCommonGUI.Managers;
 using SiCommonGUI.Controls.BackgroundExtensions;
 using SiCommonGUI.Controls.Enums;
@@ -127,9 +127,7 @@ namespace SiCommonGUI.Controls
             return dragData.GetType() == typeof(SiCIconPresenterButtonThumbnail);
         }
 
-        /// <summary>
-        /// A drag over the trash can highlights it like the mouse does.
-        /// </summary>
+        // A drag over the can shows the same highlight as the mouse over it.
         public void OnDragEnter()
         {
             _mouseOver = true;
