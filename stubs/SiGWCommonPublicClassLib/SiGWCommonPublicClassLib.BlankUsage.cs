@@ -1,7 +1,5 @@
-// Stands in for the SiGWCommonPublicClassLib.BlankUsage namespace of the SiGWCommonPublicClassLib library: the printer settings a printing job carries.
+// Stands in for the SiGWCommonPublicClassLib.BlankUsage namespace of the SiGWCommonPublicClassLib library. The program imports it; the printer settings it names are those of VelleVan.Consts, so the NamespaceDoc only makes the namespace exist.
 namespace SiGWCommonPublicClassLib.BlankUsage
 {
-  public enum SiEPrinterPixelSize { eNotDefined, eSPS30um, eSPS50um, eSPS70um }
-
-  public enum SiEPrintingMode { eNotDefined, eStandardStepwise, eFastStepwise, eContinuous }
+  internal static class NamespaceDoc { }
 }

@@ -477,7 +477,7 @@ namespace SiCommonGUI.Controls
             int thumbnails = _thumbnailList.Count;
             if (thumbnails > 0)
             {
-                SiCIconPresenterBarThumbnail hostControl = SiCWpfHelper.FindVisualChild<SiCIconPresenterBarThumbnail>(Application.Current.MainWindow);
+                SiCTilePresenterThumbBar hostControl = SiCWpfHelper.FindVisualChild<SiCTilePresenterThumbBar>(Application.Current.MainWindow);
                 hostControl.DeleteItemForArea(_thumbnailList[thumbnails - 1].BmpGuid, AcqAreaInfo.m_eAreaType);
             }
         }

@@ -75,22 +75,22 @@ namespace SiCommonGUI.ViewModel.SystemMenu
             // Every command value that can reach the constructor needs an entry here, or the
             // constructor's lookup throws KeyNotFoundException. Adding the same key twice throws
             // in the static constructor, which makes the whole type unusable.
-            AddMapping(SiESystemMenuWorkflowMessageCommand.CloseCase, "IDS_ActiveCorner_CloseCase", "IDI_ActiveCorner_CloseCase32", Commands.WorkflowMessage.Level1.SiCWFM1.CloseCaseActivate);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.CloseJob, "IDS_ActiveCorner_CloseActiveJob", "IDI_ActiveCorner_CloseJob32", Commands.WorkflowMessage.Level1.SiCWFM1.CloseActiveJobActivate);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.Save, "IDS_ActiveCorner_SaveCase", "IDI_ActiveCorner_SaveCase32", Commands.WorkflowMessage.Level1.SiCWFM1.Save);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.SaveAs, "IDS_ActiveCorner_SaveCaseAs", "IDI_ActiveCorner_SaveCaseAs32", Commands.WorkflowMessage.Level1.SiCWFM1.SaveAs);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.SaveActiveCase, "IDS_ActiveCorner_SaveActiveCase", "IDI_ActiveCorner_SaveActiveCase32", Commands.WorkflowMessage.Level1.SiCWFM1.SaveActive);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.AddRestoration, "IDS_ActiveCorner_AddJob", "IDI_ActiveCorner_AddJob32", Commands.WorkflowMessage.Level1.SiCWFM1.AddJobActivate);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.ImportCase, "IDS_ActiveCorner_ImportCase", "IDI_ActiveCorner_ImportCase32", Commands.WorkflowMessage.Level2.SiCWFM2.AdministrationImportCase);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.ImportStack, "IDS_ActiveCorner_ImportStack", "IDI_ActiveCorner_ImportStack32", Commands.WorkflowMessage.Level1.SiCWFM1.StackImport);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.ExportCase, "IDS_ActiveCorner_ExportCase", "IDI_ActiveCorner_ExportCase32", Commands.WorkflowMessage.Level2.SiCWFM2.AdministrationExportCase);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.ExportStack, "IDS_ActiveCorner_ExportStack", "IDI_ActiveCorner_ExportStack32", Commands.WorkflowMessage.Level1.SiCWFM1.StackExport);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.PluginManager, "IDS_ActiveCorner_Plugins", "IDI_ActiveCorner_Plugins32", Commands.WorkflowMessage.Level1.SiCWFM1.PluginsActivate);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.LicenseManager, "IDS_ActiveCorner_Licensemanagment", "IDI_ActiveCorner_Licensemanagment32", Commands.WorkflowMessage.Level1.SiCWFM1.LicensemanagmentActivate);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.Help, "IDS_ActiveCorner_Help", "IDI_ActiveCorner_Help32", Commands.WorkflowMessage.Level1.SiCWFM1.HelpActivate);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.ToggleFullscreenMode, "IDS_ActiveCorner_ToggleWindow", "IDI_ActiveCorner_ToggleWindow32", Commands.UI.SiCNavigation.ToggleFullscreen);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.CloseApplication, "IDS_ActiveCorner_CloseApplication", "IDI_ActiveCorner_CloseApplication32", Commands.WorkflowMessage.Level1.SiCWFM1.QuitRequest);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.SendToLab, "IDS_ActiveCorner_SendToLab", "IDI_ActiveCorner_SendToLab32", Commands.WorkflowMessage.Level1.SiCWFM1.SendToLab);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.CloseCase, "IDS_ActiveCorner_CloseCase", "IDI_ActiveCorner_CloseCase32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.CloseCaseActivate);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.CloseJob, "IDS_ActiveCorner_CloseActiveJob", "IDI_ActiveCorner_CloseJob32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.CloseActiveJobActivate);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.Save, "IDS_ActiveCorner_SaveCase", "IDI_ActiveCorner_SaveCase32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.Save);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.SaveAs, "IDS_ActiveCorner_SaveCaseAs", "IDI_ActiveCorner_SaveCaseAs32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.SaveAs);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.SaveActiveCase, "IDS_ActiveCorner_SaveActiveCase", "IDI_ActiveCorner_SaveActiveCase32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.SaveActive);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.AddRestoration, "IDS_ActiveCorner_AddJob", "IDI_ActiveCorner_AddJob32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.AddJobActivate);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.ImportCase, "IDS_ActiveCorner_ImportCase", "IDI_ActiveCorner_ImportCase32", SiCommonGUI.Commands.WorkflowMessage.Level2.SiCWFM2.AdministrationImportCase);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.ImportStack, "IDS_ActiveCorner_ImportStack", "IDI_ActiveCorner_ImportStack32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.StackImport);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.ExportCase, "IDS_ActiveCorner_ExportCase", "IDI_ActiveCorner_ExportCase32", SiCommonGUI.Commands.WorkflowMessage.Level2.SiCWFM2.AdministrationExportCase);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.ExportStack, "IDS_ActiveCorner_ExportStack", "IDI_ActiveCorner_ExportStack32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.StackExport);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.PluginManager, "IDS_ActiveCorner_Plugins", "IDI_ActiveCorner_Plugins32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.PluginsActivate);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.LicenseManager, "IDS_ActiveCorner_Licensemanagment", "IDI_ActiveCorner_Licensemanagment32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.LicensemanagmentActivate);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.Help, "IDS_ActiveCorner_Help", "IDI_ActiveCorner_Help32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.HelpActivate);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.ToggleFullscreenMode, "IDS_ActiveCorner_ToggleWindow", "IDI_ActiveCorner_ToggleWindow32", SiCommonGUI.Commands.UI.SiCNavigation.ToggleFullscreen);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.CloseApplication, "IDS_ActiveCorner_CloseApplication", "IDI_ActiveCorner_CloseApplication32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.QuitRequest);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.SendToLab, "IDS_ActiveCorner_SendToLab", "IDI_ActiveCorner_SendToLab32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.SendToLab);
         }
 
         public SiCSystemMenuItemWorkflowMessageViewModel(SiSSystemMenuItemInfo itemInfo) : base(itemInfo)
