@@ -13,7 +13,6 @@ namespace FenraNo
         HasValueBeenManipulatedByTarget,
         EndValueManipulation,
         DoesValueManipulationNeedUserInteraction,
-        Normal,
         Curser,
         NotCurser,
         ValueChanged,

@@ -8,7 +8,7 @@ using FenraNo;
 using FenraNo.Collections;
 using FenraNo.Commands;
 using FenraNo.CustomControls;
-using SiESliderState = FenraNo.SiESliderState; // FenraNo.CustomControls has an enum of this name too
+using SiESliderState = FenraNo.CustomControls.SiESliderState; // FenraNo has an enum of this name too
 using FenraNo.Manager;
 using System;
 using System.Collections.Generic;
