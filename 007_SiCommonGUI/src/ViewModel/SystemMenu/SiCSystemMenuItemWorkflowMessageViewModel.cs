@@ -88,7 +88,7 @@ namespace SiCommonGUI.ViewModel.SystemMenu
             AddMapping(SiESystemMenuWorkflowMessageCommand.PluginManager, "IDS_ActiveCorner_Plugins", "IDI_ActiveCorner_Plugins32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.PluginsActivate);
             AddMapping(SiESystemMenuWorkflowMessageCommand.LicenseManager, "IDS_ActiveCorner_Licensemanagment", "IDI_ActiveCorner_Licensemanagment32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.LicensemanagmentActivate);
             AddMapping(SiESystemMenuWorkflowMessageCommand.Help, "IDS_ActiveCorner_Help", "IDI_ActiveCorner_Help32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.HelpActivate);
-            AddMapping(SiESystemMenuWorkflowMessageCommand.ToggleFullscreenMode, "IDS_ActiveCorner_ToggleWindow", "IDI_ActiveCorner_ToggleWindow32", Commands.UI.SiCNavigation.ToggleFullscreen);
+            AddMapping(SiESystemMenuWorkflowMessageCommand.ToggleFullscreenMode, "IDS_ActiveCorner_ToggleWindow", "IDI_ActiveCorner_ToggleWindow32", SiCommonGUI.Commands.UI.SiCNavigation.ToggleFullscreen);
             AddMapping(SiESystemMenuWorkflowMessageCommand.CloseApplication, "IDS_ActiveCorner_CloseApplication", "IDI_ActiveCorner_CloseApplication32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.QuitRequest);
             AddMapping(SiESystemMenuWorkflowMessageCommand.SendToLab, "IDS_ActiveCorner_SendToLab", "IDI_ActiveCorner_SendToLab32", SiCommonGUI.Commands.WorkflowMessage.Level1.SiCWFM1.SendToLab);
         }
