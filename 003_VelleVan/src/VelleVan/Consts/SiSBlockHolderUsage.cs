@@ -3,7 +3,7 @@ using System;
 namespace VelleVan.Consts
 {
     /// <summary>
-    /// A place of a block holder and the blank in it (GUID, name, colour).
+    /// A place of a block holder and the blank in it (GUID, name, details, colour).
     /// </summary>
     [Serializable]
     public class SiSBlockHolderUsage
@@ -11,6 +11,7 @@ namespace VelleVan.Consts
         public SiEMultiBlockAdapterPosition m_ePos;
         public string m_sBlankGUID;
         public string m_sBlankName;
+        public string m_sBlankDetails;
         public string m_sBlankColorHEXRGB;
     }
 }
