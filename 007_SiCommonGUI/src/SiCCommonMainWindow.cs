@@ -1897,7 +1897,13 @@ namespace SiCommonGUI
 
         #region interface functions to/from SiCCommonApp
 
-        // Each product GUI derives its main window from this class and supplies these two steps.
+        // Each product GUI derives its main window from this class and implements its API.
+        public abstract SiICommonAPIHandler ApiHandler { get; }
+        public abstract bool IsAppRequirements();
+        public abstract int GetAppRequirementsDetailCode();
+        public abstract bool IsGuiStarted();
+        public abstract bool StartGui();
+        public abstract bool StopGui();
         protected abstract bool CheckStartupConditions();
         protected abstract void LoadLanguageResources();
 
