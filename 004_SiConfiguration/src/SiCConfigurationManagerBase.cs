@@ -158,6 +158,16 @@ namespace SiConfiguration
 		}
 
 		/// <summary>
+		/// True when the section holds a value besides the named ones; the objects of its sub paths
+		/// count only with hasSubKeys.
+		/// </summary>
+		public bool HasRegistryKeyAnySetValues(SiEConfigScope scope, SiEConfigSection section, bool hasSubKeys, string[] names)
+		{
+			JObject values = GetConfiguration(scope)[NameOf(section)] as JObject;
+			return values != null && values.Properties().Any(value => !names.Contains(value.Name) && (hasSubKeys || !(value.Value is JObject)));
+		}
+
+		/// <summary>
 		/// Removes the section with all its values from the file of the scope.
 		/// </summary>
 		public void CleanConfigurationSection(SiEConfigScope scope, SiEConfigSection section)

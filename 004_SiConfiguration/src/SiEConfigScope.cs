@@ -21,8 +21,6 @@ namespace SiConfiguration
 		/// <summary>
 		/// Every user of the machine.
 		/// </summary>
-		System,
-		HKEY_LOCAL_MACHINE = System,
 		GLOBAL,
 		/// <summary>
 		/// Temporary values of this machine, such as the place of a floating window.

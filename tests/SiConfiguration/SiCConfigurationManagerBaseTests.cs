@@ -14,6 +14,7 @@ namespace Tests.SiConfiguration
         {
             SiCJsonConfigHelper.Instance.ConfigurationFilePath = folder;
             manager.Version = "5.2.1";
+            manager.UseVersionSpecificSettings = false;
             manager.Deinitialize();
         }
 
@@ -62,6 +63,47 @@ namespace Tests.SiConfiguration
 
             Assert.False(manager.SetLicenseAgreementAccepted(true));
             Assert.False(manager.GetLicenseAgreementAccepted());
+        }
+
+        [Fact]
+        public void SpellingsOfTheUserScopeShareItsFile()
+        {
+            manager.SetConfigInt(SiEConfigScope.CS_USER, SiEConfigSection.CS_RESPONSES, "Export", 2);
+            manager.Deinitialize();
+
+            Assert.Equal(2, manager.GetConfigInt(SiEConfigScope.CurrentUser, SiEConfigSection.TFCONFIG_NEVER_SHOW_AGAIN_SECTION, "Export", -1));
+            Assert.True(File.Exists(Path.Combine(folder, "5.2", "User.json")));
+            Assert.False(File.Exists(Path.Combine(folder, "5.2", "Installation.json")));
+        }
+
+        [Fact]
+        public void SetValuesCountBesidesTheNamedOnesUntilTheSectionIsCleaned()
+        {
+            string[] names = { "EnableFeatureHints" };
+            manager.SetConfigBool(SiEConfigScope.User, SiEConfigSection.CONFIG_SECTION_GUI, "EnableFeatureHints", true);
+            manager.SetConfigString(SiEConfigScope.User, SiEConfigSection.CONFIG_SECTION_GUI, "Help", "IsOpen", "True");
+
+            Assert.False(manager.HasRegistryKeyAnySetValues(SiEConfigScope.User, SiEConfigSection.CONFIG_SECTION_GUI, false, names));
+            Assert.True(manager.HasRegistryKeyAnySetValues(SiEConfigScope.User, SiEConfigSection.CONFIG_SECTION_GUI, true, names));
+
+            manager.CleanConfigurationSection(SiEConfigScope.User, SiEConfigSection.CONFIG_SECTION_GUI);
+            manager.Deinitialize();
+
+            Assert.False(manager.GetConfigBool(SiEConfigScope.User, SiEConfigSection.CONFIG_SECTION_GUI, "EnableFeatureHints", false));
+            Assert.Equal("-", manager.GetConfigString(SiEConfigScope.User, SiEConfigSection.CONFIG_SECTION_GUI, "Help", "IsOpen", "-"));
+        }
+
+        [Fact]
+        public void VersionSpecificValuesAreKeptApartOnlyWithVersionSpecificSettings()
+        {
+            manager.SetConfigInt(SiEConfigScope.GLOBAL, SiEConfigSection.RememberedAnswers, "Box", "Answer", 1, true);
+            Assert.Equal(1, manager.GetConfigInt(SiEConfigScope.GLOBAL, SiEConfigSection.RememberedAnswers, "Box", "Answer", 0));
+
+            manager.UseVersionSpecificSettings = true;
+            manager.SetConfigInt(SiEConfigScope.GLOBAL, SiEConfigSection.RememberedAnswers, "Box", "Answer", 2, true);
+
+            Assert.Equal(1, manager.GetConfigInt(SiEConfigScope.GLOBAL, SiEConfigSection.RememberedAnswers, "Box", "Answer", 0));
+            Assert.Equal(2, manager.GetConfigInt(SiEConfigScope.GLOBAL, SiEConfigSection.RememberedAnswers, "Box", "Answer", 0, true, true));
         }
     }
 }

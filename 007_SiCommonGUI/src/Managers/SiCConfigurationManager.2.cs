@@ -30,7 +30,6 @@ namespace SiCommonGUI.Managers
         {
             System,
             User,
-            HKEY_LOCAL_MACHINE = System,
             CONFIG_SCOPE_CURRENT_USER = User,
             CS_USER = User,
             CurrentUser = User,
@@ -56,8 +55,8 @@ namespace SiCommonGUI.Managers
             StepMenu,
             Root,
             Sounds,
-            FirstStartDialog,
             GUIConfig,
+            FirstStartDialog,
             CS_RESPONSES = RememberedAnswers,
             TFCONFIG_NEVER_SHOW_AGAIN_SECTION = RememberedAnswers,
         }

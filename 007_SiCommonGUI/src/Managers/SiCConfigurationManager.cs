@@ -134,7 +134,7 @@ namespace SiCommonGUI.Managers
 			if (args.Data.eDataObject == EValueDataObject.GUIConfig)
 			{
 				//CleanConfigurationSection does not delete empty subkeys.
-				SiCConfigurationManagerBase.Instance.CleanConfigurationSection(SiConfiguration.SiEConfigScope.HKEY_LOCAL_MACHINE, SiConfiguration.SiEConfigSection.GUIConfig);
+				CleanConfigurationSection(SiEConfigScope.System, SiEConfigSection.GUIConfig);
 
 				// The section's values are cleaned first. The key itself is deleted only if a
 				// value still remains under it afterwards, so a key left with no values stays in
@@ -215,14 +215,83 @@ namespace SiCommonGUI.Managers
 
 		#region Generic Bool Config
 
+		public bool GetConfigBool(SiConfiguration.SiEConfigScope scope,
+							  SiConfiguration.SiEConfigSection section,
+							  string key,
+							  bool defaultValue,
+							  bool useCache = true)
+		{
+			return SiCConfigurationManagerBase.Instance.GetConfigBool(scope, section, key, defaultValue, useCache);
+		}
+
+		public void SetConfigBool(SiConfiguration.SiEConfigScope scope,
+							  SiConfiguration.SiEConfigSection section,
+							  string key,
+							  bool value)
+		{
+			SiCConfigurationManagerBase.Instance.SetConfigBool(scope, section, key, value);
+		}
+
+		public bool HasRegistryKeyAnySetValues(SiConfiguration.SiEConfigScope scope, SiConfiguration.SiEConfigSection section, bool hasSubKeys, string[] names)
+		{
+			return SiCConfigurationManagerBase.Instance.HasRegistryKeyAnySetValues(scope, section, hasSubKeys, names);
+		}
+
 
         #endregion
 
         #region Generic Int Config
 
+		public int GetConfigInt(SiConfiguration.SiEConfigScope scope,
+								SiConfiguration.SiEConfigSection section,
+								string subPath,
+								string key,
+								int defaultValue,
+								bool useCache = true,
+								bool isVersionSpecific = false)
+		{
+			return SiCConfigurationManagerBase.Instance.GetConfigInt(scope, section, subPath, key, defaultValue, useCache, isVersionSpecific);
+		}
+
+		public void SetConfigInt(SiConfiguration.SiEConfigScope scope,
+								 SiConfiguration.SiEConfigSection section,
+								 string subPath,
+								 string key,
+								 int value,
+								 bool isVersionSpecific = false)
+		{
+			SiCConfigurationManagerBase.Instance.SetConfigInt(scope, section, subPath, key, value, isVersionSpecific);
+		}
+
 		#endregion
 
 		#region Generic String Config
+
+		public string GetConfigString(SiConfiguration.SiEConfigScope scope,
+								SiConfiguration.SiEConfigSection section,
+								string subPath,
+								string key,
+								string defaultValue,
+								bool useCache = true,
+								bool isVersionSpecific = false)
+		{
+			return SiCConfigurationManagerBase.Instance.GetConfigString(scope, section, subPath, key, defaultValue, useCache, isVersionSpecific);
+		}
+
+		public void SetConfigString(SiConfiguration.SiEConfigScope scope,
+								 SiConfiguration.SiEConfigSection section,
+								 string subPath,
+								 string key,
+								 string value,
+								 bool isVersionSpecific = false)
+		{
+			SiCConfigurationManagerBase.Instance.SetConfigString(scope, section, subPath, key, value, isVersionSpecific);
+		}
+
+		public void CleanConfigurationSection(SiConfiguration.SiEConfigScope scope, SiConfiguration.SiEConfigSection section)
+		{
+			SiCConfigurationManagerBase.Instance.CleanConfigurationSection(scope, section);
+		}
 
 
 		#endregion

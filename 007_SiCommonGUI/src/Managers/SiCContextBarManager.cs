@@ -636,7 +636,7 @@ namespace SiCommonGUI.Managers
                         message.isSelected = true;
                         message.m_ToolAidItemInfo = SiCDeepCopyHelper.DeepCopy<SiSToolAidItemInfo>(toolAidItem);
                         ((SiSItemInfoBase)message.m_ToolAidItemInfo).isSelected = true;
-                        ((SiSItemInfoBase)message.m_ToolAidItemInfo).m_eCheckState = SiEThreeStateCheckState.SELThreeStack_None;
+                        message.m_ToolAidItemInfo.m_eCheckState = SiEThreeStateCheckState.SELThreeStack_None;
 
                         SiCSelectionListManager.Instance.Send(message);
                     });

@@ -14,6 +14,5 @@ namespace VelleVan.Consts
         public bool? isSelected;
         public bool? isVisible;
         public bool m_bHighlight;
-        public SiEThreeStateCheckState m_eCheckState;
     }
 }

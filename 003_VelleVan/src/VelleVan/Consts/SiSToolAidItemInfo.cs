@@ -13,5 +13,6 @@ namespace VelleVan.Consts
         public SiSRangeInfo m_rangeInfo;
         public string m_sText;
         public string m_sEntryID;
+        public SiEThreeStateCheckState m_eCheckState;
     }
 }
