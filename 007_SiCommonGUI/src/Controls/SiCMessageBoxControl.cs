@@ -69,6 +69,13 @@ namespace SiCommonGUI.Controls
             remove { RemoveHandler(ResultEvent, value); }
         }
 
+        /// <summary>
+        /// Raised by a SiCMessageBoxButton without a command when it is clicked; the button is the
+        /// source.
+        /// </summary>
+        public static readonly RoutedEvent MessageBoxButtonClickEvent = EventManager.RegisterRoutedEvent(
+            "MessageBoxButtonClick", RoutingStrategy.Bubble, typeof (RoutedEventHandler), typeof (SiCMessageBoxControl));
+
         public static readonly DependencyProperty ErrorSpecificVisibilityProperty =
             DependencyProperty.Register("ErrorSpecificVisibility", typeof (Visibility), typeof (SiCMessageBoxControl),
                 new FrameworkPropertyMetadata(Visibility.Collapsed));
