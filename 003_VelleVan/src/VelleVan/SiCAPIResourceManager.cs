@@ -1,17 +1,17 @@
+// Stands in for the core's resource table: keeps the strings and bitmaps the GUI merges or sets, in one resource dictionary.
 using System;
-using System.Collections;
-using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
+using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 namespace VelleVan
 {
     /**
      * <summary>
-     * Resources of the core: strings by id and bitmaps by GUID. The GUI merges its core resource
-     * dictionaries into them, sets strings, and takes bitmaps as GDI bitmaps (the caller deletes
-     * the handle), as bitmap sources, or as writable bitmaps that it updates in place.
+     * The resources the core and the GUI share: strings by their id and bitmaps by their GUID, in
+     * one resource dictionary that the application merges into its own.
      * </summary>
      */
     public class SiCAPIResourceManager
@@ -25,6 +25,9 @@ namespace VelleVan
             get { return _instance; }
         }
 
+        [DllImport("gdi32.dll")]
+        private static extern IntPtr CreateBitmap(int width, int height, uint planes, uint bitsPerPixel, byte[] bits);
+
         public bool IsInited()
         {
             return _resources != null;
@@ -35,36 +38,45 @@ namespace VelleVan
             _resources = new ResourceDictionary();
         }
 
+        /**
+         * <summary>
+         * The shared resources; a string set later shows in it too.
+         * </summary>
+         */
         public ResourceDictionary GetResourceDictionary()
         {
             return _resources;
         }
 
-        public void SetCoreString(string id, string value)
-        {
-            _resources[id] = value;
-        }
-
         /**
          * <summary>
-         * Takes the entries of the dictionary (only its strings with onlyStrings); an entry that
-         * the core has already is replaced only with replaceExisting.
+         * Takes the entries of the dictionary over, replacing those of the same key; with clear
+         * the others go first, with onlyStrings only the strings are taken.
          * </summary>
          */
-        public void Merge(ResourceDictionary resources, bool replaceExisting, bool onlyStrings)
+        public void Merge(ResourceDictionary resources, bool clear, bool onlyStrings)
         {
-            foreach (DictionaryEntry entry in resources)
+            if (clear)
             {
-                if ((!onlyStrings || entry.Value is string) && (replaceExisting || !_resources.Contains(entry.Key)))
+                _resources.Clear();
+            }
+            foreach (object key in resources.Keys)
+            {
+                if (!onlyStrings || resources[key] is string)
                 {
-                    _resources[entry.Key] = entry.Value;
+                    _resources[key] = resources[key];
                 }
             }
         }
 
+        public void SetCoreString(string id, string text)
+        {
+            _resources[id] = text;
+        }
+
         /**
          * <summary>
-         * The core's bitmap of the GUID; null when the core has none.
+         * The bitmap of the GUID; null when there is none.
          * </summary>
          */
         public BitmapSource FindCoreBitmap(string guid)
@@ -74,27 +86,21 @@ namespace VelleVan
 
         /**
          * <summary>
-         * A GDI bitmap copied from the core's bitmap of the GUID, which the caller deletes;
-         * IntPtr.Zero when the core has none.
+         * A GDI bitmap with the pixels of the bitmap of the GUID, IntPtr.Zero when there is none;
+         * the caller deletes it with DeleteObject.
          * </summary>
          */
         public IntPtr CloneCoreBitmap(string guid)
         {
-            BitmapSource source = FindCoreBitmap(guid);
-            if (source == null)
+            BitmapSource bitmap = FindCoreBitmap(guid);
+            if (bitmap == null)
             {
                 return IntPtr.Zero;
             }
-            using (MemoryStream stream = new MemoryStream())
-            {
-                BmpBitmapEncoder encoder = new BmpBitmapEncoder();
-                encoder.Frames.Add(BitmapFrame.Create(source));
-                encoder.Save(stream);
-                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream))
-                {
-                    return bitmap.GetHbitmap();
-                }
-            }
+            BitmapSource pixels = new FormatConvertedBitmap(bitmap, PixelFormats.Bgra32, null, 0);
+            byte[] bits = new byte[pixels.PixelWidth * 4 * pixels.PixelHeight];
+            pixels.CopyPixels(bits, pixels.PixelWidth * 4, 0);
+            return CreateBitmap(pixels.PixelWidth, pixels.PixelHeight, 1, 32, bits);
         }
 
         public BitmapSource CreateBitmapSource(IntPtr hBitmap)
@@ -104,27 +110,21 @@ namespace VelleVan
 
         public WriteableBitmap CreateWritableBitmap(string guid)
         {
-            BitmapSource source = FindCoreBitmap(guid);
-            return source == null ? null : new WriteableBitmap(source);
+            return new WriteableBitmap(FindCoreBitmap(guid));
         }
 
         /**
          * <summary>
-         * Copies the core's bitmap of the GUID into the writable bitmap of its size.
+         * Copies the pixels of the bitmap of the GUID into the writable bitmap made from it.
          * </summary>
          */
         public void UpdateWritableBitmap(string guid, WriteableBitmap bitmap)
         {
-            BitmapSource source = FindCoreBitmap(guid);
-            if (source == null)
-            {
-                return;
-            }
-            FormatConvertedBitmap converted = new FormatConvertedBitmap(source, bitmap.Format, null, 0);
-            int stride = (bitmap.PixelWidth * bitmap.Format.BitsPerPixel + 7) / 8;
-            byte[] pixels = new byte[stride * bitmap.PixelHeight];
-            converted.CopyPixels(pixels, stride, 0);
-            bitmap.WritePixels(new Int32Rect(0, 0, bitmap.PixelWidth, bitmap.PixelHeight), pixels, stride, 0);
+            BitmapSource pixels = new FormatConvertedBitmap(FindCoreBitmap(guid), bitmap.Format, null, 0);
+            int stride = bitmap.BackBufferStride;
+            byte[] bits = new byte[stride * bitmap.PixelHeight];
+            pixels.CopyPixels(bits, stride, 0);
+            bitmap.WritePixels(new Int32Rect(0, 0, bitmap.PixelWidth, bitmap.PixelHeight), bits, stride, 0);
         }
     }
 }

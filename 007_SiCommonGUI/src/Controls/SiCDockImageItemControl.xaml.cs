@@ -72,6 +72,19 @@ namespace SiCommonGUI.Controls
             return false;
         }
 
+        // A drag over the tile shows the same highlight as the mouse over it.
+        public void OnDragEnter()
+        {
+            _mouseOver = true;
+            UpdateVisualStates(true);
+        }
+
+        public void OnDragLeave()
+        {
+            _mouseOver = false;
+            UpdateVisualStates(true);
+        }
+
         #region Dependency Properties
         
         public VelleVan.Consts.SiSAcqAreaInfo AcqAreaInfo
@@ -464,7 +477,7 @@ namespace SiCommonGUI.Controls
             int thumbnails = _thumbnailList.Count;
             if (thumbnails > 0)
             {
-                SiCIconPresenterBarThumbnail hostControl = SiCWpfHelper.FindVisualChild<SiCIconPresenterBarThumbnail>(Application.Current.MainWindow);
+                SiCTilePresenterThumbBar hostControl = SiCWpfHelper.FindVisualChild<SiCTilePresenterThumbBar>(Application.Current.MainWindow);
                 hostControl.DeleteItemForArea(_thumbnailList[thumbnails - 1].BmpGuid, AcqAreaInfo.m_eAreaType);
             }
         }

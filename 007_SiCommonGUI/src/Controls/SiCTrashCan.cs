@@ -5,6 +5,7 @@ using VelleVan;
 using VelleVan.Consts;
 using FenraNo;
 using FenraNo.Collections;
+using FenraNo.Base;
 using FenraNo.DragDrop;
 using SiCommonGUI.Managers;
 using SiCommonGUI.Controls.BackgroundExtensions;
@@ -124,6 +125,19 @@ namespace SiCommonGUI.Controls
             // This is an exact type comparison, so types derived from
             // SiCIconPresenterButtonThumbnail are not accepted.
             return dragData.GetType() == typeof(SiCIconPresenterButtonThumbnail);
+        }
+
+        // A drag over the can shows the same highlight as the mouse over it.
+        public void OnDragEnter()
+        {
+            _mouseOver = true;
+            UpdateVisualStates(true);
+        }
+
+        public void OnDragLeave()
+        {
+            _mouseOver = false;
+            UpdateVisualStates(true);
         }
         #endregion /Drag and drop
 

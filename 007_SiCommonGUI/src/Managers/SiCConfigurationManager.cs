@@ -37,7 +37,6 @@ namespace SiCommonGUI.Managers
 					// RegistryManagementConfiguration is read directly, so the factory's
 					// configuration and this member must be non-null here.
 					SiCConfigurationManagerBase.Instance.UseVersionSpecificSettings = instance.Configuration.RegistryManagementConfiguration.UseVersionSpecificRegistrySettings;
-					SiCRegistryHelper.CompanyKey = instance.Configuration.RegistryManagementConfiguration.CompanyKey;
 					// A missing ProductInfo leaves Version null rather than throwing.
 					SiCConfigurationManagerBase.Instance.Version = SiCApplicationInformationManager.Instance.ProductInfo?.sVersion;
 					SiCConfigurationManagerBase.Instance.IsBeta = SiCApplicationInformationManager.Instance.IsBeta;
@@ -135,15 +134,15 @@ namespace SiCommonGUI.Managers
 			if (args.Data.eDataObject == EValueDataObject.GUIConfig)
 			{
 				//CleanConfigurationSection does not delete empty subkeys.
-				SiCConfigurationManagerBase.Instance.CleanConfigurationSection(SiEConfigScope.HKEY_LOCAL_MACHINE, SiEConfigSection.GUIConfig);
+				CleanConfigurationSection(SiEConfigScope.System, SiEConfigSection.GUIConfig);
 
 				// The section's values are cleaned first. The key itself is deleted only if a
 				// value still remains under it afterwards, so a key left with no values stays in
 				// place.
 				var _key = SiEConfigSection.GUIConfig.ToString();
-				if (SiCRegistryHelper.HasRegistryKeyAnyValue(SiCRegistryHelper.SiERegistryScope.HKEY_LOCAL_MACHINE, _key, false))
+				if (SiCRegistryHelper.HasRegistryKeyAnyValue(SiCRegistryHelper.SiERegistryScope.System, _key, false))
 				{
-					SiCRegistryHelper.DeleteConfigKey(SiCRegistryHelper.SiERegistryScope.HKEY_LOCAL_MACHINE, _key, false);
+					SiCRegistryHelper.DeleteConfigKey(SiCRegistryHelper.SiERegistryScope.System, _key, false);
 				}
 			}
 		}
@@ -216,14 +215,83 @@ namespace SiCommonGUI.Managers
 
 		#region Generic Bool Config
 
+		public bool GetConfigBool(SiConfiguration.SiEConfigScope scope,
+							  SiConfiguration.SiEConfigSection section,
+							  string key,
+							  bool defaultValue,
+							  bool useCache = true)
+		{
+			return SiCConfigurationManagerBase.Instance.GetConfigBool(scope, section, key, defaultValue, useCache);
+		}
+
+		public void SetConfigBool(SiConfiguration.SiEConfigScope scope,
+							  SiConfiguration.SiEConfigSection section,
+							  string key,
+							  bool value)
+		{
+			SiCConfigurationManagerBase.Instance.SetConfigBool(scope, section, key, value);
+		}
+
+		public bool HasRegistryKeyAnySetValues(SiConfiguration.SiEConfigScope scope, SiConfiguration.SiEConfigSection section, bool hasSubKeys, string[] names)
+		{
+			return SiCConfigurationManagerBase.Instance.HasRegistryKeyAnySetValues(scope, section, hasSubKeys, names);
+		}
+
 
         #endregion
 
         #region Generic Int Config
 
+		public int GetConfigInt(SiConfiguration.SiEConfigScope scope,
+								SiConfiguration.SiEConfigSection section,
+								string subPath,
+								string key,
+								int defaultValue,
+								bool useCache = true,
+								bool isVersionSpecific = false)
+		{
+			return SiCConfigurationManagerBase.Instance.GetConfigInt(scope, section, subPath, key, defaultValue, useCache, isVersionSpecific);
+		}
+
+		public void SetConfigInt(SiConfiguration.SiEConfigScope scope,
+								 SiConfiguration.SiEConfigSection section,
+								 string subPath,
+								 string key,
+								 int value,
+								 bool isVersionSpecific = false)
+		{
+			SiCConfigurationManagerBase.Instance.SetConfigInt(scope, section, subPath, key, value, isVersionSpecific);
+		}
+
 		#endregion
 
 		#region Generic String Config
+
+		public string GetConfigString(SiConfiguration.SiEConfigScope scope,
+								SiConfiguration.SiEConfigSection section,
+								string subPath,
+								string key,
+								string defaultValue,
+								bool useCache = true,
+								bool isVersionSpecific = false)
+		{
+			return SiCConfigurationManagerBase.Instance.GetConfigString(scope, section, subPath, key, defaultValue, useCache, isVersionSpecific);
+		}
+
+		public void SetConfigString(SiConfiguration.SiEConfigScope scope,
+								 SiConfiguration.SiEConfigSection section,
+								 string subPath,
+								 string key,
+								 string value,
+								 bool isVersionSpecific = false)
+		{
+			SiCConfigurationManagerBase.Instance.SetConfigString(scope, section, subPath, key, value, isVersionSpecific);
+		}
+
+		public void CleanConfigurationSection(SiConfiguration.SiEConfigScope scope, SiConfiguration.SiEConfigSection section)
+		{
+			SiCConfigurationManagerBase.Instance.CleanConfigurationSection(scope, section);
+		}
 
 
 		#endregion

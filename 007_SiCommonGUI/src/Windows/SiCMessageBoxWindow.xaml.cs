@@ -128,14 +128,14 @@ namespace SiCommonGUI.Windows
       return (true);
     }
 
-		public static void Show(Window owner, SiSMessageBoxData data, IntPtr ptrData, bool isException = false, string fullPathToScreenshot = null)
+		public static void Show(Window owner, SiSMessageBoxData data, IntPtr ptrData = default(IntPtr), bool isException = false, string fullPathToScreenshot = null)
 	  {
       // The splash screen is closed first so it cannot cover the modal box.
       SiCWin32Helper.EnumWindows(CloseSplashScreen_NotifyAllProcessWindows, SiCWin32Helper.GetCurrentProcessId());
       
 	    Nullable<bool> res;
 
-      if (data.eFlags.HasFlag(SiEMessageBoxFlags.APIMESSAGE_FLAG_MSGBOX_WITH_VOICE))
+      if (data.eFlags.HasFlag(EMessageBoxFlags.APIMESSAGE_FLAG_MSGBOX_WITH_VOICE))
       {
         // test if there is a remembered answer
         const int remembAnswerUndefined = 32000;

@@ -13,5 +13,6 @@ namespace VelleVan.Consts
         public string m_sBlankName;
         public string m_sBlankDetails;
         public string m_sBlankColorHEXRGB;
+        public string m_sBlankDetails;
     }
 }

@@ -12,5 +12,7 @@ namespace VelleVan.Consts
         public SiEToolAidItemType m_eToolAidItemType;
         public SiSRangeInfo m_rangeInfo;
         public string m_sText;
+        public string m_sEntryID;
+        public SiEThreeStateCheckState m_eCheckState;
     }
 }

@@ -3,6 +3,7 @@ using SiCommonGUI.Controls.SelectionList.RestorationSelector.Model;
 using SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.Informations;
 using SiCommonGUI.Helpers;
 using SiCommonGUI.Managers;
+using SiCommonGUI.Controls.SelectionList.ToothSelector;
 using FenraNo.CustomControls.ToothSelector;
 using FenraNo.CustomControls.ToothSelector.Comparer;
 using FenraNo.CustomControls.ToothSelector.Model;
@@ -31,7 +32,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
         /// This is a static initializer, so the display mode is read once when the type is first
         /// used. A later change of the tooth selector mode is not seen by this converter.
         /// </summary>
-        private static bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.eTSDM_Cerec;
+        private static bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.Cerec;
 
         /// <summary>
         /// Returns a header row followed by one row per layer, in the order the sequence yields
@@ -106,7 +107,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
                 EInterfaceRestorationType interfaceRestarationType = item.Type;
                 // A non-mock blank shows only its blank row here, with no design mode row. The
                 // material rows below are still added.
-                if (interfaceRestarationType == EInterfaceRestorationType.eIRT_Blank && item.BlankType != EInterfaceBlankType.eIBT_Mock)
+                if (interfaceRestarationType == EInterfaceRestorationType.eIRT_Blank && item.BlankType != EBlankType.eIBT_Mock)
                 {
                     returnValue.Add(new SiCBlankInformation { RestorationElementId = item.RestorationElementID, BlankID = item.BlankID, ItemPos = item.ItemPos, MillingDeviceSerialNumber = item.MillingDeviceSerialNumber, MillingDeviceName = item.MillingDeviceName, TooltipDetails = item.TooltipDetails });
                 }
@@ -187,13 +188,13 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
                             returnValue.Add(new SiCFullDentureRestorationInformation { RestorationElementId = item.RestorationElementID, ToothNumber = item.ToothNumber, RestorationType = item.Type });
                             break;
 
-                        // These types put the type into the element row and also add a separate
-                        // type row.
+                        // These types add the element row and a separate type row that carries
+                        // the type.
                         case EInterfaceRestorationType.eIRT_DentureShade:
                         case EInterfaceRestorationType.eIRT_DentureTeethLine:
                         case EInterfaceRestorationType.eIRT_PartialDenture:
                         case EInterfaceRestorationType.eIRT_PartialFrame:
-                            returnValue.Add(new SiCElementRestorationInformation { RestorationElementId = item.RestorationElementID, ToothNumber = item.ToothNumber, RestorationType = item.Type });
+                            returnValue.Add(new SiCElementRestorationInformation { RestorationElementId = item.RestorationElementID, ToothNumber = item.ToothNumber });
                             returnValue.Add(new SiCRestorationTypeRestorationInformation { RestorationElementId = item.RestorationElementID, RestorationType = item.Type });
                             break;
 
