@@ -18,6 +18,11 @@ namespace VelleVan
 		{
 		}
 
+		public SiCAPIMessageGUIEnableWindowAdministrationLevel2(EWorkflowMessageMapLevel2Administration element, string path)
+			: base(new SiSWorkflowMessageLevel2AdministrationData { eElement = element, sPath = path })
+		{
+		}
+
 		public EWorkflowMessageMapLevel2Administration GetElement()
 		{
 			return m_Data.eElement;
