@@ -1,5 +1,10 @@
 namespace VelleVan.Consts
 {
+    /// <summary>
+    /// The phase of a range manipulation. The code names the start, the change and the end in
+    /// several ways (eSRM_Started, eManipulationStarted, ...); they have the numbers of start,
+    /// change and end.
+    /// </summary>
     public enum SiERangeManipulation
     {
         start,
@@ -8,19 +13,11 @@ namespace VelleVan.Consts
         abort,
         eStop,
         RANGE_MANIPULATION_INVALID,
-        RANGE_MANIPULATION_START,
-        RANGE_MANIPULATION_CONTINUE,
         MainAccept,
         None,
         si_MOUSEDOUBLECLICK,
         si_RANGE_UNDEFINED,
-        eSRM_Started,
-        eSRM_Changed,
-        eSRM_Completed,
         eSRM_Error,
-        eManipulationStarted,
-        eValueChanged,
-        eManipulationCompleted,
         DECREASE,
         INCREASE,
         NOT_AVAILIABLE,
@@ -41,6 +38,14 @@ namespace VelleVan.Consts
         ManipulationRequiredUserInteraction,
         ManipulationRequiredStateChanged,
         ManipulationRequiredUnknown,
-        Ignore
+        Ignore,
+        RANGE_MANIPULATION_START = start,
+        RANGE_MANIPULATION_CONTINUE = change,
+        eSRM_Started = start,
+        eSRM_Changed = change,
+        eSRM_Completed = end,
+        eManipulationStarted = start,
+        eValueChanged = change,
+        eManipulationCompleted = end
     }
 }
