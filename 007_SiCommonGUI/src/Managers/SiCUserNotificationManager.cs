@@ -382,12 +382,12 @@ namespace SiCommonGUI.Managers
                             _notificationAsyncEventArgsDict.TryGetValue(args.Data.sCallGUID, out savedArgs);
                         }));
 
-                        // SUCCESS switches the subsystem as in the sync path. FAILURE marks
-                        // INTERNAL_ERROR and keeps the entry. Any other result (timeout) marks
-                        // WAIT_END and removes the entry.
+                        // 1 (confirmed) switches the subsystem as in the sync path. -1 (not
+                        // allowed or shutting down) marks INTERNAL_ERROR and keeps the entry. 0
+                        // (still open) marks WAIT_END and removes the entry.
                         switch (savedArgs.TryWaitForConfirmation())
                         {
-                            case ESyncResult.SUCCESS:
+                            case 1:
                                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                                 {
                                     savedArgs.Data.eResult = data.eResult = EUserNotificationResult.OK;
@@ -408,7 +408,7 @@ namespace SiCommonGUI.Managers
                                 }));
                                 callAfterSubswitch = true;
                                 break;
-                            case ESyncResult.FAILURE:
+                            case -1:
                                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                                 {
                                     savedArgs.Data.eResult = EUserNotificationResult.INTERNAL_ERROR;

@@ -9,6 +9,9 @@ namespace SiCommonGUI.ViewModel.Data
     /// </summary>
     public class SiCGeneratedDataViewModelsBase<T> : SiCModelBasedSelectionListItemViewModelBase<T> where T : SiSItemInfoBase
     {
-
+        /// <summary>
+        /// The visibility the item info last gave (IsVisible) as the message enum.
+        /// </summary>
+        public SiEVisibility CurrentVisibility => IsVisible ? SiEVisibility.SiE_VISIBILITY_TRUE : SiEVisibility.SiE_VISIBILITY_FALSE;
     }
 }
