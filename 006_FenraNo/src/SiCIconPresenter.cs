@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace FenraNo
@@ -8,6 +9,20 @@ namespace FenraNo
     /// </summary>
     public class SiCIconPresenter : ItemsControl
     {
+        public SiCIconPresenter()
+        {
+            Loaded += (sender, e) => OnLoaded(e);
+            Unloaded += (sender, e) => OnUnloaded(e);
+        }
+
+        protected virtual void OnLoaded(RoutedEventArgs e)
+        {
+        }
+
+        protected virtual void OnUnloaded(RoutedEventArgs e)
+        {
+        }
+
         /// <summary>
         /// The type of the containers the list wants for its items; null for the default ones.
         /// </summary>

@@ -144,6 +144,19 @@ namespace SiCAMManagedApiBlankDB
       return blank != null && found;
     }
 
+    /// <summary>The blank's name and size as its label shows them.</summary>
+    public bool GetBlankDescription(uint blankID, out string customName, out uint width, out string lensName, out uint housingSize, out uint height, out string descriptionLetter)
+    {
+      SiSCAMBlank blank = DB.Blanks.FirstOrDefault(b => b.BlankID == blankID);
+      customName = blank?.BlankName;
+      width = blank?.Width ?? 0;
+      lensName = blank?.LensName;
+      housingSize = blank?.HousingSize ?? 0;
+      height = blank?.Height ?? 0;
+      descriptionLetter = blank?.DescriptionLetter;
+      return blank != null;
+    }
+
     public List<SiSCAMMaterialClass> GetMaterialClassCollection(List<SiEDeviceGroupType> deviceTypes) =>
       DB.MaterialClasses.Where(materialClass => deviceTypes.Contains(materialClass.DeviceType)).ToList();
 

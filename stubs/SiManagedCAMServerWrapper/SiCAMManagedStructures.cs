@@ -66,6 +66,11 @@ namespace SiCAMManagedStructures
     public string BlankName { get; set; }
     /// <summary>True for a disc (ronde) blank.</summary>
     public bool IsRonde { get; set; }
+    public uint Width { get; set; }
+    public uint Height { get; set; }
+    public uint HousingSize { get; set; }
+    public string LensName { get; set; }
+    public string DescriptionLetter { get; set; }
   }
 
   public class SiSCAMColor

@@ -5,7 +5,7 @@ namespace FenraNo.Base
     /// <summary>
     /// Item view model that can be selected.
     /// </summary>
-    public class SiCSelectableItemNotifyObject : SiCItemNotifyObject
+    public class SiCSelectableItemNotifyObject : SiCItemNotifyObject, SiISelectable
     {
         private bool _isSelected;
 

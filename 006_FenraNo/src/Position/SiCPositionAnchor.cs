@@ -57,6 +57,25 @@ namespace FenraNo.Position
             GetPositionAnchors(element).Add(new SiCPositionAnchor(key));
         }
 
+        /// <summary>
+        /// Adds <paramref name="key"/> to the anchors of <paramref name="element"/> and returns its
+        /// anchor; with <paramref name="unique"/> an anchor of an equal key is kept and returned.
+        /// </summary>
+        public static SiCPositionAnchor AddKey(DependencyObject element, SiIPositionKey key, bool unique)
+        {
+            SiCPositionAnchorCollection anchors = GetPositionAnchors(element);
+            foreach (SiCPositionAnchor existing in anchors)
+            {
+                if (unique && existing.IsKeyMatches(key, true))
+                {
+                    return existing;
+                }
+            }
+            SiCPositionAnchor anchor = new SiCPositionAnchor(key);
+            anchors.Add(anchor);
+            return anchor;
+        }
+
         public static void ClearAnchors(DependencyObject element)
         {
             GetPositionAnchors(element).Clear();

@@ -44,5 +44,13 @@ namespace SiCommonGUI.Helpers
 
             return false;
         }
+
+        /// <summary>
+        /// A separator element stands between groups of elements; its id is the group id separator.
+        /// </summary>
+        public static bool IsSeparatorElement(string restorationID)
+        {
+            return restorationID == SiSStringTemplates.GetGroupIdSeparator();
+        }
     }
 }

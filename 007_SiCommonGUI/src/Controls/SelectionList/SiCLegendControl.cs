@@ -46,7 +46,7 @@ namespace SiCommonGUI.Controls.SelectionList
     /// This is set when the template is applied and stays null until then, so every use checks it
     /// first.
     /// </summary>
-    private SiCFlowDocumentViewer _currentFlowDocumentViewer;
+    protected SiCFlowDocumentViewer _currentFlowDocumentViewer;
 
     #endregion
 
@@ -88,7 +88,15 @@ namespace SiCommonGUI.Controls.SelectionList
     {
       // The model is given the subclass's comparer so that it can match info items to selection
       // list items.
-      this.LegendModel = new SiCLegendModel<T>(this.CompareInfoAndModel);
+      this.LegendModel = this.CreateLegendModel();
+    }
+
+    /// <summary>
+    /// The model of the legend items; by default one of auto item models.
+    /// </summary>
+    protected virtual SiCLegendModel<T> CreateLegendModel()
+    {
+      return new SiCLegendModel<T>(this.CompareInfoAndModel);
     }
 
     #endregion

@@ -18,7 +18,7 @@ namespace SiCommonGUI.Controls.SelectionList
             private set;
         }
 
-        public bool AutoPrint
+        public virtual bool AutoPrint
         {
             get
             {

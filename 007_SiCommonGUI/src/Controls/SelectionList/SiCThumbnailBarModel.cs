@@ -20,7 +20,7 @@ namespace SiCommonGUI.Controls.SelectionList
 			// Drag flags come from the SectionImage list's item for the same acquisition area. The
 			// bindings are OneWay by default, so later changes on the area item reach the tile.
 			// Without the list or the item, the flags keep their true defaults.
-			var model = SiCSelectionListManager.Instance.GetSelectionList(key: new cs.SiCSelectionListKey(cs.SiESelectionTarget.List_Acq5DAreaImages)) as SiCAcqAreaImageModel;
+			var model = SiCSelectionListManager.Instance.GetSelectionList(new cs.SiCSelectionListKey(cs.SiESelectionTarget.List_Acq5DAreaImages), cs.SiEGuiKeyFilter.None) as SiCAcqAreaImageModel;
 			if (model != null)
 			{
 				var aaitem = model.GetItemModel(i.m_eAcqArea);

@@ -180,21 +180,21 @@ namespace SiCommonGUI.Controls.SelectionList.DockIconPresenter
             // Either close the case via the WORKFLOW icon...
             var wfAppIsActive =
                 GetSelectedDockIcon(
-                    dockViewModel.Parent?.Items) == Consts.SiEDockIcon.WORKFLOWLIGHT_LIB;
+                    (dockViewModel.Parent as SiCDockIconPresenterModel)?.Items) == Consts.SiEDockIcon.WORKFLOWLIGHT_LIB;
 
             var ccIsActive =
                 GetSelectedDockIcon(
-                    dockViewModel.Parent?.Items) == Consts.SiEDockIcon.WORKFLOWLIGHT_CASE;
+                    (dockViewModel.Parent as SiCDockIconPresenterModel)?.Items) == Consts.SiEDockIcon.WORKFLOWLIGHT_CASE;
 
             // The workflow case and the case manager both count as the case view being active.
             ccIsActive =
                 ccIsActive ||
                 GetSelectedDockIcon(
-                    dockViewModel.Parent?.Items) == Consts.SiEDockIcon.CASE_MANAGER;
+                    (dockViewModel.Parent as SiCDockIconPresenterModel)?.Items) == Consts.SiEDockIcon.CASE_MANAGER;
 
             var cerecAssistantIsActive =
                 GetSelectedDockIcon(
-                    dockViewModel.Parent?.Items) == Consts.SiEDockIcon.CEREC_ASSISTANT;
+                    (dockViewModel.Parent as SiCDockIconPresenterModel)?.Items) == Consts.SiEDockIcon.CEREC_ASSISTANT;
 
             // Clicking WORKFLOW closes the case only when none of these apps is selected. When one
             // is, the click goes out as a normal selection message.

@@ -624,6 +624,12 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             }
         }
 
+        private void RegisterMessages()
+        {
+            VelleVan.SiCAPIMessageManager.Instance.GetHandler(typeof(VelleVan.SiCAPIMessageGUIStepMenuLevel2)).Register(
+                (VelleVan.SiCAPIMessageHandler<SiSMessageGUIMenuData>.MsgDelegate)SiCStackOrderModel_MessageArrived);
+        }
+
         /// <summary>
         /// Messages are only queued here; they are handled one at a time in
         /// messageQueuePatientSearch_ProcessCommand.

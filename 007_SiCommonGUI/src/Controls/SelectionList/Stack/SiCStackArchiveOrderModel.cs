@@ -508,6 +508,12 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
       SelectedThumbnail = thumbnails;
     }
 
+    private void RegisterMessages()
+    {
+      VelleVan.SiCAPIMessageManager.Instance.GetHandler(typeof(VelleVan.SiCAPIMessageGUIStepMenuLevel2)).Register(
+        (VelleVan.SiCAPIMessageHandler<SiSMessageGUIMenuData>.MsgDelegate)SiCStackArchiveOrderModel_MessageArrived);
+    }
+
     private void SiCStackArchiveOrderModel_MessageArrived(SiSMessageGUIMenuData data)
     {
       // Only enqueues. The search state changes later, in

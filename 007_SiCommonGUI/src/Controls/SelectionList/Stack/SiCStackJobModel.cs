@@ -1626,7 +1626,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
           var autoJobData = _autoJobDataCollection.ElementAt(index);
 
           var blankID = autoJobData.BlankID();
-          _blankDBWrapper.GetBlankDescription(blankID, out _, out var blockID, out _, out _, out _, out _);
+          _blankDBWrapper.GetBlankDescription(blankID, out string _, out uint blockID, out uint _, out string _, out string _, out uint _);
           var blowFactorEnabled = _blankDBWrapper.IsBlowFactorEnabled(blockID);
           // No dialog for MC_XL2; its jobs get the default factor.
           if (blowFactorEnabled &&

@@ -10,6 +10,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Xml;
+using SiCommonGUI.Controls.SelectionList.Model;
 
 namespace SiCommonGUI.Controls.SelectionList.Stack
 {

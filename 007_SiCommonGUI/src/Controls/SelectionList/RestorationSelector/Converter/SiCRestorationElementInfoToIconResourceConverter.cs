@@ -31,7 +31,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
             }
 
             var imageType = parameter?.ToString() == "Geometry" ? SiEImageType.FlatIcon : SiEImageType.BitmapImage;
-            if (element.Type == SiERestorationElements.Blank && element.BlankType != SiEBlankMode.NONE)
+            if (element.Type == EInterfaceRestorationType.eIRT_Blank && element.BlankType != EBlankType.NONE)
             {
                 return SiCRestorationElementsRecourceNamesHelper.GetBlankElementResource(element.BlankType, imageType);
             }

@@ -68,7 +68,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Converters
             {
                 // Worked example: a dock width of 300 (plus 100 gives 400), a window width of 1280
                 // and a selector width of 800 give 400 - (640 - 400) = 160 for Right.
-                int dockAreaWidth = System.Convert.ToInt32(SiCSidePanelViewModel.DockAreaWidth) + 100;
+                int dockAreaWidth = System.Convert.ToInt32(Managers.SiCConfigurationManager.Instance.Configuration.SidePanelConfiguration.DockAreaWidth) + 100;
                 int actualWidth = System.Convert.ToInt32(values[1]);
                 int calculatedRight = dockAreaWidth - ((int)(windowWidth / 2) - actualWidth / 2);
                 // A negative or zero result means the centred selector already clears the dock, so
