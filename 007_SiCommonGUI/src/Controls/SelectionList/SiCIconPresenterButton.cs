@@ -31,6 +31,9 @@ namespace SiCommonGUI.Controls.SelectionList
         public static readonly DependencyProperty IconNameProperty =
             DependencyProperty.Register("IconName", typeof(string), typeof(SiCIconPresenterButton), new PropertyMetadata(string.Empty));
 
+        public static readonly DependencyProperty FlatIconProperty =
+            DependencyProperty.Register("FlatIcon", typeof(System.Windows.Media.Geometry), typeof(SiCIconPresenterButton), new PropertyMetadata(null));
+
         public SiCIconPresenterButton()
         {
             IconPresenter = new Control();
@@ -60,6 +63,15 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             get { return (string)GetValue(IconNameProperty); }
             set { SetValue(IconNameProperty, value); }
+        }
+
+        /// <summary>
+        /// The flat (geometry) icon that the template can show instead of the image.
+        /// </summary>
+        public System.Windows.Media.Geometry FlatIcon
+        {
+            get { return (System.Windows.Media.Geometry)GetValue(FlatIconProperty); }
+            set { SetValue(FlatIconProperty, value); }
         }
 
         /// <summary>

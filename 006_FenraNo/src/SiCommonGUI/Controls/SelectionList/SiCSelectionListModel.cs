@@ -16,7 +16,7 @@ namespace SiCommonGUI.Controls.SelectionList
     /// Its users in 007 name it in this namespace; it is here because FenraNo's
     /// SiCSelectionListModel&lt;T&gt; builds on it.
     /// </summary>
-    public abstract class SiCSelectionListModel<TItem, TInfo> : SiCSelectableItemsNotifyObject<SiCSelectionListKey, TItem>, SiISelectionList<TInfo, SiESelectionListType>
+    public abstract class SiCSelectionListModel<TItem, TInfo> : SiCSelectableItemsNotifyObject<SiCSelectionListKey, TItem>, SiISortedSelectionList
         where TItem : class, SiISelectionListItem
     {
         private readonly Dictionary<TItem, TInfo> _infos = new Dictionary<TItem, TInfo>();
@@ -164,6 +164,27 @@ namespace SiCommonGUI.Controls.SelectionList
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Infos of another type than TInfo are not this list's; they are neither added nor found.
+        /// </summary>
+        void SiISelectionList<SiSListItemInfoBase, SiESelectionListType>.AddItem(SiSListItemInfoBase info)
+        {
+            if (info is TInfo typedInfo)
+            {
+                AddItem(typedInfo);
+            }
+        }
+
+        bool SiISelectionList<SiSListItemInfoBase, SiESelectionListType>.UpdateItem(SiSListItemInfoBase info)
+        {
+            return info is TInfo typedInfo && UpdateItem(typedInfo);
+        }
+
+        bool SiISelectionList<SiSListItemInfoBase, SiESelectionListType>.RemoveItem(SiSListItemInfoBase info)
+        {
+            return info is TInfo typedInfo && RemoveItem(typedInfo);
         }
 
         /// <summary>

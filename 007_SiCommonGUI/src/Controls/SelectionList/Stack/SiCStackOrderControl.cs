@@ -24,7 +24,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// Every member forwards to the SiCStackOrderModel singleton, so all instances of this control
     /// share one list, key and visibility state.
     /// </summary>
-    public class SiCStackOrderControl : ItemsControl, VelleVan.Interface.SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, SiIMonolithicList
+    public class SiCStackOrderControl : ItemsControl, SiCommonGUI.Controls.SelectionList.SiISelectionList, FenraNo.SelectionList.SiISelectionList<SiSListItemInfoBase, SiESelectionListType>, SiIMonolithicList
     {
         #region static members
 
