@@ -4,6 +4,7 @@ using System.Windows;
 using SiCommonGUI.Helpers;
 using VelleVan.Consts;
 using VelleVan;
+using SiESliderState = FenraNo.SiESliderState; // FenraNo.CustomControls has an enum of this name too
 
 namespace SiCommonGUI.ViewModel
 {
