@@ -729,7 +729,7 @@ namespace SiCommonGUI.ViewModel.SidePanel {
 
       _positioner.SelectionTarget = SelectionTarget;
       // load only these settings from user config if this side panel was not defined in the DefaultSidePanelConfiguration.xml
-      if (!SiCSidePanelManager.IsAdminSidePanel(SelectionTarget)) {
+      if (!SiCSidePanelManager.IsAdminSidePanel(SelectionTarget, false)) {
         LoadIsOpen();
         LoadIsCompactView();
       }
