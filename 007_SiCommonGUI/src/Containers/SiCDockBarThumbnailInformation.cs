@@ -20,7 +20,10 @@ namespace SiCommonGUI.Controls.Acquire
             Update(thumb);
         }
 
-        private void LoadImage(bool forceReload = false)
+        /// <summary>
+        /// Returns whether the thumbnail has an image after the load.
+        /// </summary>
+        internal bool LoadImage(bool forceReload = false)
         {
             // The bitmap is created only on the first forced load. Later it is updated in place
             // only if it exists. Without a first forced load, no image is ever created.
@@ -43,6 +46,7 @@ namespace SiCommonGUI.Controls.Acquire
                 }
                 _imageBrush.ImageSource = _imageSource;
             }
+            return _imageSource != null;
         }
 
         private readonly Guid _bmpGuid;

@@ -511,7 +511,7 @@ namespace SiCommonGUI.Controls.SelectionList
                         listControl = new SiCPresetParameterEditorViewModel();
                         break;
                     case SiESelectionTarget.eST_ToothSelectorList:
-                        listControl = SiCToothSelectorModel.Instance;
+                        listControl = ToothSelector.Manager.SiCToothSelectorModel.Instance;
                         break;
                     case SiESelectionTarget.eST_PropertySelectionListDentalMode:
                         listControl = new SiCDockIconPresenterItemsControl();
@@ -884,7 +884,7 @@ namespace SiCommonGUI.Controls.SelectionList
 
                         if (data.selectionListKey.GetTarget() == SiESelectionTarget.eST_ToothSelectorList)
                         {
-                            SiCToothSelectorModel.Instance.IsVisible = false;
+                            ToothSelector.Manager.SiCToothSelectorModel.Instance.IsVisible = false;
                         }
 
                         if (data.selectionListKey.GetTarget() == SiESelectionTarget.eST_AcqAreaCalculationList)
