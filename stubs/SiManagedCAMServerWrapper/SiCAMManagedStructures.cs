@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace SiCAMManagedStructures
 {
-  public enum SiEDeviceGroupType { eDeviceUndefined, eInLab, eMC, eMC_XL2, eMachine, ePC_P17, ePrinter, ePrintingDevice, eDMUMachine, eGenericMachines, None, Additive, HybridBlock, Mill, MillAndTurn, DeviceGroupTypeNone, DeviceGroupTypeBladeGrinder, DeviceGroupTypeBladeGrinder2, DeviceGroupTypeSpintopRider }
+  public enum SiEDeviceGroupType { eDeviceUndefined = -1, eInLab, eMC, eMC_XL2, eMachine, ePC_P17, ePrinter, ePrintingDevice, eDMUMachine, eGenericMachines, None, Additive, HybridBlock, Mill, MillAndTurn, DeviceGroupTypeNone, DeviceGroupTypeBladeGrinder, DeviceGroupTypeBladeGrinder2, DeviceGroupTypeSpintopRider }
 
   public enum SiEProcessingMode { ProcessingModeNone, eGrinding, eShaping, ePrinting, SURVOL }
 

@@ -113,6 +113,9 @@ namespace SiManagedCAMServerWrapper
 
     public void InitializeViaJobs() => m_Jobs = SiCCAMServerStandIn.JobsOf(j => !j.m_bIsPrintingJob && j.m_sBlankGUID == m_sBlankGUID);
 
+    /// <summary>The given jobs of the blank; without them, the jobs the server holds for it.</summary>
+    public void InitializeViaJobs(List<SManagedCamJobInfo> jobs) => m_Jobs = jobs ?? SiCCAMServerStandIn.JobsOf(j => !j.m_bIsPrintingJob && j.m_sBlankGUID == m_sBlankGUID);
+
     public bool IsInitializedViaBlankDB() => _initializedViaBlankDB;
 
     public void InitializeViaBlankDB() => _initializedViaBlankDB = SiCCAMServerStandIn.Blank(m_sBlankGUID) != null;
