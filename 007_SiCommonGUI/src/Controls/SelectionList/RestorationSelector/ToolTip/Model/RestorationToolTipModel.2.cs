@@ -117,7 +117,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model
                 SiCNotificationInfoToToolTipInfoConverter converter = new SiCNotificationInfoToToolTipInfoConverter();
 
                 // loop over all elements in RestorationNotifications
-                foreach (var restorationNotification in SiCRestorationSelectorController.Notifications.RestorationNotifications)
+                foreach (var restorationNotification in SiCRestorationSelectorController.Notifications.RestorationNotifications.Values)
                 {
                     // Unlike the element branch, this result is cast rather than tested. A
                     // converter result of another type throws here.
