@@ -21,7 +21,7 @@ namespace FenraNo
         /// The DataContext of <paramref name="obj"/>; an object without one gives null, or, with
         /// <paramref name="searchParents"/>, the DataContext of its nearest ancestor that has one.
         /// </summary>
-        public static object GetDataContext(DependencyObject obj, bool searchParents)
+        public static object GetDataContext(this DependencyObject obj, bool searchParents)
         {
             while (obj != null)
             {

@@ -5,6 +5,10 @@ namespace FenraNo.Base
     /// </summary>
     public interface SiIDataMerger
     {
+        object Data { get; }
+
+        void Initialize(System.Type dataType);
+
         void Update(object info);
     }
 }

@@ -94,6 +94,11 @@ namespace FenraNo.Diagnostics
             LogWithLoggerName(level, loggerName, text, method, file, line);
         }
 
+        public static void LogWithObjectMembers(SiELogLevel level, string message, object obj)
+        {
+            LogWithObjectMembers(level, ProductLoggerName, message, obj, false, SiCMessageMemberFormat.OutputVerbosity.OmitAllDefaults);
+        }
+
         public static void Trace(string message, params object[] args) => ProductLogger.Trace(Format(message, args));
 
         public static void Debug(string message, params object[] args) => ProductLogger.Debug(Format(message, args));

@@ -30,6 +30,16 @@ namespace FenraNo.Position
         public SiCContextNode ContextNode { get; set; }
 
         /// <summary>
+        /// Whether the key of this anchor matches only an equal key, never as a pattern.
+        /// </summary>
+        public bool CompareExact { get; private set; }
+
+        /// <summary>
+        /// Whether the element marks this anchor as fixed.
+        /// </summary>
+        public bool Fixed { get; set; }
+
+        /// <summary>
         /// The anchors of <paramref name="element"/>; created on first use.
         /// </summary>
         public static SiCPositionAnchorCollection GetPositionAnchors(DependencyObject element)
@@ -57,6 +67,17 @@ namespace FenraNo.Position
             GetPositionAnchors(element).Add(new SiCPositionAnchor(key));
         }
 
+        /// <summary>
+        /// Adds an anchor for <paramref name="key"/>, matched exactly when
+        /// <paramref name="compareExact"/> is set, and returns it.
+        /// </summary>
+        public static SiCPositionAnchor AddKey(DependencyObject element, SiIPositionKey key, bool compareExact)
+        {
+            SiCPositionAnchor anchor = new SiCPositionAnchor(key) { CompareExact = compareExact };
+            GetPositionAnchors(element).Add(anchor);
+            return anchor;
+        }
+
         public static void ClearAnchors(DependencyObject element)
         {
             GetPositionAnchors(element).Clear();
@@ -79,7 +100,7 @@ namespace FenraNo.Position
 
         public bool IsKeyMatches(object key, bool compareExact)
         {
-            return KeyPattern != null && KeyPattern.IsMatchTo(key, compareExact);
+            return KeyPattern != null && KeyPattern.IsMatchTo(key, compareExact || CompareExact);
         }
 
         public override string ToString()

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Dynamic;
 using System.Linq;
 using System.Windows.Input;
 using FenraNo.Base;
@@ -11,7 +10,7 @@ namespace FenraNo.StepMenu
     /// View model of one step menu item, identified by its function T. It holds the item's state
     /// that the host sends and the commands behind it, and raises a change for each state change.
     /// </summary>
-    public class SiCStepMenuItemProxy<T> : SiCSelectableItemNotifyObject
+    public class SiCStepMenuItemProxy<T> : SiCStepMenuItemProxy
     {
         public SiCStepMenuItemProxy(T menuItemFunction, T menuItemLabel, SiEStatebarStates statebarState)
         {
@@ -26,14 +25,6 @@ namespace FenraNo.StepMenu
         public T MenuItemLabel { get; private set; }
 
         public ObservableCollection<SiCStepMenuItemProxy<T>> SubStepsList { get; private set; }
-
-        private string _group;
-
-        public string Group
-        {
-            get { return _group; }
-            set { Set(ref _group, value, nameof(Group)); }
-        }
 
         private bool _isOptional;
 
@@ -163,36 +154,12 @@ namespace FenraNo.StepMenu
             set { Set(ref _isStatebarVisible, value, nameof(IsStatebarVisible)); }
         }
 
-        private object _data;
-
-        public object Data
-        {
-            get { return _data; }
-            set { Set(ref _data, value, nameof(Data)); }
-        }
-
-        private string _extraData;
-
-        public string ExtraData
-        {
-            get { return _extraData; }
-            set { Set(ref _extraData, value, nameof(ExtraData)); }
-        }
-
         private double _numData;
 
         public double NumData
         {
             get { return _numData; }
             set { Set(ref _numData, value, nameof(NumData)); }
-        }
-
-        private ExpandoObject _exData;
-
-        public ExpandoObject ExData
-        {
-            get { return _exData; }
-            set { Set(ref _exData, value, nameof(ExData)); }
         }
 
         private bool _isControlledFeatureHintEnabled;
@@ -316,15 +283,6 @@ namespace FenraNo.StepMenu
         public SiCStepMenuItemProxy<T> GetSubItem(T menuItemFunction)
         {
             return SubStepsList.FirstOrDefault(item => EqualityComparer<T>.Default.Equals(item.MenuItemFunction, menuItemFunction));
-        }
-
-        private void Set<TValue>(ref TValue field, TValue value, string propertyName)
-        {
-            if (!EqualityComparer<TValue>.Default.Equals(field, value))
-            {
-                field = value;
-                OnPropertyChanged(propertyName);
-            }
         }
     }
 }

@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using FenraNo.Base;
+using FenraNo.Diagnostics;
 
 namespace FenraNo.StepMenu
 {
@@ -34,6 +36,32 @@ namespace FenraNo.StepMenu
                 typeof(SiCStepMenuProxy<T>),
                 new FrameworkPropertyMetadata(new Thickness(0)));
 
+        // GuiElementKey, IsVisible and IsEnabled are plain properties of the base; their values
+        // are mirrored here so that DependencyPropertyChanged reports them too.
+        public static readonly DependencyProperty GuiElementKeyProperty =
+            DependencyProperty.Register("GuiElementKey", typeof(object), typeof(SiCStepMenuProxy<T>));
+
+        public static readonly DependencyProperty IsVisibleProperty =
+            DependencyProperty.Register("IsVisible", typeof(bool), typeof(SiCStepMenuProxy<T>), new PropertyMetadata(true));
+
+        public static readonly DependencyProperty IsEnabledProperty =
+            DependencyProperty.Register("IsEnabled", typeof(bool), typeof(SiCStepMenuProxy<T>), new PropertyMetadata(true));
+
+        /// <summary>
+        /// Raised for each change of a dependency property of the menu.
+        /// </summary>
+        public event Action<DependencyObject, DependencyPropertyChangedEventArgs> DependencyPropertyChanged;
+
+        public bool CanOptionalsCollapse { get; set; } = true;
+
+        public SiEOptionalsExpanderType OptionalsExpanderType { get; set; }
+
+        public bool IsPinable { get; set; }
+
+        public SiEPositionOffsetType PositionOffsetType { get; set; }
+
+        public bool IsPrimaryVisibility { get; set; }
+
         public bool AreOptionalsExpanded
         {
             get { return (bool)GetValue(AreOptionalsExpandedProperty); }
@@ -60,6 +88,28 @@ namespace FenraNo.StepMenu
         public SiCStepMenuItemProxy<T> GetItem(T menuItemFunction)
         {
             return Items.FirstOrDefault(item => EqualityComparer<T>.Default.Equals(item.MenuItemFunction, menuItemFunction));
+        }
+
+        public string MemberToString(bool sourceCodeMode)
+        {
+            return SiCMessageMemberFormat.MemberToString(this, sourceCodeMode);
+        }
+
+        protected override void OnPropertyChanged(string propertyName)
+        {
+            base.OnPropertyChanged(propertyName);
+            switch (propertyName)
+            {
+                case nameof(GuiElementKey): SetValue(GuiElementKeyProperty, GuiElementKey); break;
+                case nameof(IsVisible): SetValue(IsVisibleProperty, IsVisible); break;
+                case nameof(IsEnabled): SetValue(IsEnabledProperty, IsEnabled); break;
+            }
+        }
+
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            DependencyPropertyChanged?.Invoke(this, e);
         }
 
         protected virtual void OnAreOptionalsExpandedPropertyChanged(bool oldValue, bool newValue)

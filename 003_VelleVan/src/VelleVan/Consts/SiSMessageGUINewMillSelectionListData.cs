@@ -17,5 +17,8 @@ namespace VelleVan.Consts
         public List<SiSNewMillSelectBurSets> aSelectBurSetsList;
         public List<SiSNewMillUsedBur> aUsedBursList;
         public List<SiSBlockHolderInfo> aBlockHolderInfo;
+        public List<SiSNewMillSelectionListButton> aSelectionListButtons;
+        public List<SiSConfigDeviceServiceInfo> aDeviceServiceList;
+        public string sRestorationElementID;
     }
 }

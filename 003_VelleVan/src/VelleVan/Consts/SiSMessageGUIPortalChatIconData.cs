@@ -8,5 +8,8 @@ namespace VelleVan.Consts
     [Serializable]
     public class SiSMessageGUIPortalChatIconData : SiSPortalItemInfoBase
     {
+        public uint m_uiMessageCount;
+        public bool? m_tsIsSelected;
+        public bool? m_tsIsEnabled;
     }
 }

@@ -20,7 +20,7 @@ namespace SiCommonGUI.Controls.Acquire
     }
 
     /// <summary>
-    /// Numbered 0 to 14 and sent as the first argument of PostAction and PostInformation. Append
+    /// Numbered 0 to 16 and sent as the first argument of PostAction and PostInformation. Append
     /// new actions rather than insert them.
     /// </summary>
     public enum SiEGUIMediaPlayerAction : int
@@ -39,7 +39,9 @@ namespace SiCommonGUI.Controls.Acquire
         PreviousMediaItem = 11,
         ActivateAutoStart = 12,
         DeactivateAutoStart = 13,
-        Export = 14
+        Export = 14,
+        InterruptAutoRecord = 15,
+        RemoveInterruptAutoRecord = 16
     }
 
     /// <summary>

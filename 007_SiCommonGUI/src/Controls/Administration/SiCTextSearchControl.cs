@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 
 namespace SiCommonGUI.Controls.Administration
@@ -15,6 +16,7 @@ namespace SiCommonGUI.Controls.Administration
         #region Events
 
         private DispatcherTimer _timerTextChanged = null;
+        private bool _clearButtonHasBeenPressed;
         private const int _textChangeDelay = 400;
         #endregion Events
 
@@ -96,6 +98,22 @@ namespace SiCommonGUI.Controls.Administration
             // Stopped first, so one pause in typing produces exactly one update.
             _timerTextChanged.Stop();
             ListSearchText = textContent;
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            // The clear button of the template empties the box as typing would.
+            if (GetTemplateChild("PART_ClearButton") is ButtonBase clearButton)
+            {
+                clearButton.Click += (sender, args) =>
+                {
+                    _clearButtonHasBeenPressed = true;
+                    InputText = string.Empty;
+                    DoGUIAutomation(InputText);
+                    SendMessage(InputText);
+                };
+            }
         }
 
         protected override void OnLoaded(object sender, RoutedEventArgs args)

@@ -253,6 +253,23 @@ namespace SiCommonGUI.Controls.CrystalLayer
             return;
         }
 
+        /// <summary>
+        /// Shows the icon with the data's count; a flag the data leaves null keeps its value.
+        /// </summary>
+        private void UpdateByIconData(SiSMessageGUIPortalChatIconData data)
+        {
+            Visibility = Visibility.Visible;
+            MessageCount = (int)data.m_uiMessageCount;
+            if (data.m_tsIsSelected.HasValue)
+            {
+                IsSelected = data.m_tsIsSelected.Value;
+            }
+            if (data.m_tsIsEnabled.HasValue)
+            {
+                IsEnabled = data.m_tsIsEnabled.Value;
+            }
+        }
+
         #endregion MessageController
 
         #region Command

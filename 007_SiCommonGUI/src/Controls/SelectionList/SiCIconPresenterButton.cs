@@ -31,6 +31,9 @@ namespace SiCommonGUI.Controls.SelectionList
         public static readonly DependencyProperty IconNameProperty =
             DependencyProperty.Register("IconName", typeof(string), typeof(SiCIconPresenterButton), new PropertyMetadata(string.Empty));
 
+        public static readonly DependencyProperty ShortcutKeyProperty =
+            DependencyProperty.Register("ShortcutKey", typeof(object), typeof(SiCIconPresenterButton), new PropertyMetadata(null));
+
         public SiCIconPresenterButton()
         {
             IconPresenter = new Control();
@@ -60,6 +63,15 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             get { return (string)GetValue(IconNameProperty); }
             set { SetValue(IconNameProperty, value); }
+        }
+
+        /// <summary>
+        /// The key whose shortcut gesture the button shows.
+        /// </summary>
+        public object ShortcutKey
+        {
+            get { return GetValue(ShortcutKeyProperty); }
+            set { SetValue(ShortcutKeyProperty, value); }
         }
 
         /// <summary>

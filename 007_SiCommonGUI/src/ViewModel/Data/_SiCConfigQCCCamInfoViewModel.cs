@@ -8,7 +8,6 @@ using NLog;
 
 namespace SiCommonGUI.ViewModel.Data {
 	using Consts;
-	using Controls.Binding;
 
 	/// <summary>
 	/// ViewModel for model class SiSConfigQCCCamInfo

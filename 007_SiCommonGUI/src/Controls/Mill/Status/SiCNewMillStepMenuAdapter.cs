@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Input;
 using VelleVan.Consts;
 using SiCommonGUI.Controls.StepMenu;
 using SiCommonGUI.Helpers;
@@ -11,7 +12,7 @@ namespace SiCommonGUI.Controls.Mill.Status
     /// bit per ENewMillButtonType value; each becomes a captioned button item, and a click on it
     /// is answered through SendRespond.
     /// </summary>
-    internal abstract class SiCNewMillStepMenuAdapter : SiCStepMenuAdapterBase
+    internal abstract class SiCNewMillStepMenuAdapter : SiCStepMenuAdapter
     {
         protected SiCNewMillStepMenuAdapter(bool isPrimaryVisibility)
             : base(isPrimaryVisibility)
@@ -40,15 +41,24 @@ namespace SiCommonGUI.Controls.Mill.Status
             }
         }
 
+        protected override ICommand CreateCommandOverride(SiCStepMenuItemProxy<SiEMenuItemFunction> item, SiEMenuItemCommand command)
+        {
+            return new SiCStepMenuCommand(item, command, ExecuteButton);
+        }
+
         /// <summary>
-        /// The button is found by the group of its item; items of other groups send nothing.
+        /// The button is found by the group of its item; other items go to the confirm buttons.
         /// </summary>
-        protected override void OnExecute(SiCMenuKey key, SiCStepMenuItemProxy<SiEMenuItemFunction> item, SiEMenuItemCommand itemCommand, SiEMenuItemFunction itemFunction)
+        private void ExecuteButton(SiCMenuKey key, SiCStepMenuItemProxy<SiEMenuItemFunction> item, SiEMenuItemCommand itemCommand, SiEMenuItemFunction itemFunction)
         {
             ENewMillButtonType buttonType;
             if (itemFunction == SiEMenuItemFunction.ButtonCaption && Enum.TryParse(item.Group, out buttonType))
             {
                 SendRespond(buttonType);
+            }
+            else
+            {
+                OnExecute(key, item, itemCommand, itemFunction);
             }
         }
     }

@@ -1,1 +1,0 @@
-namespace SiCommonGUI.Controls.Binding { }
