@@ -33,6 +33,8 @@ namespace SiCommonGUI.Controls.SelectionList
 
         public static readonly DependencyProperty FlatIconProperty =
             DependencyProperty.Register("FlatIcon", typeof(System.Windows.Media.Geometry), typeof(SiCIconPresenterButton), new PropertyMetadata(null));
+        public static readonly DependencyProperty ShortcutKeyProperty =
+            DependencyProperty.Register("ShortcutKey", typeof(object), typeof(SiCIconPresenterButton), new PropertyMetadata(null));
 
         public SiCIconPresenterButton()
         {
@@ -72,6 +74,15 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             get { return (System.Windows.Media.Geometry)GetValue(FlatIconProperty); }
             set { SetValue(FlatIconProperty, value); }
+        }
+
+        /// <summary>
+        /// The key whose shortcut gesture the button shows.
+        /// </summary>
+        public object ShortcutKey
+        {
+            get { return GetValue(ShortcutKeyProperty); }
+            set { SetValue(ShortcutKeyProperty, value); }
         }
 
         /// <summary>
