@@ -48,5 +48,19 @@ namespace VelleVan
                 }
             }
         }
+
+        /**
+         * <summary>
+         * Unregisters all the Lua functions registered so far.
+         * </summary>
+         */
+        public void RemoveAll()
+        {
+            foreach (SiCAPILuaHandler handler in m_Handlers)
+            {
+                handler.UnregisterAll();
+            }
+            m_Handlers.Clear();
+        }
     }
 }

@@ -44,28 +44,29 @@ namespace FenraNo.Touch
         public static bool HandleTouchRaw(IntPtr wParam, IntPtr lParam, Window window)
         {
             int count = (int)(wParam.ToInt64() & 0xffff);
-            var inputs = new SiCWin32Helper.TOUCHINPUT[count];
-            if (!SiCWin32Helper.GetTouchInputInfo(lParam, count, inputs, Marshal.SizeOf(typeof(SiCWin32Helper.TOUCHINPUT))))
+            var inputs = new SiCWin32Helper.Types.TouchInput[count];
+            if (!SiCWin32Helper.GetTouchInputInfo(lParam, count, inputs, Marshal.SizeOf(typeof(SiCWin32Helper.Types.TouchInput))))
             {
                 return false;
             }
 
-            foreach (SiCWin32Helper.TOUCHINPUT input in inputs)
+            foreach (SiCWin32Helper.Types.TouchInput input in inputs)
             {
                 // Touch positions come in hundredths of a screen pixel.
-                GetDeviceById(input.dwID).HandleTouch(input.dwFlags, new Point(input.x / 100.0, input.y / 100.0), window);
+                GetDeviceById(input.dwID).HandleTouch(input.dwFlags, window.PointFromScreen(new Point(input.x / 100.0, input.y / 100.0)), window);
             }
             SiCWin32Helper.CloseTouchInputHandle(lParam);
             return true;
         }
 
         /// <summary>
-        /// Reports a down, move or up of this contact at <paramref name="screenPosition"/>.
+        /// Reports a down, move or up of this contact at <paramref name="position"/>, in the
+        /// coordinates of <paramref name="window"/>.
         /// </summary>
-        public void HandleTouch(int flags, Point screenPosition, Window window)
+        public void HandleTouch(SiCWin32Helper.Types.TouchEventFlag flags, Point position, Window window)
         {
-            _position = window.PointFromScreen(screenPosition);
-            if ((flags & SiCWin32Helper.TOUCHEVENTF_DOWN) != 0)
+            _position = position;
+            if (flags.HasFlag(SiCWin32Helper.Types.TouchEventFlag.DOWN))
             {
                 _action = TouchAction.Down;
                 _downPosition = _position;
@@ -74,7 +75,7 @@ namespace FenraNo.Touch
                 Activate();
                 ReportDown();
             }
-            else if ((flags & SiCWin32Helper.TOUCHEVENTF_UP) != 0)
+            else if (flags.HasFlag(SiCWin32Helper.Types.TouchEventFlag.UP))
             {
                 _action = TouchAction.Up;
                 if (IsActive)
@@ -84,7 +85,7 @@ namespace FenraNo.Touch
                 }
                 _devices.Remove(Id);
             }
-            else if (IsActive && (flags & SiCWin32Helper.TOUCHEVENTF_MOVE) != 0)
+            else if (IsActive && flags.HasFlag(SiCWin32Helper.Types.TouchEventFlag.MOVE))
             {
                 _action = TouchAction.Move;
                 Vector moved = _position - _downPosition;
