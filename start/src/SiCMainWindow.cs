@@ -1,0 +1,92 @@
+using System.Windows;
+using FenraNo.Manager;
+using SiCommonGUI;
+using SiCommonGUI.Managers;
+using SiConfiguration;
+using VelleVan;
+using VelleVan.Consts;
+
+namespace Start
+{
+    /// <summary>
+    /// The main window of the program: the common main window, started over the message layer.
+    /// </summary>
+    public class SiCMainWindow : SiCCommonMainWindow
+    {
+        private bool _isGuiStarted;
+
+        private static SiCApp App
+        {
+            get { return (SiCApp)Application.Current; }
+        }
+
+        public override SiICommonAPIHandler ApiHandler
+        {
+            get { return App; }
+        }
+
+        /// <summary>
+        /// The program needs its region and the evaluated API.
+        /// </summary>
+        public override bool IsAppRequirements()
+        {
+            return SiCApplicationInformationManager.Instance.RegionCountryID != 0 && GetAppRequirementsDetailCode() == 0;
+        }
+
+        /// <summary>
+        /// 1 while the API is not evaluated, else 0.
+        /// </summary>
+        public override int GetAppRequirementsDetailCode()
+        {
+            return App.IsAPIEvaluated ? 0 : 1;
+        }
+
+        public override bool IsGuiStarted()
+        {
+            return _isGuiStarted;
+        }
+
+        /// <summary>
+        /// Sends the core the start-application workflow action; false while the API is not
+        /// evaluated.
+        /// </summary>
+        public override bool StartGui()
+        {
+            if (!App.IsAPIEvaluated)
+            {
+                return false;
+            }
+            new SiCAPIMessageWorkflowActionLevel1(EWorkflowMessageMapLevel1.SiCAPIMessageWorkflowActivateStartApplicationLevel1).Post();
+            _isGuiStarted = true;
+            return true;
+        }
+
+        /// <summary>
+        /// False when the GUI was not started.
+        /// </summary>
+        public override bool StopGui()
+        {
+            bool wasStarted = _isGuiStarted;
+            _isGuiStarted = false;
+            return wasStarted;
+        }
+
+        /// <summary>
+        /// The licence agreement of the launcher's first-start dialog must be accepted; without it
+        /// the program ends.
+        /// </summary>
+        protected override bool CheckStartupConditions()
+        {
+            return SiCConfigurationManagerBase.Instance.GetLicenseAgreementAccepted();
+        }
+
+        /// <summary>
+        /// The texts of the common GUI and of the core.
+        /// </summary>
+        protected override void LoadLanguageResources()
+        {
+            SiCLanguageManager.AddResourceDictionary("SiCommonResources", "SiCommonCoreResources");
+            SiCLanguageManager.AddResourceDictionary("SiCommonSysResources", "SiCommonSysCoreResources");
+        }
+    }
+}
