@@ -30,6 +30,16 @@ namespace FenraNo.Position
         public SiCContextNode ContextNode { get; set; }
 
         /// <summary>
+        /// Whether the key of this anchor matches only an equal key, never as a pattern.
+        /// </summary>
+        public bool CompareExact { get; private set; }
+
+        /// <summary>
+        /// Whether the element marks this anchor as fixed.
+        /// </summary>
+        public bool Fixed { get; set; }
+
+        /// <summary>
         /// The anchors of <paramref name="element"/>; created on first use.
         /// </summary>
         public static SiCPositionAnchorCollection GetPositionAnchors(DependencyObject element)
@@ -98,7 +108,7 @@ namespace FenraNo.Position
 
         public bool IsKeyMatches(object key, bool compareExact)
         {
-            return KeyPattern != null && KeyPattern.IsMatchTo(key, compareExact);
+            return KeyPattern != null && KeyPattern.IsMatchTo(key, compareExact || CompareExact);
         }
 
         public override string ToString()
