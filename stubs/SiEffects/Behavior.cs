@@ -28,6 +28,12 @@ namespace SiEffects.Behavior
     public SiCManagedEffectLayerPresenterCrystalBlurEffect() => Loaded += (sender, e) => Effect = IsCrystalBlurEffectEnabled ? new BlurEffect() : null;
   }
 
+  /// <summary>Shows its child with a drop shadow.</summary>
+  public class SiCDropShadowDecorator : Decorator
+  {
+    public SiCDropShadowDecorator() => Effect = new DropShadowEffect();
+  }
+
   /// <summary>Gives the element a drop shadow while attached.</summary>
   public class SiCDropShadowBehavior : Behavior<FrameworkElement>
   {

@@ -1,6 +1,9 @@
 // Stands in for the System.Windows.Interactivity library: behaviors and trigger actions attached to an element through Interaction.Behaviors.
 using System.Collections.Specialized;
+using System.Windows.Markup;
 using System.Windows.Media.Animation;
+
+[assembly: XmlnsDefinition("http://schemas.microsoft.com/expression/2010/interactivity", "System.Windows.Interactivity")]
 
 namespace System.Windows.Interactivity
 {

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Media;
 
 namespace FenraNo.CustomControls
 {
@@ -19,6 +21,12 @@ namespace FenraNo.CustomControls
 
         public static readonly DependencyProperty AdditionalInfoGridVisibilityProperty =
             DependencyProperty.Register(nameof(AdditionalInfoGridVisibility), typeof(Visibility), typeof(SiCModalWindow), new FrameworkPropertyMetadata(Visibility.Collapsed));
+
+        public static readonly DependencyProperty HeaderImageProperty =
+            DependencyProperty.Register(nameof(HeaderImage), typeof(ImageSource), typeof(SiCModalWindow), new FrameworkPropertyMetadata(null));
+
+        public static readonly DependencyProperty AdditionalInformationListProperty =
+            DependencyProperty.Register(nameof(AdditionalInformationList), typeof(List<string>), typeof(SiCModalWindow), new FrameworkPropertyMetadata(null));
 
         public SiCModalWindow()
             : this(false)
@@ -59,6 +67,24 @@ namespace FenraNo.CustomControls
         {
             get { return (SiEStylePatternModalWindow?)GetValue(StylePatternProperty); }
             set { SetValue(StylePatternProperty, value); }
+        }
+
+        /// <summary>
+        /// The icon of the header; null shows none.
+        /// </summary>
+        public ImageSource HeaderImage
+        {
+            get { return (ImageSource)GetValue(HeaderImageProperty); }
+            set { SetValue(HeaderImageProperty, value); }
+        }
+
+        /// <summary>
+        /// The lines of the additional information grid.
+        /// </summary>
+        public List<string> AdditionalInformationList
+        {
+            get { return (List<string>)GetValue(AdditionalInformationListProperty); }
+            set { SetValue(AdditionalInformationListProperty, value); }
         }
 
         public Visibility AdditionalInfoGridVisibility
