@@ -68,13 +68,21 @@ namespace FenraNo.Position
         }
 
         /// <summary>
-        /// Adds an anchor for <paramref name="key"/>, matched exactly when
-        /// <paramref name="compareExact"/> is set, and returns it.
+        /// Adds <paramref name="key"/> to the anchors of <paramref name="element"/> and returns its
+        /// anchor; with <paramref name="unique"/> an anchor of an equal key is kept and returned.
         /// </summary>
-        public static SiCPositionAnchor AddKey(DependencyObject element, SiIPositionKey key, bool compareExact)
+        public static SiCPositionAnchor AddKey(DependencyObject element, SiIPositionKey key, bool unique)
         {
-            SiCPositionAnchor anchor = new SiCPositionAnchor(key) { CompareExact = compareExact };
-            GetPositionAnchors(element).Add(anchor);
+            SiCPositionAnchorCollection anchors = GetPositionAnchors(element);
+            foreach (SiCPositionAnchor existing in anchors)
+            {
+                if (unique && existing.IsKeyMatches(key, true))
+                {
+                    return existing;
+                }
+            }
+            SiCPositionAnchor anchor = new SiCPositionAnchor(key);
+            anchors.Add(anchor);
             return anchor;
         }
 
