@@ -30,11 +30,6 @@ namespace FenraNo.Position
         public SiCContextNode ContextNode { get; set; }
 
         /// <summary>
-        /// Whether the key of this anchor matches only an equal key, never as a pattern.
-        /// </summary>
-        public bool CompareExact { get; private set; }
-
-        /// <summary>
         /// Whether the element marks this anchor as fixed.
         /// </summary>
         public bool Fixed { get; set; }
@@ -108,7 +103,7 @@ namespace FenraNo.Position
 
         public bool IsKeyMatches(object key, bool compareExact)
         {
-            return KeyPattern != null && KeyPattern.IsMatchTo(key, compareExact || CompareExact);
+            return KeyPattern != null && KeyPattern.IsMatchTo(key, compareExact);
         }
 
         public override string ToString()
