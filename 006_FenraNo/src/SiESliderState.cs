@@ -23,6 +23,7 @@ namespace FenraNo
         Start,
         Change,
         Completed,
-        Aborted
+        Aborted,
+        Confirmed
     }
 }

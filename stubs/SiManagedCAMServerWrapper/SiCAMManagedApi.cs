@@ -37,8 +37,8 @@ namespace SiCAMManagedApiBlankDB
     public string m_sCartridgeGUID;
     public string m_sLot;
     public float m_fFillLevel;
-    public DateTime m_FirstUseDate;
-    public DateTime m_ExpirationDate;
+    public ValueType m_FirstUseDate;
+    public ValueType m_ExpirationDate;
   }
 
   public enum SiEVatType { SiE_VatTypeVatPro }
@@ -55,8 +55,8 @@ namespace SiCAMManagedApiBlankDB
     public string m_sMaschineSerialNumber;
     public string m_sCreatedBy;
     public string m_sModifiedBy;
-    public DateTime m_CreatedAt;
-    public DateTime m_ModifiedAt;
+    public ValueType m_CreatedAt;
+    public ValueType m_ModifiedAt;
     public SManagedCartridgeData m_Cartridge;
   }
 
@@ -75,9 +75,9 @@ namespace SiCAMManagedApiBlankDB
     public string m_sMaschineSerialNumber;
     public string m_sCreatedBy;
     public string m_sModifiedBy;
-    public DateTime m_CreatedAt;
-    public DateTime m_ModifiedAt;
-    public DateTime m_DateOfLastIpaChange;
+    public ValueType m_CreatedAt;
+    public ValueType m_ModifiedAt;
+    public ValueType m_DateOfLastIpaChange;
   }
 
   public class SiCAMBlankDataBaseWrapper

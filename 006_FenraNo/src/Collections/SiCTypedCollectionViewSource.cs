@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Data;
 
@@ -9,11 +8,11 @@ namespace FenraNo.Collections
     /// <summary>
     /// A view over a collection of <typeparamref name="T"/> that reports its current item typed.
     /// </summary>
-    public class SiCTypedCollectionViewSource<T>
+    public class SiCTypedCollectionViewSource<T> : CollectionViewSource
     {
         public SiCTypedCollectionViewSource(IEnumerable<T> source)
         {
-            View = new CollectionViewSource { Source = source }.View;
+            Source = source;
             View.CurrentChanged += View_CurrentChanged;
         }
 
@@ -21,16 +20,6 @@ namespace FenraNo.Collections
         /// Raised when the view's current item changed.
         /// </summary>
         public event EventHandler<SiCCurrentItemChangedEventArgs<T>> CurrentItemChanged;
-
-        public ICollectionView View { get; private set; }
-
-        /// <summary>
-        /// How the view groups the items.
-        /// </summary>
-        public ObservableCollection<GroupDescription> GroupDescriptions
-        {
-            get { return View.GroupDescriptions; }
-        }
 
         private void View_CurrentChanged(object sender, EventArgs e)
         {

@@ -18,6 +18,7 @@ namespace FenraNo.CustomControls
         Invalid,
         Pressed,
         Released,
-        Confirmed
+        Confirmed,
+        Normal
     }
 }

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Threading;
 
+using VelleVan;
 using VelleVan.Consts;
 using SiCommonGUI.Controls.SelectionList;
 using FenraNo.Collection;

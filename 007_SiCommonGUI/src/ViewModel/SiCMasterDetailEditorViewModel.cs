@@ -28,6 +28,7 @@ namespace SiCommonGUI.ViewModel
         public static readonly DependencyProperty IsMasterCollapsibleProperty = DependencyProperty.Register("IsMasterCollapsible", typeof(Boolean), typeof(SiCMasterDetailEditorViewModel<T>), new FrameworkPropertyMetadata(true));
         public static readonly DependencyProperty IsDetailCollapsibleProperty = DependencyProperty.Register("IsDetailCollapsible", typeof(Boolean), typeof(SiCMasterDetailEditorViewModel<T>), new FrameworkPropertyMetadata(true));
         public static readonly DependencyProperty IsMasterEnabledProperty = DependencyProperty.Register("IsMasterEnabled", typeof(Boolean), typeof(SiCMasterDetailEditorViewModel<T>), new FrameworkPropertyMetadata(true));
+        public static readonly DependencyProperty IsDetailEnabledProperty = DependencyProperty.Register("IsDetailEnabled", typeof(Boolean), typeof(SiCMasterDetailEditorViewModel<T>), new FrameworkPropertyMetadata(true));
         public static readonly DependencyProperty PreviewKeyDownCommandProperty = DependencyProperty.Register("PreviewKeyDownCommand", typeof(SiCRelayCommand), typeof(SiCMasterDetailEditorViewModel<T>), new FrameworkPropertyMetadata(null));
         public static readonly DependencyProperty ShowMastersProperty = DependencyProperty.Register("ShowMasters", typeof(Boolean), typeof(SiCMasterDetailEditorViewModel<T>), new FrameworkPropertyMetadata(true));
         public static readonly DependencyProperty ShowDetailsProperty = DependencyProperty.Register("ShowDetails", typeof(Boolean), typeof(SiCMasterDetailEditorViewModel<T>), new FrameworkPropertyMetadata(true));
@@ -128,6 +129,12 @@ namespace SiCommonGUI.ViewModel
         {
             get { return (Boolean)GetValue(IsMasterEnabledProperty); }
             set { SetValue(IsMasterEnabledProperty, value); }
+        }
+
+        public Boolean IsDetailEnabled
+        {
+            get { return (Boolean)GetValue(IsDetailEnabledProperty); }
+            set { SetValue(IsDetailEnabledProperty, value); }
         }
 
         [Browsable(false)]

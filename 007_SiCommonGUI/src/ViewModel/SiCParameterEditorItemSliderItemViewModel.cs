@@ -41,6 +41,9 @@ namespace SiCommonGUI.ViewModel
 
         public static readonly DependencyProperty QualitativeMaximumProperty = DependencyProperty.Register("QualitativeMaximum",
             typeof(String), typeof(SiCParameterEditorItemSliderItemViewModel), new FrameworkPropertyMetadata(null));
+
+        public static readonly DependencyProperty CorrectedCurrentValueProperty = DependencyProperty.Register("CorrectedCurrentValue",
+            typeof(double), typeof(SiCParameterEditorItemSliderItemViewModel), new FrameworkPropertyMetadata(0.0));
        
         /// <summary>
         /// When the text box loses focus, a number outside the limits is replaced by the nearer
@@ -106,6 +109,12 @@ namespace SiCommonGUI.ViewModel
         {
             get { return (String)GetValue(CurrentTextProperty); }
             set { SetValue(CurrentTextProperty, value); }
+        }
+
+        public double CorrectedCurrentValue
+        {
+            get { return (double)GetValue(CorrectedCurrentValueProperty); }
+            set { SetValue(CorrectedCurrentValueProperty, value); }
         }
 
         /// <summary>

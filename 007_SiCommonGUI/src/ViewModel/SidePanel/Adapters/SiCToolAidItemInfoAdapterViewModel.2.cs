@@ -246,7 +246,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         {
             get
             {
-                var addon = ItemInfo.m_eAddonIcon.Convert();
+                var addon = SiCAddonIconTypeToAddOnConverterExtension.Convert(ItemInfo.m_eAddonIcon);
                 return addon;
             }
         }

@@ -24,8 +24,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ResourceHelper
         /// <param name="elementLayer">The layer of the element, if multilayer.</param>
         /// <param name="imageType">Type of the image.</param>
         /// <param name="useBigIcons">Whether to use 80px images or not (for CaseDetails).</param>
+        /// <param name="jawInfo">Not used anymore: the resource does not depend on the jaw.</param>
         /// <returns></returns>
-        public static string GetRestorationElementResource(uint toothNumber, uint lastBridgeToothNumber, EInterfaceRestorationType restorationType, EInterfaceRestorationDesignMode designMode, bool isMultilayer, SiERestorationElementLayer elementLayer, SiEImageType imageType,bool useBigIcons=false)
+        public static string GetRestorationElementResource(uint toothNumber, uint lastBridgeToothNumber, EInterfaceRestorationType restorationType, EInterfaceRestorationDesignMode designMode, bool isMultilayer, SiERestorationElementLayer elementLayer, SiEImageType imageType,bool useBigIcons=false, SiEJawInfo jawInfo = SiEJawInfo.None)
         {
             // Generate prefix depending on imagetype
             string resourcePrefix = string.Empty;
