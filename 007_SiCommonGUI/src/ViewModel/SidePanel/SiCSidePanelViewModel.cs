@@ -255,6 +255,14 @@ namespace SiCommonGUI.ViewModel.SidePanel {
       }
     }
     /// <summary>
+    /// Width of the dock area according to SidePanelConfiguration.xml
+    /// </summary>
+    public static double DockAreaWidth {
+      get {
+        return SiCConfigurationManager.Instance.Configuration.SidePanelConfiguration.DockAreaWidth;
+      }
+    }
+    /// <summary>
     /// Can the SidePanel be docked?
     /// </summary>
     public bool CanBeDocked {
