@@ -141,7 +141,7 @@ namespace SiCommonPortalInterface
     public SiEPortalStepMenuItemFunction Type { get; set; }
     public SiEPortalStepMenuItemAction DoAction { get; set; }
     public string Text { get; set; }
-    public string Data { get; set; }
+    public object Data { get; set; }
     public string Group { get; set; }
     public ImageBrush ImageBrush { get; set; }
     public string OkText { get; set; }

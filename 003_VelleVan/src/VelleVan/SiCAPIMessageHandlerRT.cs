@@ -45,6 +45,20 @@ namespace VelleVan
 		}
 
 		/**
+		 * <summary>
+		 * Answers a message that the core waits on: writes the data, with the user's choice, back
+		 * into the native record that the message's data points to (none for IntPtr.Zero).
+		 * </summary>
+		 */
+		public static unsafe void Confirm(T data, IntPtr ptrData)
+		{
+			if (ptrData != IntPtr.Zero)
+			{
+				SiCRTConverter.Write(data, (void*)ptrData);
+			}
+		}
+
+		/**
 		 * factory to create proxy
 		 */
 

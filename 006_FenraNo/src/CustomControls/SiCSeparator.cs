@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using FenraNo.CustomControls.Shapes;
 
 namespace FenraNo.CustomControls
@@ -23,6 +24,9 @@ namespace FenraNo.CustomControls
 
         public static readonly DependencyProperty MaxGlowSpreadProperty =
             DependencyProperty.Register("MaxGlowSpread", typeof(double), typeof(SiCSeparator), new PropertyMetadata(0.0));
+
+        public static readonly DependencyProperty UsedColorProperty =
+            DependencyProperty.Register("UsedColor", typeof(Color), typeof(SiCSeparator), new PropertyMetadata(default(Color)));
 
         static SiCSeparator()
         {
@@ -60,6 +64,15 @@ namespace FenraNo.CustomControls
         {
             get { return (double)GetValue(MaxGlowSpreadProperty); }
             set { SetValue(MaxGlowSpreadProperty, value); }
+        }
+
+        /// <summary>
+        /// The color the separator is drawn in.
+        /// </summary>
+        public Color UsedColor
+        {
+            get { return (Color)GetValue(UsedColorProperty); }
+            set { SetValue(UsedColorProperty, value); }
         }
     }
 }

@@ -1,12 +1,12 @@
 namespace FenraNo.Data
 {
     /// <summary>
-    /// An item whose visibility and enabled state can be read.
+    /// An item whose visibility and enabled state can be read and set.
     /// </summary>
     public interface SiIItemObject
     {
-        bool IsEnabled { get; }
+        bool IsEnabled { get; set; }
 
-        bool IsVisible { get; }
+        bool IsVisible { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace FenraNo.SelectionList
     /// </summary>
     public interface SiISelectionListItem : SiIChildObject
     {
-        bool IsEnabled { get; }
+        bool IsEnabled { get; set; }
 
         bool IsSelected { get; }
 

@@ -125,6 +125,32 @@ namespace SiCommonGUI.Controls
             get => (bool)GetValue(TitleToUpperCaseProperty);
             set => SetValue(TitleToUpperCaseProperty, value);
         }
+
+        public static readonly DependencyProperty HasAdditionalInfoProperty =
+            DependencyProperty.Register("HasAdditionalInfo", typeof(bool), typeof(SiCDialogWindow),
+                new FrameworkPropertyMetadata(false));
+
+        /// <summary>
+        /// Whether the dialog offers additional information (the export dialog does when configured).
+        /// </summary>
+        public bool HasAdditionalInfo
+        {
+            get => (bool)GetValue(HasAdditionalInfoProperty);
+            set => SetValue(HasAdditionalInfoProperty, value);
+        }
+
+        public static readonly DependencyProperty AdditionalInfoGridVisibilityProperty =
+            DependencyProperty.Register("AdditionalInfoGridVisibility", typeof(Visibility), typeof(SiCDialogWindow),
+                new FrameworkPropertyMetadata(Visibility.Collapsed));
+
+        /// <summary>
+        /// Visibility of the area that shows the additional information.
+        /// </summary>
+        public Visibility AdditionalInfoGridVisibility
+        {
+            get => (Visibility)GetValue(AdditionalInfoGridVisibilityProperty);
+            set => SetValue(AdditionalInfoGridVisibilityProperty, value);
+        }
         #endregion
 
         #region public properties

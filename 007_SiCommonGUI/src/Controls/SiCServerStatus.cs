@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
@@ -88,6 +89,19 @@ namespace SiCommonGUI.Controls
             set { SetValue(IsEnabledProperty, value); }
         }
 
+        /// <summary>
+        /// True while the core shows a server status, that is from its creation until its deletion.
+        /// </summary>
+        public bool IsServerConnected
+        {
+            get { return IsVisible; }
+        }
+
+        /// <summary>
+        /// Raised after each server status message has been taken over.
+        /// </summary>
+        public event EventHandler OnServerStatusChanged;
+
         public RoutedUICommand ServerStatusCommand
         {
             get
@@ -167,6 +181,8 @@ namespace SiCommonGUI.Controls
                 default:
                     break;
             }
+
+            OnServerStatusChanged?.Invoke(this, EventArgs.Empty);
         }
 
         #endregion

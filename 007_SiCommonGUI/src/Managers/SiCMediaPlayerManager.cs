@@ -5,6 +5,7 @@ using System.Windows;
 
 using VelleVan;
 using VelleVan.Consts;
+using SiCommonGUI.Controls.Acquire;
 
 namespace SiCommonGUI.Managers
 {

@@ -459,7 +459,7 @@ namespace SiCommonGUI.Managers
 
     private void _portalController_OnStartClientInstance()
     {
-      SiSProductInfo productInfo = SiCCommonAPI<SiCerecAPI.SiCCerecAPI>.Instance.GetHandler().GetProductInfo();
+      SiSProductInfo productInfo = SiCApplicationInformationManager.Instance.ProductInfo;
       SiSMessageWFASelectionListData selectionList = new SiSMessageWFASelectionListData();
       SiSDockIconPresenter presentation = new SiSDockIconPresenter();
       // The dock icon depends on the running product: CEREC Connect gets its own icon, and every

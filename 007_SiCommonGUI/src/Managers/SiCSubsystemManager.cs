@@ -694,7 +694,7 @@ namespace SiCommonGUI.Managers
         {
           if (SiCLogger.IsDevelopmentLoggingEnabled)
           {
-            SiCDebugHelper.ErrorWithSource(SiCCallSiteInfo.Create(), $"SiCMainWindow.MessageGUIActivateSubsystemLevel1()", "{0}", ex.Message);
+            SiCDebugHelper.ErrorWithSource(SiCCallSiteInfo.Create(), (object)$"SiCMainWindow.MessageGUIActivateSubsystemLevel1()", "{0}", ex.Message);
           }
         }
       }

@@ -197,8 +197,8 @@ namespace SiCommonGUI.Storage
         {
             // Subscribe before reading the current status so that a change in between is not lost.
             // The handler reads the same status property.
-            Controls.CrystalLayer.SiCServerStatus.Instance.OnServerStatusChanged += OnServerStatusChanged;
-            _isServerConnected = Controls.CrystalLayer.SiCServerStatus.Instance.IsServerConnected;
+            Controls.SiCServerStatus.Instance.OnServerStatusChanged += OnServerStatusChanged;
+            _isServerConnected = Controls.SiCServerStatus.Instance.IsServerConnected;
         }
 
         #endregion Constructor
@@ -1369,7 +1369,7 @@ namespace SiCommonGUI.Storage
         {
             // May run on whichever thread raises the status event. Both fields are volatile, so
             // the worker sees the change on its next check.
-            _isServerConnected = Controls.CrystalLayer.SiCServerStatus.Instance.IsServerConnected;
+            _isServerConnected = Controls.SiCServerStatus.Instance.IsServerConnected;
 
             if (!_isServerConnected)
             {

@@ -8,6 +8,7 @@ using SiCommonGUI.Managers;
 using FenraNo;
 using FenraNo.CustomControls;
 using FenraNo.Diagnostics;
+using FenraNo.Manager;
 using FenraNo.Themes;
 using System;
 using System.Drawing;

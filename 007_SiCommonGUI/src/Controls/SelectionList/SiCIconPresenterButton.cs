@@ -17,6 +17,14 @@ namespace SiCommonGUI.Controls.SelectionList
     /// </summary>
     public class SiCIconPresenterButton : Button
     {
+        /// <summary>
+        /// The size the icon presenter shows the item in, in pixels.
+        /// </summary>
+        public enum IconPresenterSize
+        {
+            Size420 = 420
+        }
+
         public static readonly DependencyProperty ItemInfoProperty =
             DependencyProperty.Register("ItemInfo", typeof(SiSListItemInfoBase), typeof(SiCIconPresenterButton),
                 new PropertyMetadata(null, (d, e) => ((SiCIconPresenterButton)d).OnItemInfoChanged((SiSListItemInfoBase)e.OldValue, (SiSListItemInfoBase)e.NewValue)));
@@ -27,6 +35,9 @@ namespace SiCommonGUI.Controls.SelectionList
 
         public static readonly DependencyProperty TextProperty =
             DependencyProperty.Register("Text", typeof(string), typeof(SiCIconPresenterButton), new PropertyMetadata(string.Empty));
+
+        public static readonly DependencyProperty SizeProperty =
+            DependencyProperty.Register("Size", typeof(IconPresenterSize), typeof(SiCIconPresenterButton), new PropertyMetadata(default(IconPresenterSize)));
 
         public static readonly DependencyProperty IconNameProperty =
             DependencyProperty.Register("IconName", typeof(string), typeof(SiCIconPresenterButton), new PropertyMetadata(string.Empty));
@@ -48,6 +59,12 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             get { return (bool)GetValue(SelectedProperty); }
             set { SetValue(SelectedProperty, value); }
+        }
+
+        public IconPresenterSize Size
+        {
+            get { return (IconPresenterSize)GetValue(SizeProperty); }
+            set { SetValue(SizeProperty, value); }
         }
 
         public string Text
@@ -177,6 +194,14 @@ namespace SiCommonGUI.Controls.SelectionList
         protected void SetText(string text)
         {
             Text = text;
+        }
+
+        /// <summary>
+        /// Shows the text of the resource "IDS_" + name, e.g. IDS_Export for Export.
+        /// </summary>
+        protected void SetTextByResource(string name)
+        {
+            SetText(FenraNo.Manager.SiCLanguageManager.TranslateString("IDS_" + name, ""));
         }
 
         /// <summary>

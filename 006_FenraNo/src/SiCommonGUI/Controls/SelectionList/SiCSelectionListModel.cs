@@ -126,6 +126,38 @@ namespace SiCommonGUI.Controls.SelectionList
             return true;
         }
 
+        /// <summary>
+        /// Updates the models of the infos in the list that have one, then reports those as a range.
+        /// </summary>
+        public virtual void UpdateRange(IList list)
+        {
+            List<TInfo> updated = new List<TInfo>();
+            foreach (TInfo info in list)
+            {
+                if (UpdateItem(info))
+                {
+                    updated.Add(info);
+                }
+            }
+            OnItemRangeUpdated(updated);
+        }
+
+        /// <summary>
+        /// Removes the models of the infos in the list that have one, then reports those as a range.
+        /// </summary>
+        public virtual void RemoveRange(IList list)
+        {
+            List<TInfo> removed = new List<TInfo>();
+            foreach (TInfo info in list)
+            {
+                if (RemoveItem(info))
+                {
+                    removed.Add(info);
+                }
+            }
+            OnItemRangeRemoved(removed);
+        }
+
         public virtual bool RemoveItem(TInfo info)
         {
             TItem itemModel = GetItemModel(info);
