@@ -30,6 +30,16 @@ namespace FenraNo.Position
         public SiCContextNode ContextNode { get; set; }
 
         /// <summary>
+        /// Whether the key of this anchor matches only an equal key, never as a pattern.
+        /// </summary>
+        public bool CompareExact { get; private set; }
+
+        /// <summary>
+        /// Whether the element marks this anchor as fixed.
+        /// </summary>
+        public bool Fixed { get; set; }
+
+        /// <summary>
         /// The anchors of <paramref name="element"/>; created on first use.
         /// </summary>
         public static SiCPositionAnchorCollection GetPositionAnchors(DependencyObject element)
@@ -57,6 +67,25 @@ namespace FenraNo.Position
             GetPositionAnchors(element).Add(new SiCPositionAnchor(key));
         }
 
+        /// <summary>
+        /// Adds <paramref name="key"/> to the anchors of <paramref name="element"/> and returns its
+        /// anchor; with <paramref name="unique"/> an anchor of an equal key is kept and returned.
+        /// </summary>
+        public static SiCPositionAnchor AddKey(DependencyObject element, SiIPositionKey key, bool unique)
+        {
+            SiCPositionAnchorCollection anchors = GetPositionAnchors(element);
+            foreach (SiCPositionAnchor existing in anchors)
+            {
+                if (unique && existing.IsKeyMatches(key, true))
+                {
+                    return existing;
+                }
+            }
+            SiCPositionAnchor anchor = new SiCPositionAnchor(key);
+            anchors.Add(anchor);
+            return anchor;
+        }
+
         public static void ClearAnchors(DependencyObject element)
         {
             GetPositionAnchors(element).Clear();
@@ -79,7 +108,7 @@ namespace FenraNo.Position
 
         public bool IsKeyMatches(object key, bool compareExact)
         {
-            return KeyPattern != null && KeyPattern.IsMatchTo(key, compareExact);
+            return KeyPattern != null && KeyPattern.IsMatchTo(key, compareExact || CompareExact);
         }
 
         public override string ToString()
