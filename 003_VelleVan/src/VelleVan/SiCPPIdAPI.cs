@@ -30,6 +30,20 @@ namespace VelleVan
             return this;
         }
 
+        /**
+         * <summary>
+         * Adds the part; with replace, it takes the place of the part added last.
+         * </summary>
+         */
+        public SiCPPIdAPI Part(string part, bool replace)
+        {
+            if (replace && m_Parts.Count > 0)
+            {
+                m_Parts.RemoveAt(m_Parts.Count - 1);
+            }
+            return Part(part);
+        }
+
         public SiCPPIdAPI RE(string restorationElementId)
         {
             m_Parts.Add("RE:" + restorationElementId);

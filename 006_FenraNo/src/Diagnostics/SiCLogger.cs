@@ -99,6 +99,12 @@ namespace FenraNo.Diagnostics
             LogWithObjectMembers(level, ProductLoggerName, message, obj, false, SiCMessageMemberFormat.OutputVerbosity.OmitAllDefaults);
         }
 
+        public static void LogWithObjectMembers(SiELogLevel level, string message, object obj, bool sourceCodeMode,
+            SiCMessageMemberFormat.OutputVerbosity verbosity, string method, string file, int line)
+        {
+            LogWithObjectMembers(level, ProductLoggerName, message, obj, sourceCodeMode, verbosity, method, file, line);
+        }
+
         public static void Trace(string message, params object[] args) => ProductLogger.Trace(Format(message, args));
 
         public static void Debug(string message, params object[] args) => ProductLogger.Debug(Format(message, args));
