@@ -60,6 +60,35 @@ namespace Tests.VelleVanParts
         }
 
         [Fact]
+        public void FileDialogAnswerIsWrittenBackIntoTheCoresRecord()
+        {
+            // SiSFileDialogData: m_bResult (bool?) at 7, m_aFileNames at 24, m_pData at 96, 104 bytes.
+            IntPtr record = Native(104);
+            Marshal.WriteIntPtr(record, 96, record);
+            IntPtr message = Native(64);
+            Marshal.WriteIntPtr(message, 48, record);
+            SiSFileDialogData received = null;
+            SiCAPIMessageHandlerBase handler = SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIShowFileDialog));
+            handler.Register(new SiCAPIMessageHandler<SiSFileDialogData>.MsgDelegate(data => received = data));
+            try
+            {
+                Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIShowFileDialog", message));
+            }
+            finally
+            {
+                handler.UnregisterAll();
+            }
+
+            received.m_bResult = true;
+            received.m_aFileNames = new List<string> { "C:/cases/case.zip" };
+            SiCAPIMessageGUIShowFileDialog.Confirm(received, received.m_pData);
+
+            Assert.Equal(new byte[] { 1, 1 }, new[] { Marshal.ReadByte(record, 7), Marshal.ReadByte(record, 8) });
+            Assert.Equal(1, Marshal.ReadInt32(record, 32));
+            Assert.Equal("C:/cases/case.zip", Marshal.PtrToStringUni(Marshal.ReadIntPtr(Marshal.ReadIntPtr(record, 24))));
+        }
+
+        [Fact]
         public void PostedCaseImportReachesTheCore()
         {
             new SiCAPIMessageWorkflowActionCaseImportLevel2("C:/cases/case.zip").Post();
