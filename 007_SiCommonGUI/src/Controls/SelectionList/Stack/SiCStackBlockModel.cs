@@ -23,7 +23,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
   /// </summary>
   public class SiCStackBlockModel : SiCExtendedSelectionListViewModel<SiCStackBlockInfoViewModel, SiSStackBlockInfo>
   {
-    private static readonly Lazy<SiCStackBlockModel> _instance = new Lazy<SiCStackBlockModel>(() => new SiCStackBlockModel(true));
+    private static readonly Lazy<SiCStackBlockModel> _instance = new Lazy<SiCStackBlockModel>(() => new SiCStackBlockModel(SiCCAMServerCache.Instance));
 
     private readonly SiCAMBlankDataBaseWrapper _blankDBWrapper = new SiCAMBlankDataBaseWrapper();
     private SiCStackBlockInfoViewModel _selectedItem;
@@ -43,7 +43,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     {
     }
 
-    private SiCStackBlockModel(bool isCollectTabModel)
+    private SiCStackBlockModel(SiCCAMServerCache serverCache)
     {
       Blanks = new ObservableCollection<SiCCAMBlankInfoViewModel>();
       BlanksView = (ListCollectionView)CollectionViewSource.GetDefaultView(Blanks);
@@ -51,10 +51,10 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
       BlanksView.Filter = blank => ((SiCCAMBlankInfoViewModel)blank).IsCompatible || blank == _selectedBlank;
       AvailableDeviceTypes = new ObservableCollection<SiEDeviceGroupType>();
 
-      SiCCAMServerCache.Instance.OnBlanksAdded += OnServerCacheBlanksChanged;
-      SiCCAMServerCache.Instance.OnBlanksRemoved += OnServerCacheBlanksChanged;
-      SiCCAMServerCache.Instance.OnBlanksUpdated += OnServerCacheBlanksChanged;
-      OnServerCacheBlanksChanged(this, EventArgs.Empty);
+      serverCache.OnBlanksAdded += OnServerCacheBlanksChanged;
+      serverCache.OnBlanksRemoved += OnServerCacheBlanksChanged;
+      serverCache.OnBlanksUpdated += OnServerCacheBlanksChanged;
+      OnServerCacheBlanksChanged(serverCache, EventArgs.Empty);
     }
 
     public static SiCStackBlockModel Instance
@@ -252,11 +252,10 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
       {
         blank.IsUsedInAnotherJob = serverItems != null && serverItems.Any(item => item.m_sGUID == blank.BlankGUID);
       }
-      _isFilterRefreshNecessary = true;
     }
 
     /// <summary>
-    /// Filters the blanks again when their compatibility or use changed since the last call.
+    /// Filters the blanks again when their compatibility changed since the last call.
     /// </summary>
     public void RefreshCollectionViewIfNecessaryFilter()
     {
