@@ -23,6 +23,14 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     private const string _materialClassFilterName = "MaterialClassFilter";
     private const string _searchFilterName = "SearchFilter";
 
+    /// <summary>
+    /// The device types the CAM items are made on: the machining units and the printing device.
+    /// </summary>
+    private static readonly SiEDeviceGroupType[] _deviceTypes =
+    {
+      SiEDeviceGroupType.eInLab, SiEDeviceGroupType.eMC, SiEDeviceGroupType.eMC_XL2, SiEDeviceGroupType.ePrintingDevice
+    };
+
     private readonly Dictionary<string, Predicate<TItem>> _filters = new Dictionary<string, Predicate<TItem>>();
     private readonly Func<TItem, string> _guid;
     private readonly Func<TItem, DateTime> _date;
@@ -58,6 +66,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
       ItemsView = (ListCollectionView)CollectionViewSource.GetDefaultView(Items);
       ItemsView.SortDescriptions.Add(new SortDescription("GeneratedAt", ListSortDirection.Descending));
       ItemsView.Filter = item => _filters.Values.All(filter => filter((TItem)item));
+      FillDeviceFilters();
     }
 
     public ObservableCollection<TItem> Items { get; private set; }
@@ -243,12 +252,12 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     }
 
     /// <summary>
-    /// One entry for each device type of the items, all shown.
+    /// One entry for each device type, all shown.
     /// </summary>
     public void FillDeviceFilters()
     {
       DeviceFilters.Clear();
-      foreach (SiEDeviceGroupType deviceType in Items.Select(_deviceType).Distinct())
+      foreach (SiEDeviceGroupType deviceType in _deviceTypes)
       {
         DeviceFilters[deviceType] = new ObservableCollection<bool> { true };
       }
