@@ -395,12 +395,9 @@ namespace SiCommonGUI.Controls.SelectionList
 
                 switch (key)
                 {
-                    case SiESelectionTarget.eST_ToothList:
-                        // Several targets map to process-wide singletons or shared models. Create
-                        // then reuses that one instance, and Delete clears its items instead of
-                        // discarding it.
-                        listControl = SiCToothSelectorBioGenRefToothModel.Instance;
-                        break;
+                    // Several targets map to process-wide singletons or shared models. Create
+                    // then reuses that one instance, and Delete clears its items instead of
+                    // discarding it.
                     case SiESelectionTarget.eST_SmileDesign:
 
                         listControl = SiCBagelManager.Instance;
@@ -877,11 +874,6 @@ namespace SiCommonGUI.Controls.SelectionList
                         SiCFastInteractionBagelAdapter.Instance.RemoveTargetItems(data.selectionListKey);
 
                         // set visibility
-                        if (data.selectionListKey.GetTarget() == SiESelectionTarget.eST_ToothList)
-                        {
-                            SiCToothSelectorBioGenRefToothModel.Instance.IsVisible = false;
-                        }
-
                         if (data.selectionListKey.GetTarget() == SiESelectionTarget.eST_ToothSelectorList)
                         {
                             ToothSelector.Manager.SiCToothSelectorModel.Instance.IsVisible = false;
