@@ -55,7 +55,7 @@ namespace SiCommonGUI.Commands.WorkflowMessage.Level1
         /// </summary>
         public static readonly SiCWFMCommand<SiCAPIMessageWorkflowActionLevel1> ExportActivate = new SiCWFMCommand<SiCAPIMessageWorkflowActionLevel1>(
             "Activate Export Tab",
-            nameof(MarginActivate),
+            nameof(ExportActivate),
             typeof(SiCWFM1Tabs),
             false,
             false,
