@@ -1,4 +1,7 @@
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using SiCommonGUI.Controls;
 using FenraNo.Manager;
 using SiCommonGUI;
 using SiCommonGUI.Managers;
@@ -14,6 +17,20 @@ namespace Start
     public class SiCMainWindow : SiCCommonMainWindow
     {
         private bool _isGuiStarted;
+
+        /// <summary>
+        /// The common main window reads its scene, "MainScene", from the window's template: the
+        /// plainest template holds the scene under the window's content.
+        /// </summary>
+        public SiCMainWindow()
+        {
+            FrameworkElementFactory root = new FrameworkElementFactory(typeof(Grid));
+            root.AppendChild(new FrameworkElementFactory(typeof(SiCD3DISceneControl), "MainScene"));
+            root.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            FrameworkElementFactory decorator = new FrameworkElementFactory(typeof(AdornerDecorator));
+            decorator.AppendChild(root);
+            Template = new ControlTemplate(typeof(SiCMainWindow)) { VisualTree = decorator };
+        }
 
         private static SiCApp App
         {
