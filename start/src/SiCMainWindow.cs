@@ -1,7 +1,4 @@
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using SiCommonGUI.Controls;
 using FenraNo.Manager;
 using SiCommonGUI;
 using SiCommonGUI.Managers;
@@ -14,22 +11,18 @@ namespace Start
     /// <summary>
     /// The main window of the program: the common main window, started over the message layer.
     /// </summary>
-    public class SiCMainWindow : SiCCommonMainWindow
+    public partial class SiCMainWindow : SiCCommonMainWindow
     {
         private bool _isGuiStarted;
 
         /// <summary>
-        /// The common main window reads its scene, "MainScene", from the window's template: the
-        /// plainest template holds the scene under the window's content.
+        /// The window's template (SiCMainWindow.xaml) holds the parts that the common main window
+        /// looks up: the main scene, the layers over it, the header bar, the side panels and the
+        /// bottom dock area.
         /// </summary>
         public SiCMainWindow()
         {
-            FrameworkElementFactory root = new FrameworkElementFactory(typeof(Grid));
-            root.AppendChild(new FrameworkElementFactory(typeof(SiCD3DISceneControl), "MainScene"));
-            root.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
-            FrameworkElementFactory decorator = new FrameworkElementFactory(typeof(AdornerDecorator));
-            decorator.AppendChild(root);
-            Template = new ControlTemplate(typeof(SiCMainWindow)) { VisualTree = decorator };
+            InitializeComponent();
         }
 
         private static SiCApp App

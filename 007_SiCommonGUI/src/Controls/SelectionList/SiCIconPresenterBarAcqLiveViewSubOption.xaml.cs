@@ -9,7 +9,7 @@ namespace SiCommonGUI.Controls.SelectionList
     ///  UI Control of SubOption
     /// </summary>
     [Localizability(LocalizationCategory.NeverLocalize)]
-    internal class SiCIconPresenterBarAcqLiveViewSubOption : SiCIconPresenterBarAcqLiveViewOption
+    public class SiCIconPresenterBarAcqLiveViewSubOption : SiCIconPresenterBarAcqLiveViewOption
     {
         static SiCIconPresenterBarAcqLiveViewSubOption()
         {
