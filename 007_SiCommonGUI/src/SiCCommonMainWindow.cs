@@ -2004,6 +2004,7 @@ namespace SiCommonGUI
             SiCSystemStatus.InitInstance();
             SiCAcquireDeviceModel.InitInstance();
             SiCSystemActivity.InitInstance();
+            SiCUsabilityManager.InitInstance();
         }
 
         private void SiCLanguageManager_CultureChanged(object sender, CultureChangeEventArgs e)

@@ -14,6 +14,7 @@ namespace Start
     public partial class SiCMainWindow : SiCCommonMainWindow
     {
         private bool _isGuiStarted;
+        private bool _isUserInteractionTimerStarted;
 
         /// <summary>
         /// The window's template (SiCMainWindow.xaml) holds the parts that the common main window
@@ -79,6 +80,41 @@ namespace Start
             bool wasStarted = _isGuiStarted;
             _isGuiStarted = false;
             return wasStarted;
+        }
+
+        /// <summary>
+        /// Starts the managers of the common GUI that take core messages and that nothing on the
+        /// way from the start creates, so that none of their messages is lost.
+        /// </summary>
+        protected override void InitProductManagers()
+        {
+            _ = SiCCEFBrowserManager.Instance;
+            SiCUsersManager.Instance.CanStartApplication += OnCanStartApplication;
+            SiCPortalManager.InitInstance();
+            SiCDeviceChangeManager.InitInstance();
+            SiCCameraStatusManager.InitInstance();
+            SiCCompactParametersManager.InitInstance();
+            SiCMediaPlayerManager.InitInstance();
+            SiCMovingLegendManager.InitInstance();
+            SiCThumbnailDragDropManager.InitInstance();
+            SiCCountdownManager.InitInstance();
+            SiCAcquireDeviceManager.InitInstance();
+            _ = SiCDockBarIconVisibilityManager.Instance;
+        }
+
+        /// <summary>
+        /// The users manager lets the application start after each sign-in at the hub (or at once
+        /// without one): the core gets the sign-in's tokens, and the idle time after which the
+        /// sign-in is asked again starts counting, once.
+        /// </summary>
+        private void OnCanStartApplication(object sender, System.EventArgs e)
+        {
+            SiCUsersManager.Instance.SendTokensToCore();
+            if (!_isUserInteractionTimerStarted)
+            {
+                _isUserInteractionTimerStarted = true;
+                SiCUsersManager.Instance.InitiateUserInteractionTimer();
+            }
         }
 
         /// <summary>
