@@ -314,7 +314,9 @@ namespace SiCommonGUI
     }
 
 		/// <summary>
-		/// A file argument triggers a case import through a posted workflow message.
+		/// A file argument triggers a case import through a posted workflow message. Called once
+		/// the GUI has started: each /lua: argument then runs in the core, as a script file when a
+		/// file of that name exists, else as script text.
 		/// </summary>
 		public void InterpreteCommandLine()
     {
@@ -325,6 +327,14 @@ namespace SiCommonGUI
       if (!String.IsNullOrEmpty(fileName))
       {
         new SiCAPIMessageWorkflowActionCaseImportLevel2(fileName).Post();
+      }
+
+      if (this.Properties["luascripts"] is List<string> luaScripts)
+      {
+        foreach (string luaScript in luaScripts)
+        {
+          new SiCAPIMessageLuaRun(luaScript, File.Exists(luaScript)).Post();
+        }
       }
     }
 
