@@ -1,7 +1,4 @@
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using SiCommonGUI.Controls;
 using FenraNo.Manager;
 using SiCommonGUI;
 using SiCommonGUI.Managers;
@@ -14,22 +11,19 @@ namespace Start
     /// <summary>
     /// The main window of the program: the common main window, started over the message layer.
     /// </summary>
-    public class SiCMainWindow : SiCCommonMainWindow
+    public partial class SiCMainWindow : SiCCommonMainWindow
     {
         private bool _isGuiStarted;
+        private bool _isUserInteractionTimerStarted;
 
         /// <summary>
-        /// The common main window reads its scene, "MainScene", from the window's template: the
-        /// plainest template holds the scene under the window's content.
+        /// The window's template (SiCMainWindow.xaml) holds the parts that the common main window
+        /// looks up: the main scene, the layers over it, the header bar, the side panels and the
+        /// bottom dock area.
         /// </summary>
         public SiCMainWindow()
         {
-            FrameworkElementFactory root = new FrameworkElementFactory(typeof(Grid));
-            root.AppendChild(new FrameworkElementFactory(typeof(SiCD3DISceneControl), "MainScene"));
-            root.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
-            FrameworkElementFactory decorator = new FrameworkElementFactory(typeof(AdornerDecorator));
-            decorator.AppendChild(root);
-            Template = new ControlTemplate(typeof(SiCMainWindow)) { VisualTree = decorator };
+            InitializeComponent();
         }
 
         private static SiCApp App
@@ -86,6 +80,41 @@ namespace Start
             bool wasStarted = _isGuiStarted;
             _isGuiStarted = false;
             return wasStarted;
+        }
+
+        /// <summary>
+        /// Starts the managers of the common GUI that take core messages and that nothing on the
+        /// way from the start creates, so that none of their messages is lost.
+        /// </summary>
+        protected override void InitProductManagers()
+        {
+            _ = SiCCEFBrowserManager.Instance;
+            SiCUsersManager.Instance.CanStartApplication += OnCanStartApplication;
+            SiCPortalManager.InitInstance();
+            SiCDeviceChangeManager.InitInstance();
+            SiCCameraStatusManager.InitInstance();
+            SiCCompactParametersManager.InitInstance();
+            SiCMediaPlayerManager.InitInstance();
+            SiCMovingLegendManager.InitInstance();
+            SiCThumbnailDragDropManager.InitInstance();
+            SiCCountdownManager.InitInstance();
+            SiCAcquireDeviceManager.InitInstance();
+            _ = SiCDockBarIconVisibilityManager.Instance;
+        }
+
+        /// <summary>
+        /// The users manager lets the application start after each sign-in at the hub (or at once
+        /// without one): the core gets the sign-in's tokens, and the idle time after which the
+        /// sign-in is asked again starts counting, once.
+        /// </summary>
+        private void OnCanStartApplication(object sender, System.EventArgs e)
+        {
+            SiCUsersManager.Instance.SendTokensToCore();
+            if (!_isUserInteractionTimerStarted)
+            {
+                _isUserInteractionTimerStarted = true;
+                SiCUsersManager.Instance.InitiateUserInteractionTimer();
+            }
         }
 
         /// <summary>
