@@ -1,4 +1,4 @@
-// Stands in for the SiCommonSysResources library: its sounds and cursors are blank placeholders at the pack URIs the program names, its dictionaries are blank. The program imports the namespaces below and calls nothing from them; each NamespaceDoc only makes its namespace exist.
+// Stands in for the SiCommonSysResources library: its sounds, cursors and art are blank placeholders at the pack URIs and keys the program names, its other dictionaries are blank. The program imports the namespaces below and calls nothing from them; each NamespaceDoc only makes its namespace exist.
 
 namespace SiCommonSysResources
 {
