@@ -557,8 +557,14 @@ namespace SiCommonGUI
       }
     }
 
+    /// <summary>
+    /// The item templates and styles that the controls look up by key in the application's
+    /// resources.
+    /// </summary>
 		protected virtual void OnInitControls()
 		{
+      Uri uri = new Uri("/SiCommonGUI;component/Resources/Controls/SiRControls.xaml", UriKind.Relative);
+      Current.Resources.MergedDictionaries.Add(Application.LoadComponent(uri) as ResourceDictionary);
 		}
 
     /// <summary>
