@@ -20,6 +20,7 @@ namespace SiConfiguration
 		private const string RegionKey = "Region";
 		private const string CultureKey = "Culture";
 		private const string ConformityKey = "Conformity";
+		private const string ReleaseStateKey = "Configuration";
 		private static readonly string MiniDumpsDirectory = Path.Combine(Path.GetTempPath(), "Evvovik Dental Systems GmbH", "MiniDumps");
 
 		private static SiCConfigurationManagerBase instance;
@@ -199,11 +200,25 @@ namespace SiConfiguration
 		/// </summary>
 		public string GetConformity()
 		{
+			return GetProductSetting(ConformityKey);
+		}
+
+		/// <summary>
+		/// The release state of the product, for example "Release", "Beta" or "RC", from the same
+		/// settings as the conformity; empty when they hold none.
+		/// </summary>
+		public string ReleaseState
+		{
+			get { return GetProductSetting(ReleaseStateKey); }
+		}
+
+		private string GetProductSetting(string key)
+		{
 			try
 			{
 				XmlDocument doc = new XmlDocument();
 				doc.Load(ExecutablePath + ".config");
-				XmlNode node = doc.SelectSingleNode("/configuration/applicationSettings/" + Product + ".Properties.Settings/setting[@name='" + ConformityKey + "']/value");
+				XmlNode node = doc.SelectSingleNode("/configuration/applicationSettings/" + Product + ".Properties.Settings/setting[@name='" + key + "']/value");
 				return node == null ? string.Empty : node.InnerText;
 			}
 			catch (Exception ex) when (ex is IOException || ex is XmlException || ex is UnauthorizedAccessException)

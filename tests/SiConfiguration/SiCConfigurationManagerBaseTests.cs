@@ -55,6 +55,20 @@ namespace Tests.SiConfiguration
         }
 
         [Fact]
+        public void ReleaseStateIsTheSettingOfTheProductInTheConfigurationFileOfItsExecutable()
+        {
+            manager.ExecutablePath = Path.Combine(folder, "CEREC Ortho.exe");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(manager.ExecutablePath + ".config", "<configuration><applicationSettings><SiCerecOrthoGUI.Properties.Settings>"
+                + "<setting name=\"Configuration\"><value>Release</value></setting></SiCerecOrthoGUI.Properties.Settings></applicationSettings></configuration>");
+
+            manager.Product = "SiCerecOrthoGUI";
+            Assert.Equal("Release", manager.ReleaseState);
+            manager.Product = "SiCerecGUI";
+            Assert.Equal(string.Empty, manager.ReleaseState);
+        }
+
+        [Fact]
         public void FailedWriteKeepsTheLicenceAgreementRefused()
         {
             // A file where the version folder should be makes every write fail.

@@ -14,6 +14,7 @@ using SiCommonGUI.MessageHandler;
 using SiCommonGUI.Configuration;
 using FenraNo.Manager;
 using FenraNo.Base;
+using SiConfiguration;
 
 namespace SiCommonGUI.Managers
 {
@@ -303,13 +304,13 @@ namespace SiCommonGUI.Managers
             {
                 return false;
             }
-            // The config file is written first; the live language manager is only changed once
-            // that write succeeded, so both stay in step.
-            if (!SetAppSettingsTag("Culture", culture))
+            // The culture is stored first; the live language manager is only changed once that
+            // succeeded, so both stay in step.
+            if (!SiCConfigurationManagerBase.Instance.SetCulture(culture))
             {
                 return false;
             }
-            // An unknown culture name throws here after the file has already been updated.
+            // An unknown culture name throws here after the culture has already been stored.
             SiCLanguageManager.CurrentCulture = new CultureInfo(culture);
             return true;
         }
@@ -322,18 +323,12 @@ namespace SiCommonGUI.Managers
         /// </returns>
         public string GetCulture()
         {
-            return GetSetting("Culture");
+            return SiCConfigurationManagerBase.Instance.GetCulture();
         }
 
         public string GetReleaseState()
         {
-            string value = GetSetting("Configuration");
-            if (string.IsNullOrWhiteSpace(value))
-            {
-                // A missing or blank "Configuration" setting is treated as a beta release.
-                return "Beta";
-            }
-            return value;
+            return SiCConfigurationManagerBase.Instance.ReleaseState;
         }
 
         /// <summary>
@@ -387,12 +382,11 @@ namespace SiCommonGUI.Managers
         /// <returns>true if success</returns>
         public bool SetRegion(int region)
         {
-            if (!SetAppSettingsTag("Region", region.ToString()))
+            if (!SiCConfigurationManagerBase.Instance.SetRegion(region))
             {
                 return false;
             }
-            // The application information manager is only updated after the region was stored in
-            // the config file.
+            // The application information manager is only updated after the region was stored.
             SiCApplicationInformationManager.Instance.ForceSetRegionCountryID(region);
             return true;
         }
@@ -403,10 +397,7 @@ namespace SiCommonGUI.Managers
         /// <returns></returns>
         public bool GetLicenseAgreementAccepted()
         {
-            string licenseAccepted = GetSetting("LicenseAgreementAccepted");
-            // Comparison ignores case, so "True" as written by bool.ToString() reads back as
-            // accepted; an empty or missing value means not accepted.
-            return licenseAccepted != null && licenseAccepted.ToLower() == "true";
+            return SiCConfigurationManagerBase.Instance.GetLicenseAgreementAccepted();
         }
 
         /// <summary>
@@ -416,11 +407,7 @@ namespace SiCommonGUI.Managers
         /// <returns></returns>
         public bool SetLicenseAgreementAccepted(bool accepted)
         {
-            if (!SetAppSettingsTag("LicenseAgreementAccepted", accepted.ToString()))
-            {
-                return false;
-            }
-            return true;
+            return SiCConfigurationManagerBase.Instance.SetLicenseAgreementAccepted(accepted);
         }
 
         #endregion Utilities

@@ -37,8 +37,9 @@ namespace SiCommonGUI.Managers
 					// RegistryManagementConfiguration is read directly, so the factory's
 					// configuration and this member must be non-null here.
 					SiCConfigurationManagerBase.Instance.UseVersionSpecificSettings = instance.Configuration.RegistryManagementConfiguration.UseVersionSpecificRegistrySettings;
-					// A missing ProductInfo leaves Version null rather than throwing.
-					SiCConfigurationManagerBase.Instance.Version = SiCApplicationInformationManager.Instance.ProductInfo?.sVersion;
+					// Until the product info has a version, the base manager keeps its own (the entry
+					// assembly's), under which its files are kept.
+					SiCConfigurationManagerBase.Instance.Version = SiCApplicationInformationManager.Instance.ProductInfo?.sVersion ?? SiCConfigurationManagerBase.Instance.Version;
 					SiCConfigurationManagerBase.Instance.IsBeta = SiCApplicationInformationManager.Instance.IsBeta;
 					SiCConfigurationManagerBase.Instance.IsRC = SiCApplicationInformationManager.Instance.IsRC;
 					SiCConfigurationManagerBase.Instance.IsMDR = SiCApplicationInformationManager.Instance.IsMDR;
