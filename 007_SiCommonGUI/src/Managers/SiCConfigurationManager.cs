@@ -33,7 +33,8 @@ namespace SiCommonGUI.Managers
 					instance.Configuration = SiCConfigurationFactory.GetProductConfiguration();
 					SiCConfigurationManagerBase.Instance.ExecutablePath = System.Windows.Forms.Application.ExecutablePath;
 					SiCConfigurationManagerBase.Instance.IsDevVersion = false;
-					SiCConfigurationManagerBase.Instance.Product = SiCApplicationInformationManager.Instance.Product.ToString();
+					// The settings block of the product; a product value has several names.
+					SiCConfigurationManagerBase.Instance.Product = instance.TranslateProductTypeToString(SiCApplicationInformationManager.Instance.Product);
 					// RegistryManagementConfiguration is read directly, so the factory's
 					// configuration and this member must be non-null here.
 					SiCConfigurationManagerBase.Instance.UseVersionSpecificSettings = instance.Configuration.RegistryManagementConfiguration.UseVersionSpecificRegistrySettings;

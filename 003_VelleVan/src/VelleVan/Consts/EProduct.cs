@@ -87,7 +87,6 @@ namespace VelleVan.Consts
         P_CEREC,
         P_CEREC_PREMIUM,
         P_CEREC_PREMIUM_STACK,
-        P_CEREC_ORTHO,
         P_CONNECT,
         P_INLAB,
         P_INLAB_STACK,
@@ -98,7 +97,6 @@ namespace VelleVan.Consts
         SiCERECPremiumGUI,
         SiCERECPremiumStackGUI,
         SiInLabStackGUI,
-        SiCerecOrthoGUI,
         SI_PRODUCT_CEREC_CONNECT,
         ePrimeScanAC,
         ePrimeAC,
@@ -108,7 +106,6 @@ namespace VelleVan.Consts
         eP_INLAB,
         eP_INLAB_CAM,
         eP_CEREC,
-        eP_CEREC_ORTHO,
         eP_CEREC_ORTHO_SW,
         CR,
         eProdCones,
@@ -118,6 +115,10 @@ namespace VelleVan.Consts
         eEvvovik,
         eSisaBi,
         eP_inLab,
-        Transil
+        Transil,
+        // The ortho product under the names of its other users.
+        P_CEREC_ORTHO = CERECORTHO,
+        SiCerecOrthoGUI = CERECORTHO,
+        eP_CEREC_ORTHO = CERECORTHO
     }
 }
