@@ -94,6 +94,12 @@ namespace SiConfiguration
 		{
 			SiCDialogFirstStartViewModel vm = (SiCDialogFirstStartViewModel)sender;
 			vm.IsRegionSelected = vm.Regions != null && vm.Regions.Contains(e.NewValue as String);
+			// A picked region is stored at once, as in the first start of 007; WriteConfig stores
+			// none for CEREC Ortho.
+			if (vm.IsRegionSelected)
+			{
+				SiCConfigurationManagerBase.Instance.SetRegion(SiCRegionCollection.List.First(r => GetRegionName(r, vm._shownCulture) == (String)e.NewValue).NumericCodeInt());
+			}
 		}
 
 		public String SelectedRegion

@@ -111,10 +111,11 @@ namespace SiCommonGUI.Managers
         }
 
         // A value is only validated and stored while the product info has no region. Otherwise it
-        // is ignored, but the change is still raised.
+        // is ignored, but the change is still raised. R_UNDEFINED is no region yet, which the main
+        // window reports.
         if ((int)_productInfo.iRegionCountryID <= 0)
         {
-          if (_systemRegions.ContainsKey(value))
+          if (value == (int)ERegion.R_UNDEFINED || _systemRegions.ContainsKey(value))
           {
             _regionCulture = value;
             SiCLogger.Trace(string.Format("SiCApplicationInformationManager.RegionCountryID: {0} setted", value.ToString()));
