@@ -101,8 +101,8 @@ namespace SiCerecOrthoLauncher
         [STAThread]
         private static void Main(string[] Args)
         {
-            // Shows the wait cursor from the start; it is reset only in RunAsDomainPart, so on the
-            // process path it stays until the launcher shuts down.
+            // Shows the wait cursor from the start; the first-start dialog clears it when it shows,
+            // and RunAsDomainPart resets it.
             Input.Mouse.OverrideCursor = Input.Cursors.Wait;
 
             bool IsPreloadActive = false;

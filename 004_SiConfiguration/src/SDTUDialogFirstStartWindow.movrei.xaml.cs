@@ -79,6 +79,8 @@ namespace SiConfiguration
             // unsubscribes.
             SiCLanguageManager.CultureChanged += OnCultureChanged;
             Cursor = Cursors.Arrow;
+            // The launcher's wait cursor would override the arrow.
+            Mouse.OverrideCursor = null;
             // Buttons are set for the initial step only after load. Any later step change must
             // call SetStepButtons again.
             SetStepButtons();
@@ -399,10 +401,10 @@ namespace SiConfiguration
 
         protected override void OnClosing(CancelEventArgs e)
         {
-            // While IsCompleted is false, closing is always cancelled and the abort prompt is
-            // shown. A Yes answer shuts down the whole application rather than just closing this
-            // window. Start sets IsCompleted before Close so the window can close without the
-            // prompt.
+            // While IsCompleted is false, the abort prompt is shown and closing is cancelled unless
+            // it is answered Yes, which lets this window close and shuts down the whole application
+            // (so the shutdown finds no window to ask again). Start sets IsCompleted before Close
+            // so the window can close without the prompt.
             if (!IsCompleted)
             {
                 e.Cancel = true;
@@ -410,6 +412,7 @@ namespace SiConfiguration
 				msgBox.ShowDialog();
 				if(msgBox.Result == MessageBoxResult.Yes)
 				{
+					e.Cancel = false;
 					System.Windows.Application.Current.Shutdown();
 				}
             }
