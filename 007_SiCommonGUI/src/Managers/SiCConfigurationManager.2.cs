@@ -319,7 +319,7 @@ namespace SiCommonGUI.Managers
         /// Gets the culture setting that is accessible by the Configurator
         /// </summary>
         /// <returns>
-        /// The current value or an empty string, if the value can't be resolved from the settings.
+        /// The stored value, or the culture of the user interface while none is stored.
         /// </returns>
         public string GetCulture()
         {
