@@ -33,12 +33,14 @@ namespace SiCommonGUI.Managers
 					instance.Configuration = SiCConfigurationFactory.GetProductConfiguration();
 					SiCConfigurationManagerBase.Instance.ExecutablePath = System.Windows.Forms.Application.ExecutablePath;
 					SiCConfigurationManagerBase.Instance.IsDevVersion = false;
-					SiCConfigurationManagerBase.Instance.Product = SiCApplicationInformationManager.Instance.Product.ToString();
+					// The settings block of the product; a product value has several names.
+					SiCConfigurationManagerBase.Instance.Product = instance.TranslateProductTypeToString(SiCApplicationInformationManager.Instance.Product);
 					// RegistryManagementConfiguration is read directly, so the factory's
 					// configuration and this member must be non-null here.
 					SiCConfigurationManagerBase.Instance.UseVersionSpecificSettings = instance.Configuration.RegistryManagementConfiguration.UseVersionSpecificRegistrySettings;
-					// A missing ProductInfo leaves Version null rather than throwing.
-					SiCConfigurationManagerBase.Instance.Version = SiCApplicationInformationManager.Instance.ProductInfo?.sVersion;
+					// Until the product info has a version, the base manager keeps its own (the entry
+					// assembly's), under which its files are kept.
+					SiCConfigurationManagerBase.Instance.Version = SiCApplicationInformationManager.Instance.ProductInfo?.sVersion ?? SiCConfigurationManagerBase.Instance.Version;
 					SiCConfigurationManagerBase.Instance.IsBeta = SiCApplicationInformationManager.Instance.IsBeta;
 					SiCConfigurationManagerBase.Instance.IsRC = SiCApplicationInformationManager.Instance.IsRC;
 					SiCConfigurationManagerBase.Instance.IsMDR = SiCApplicationInformationManager.Instance.IsMDR;
