@@ -24,6 +24,7 @@ namespace Tests.FenraNo
 
             Assert.Equal(new[] { "Count", "GUID" }, changed);
             Assert.Equal(3, data.Get<int>("Count"));
+            Assert.Equal("a", ((dynamic)data.Values).GUID); // what a binding path such as Data.GUID reads
             Assert.Null(data["IsSelected"]);
             Assert.Empty(data.Update(new Info { m_iCount = 3, m_sGUID = "a" }));
         }

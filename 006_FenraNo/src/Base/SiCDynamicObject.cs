@@ -12,7 +12,8 @@ namespace FenraNo.Base
     /// </summary>
     public class SiCDynamicObject : DynamicObject
     {
-        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+        // An ExpandoObject, so that a binding path such as Data.SortIndex reads a value by its name.
+        private readonly IDictionary<string, object> _values = new ExpandoObject();
 
         public IDictionary<string, object> Values
         {
