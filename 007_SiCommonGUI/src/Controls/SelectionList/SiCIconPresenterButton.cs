@@ -131,10 +131,25 @@ namespace SiCommonGUI.Controls.SelectionList
         }
 
         /// <summary>
-        /// True if info stands for the item this button shows.
+        /// True if info stands for the item this button shows. The config parameter lists and the
+        /// case list show their infos through this button: they match on their key fields, as the
+        /// typed buttons and the case model do.
         /// </summary>
         public virtual bool IsInfoMatchesTo(SiSListItemInfoBase info)
         {
+            if (ItemInfo is SiSConfigParametersInfo parameters)
+            {
+                return info is SiSConfigParametersInfo other && parameters.m_eParameters == other.m_eParameters
+                    && string.Compare(parameters.m_sGroupID, other.m_sGroupID, true) == 0;
+            }
+            if (ItemInfo is SiSParameterSetDTOInfo parameterSet)
+            {
+                return info is SiSParameterSetDTOInfo other && parameterSet.m_ParamSetName == other.m_ParamSetName;
+            }
+            if (ItemInfo is SiSCaseInfo caseInfo)
+            {
+                return info is SiSCaseInfo other && caseInfo.m_sCaseID == other.m_sCaseID;
+            }
             return Equals(ItemInfo, info);
         }
 
