@@ -13,14 +13,23 @@ namespace FenraNo.StepMenu
     /// </summary>
     public class SiCStepMenuProxy<T> : SiCSelectableItemsNotifyObject<object, SiCStepMenuItemProxy<T>>
     {
-        // The offsets of the menu for the acquisition fields, with and without the dock bar. No
-        // file gives their sizes; they are zero until the layout names them.
-        public static readonly Thickness AcquireObjectListFieldPositionOffset = new Thickness(0);
-        public static readonly Thickness AcquireObjectListFieldPositionOffsetNoDockBar = new Thickness(0);
-        public static readonly Thickness AcquireFieldPositionOffset = new Thickness(0);
-        public static readonly Thickness AcquireFieldPositionOffsetNoDockBar = new Thickness(0);
-        public static readonly Thickness DefaultPositionOffset = new Thickness(0);
-        public static readonly Thickness ReducedPositionOffset = new Thickness(0);
+        // The offsets of the menu for the acquisition fields and the others, with and without the
+        // dock bar, are the layout's: Thickness resources of these names that the main window finds.
+        public static Thickness AcquireObjectListFieldPositionOffset => GetLayoutOffset(nameof(AcquireObjectListFieldPositionOffset));
+        public static Thickness AcquireObjectListFieldPositionOffsetNoDockBar => GetLayoutOffset(nameof(AcquireObjectListFieldPositionOffsetNoDockBar));
+        public static Thickness AcquireFieldPositionOffset => GetLayoutOffset(nameof(AcquireFieldPositionOffset));
+        public static Thickness AcquireFieldPositionOffsetNoDockBar => GetLayoutOffset(nameof(AcquireFieldPositionOffsetNoDockBar));
+        public static Thickness DefaultPositionOffset => GetLayoutOffset(nameof(DefaultPositionOffset));
+        public static Thickness ReducedPositionOffset => GetLayoutOffset(nameof(ReducedPositionOffset));
+
+        /// <summary>
+        /// The offset of that name in the main window's resources; none where the layout names none.
+        /// </summary>
+        private static Thickness GetLayoutOffset(string name)
+        {
+            object offset = Application.Current?.MainWindow?.TryFindResource(name);
+            return offset is Thickness ? (Thickness)offset : new Thickness(0);
+        }
 
         public static readonly DependencyProperty AreOptionalsExpandedProperty =
             DependencyProperty.Register(
