@@ -53,13 +53,13 @@ namespace SiCommonGUI.Controls.StepMenu
         {
           switch (menuItem.eMsgAction)
           {
-            case SiEMessageAction.eMA_Set:
-            case SiEMessageAction.eMA_Update:
-              // A missing isVisible counts as hidden, so Set or Update without a visibility value
+            case SiEMessageAction.Create:
+            case SiEMessageAction.Update:
+              // A missing isVisible counts as hidden, so Create or Update without a visibility value
               // turns the indicator off.
               siwin.HasWorkIndicator = menuItem.isVisible.HasValue && menuItem.isVisible.Value;
               break;
-            case SiEMessageAction.eMA_Remove:
+            case SiEMessageAction.Delete:
               siwin.HasWorkIndicator = false;
               break;
           }
@@ -91,8 +91,8 @@ namespace SiCommonGUI.Controls.StepMenu
 
         switch (item.eMsgAction)
         {
-          case SiEMessageAction.eMA_Remove:
-            // The history item is never removed by a message; a Remove for it only logs a warning.
+          case SiEMessageAction.Delete:
+            // The history item is never removed by a message; a Delete for it only logs a warning.
             if (itemProxy != null && itemProxy.MenuItemFunction != SiEMenuItemFunction.eMIF_History)
             {
               SiCContextBarManager.Instance.UnregisterOption(itemProxy.MenuItemFunction, itemProxy.SelectedCommand);
@@ -102,12 +102,12 @@ namespace SiCommonGUI.Controls.StepMenu
             else
             {
               if (SiCLogger.IsDevelopmentLoggingEnabled)
-                SiCDebugHelper.WarningWithSource(this, "Item {0} in StepMenu '{1}' not found for Remove", item.eMenuItemFunction, proxy.GuiElementKey);
+                SiCDebugHelper.WarningWithSource(this, "Item {0} in StepMenu '{1}' not found for Delete", item.eMenuItemFunction, proxy.GuiElementKey);
             }
             break;
-          case SiEMessageAction.eMA_Set:
-            // Set replaces an existing item with a new proxy and new commands; the old proxy's
-            // context options are unregistered first. The history item is not removed, so a Set
+          case SiEMessageAction.Create:
+            // Create replaces an existing item with a new proxy and new commands; the old proxy's
+            // context options are unregistered first. The history item is not removed, so a Create
             // for it adds a second proxy beside the old one.
             if (itemProxy != null && itemProxy.MenuItemFunction != SiEMenuItemFunction.eMIF_History)
             {
@@ -123,7 +123,7 @@ namespace SiCommonGUI.Controls.StepMenu
             MergeItem(itemProxy, item);
             proxy.Items.Add(itemProxy);
             break;
-          case SiEMessageAction.eMA_Update:
+          case SiEMessageAction.Update:
             if (itemProxy != null)
             {
               MergeItem(itemProxy, item);
@@ -141,11 +141,11 @@ namespace SiCommonGUI.Controls.StepMenu
             break;
         }
 
-        // Registration only happens for visible items touched by Set or Update; hidden or disabled
+        // Registration only happens for visible items touched by Create or Update; hidden or disabled
         // items add no shortcut or context option.
         if (itemProxy != null && itemProxy.IsVisible)
         {
-          if (item.eMsgAction == SiEMessageAction.eMA_Set || item.eMsgAction == SiEMessageAction.eMA_Update)
+          if (item.eMsgAction == SiEMessageAction.Create || item.eMsgAction == SiEMessageAction.Update)
           {
             if (itemProxy.SelectedCommand != null && itemProxy.IsEnabled)
             {
@@ -192,7 +192,7 @@ namespace SiCommonGUI.Controls.StepMenu
 
         if (itemProxy != null && SiCThemeSettings.CurrentControlStyle == EControlStyle.Desktop)
         {
-          if (item.eMsgAction == SiEMessageAction.eMA_Set || item.eMsgAction == SiEMessageAction.eMA_Update)
+          if (item.eMsgAction == SiEMessageAction.Create || item.eMsgAction == SiEMessageAction.Update)
           {
             // hack for desktop: do not show _SET_ACQ_AREA_CALC_PROGRESS_ in the field step menu, but the flyout, because it is also used for wrong calculation in chairside
             if (SiCAcqAreaCalculationFlyoutManager.Instance.ShowFlyout)

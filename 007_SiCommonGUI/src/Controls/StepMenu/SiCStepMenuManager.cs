@@ -122,26 +122,31 @@ namespace SiCommonGUI.Controls.StepMenu
             {
                 switch (data.eMsgAction)
                 {
-                    // Add on an existing menu first unregisters and drops all its items, so the
+                    // Create on an existing menu first unregisters and drops all its items, so the
                     // result is a full rebuild. IsCreatedFromGUI is overwritten.
-                    case SiEMessageAction.eMA_Add:
+                    case SiEMessageAction.Create:
                         ClearItems(proxy);
                         proxy.IsCreatedFromGUI = isCreatedFromGUI;
                         Merge(proxy, data, exData);
                         UpdateContextBarOptions(proxy, data);
                         break;
 
-                    case SiEMessageAction.eMA_Remove:
+                    case SiEMessageAction.Delete:
                         ClearItems(proxy);
                         // A menu created from the GUI is removed only by a request that also comes
-                        // from the GUI. A workflow Remove still clears its items and leaves the
+                        // from the GUI. A workflow Delete still clears its items and leaves the
                         // empty menu in the list.
                         if (isCreatedFromGUI || !proxy.IsCreatedFromGUI)
                             _stepMenus.Remove(proxy);
                         break;
 
+                    // Clear drops the items and keeps the menu.
+                    case SiEMessageAction.Clear:
+                        ClearItems(proxy);
+                        break;
+
                     case SiEMessageAction.eMA_NotSpecified:
-                    case SiEMessageAction.eMA_Set:
+                    case SiEMessageAction.Update:
                         Merge(proxy, data, exData);
                         UpdateContextBarOptions(proxy, data);
                         break;
@@ -152,9 +157,9 @@ namespace SiCommonGUI.Controls.StepMenu
             }
             else
             {
-                // Only Add creates a menu. Other actions for an unknown key are dropped, and are
+                // Only Create creates a menu. Other actions for an unknown key are dropped, and are
                 // logged only with development logging enabled.
-                if (data.eMsgAction == SiEMessageAction.eMA_Add)
+                if (data.eMsgAction == SiEMessageAction.Create)
                 {
                     proxy = new SiCStepMenuModel();
                     proxy.IsCreatedFromGUI = isCreatedFromGUI;
@@ -189,8 +194,8 @@ namespace SiCommonGUI.Controls.StepMenu
             UpdateRestorationStepMenuAdapters();
 
             // Diagnostics only. Any exception is swallowed so that logging cannot break message
-            // processing, and nothing is logged on Remove.
-            if (data.eMsgAction != SiEMessageAction.eMA_Remove)
+            // processing, and nothing is logged on Delete.
+            if (data.eMsgAction != SiEMessageAction.Delete)
             {
                 try
                 {
@@ -432,8 +437,8 @@ namespace SiCommonGUI.Controls.StepMenu
                     : SiEStepMenuPriorities.Normal;
             }
 
-            bool fullUpdate = (data.eMsgAction == SiEMessageAction.eMA_Add);
-            if (fullUpdate || data.eMsgAction == SiEMessageAction.eMA_Set)
+            bool fullUpdate = (data.eMsgAction == SiEMessageAction.Create);
+            if (fullUpdate || data.eMsgAction == SiEMessageAction.Update)
             {
                 // Hiding is applied before the items are updated, and showing only after them (see
                 // the isVisible == true check further down). A menu therefore never turns visible
@@ -496,7 +501,7 @@ namespace SiCommonGUI.Controls.StepMenu
             }
 
 
-            if (fullUpdate || data.eMsgAction == SiEMessageAction.eMA_Set)
+            if (fullUpdate || data.eMsgAction == SiEMessageAction.Update)
             {
                 // This is the second half of the visibility rule. Showing waits until UpdateItems
                 // has run.
@@ -532,8 +537,8 @@ namespace SiCommonGUI.Controls.StepMenu
                 // method.
                 if ((itemProxy != null) && itemProxy.IsVisible)
                 {
-                    if (item.eMsgAction == SiEMessageAction.eMA_Add ||
-                        item.eMsgAction == SiEMessageAction.eMA_Set)
+                    if (item.eMsgAction == SiEMessageAction.Create ||
+                        item.eMsgAction == SiEMessageAction.Update)
                     {
                         // Disabled items get neither a shortcut nor a context-bar option.
                         if (itemProxy.SelectedCommand != null && itemProxy.IsEnabled)
@@ -729,13 +734,13 @@ namespace SiCommonGUI.Controls.StepMenu
 
                     switch (subItem.eMsgAction)
                     {
-                        case SiEMessageAction.eMA_Remove:
+                        case SiEMessageAction.Delete:
                             if (subsetp != null)
                             {
                                 proxy.SubStepsList.Remove(subsetp);
                             }
                             break;
-                        case SiEMessageAction.eMA_Add:
+                        case SiEMessageAction.Create:
                             if (subsetp != null)
                             {
                                 proxy.SubStepsList.Remove(subsetp);
@@ -752,8 +757,8 @@ namespace SiCommonGUI.Controls.StepMenu
 
                             proxy.SubStepsList.Add(subsetp);
                             break;
-                        case SiEMessageAction.eMA_Set:
-                            // A Set on a sub-step is applied only when the same message explicitly
+                        case SiEMessageAction.Update:
+                            // An Update on a sub-step is applied only when the same message explicitly
                             // shows sub-steps. Otherwise it is dropped.
                             if (subsetp != null && item.m_tsShowSubSteps.HasValue && item.m_tsShowSubSteps.Value == true)
                             {
@@ -1003,11 +1008,11 @@ namespace SiCommonGUI.Controls.StepMenu
 
                     // The hint's visibility follows the item's action. Other actions leave it
                     // unchanged.
-                    if(item.eMsgAction == SiEMessageAction.eMA_Set || item.eMsgAction == SiEMessageAction.eMA_Add)
+                    if(item.eMsgAction == SiEMessageAction.Update || item.eMsgAction == SiEMessageAction.Create)
                     {
                         this.ProgressData.Visibility = Visibility.Visible;
                     }
-                    else if(item.eMsgAction == SiEMessageAction.eMA_Remove)
+                    else if(item.eMsgAction == SiEMessageAction.Delete)
                     {
                         this.ProgressData.Visibility = Visibility.Collapsed;
                     }
@@ -1044,6 +1049,19 @@ namespace SiCommonGUI.Controls.StepMenu
         /// Created eagerly, so InitInstance only matters if the field has been cleared.
         /// </summary>
         private static SiCStepMenuManager _instance = new SiCStepMenuManager();
+
+        /// <summary>
+        /// Takes the core's step menu messages, keeps the menus in the "StepMenus" context group and
+        /// moves them when the dock bar shows or hides.
+        /// </summary>
+        private SiCStepMenuManager()
+        {
+            ProgressData = new SiCStepMenuProgressData();
+            _contextGroup = new SiCStepMenuContextGroup(_stepMenus);
+            SiCContextManager.Instance.Groups["StepMenus"] = _contextGroup;
+            SiCDockbarManager.IsDockbarVisibleChanged += SiCDockbarManager_IsDockbarVisibleChanged;
+            MessageHandler.MessageDelegatesHandler.StepMenuLevel2 += (sender, e) => MessageArrived(e.Data);
+        }
 
         public static void InitInstance()
         {
