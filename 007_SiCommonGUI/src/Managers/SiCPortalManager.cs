@@ -154,7 +154,7 @@ namespace SiCommonGUI.Managers
                     // PROFILE, DIRECT_ORDER, SERVICE_ORDER and JALROTRA_ECLIPSE share one overlay
                     // grid. Showing any of them adds that same control to the configuration layer
                     // once.
-                    if (visibilityMode == SiEPortalVisibilityMode.Show)
+                    if (visibilityMode == SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_VISIBLE)
                     {
                         // transfer environment data to client app
                         SiCPortalEnvironmentData environmentData = new SiCPortalEnvironmentData();
@@ -211,8 +211,8 @@ namespace SiCommonGUI.Managers
                     }
 
                     break;
-                case SiEPortalClientType.CHAT_CLIENT:
-                    if (visibilityMode == SiEPortalVisibilityMode.Show)
+                case SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_PATIENTDATACHAT:
+                    if (visibilityMode == SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_VISIBLE)
                     {
                         // The Contains checks make Show and Hide idempotent. The client is told
                         // only when the overlay actually changes.
@@ -223,7 +223,7 @@ namespace SiCommonGUI.Managers
                             // change callback.
                             this.IsPortalChatVisible = true;
 
-                            this.portalController.PassVisibilityToClient(SiEPortalVisibilityMode.Show, SiEPortalClientType.CHAT_CLIENT);
+                            this.portalController.PassVisibilityToClient(SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_VISIBLE, SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_PATIENTDATACHAT);
                         }
                     }
                     else
@@ -233,7 +233,7 @@ namespace SiCommonGUI.Managers
                             SiCAdornerLayerItemsManager.Instance.Remove(this.getMainChatGuiControl());
                             this.IsPortalChatVisible = false;
 
-                            this.portalController.PassVisibilityToClient(SiEPortalVisibilityMode.Hide, SiEPortalClientType.CHAT_CLIENT);
+                            this.portalController.PassVisibilityToClient(SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_HIDDEN, SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_PATIENTDATACHAT);
                         }
                     }
                     break;
@@ -291,11 +291,11 @@ namespace SiCommonGUI.Managers
                 {
                     switch (data.m_infoConfigGui.m_ePortalManagerSessionType)
                     {
-                        case SiEPortalManagerSessionType.CHAT:
+                        case SiEPortalManagerSessionType.SI_PORTAL_MANAGER_SESSION_TYPE_STANDALONE_PATIENTDATACHAT:
                             controlResult = portalController.Initialize(savedControlData, environmentData, getMainChatGuiControl());
                             // For a chat session, INIT toggles the chat overlay. A visible chat is
                             // hidden and a hidden chat is shown.
-                            await _portalController_OnRequestVisibilityAsync(IsPortalChatVisible ? SiEPortalVisibilityMode.Hide : SiEPortalVisibilityMode.Show, SiEPortalClientType.CHAT_CLIENT);
+                            await _portalController_OnRequestVisibilityAsync(IsPortalChatVisible ? SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_HIDDEN : SiEPortalVisibilityMode.SI_PORTAL_VISIBILITY_MODE_VISIBLE, SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_PATIENTDATACHAT);
                             break;
                         default:
                             controlResult = portalController.Initialize(savedControlData, environmentData, getMainPortalGuiControl());
