@@ -54,7 +54,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
             //CWE-00025653: Closing the Tooth selector when clearing the Item
             base.IsVisible = false;
 
-            GenerateToothSelectorItems();
+            Manager.SiCToothSelectorModel.Instance.GenerateToothSelectorItems();
         }
 
         /// <summary>
@@ -64,15 +64,15 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         /// </summary>
         protected override void OnIsVisibleChanged(EventArgs eventArgs)
         {
-            //CWE-00025653: Register/unregister to ElementClicked	event only if control is visible
+            //CWE-00025653: Register/unregister to ToothClicked	event only if control is visible
             if (base.IsVisible == false)
             {
-                SiCToothSelectorController.Instance.ElementClicked -= OnElementClicked;
+                SiCToothSelectorController.Instance.ToothClicked -= OnElementClicked;
                 SiCToothSelectorController.Instance.JawClicked -= OnJawClicked;
             }
             else
             {
-                SiCToothSelectorController.Instance.ElementClicked += OnElementClicked;
+                SiCToothSelectorController.Instance.ToothClicked += OnElementClicked;
                 SiCToothSelectorController.Instance.JawClicked += OnJawClicked;
             }
         }
@@ -83,10 +83,10 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         /// </summary>
         private void SetToothSelectorDetails()
         {
-            SiCToothSelectorController.Instance.OKSelected = false;
-            SiCToothSelectorController.Instance.OKEnabled = false;
-            SiCToothSelectorController.Instance.UKSelected = false;
-            SiCToothSelectorController.Instance.UKEnabled = false;
+            Manager.SiCToothSelectorModel.Instance.OKSelected = false;
+            Manager.SiCToothSelectorModel.Instance.OKEnabled = false;
+            Manager.SiCToothSelectorModel.Instance.UKSelected = false;
+            Manager.SiCToothSelectorModel.Instance.UKEnabled = false;
             SiCToothSelectorController.Instance.ActiveSmartyType = SiEToothOverlaySmartyType.Undefined;
             SiCToothSelectorController.Instance.ActiveRestorationType = SiEToothRestorationType.Bridge;
         }
@@ -131,7 +131,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         /// </summary>
         private SiCToothSelectorBioGenRefToothModel()
         {
-            SiCToothSelectorController.Instance.ElementClicked += OnElementClicked;
+            SiCToothSelectorController.Instance.ToothClicked += OnElementClicked;
             SiCToothSelectorController.Instance.JawClicked += OnJawClicked;
 
             //CWE-00025653: Closing selector on intialize
@@ -268,7 +268,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
             //Filling the List before updating it.
             //This is necessary, since the Odontogram could contain the information but doesn't display it in the right state, 
             //because it wasn't correct set from the VCD.
-            GenerateToothSelectorItems();
+            Manager.SiCToothSelectorModel.Instance.GenerateToothSelectorItems();
         }
     }
 }

@@ -14,6 +14,8 @@ using System.ComponentModel;
 using System.Text;
 using System.Windows.Data;
 using System.Linq;
+using SiCommonGUI.ViewModel.Data;
+using FenraNo.CustomControls.ToothSelector;
 
 
 namespace SiCommonGUI.Controls.SelectionList.ToothSelector
@@ -585,6 +587,14 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         #region ELEMENT CLICKED
 
         /// <summary>
+        /// Raised on each click of an element with what the clicked tooth allows in the biogeneric
+        /// reference tooth list; that list asks on it what the tooth is to become.
+        /// </summary>
+        public event Action<SiCToothSelectorController, SiCToothSelectorClickEventArgs> ToothClicked;
+
+        public event Action<SiCToothSelectorController, SiCToothSelectorClickEventArgs> JawClicked;
+
+        /// <summary>
         /// Sends exactly one selection list message per click. The message carries the element's
         /// restoration id when a list item holds the same id.
         /// </summary>
@@ -605,6 +615,10 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
                 SiCToothRespresentation toothRep = (SiCToothRespresentation)toothSelectorElementRepresentationBase;
                 key = Tooths.Keys[Tooths.IndexOfValue(toothRep)];
             }
+
+            SiCToothInfoViewModel tooth = SiCToothSelectorBioGenRefToothModel.Instance.Items.OfType<SiCToothInfoViewModel>().FirstOrDefault(t => t.ToothNo == key);
+            ToothClicked?.Invoke(this, new SiCToothSelectorClickEventArgs(key, toothSelectorElementRepresentationBase.RestorationElementId, isLeftButton,
+                tooth != null && tooth.CanContralateralCopy, tooth != null && tooth.CanBiogenRef));
 
             foreach (SiISelectionListItem item in SiCToothSelectorModel.Instance.Items)
             {

@@ -395,9 +395,12 @@ namespace SiCommonGUI.Controls.SelectionList
 
                 switch (key)
                 {
-                    // Several targets map to process-wide singletons or shared models. Create
-                    // then reuses that one instance, and Delete clears its items instead of
-                    // discarding it.
+                    case SiESelectionTarget.eST_ToothList:
+                        // Several targets map to process-wide singletons or shared models. Create
+                        // then reuses that one instance, and Delete clears its items instead of
+                        // discarding it.
+                        listControl = SiCToothSelectorBioGenRefToothModel.Instance;
+                        break;
                     case SiESelectionTarget.eST_SmileDesign:
 
                         listControl = SiCBagelManager.Instance;
@@ -874,6 +877,11 @@ namespace SiCommonGUI.Controls.SelectionList
                         SiCFastInteractionBagelAdapter.Instance.RemoveTargetItems(data.selectionListKey);
 
                         // set visibility
+                        if (data.selectionListKey.GetTarget() == SiESelectionTarget.eST_ToothList)
+                        {
+                            SiCToothSelectorBioGenRefToothModel.Instance.IsVisible = false;
+                        }
+
                         if (data.selectionListKey.GetTarget() == SiESelectionTarget.eST_ToothSelectorList)
                         {
                             ToothSelector.Manager.SiCToothSelectorModel.Instance.IsVisible = false;

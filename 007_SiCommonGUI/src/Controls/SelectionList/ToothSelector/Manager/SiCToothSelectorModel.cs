@@ -401,7 +401,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Manager
     /// one call. Items whose type has no case here, or whose required keys are missing, produce no
     /// entry.
     /// </summary>
-    private void GenerateToothSelectorItems()
+    internal void GenerateToothSelectorItems()
     {
       List<SiCToothSelectorDescriptionBase> items = new List<SiCToothSelectorDescriptionBase>();
       SiEElementGroups activeGroups = SiEElementGroups.None;
