@@ -142,53 +142,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
 
         }
 
-        private void UpdateOptions(IEnumerable<SiSGUIControlOptionInfo> optionsList, bool resetList)
-        {
-            // With resetList true, the list must exist. It is created only for combo box and radio
-            // text controls.
-            if (resetList && _controlOptionsList.Count > 0)
-            {
-                _controlOptionsList.Clear();
-            }
-
-            foreach (var optionInfo in optionsList)
-            {
-                // Existing options are matched by adapter content, so an incoming add for an
-                // option already present is ignored.
-                var wfaItemVm = _controlOptionsList?.FirstOrDefault(itemVM => itemVM.Adapter.DoesInfoMatch(optionInfo));
-                // Add creates only missing options. Update and remove act only on options already
-                // present. Any other action is skipped.
-                switch (optionInfo.eMsgAction)
-                {
-                    case SiEMessageAction.AddWFAItem:
-                        if (wfaItemVm == null)
-                        {
-                            // The option gets its own adapter and side panel item. The item, not
-                            // the adapter, is what the list and ItemsView hold.
-                            SiIListItemInfoAdapterViewModel controlOptionVM = SiCListItemInfoAdapterViewModel.GetAdapterFor(optionInfo);
-                            SiCSidePanelItemViewModel itemVm = controlOptionVM.GetSidePanelItemVM();
-                            _controlOptionsList?.Add(itemVm);
-                        }
-
-                        break;
-                    case SiEMessageAction.UpdateWFAItem:
-                        if (wfaItemVm != null)
-                        {
-                            wfaItemVm.Update(optionInfo);
-                        }
-
-                        break;
-                    case SiEMessageAction.RemoveWFAItem:
-                        if (wfaItemVm != null)
-                        {
-                            _controlOptionsList?.Remove(wfaItemVm);
-                        }
-
-                        break;
-                }
-            }
-        }
-
         #region overrrides of SiCListItemInfoAdapterViewModel<SiSGUIControlInfo>
 
         /// <summary>

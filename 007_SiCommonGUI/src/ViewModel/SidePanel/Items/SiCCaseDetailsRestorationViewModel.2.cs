@@ -70,7 +70,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
       OnSelectionRequested(args);
       if (!args.Handled && Adapter.IsChecked != true)
       {
-        SendResponse(SiEManipulationMode.eMM_None, isSelected: true);
+        SendResponse(SiEManipulationMode.None, isSelected: true);
       }
     }
 
@@ -156,7 +156,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 
       if (_requestedMultiSelectionValue != null || _restorationElements.Any(elemVM => elemVM.HasChanges))
       {
-        SendResponse(SiEManipulationMode.eMM_RefreshMulti);
+        SendResponse(SiEManipulationMode.MultiSelect);
       }
 
       _requestedMultiSelectionValue = null;

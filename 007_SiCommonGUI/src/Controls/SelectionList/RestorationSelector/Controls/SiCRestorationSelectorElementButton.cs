@@ -147,7 +147,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
     /// <summary>
     /// Property for binding single SelectionItem state
     /// </summary>
-    public static readonly DependencyProperty SelectionLevelProperty = DependencyProperty.Register("SelectionLevel", typeof(SiESelectionLevel), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(SiESelectionLevel.RestorationElement, SelectionLevelPropertyChanged));
+    public static readonly DependencyProperty SelectionLevelProperty = DependencyProperty.Register("SelectionLevel", typeof(SiESelectionLevel), typeof(SiCRestorationSelectorElementButton), new FrameworkPropertyMetadata(SiESelectionLevel.none, SelectionLevelPropertyChanged));
 
     /// <summary>
     /// Wert wird gesetzt
