@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using SiCommonPortalInterface;
 using SiCommonPortalInterface.PortalOrder;
 using SiCommonPortalInterface.PortalReceiveOrder;
+using SiEPortalManagerSessionType = VelleVan.Consts.SiEPortalManagerSessionType;
 
 namespace SiCommonPortalController
 {
@@ -15,6 +16,13 @@ namespace SiCommonPortalController
   {
     private readonly SiCPortalControlData.SiSPortalComProductInfo _productInfo;
     private readonly Dictionary<SiEPortalClientType, string> _clientIds = new Dictionary<SiEPortalClientType, string>();
+    // The client that a portal session type initializes.
+    private static readonly Dictionary<SiEPortalManagerSessionType, SiEPortalClientType> ClientTypes = new Dictionary<SiEPortalManagerSessionType, SiEPortalClientType>
+    {
+      { SiEPortalManagerSessionType.SI_PORTAL_MANAGER_SESSION_TYPE_STANDALONE_PATIENTDATA, SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_PATIENTDATA },
+      { SiEPortalManagerSessionType.SI_PORTAL_MANAGER_SESSION_TYPE_STANDALONE_PATIENTDATACHAT, SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_PATIENTDATACHAT },
+      { SiEPortalManagerSessionType.SI_PORTAL_MANAGER_SESSION_TYPE_STANDALONE_PORTAL_SETTINGS, SiEPortalClientType.SI_PORTAL_CLIENT_TYPE_PORTAL_SETTINGS }
+    };
     private HttpClient _server;
     private string _clientId;
 
@@ -49,21 +57,20 @@ namespace SiCommonPortalController
     public event Action<SiEPortalConfigScope, string, string> SetPortalConfigString;
     public event Func<SiEPortalClientType, object> GetGuiControl;
 
-    /// <summary>Connects to the portal server at the web service URL of the control data and registers the client there.</summary>
+    /// <summary>Connects to the portal server at the web service URL of the control data and registers the client there: not found without
+    /// such an address, failed when the server refuses the client or cannot be reached; the client loaded reports itself initialized.</summary>
     public SiEPortalControlMessage Initialize(SiCPortalControlData controlData, SiCPortalEnvironmentData environmentData, object guiControl)
     {
-      SiEPortalControlMessage result;
       if (!Uri.TryCreate(controlData?.m_infoConfigGui?.m_sWebServiceURL, UriKind.Absolute, out Uri url))
-        result = SiEPortalControlMessage.SI_E_CONTROL_MESSAGE_INVALID;
-      else
-      {
-        _server = new HttpClient { BaseAddress = new Uri(url.ToString().TrimEnd('/') + "/") };
-        _clientId = controlData.m_sPortalClientId;
-        result = Post("clients", new { controlData, environmentData, product = _productInfo }).Result
-          ? SiEPortalControlMessage.SI_E_CONTROL_MESSAGE_INITIALIZED : SiEPortalControlMessage.SI_E_CONTROL_MESSAGE_ACCESSDENIED;
-      }
-      OnSendControlResponse?.Invoke(result, _clientId);
-      return result;
+        return SiEPortalControlMessage.LOAD_DLL_NOT_FOUND;
+      _server = new HttpClient { BaseAddress = new Uri(url.ToString().TrimEnd('/') + "/") };
+      _clientId = controlData.m_sPortalClientId;
+      if (!Post("clients", new { controlData, environmentData, product = _productInfo }).Result)
+        return SiEPortalControlMessage.LOAD_DLL_FAILED;
+      if (ClientTypes.TryGetValue(controlData.m_ePortalManagerSessionType, out SiEPortalClientType clientType))
+        _clientIds[clientType] = _clientId;
+      OnSendControlResponse?.Invoke(SiEPortalControlMessage.SI_E_CONTROL_MESSAGE_INITIALIZED, _clientId);
+      return SiEPortalControlMessage.LOAD_DLL_SUCCESS;
     }
 
     public string GetPortalClientId(SiEPortalClientType clientType) => _clientIds.TryGetValue(clientType, out string id) ? id : null;
@@ -137,7 +144,7 @@ namespace SiCommonPortalController
 
     private Task<bool> Post(string path, object body) => Send(HttpMethod.Post, path, body);
 
-    /// <summary>True when the server took the request; false when it refused it, cannot be reached or no server is set.</summary>
+    /// <summary>True when the server took the request, sent as this controller's client; false when it refused it, cannot be reached or no server is set.</summary>
     private async Task<bool> Send(HttpMethod method, string path, object body)
     {
       if (_server == null)
@@ -145,10 +152,11 @@ namespace SiCommonPortalController
       try
       {
         HttpRequestMessage request = new HttpRequestMessage(method, path) { Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json") };
+        request.Headers.TryAddWithoutValidation(SiCPortalServerStandIn.ClientHeader, _clientId);
         using (HttpResponseMessage response = await _server.SendAsync(request).ConfigureAwait(false))
           return response.IsSuccessStatusCode;
       }
-      catch (HttpRequestException)
+      catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException)
       {
         return false;
       }
@@ -160,10 +168,12 @@ namespace SiCommonPortalController
         return null;
       try
       {
-        using (HttpResponseMessage response = await _server.GetAsync(path).ConfigureAwait(false))
+        HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, path);
+        request.Headers.TryAddWithoutValidation(SiCPortalServerStandIn.ClientHeader, _clientId);
+        using (HttpResponseMessage response = await _server.SendAsync(request).ConfigureAwait(false))
           return response.IsSuccessStatusCode ? await response.Content.ReadAsStringAsync().ConfigureAwait(false) : null;
       }
-      catch (HttpRequestException)
+      catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException)
       {
         return null;
       }

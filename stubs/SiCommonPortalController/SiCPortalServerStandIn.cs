@@ -1,4 +1,4 @@
-// Stands in for the portal server, a server: listens on this machine, keeps the clients registered with it and every request it is sent, and answers the user contexts it is given.
+// Stands in for the portal server, a server: listens on this machine, keeps the clients registered with it and every request it is sent, answers the user contexts it is given and refuses a client it does not know.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -16,13 +16,19 @@ namespace SiCommonPortalController
     private readonly HttpListener _listener = new HttpListener();
     private readonly ConcurrentDictionary<string, bool> _clients = new ConcurrentDictionary<string, bool>();
 
-    /// <summary>Starts listening on 127.0.0.1 at a free port.</summary>
-    public SiCPortalServerStandIn()
+    /// <summary>The header that names the client a request comes from.</summary>
+    public const string ClientHeader = "Portal-Client-Id";
+
+    /// <summary>Starts listening on 127.0.0.1 at the port (a free one for 0).</summary>
+    public SiCPortalServerStandIn(int port = 0)
     {
-      TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-      probe.Start();
-      int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-      probe.Stop();
+      if (port == 0)
+      {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+      }
       BaseAddress = new Uri("http://127.0.0.1:" + port + "/");
       _listener.Prefixes.Add(BaseAddress.ToString());
       _listener.Start();
@@ -60,6 +66,11 @@ namespace SiCommonPortalController
           context.Response.StatusCode = Answer(context.Request, out byte[] answer);
           context.Response.OutputStream.Write(answer, 0, answer.Length);
         }
+        catch (Exception)
+        {
+          // A request the server cannot read is refused; the server goes on serving.
+          context.Response.StatusCode = 400;
+        }
         finally
         {
           context.Response.Close();
@@ -77,8 +88,9 @@ namespace SiCommonPortalController
       {
         case "clients" when path.Length == 1 && request.HttpMethod == "POST":
           string id = (string)JObject.Parse(body).SelectToken("controlData.m_sPortalClientId");
-          if (id != null)
-            _clients[id] = true;
+          if (id == null)
+            return 400;
+          _clients[id] = true;
           return 200;
         case "clients" when path.Length == 1 && request.HttpMethod == "DELETE":
           _clients.Clear();
@@ -87,6 +99,8 @@ namespace SiCommonPortalController
           return _clients.TryRemove(path[1], out _) ? 200 : 404;
         case "clients":
           return _clients.ContainsKey(path[1]) ? 200 : 404;
+        case string _ when !_clients.ContainsKey(request.Headers[ClientHeader] ?? ""):
+          return 404;
         case "user-context" when path.Length == 2:
           if (!UserContexts.TryGetValue(path[1], out string json))
             return 404;

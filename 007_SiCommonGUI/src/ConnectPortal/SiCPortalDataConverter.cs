@@ -27,8 +27,8 @@ namespace SiCommonGUI.ConnectPortal
     internal static class SiCPortalDataConverter
     {
         /// <summary>
-        /// Maps a portal control message to the control event of the same meaning, one to one. A
-        /// value with no case throws ArgumentOutOfRangeException. This covers a newly added enum
+        /// Maps a portal control message to the control event of the same meaning; the client's
+        /// load results become the core's succeeded and failed. A value with no case throws ArgumentOutOfRangeException. This covers a newly added enum
         /// member and an integer cast to the enum, so a new message needs a case here.
         /// </summary>
         public static SiEPortalControlEvent Convert(SiEPortalControlMessage msg)
@@ -64,6 +64,16 @@ namespace SiCommonGUI.ConnectPortal
 
                 case SiEPortalControlMessage.SI_E_CONTROL_MESSAGE_INITIALIZED:
                     return SiEPortalControlEvent.SI_E_CONTROL_EVENT_INITIALIZED;
+
+                case SiEPortalControlMessage.LOAD_DLL_SUCCESS:
+                    return SiEPortalControlEvent.SI_PORTAL_CONTROL_EVENT_SUCCEED;
+
+                case SiEPortalControlMessage.LOAD_DLL_FAILED:
+                case SiEPortalControlMessage.LOAD_DLL_NOT_FOUND:
+                    return SiEPortalControlEvent.SI_PORTAL_CONTROL_EVENT_FAILED;
+
+                case SiEPortalControlMessage.CLOSE_APPLICATION_REQUEST:
+                    return SiEPortalControlEvent.SI_E_CONTROL_EVENT_SHUTDOWN;
             }
 
             throw new ArgumentOutOfRangeException("msg");
@@ -787,6 +797,7 @@ namespace SiCommonGUI.ConnectPortal
                 if (controlUnmanaged != null)
                 {
                     controlManaged.m_sPortalClientId = controlUnmanaged.sPortalClientId;
+                    controlManaged.m_ePortalManagerSessionType = controlUnmanaged.m_infoConfigGui.m_ePortalManagerSessionType;
 
                     controlManaged.m_infoConfigGui = new SiCPortalControlData.SiSPortalGuiConfigurationInfo();
                     controlManaged.m_infoConfigGui.m_sDownloadFolderAssembly = controlUnmanaged.m_infoConfigGui.m_sDownloadFolderAssembly;
