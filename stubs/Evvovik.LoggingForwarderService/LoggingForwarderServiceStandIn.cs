@@ -16,14 +16,17 @@ namespace Evvovik.LoggingForwarderService
     private readonly string _apiKey;
     private readonly ConcurrentDictionary<Guid, UploadProgress> _progress = new ConcurrentDictionary<Guid, UploadProgress>();
 
-    /// <summary>Starts listening on 127.0.0.1 at a free port.</summary>
-    public LoggingForwarderServiceStandIn(string apiKey)
+    /// <summary>Starts listening on 127.0.0.1 at the port (a free one for 0).</summary>
+    public LoggingForwarderServiceStandIn(string apiKey, int port = 0)
     {
       _apiKey = apiKey;
-      TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-      probe.Start();
-      int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-      probe.Stop();
+      if (port == 0)
+      {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+      }
       BaseAddress = new Uri("http://127.0.0.1:" + port + "/");
       _listener.Prefixes.Add(BaseAddress.ToString());
       _listener.Start();
