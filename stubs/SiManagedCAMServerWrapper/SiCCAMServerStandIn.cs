@@ -1,7 +1,11 @@
-// Stands in for the CAM server itself: keeps the restorations, blanks, printing jobs, jobs and images it is given and reports each change as a notification.
+// Stands in for the CAM server itself: keeps the restorations, blanks, printing jobs, jobs and images it is given, the blank database and the
+// parameters, in the store file that a setting names, and reports each change as a notification.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using SiCAMManagedStructures;
 
 namespace SiManagedCAMServerWrapper
@@ -27,6 +31,32 @@ namespace SiManagedCAMServerWrapper
     /// <summary>The CAM parameters by name.</summary>
     public static readonly Dictionary<string, bool> Parameters = new Dictionary<string, bool>();
 
+    /// <summary>The setting that names the CAM server's store file (JSON); without it the server keeps its data only while the program runs.</summary>
+    public const string StoreSetting = "SI_CAM_SERVER_STORE";
+
+    private static readonly string _storePath = Environment.GetEnvironmentVariable(StoreSetting);
+
+    /// <summary>Loads the store file, when there is one.</summary>
+    static SiCCAMServerStandIn()
+    {
+      if (string.IsNullOrEmpty(_storePath) || !File.Exists(_storePath))
+        return;
+      Store store = JsonConvert.DeserializeObject<Store>(File.ReadAllText(_storePath));
+      store.Restorations.ForEach(restoration => Restorations[restoration.m_sId] = restoration);
+      store.Blanks.ForEach(blank => Blanks[blank.m_sBlankGUID] = blank);
+      store.PrintingJobs.ForEach(printingJob => PrintingJobs[printingJob.m_sPrintingJobGUID] = printingJob);
+      foreach (SManagedCamJobInfo job in store.Jobs)
+      {
+        _jobs[job.m_sJobGUID] = job;
+        _placedItems[job.m_sJobGUID] = store.PlacedItems.TryGetValue(job.m_sJobGUID, out List<string> guids) ? guids : new List<string>();
+      }
+      foreach (KeyValuePair<string, byte[]> image in store.Images)
+        _images[image.Key] = image.Value;
+      foreach (KeyValuePair<string, bool> parameter in store.Parameters)
+        Parameters[parameter.Key] = parameter.Value;
+      BlankDB = store.BlankDB;
+    }
+
     public static void PutRestoration(SManagedCamRestorationInfo restoration) => Put(Restorations, restoration.m_sId, restoration, RestorationNotifications);
 
     public static void RemoveRestoration(string guid) => Remove(Restorations, guid, RestorationNotifications);
@@ -46,13 +76,17 @@ namespace SiManagedCAMServerWrapper
       {
         _jobs[job.m_sJobGUID] = job;
         _placedItems[job.m_sJobGUID] = (job.m_PlacedItems ?? new List<SManagedCamRestorationInfo>()).Select(restoration => restoration.m_sId).ToList();
+        Save();
       }
     }
 
     public static void PutImage(string guid, byte[] image)
     {
       lock (_lock)
+      {
         _images[guid] = image;
+        Save();
+      }
     }
 
     /// <summary>Forgets everything kept and stops the notification service.</summary>
@@ -69,6 +103,7 @@ namespace SiManagedCAMServerWrapper
         BlankDB = new SiCAMManagedApiBlankDB.SiCAMBlankDB();
         lock (Parameters)
           Parameters.Clear();
+        Save();
       }
     }
 
@@ -136,6 +171,7 @@ namespace SiManagedCAMServerWrapper
         store[guid] = item;
         if (NotificationsRunning)
           notifications.Add(new SiSCAMNotification(operation, guid));
+        Save();
       }
     }
 
@@ -145,7 +181,34 @@ namespace SiManagedCAMServerWrapper
       {
         if (store.Remove(guid) && NotificationsRunning)
           notifications.Add(new SiSCAMNotification(SiEOperation.REMOVE, guid));
+        Save();
       }
+    }
+
+    /// <summary>Writes what the server keeps to its store file, when the setting names one.</summary>
+    private static void Save()
+    {
+      if (string.IsNullOrEmpty(_storePath))
+        return;
+      Store store = new Store
+      {
+        Restorations = Restorations.Values.ToList(), Blanks = Blanks.Values.ToList(), PrintingJobs = PrintingJobs.Values.ToList(), Jobs = _jobs.Values.ToList(),
+        PlacedItems = _placedItems, Images = _images, BlankDB = BlankDB, Parameters = Parameters
+      };
+      File.WriteAllText(_storePath, JsonConvert.SerializeObject(store, Formatting.Indented, new StringEnumConverter()));
+    }
+
+    /// <summary>The store file: the records by their fields, the GUIDs of the restorations placed in each job, the images (base64) by GUID.</summary>
+    private class Store
+    {
+      public List<SManagedCamRestorationInfo> Restorations = new List<SManagedCamRestorationInfo>();
+      public List<SManagedCamBlankInfo> Blanks = new List<SManagedCamBlankInfo>();
+      public List<SManagedCamPrintingJobInfo> PrintingJobs = new List<SManagedCamPrintingJobInfo>();
+      public List<SManagedCamJobInfo> Jobs = new List<SManagedCamJobInfo>();
+      public Dictionary<string, List<string>> PlacedItems = new Dictionary<string, List<string>>();
+      public Dictionary<string, byte[]> Images = new Dictionary<string, byte[]>();
+      public SiCAMManagedApiBlankDB.SiCAMBlankDB BlankDB = new SiCAMManagedApiBlankDB.SiCAMBlankDB();
+      public Dictionary<string, bool> Parameters = new Dictionary<string, bool>();
     }
   }
 }

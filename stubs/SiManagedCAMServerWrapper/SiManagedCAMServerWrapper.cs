@@ -1,7 +1,8 @@
-// Stands in for the SiManagedCAMServerWrapper namespace of the CAM server wrapper: the jobs, blanks, printing jobs and restorations the CAM server keeps.
+// Stands in for the SiManagedCAMServerWrapper namespace of the CAM server wrapper: the jobs, blanks, printing jobs and restorations the CAM server keeps (its store file holds them without the records they link to).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 using SiCAMManagedStructures;
 
 namespace SiManagedCAMServerWrapper
@@ -43,7 +44,7 @@ namespace SiManagedCAMServerWrapper
     public float m_fSizeYHeightOptimized;
     public float m_fSizeZHeightOptimized;
     public List<SImplantData> m_Implants = new List<SImplantData>();
-    public List<SManagedCamJobInfo> m_Jobs;
+    [JsonIgnore] public List<SManagedCamJobInfo> m_Jobs;
 
     public SManagedCamRestorationInfo()
     {
@@ -106,7 +107,7 @@ namespace SiManagedCAMServerWrapper
     public float m_fBlowFactorX;
     public float m_fBlowFactorY;
     public float m_fBlowFactorZ;
-    public List<SManagedCamJobInfo> m_Jobs;
+    [JsonIgnore] public List<SManagedCamJobInfo> m_Jobs;
     private bool _initializedViaBlankDB;
 
     public bool IsInitializedViaJobs() => m_Jobs != null;
@@ -134,7 +135,7 @@ namespace SiManagedCAMServerWrapper
     public uint m_uiMaterialClassGroupMPColorRGB;
     public int m_iPrinterPixelSizeEnum;
     public int m_iPrintingModeEnum;
-    public List<SManagedCamJobInfo> m_Jobs;
+    [JsonIgnore] public List<SManagedCamJobInfo> m_Jobs;
     private bool _initializedViaBlankDB;
 
     public bool IsInitializedViaJobs() => m_Jobs != null;
@@ -159,9 +160,9 @@ namespace SiManagedCAMServerWrapper
     public SiEProductionState m_eProductionState;
     public DateTime m_ProcessedAt;
     public DateTime m_ModifiedAt;
-    public SManagedCamBlankInfo m_Blank;
-    public SManagedCamPrintingJobInfo m_PrintingJobInfo;
-    public List<SManagedCamRestorationInfo> m_PlacedItems;
+    [JsonIgnore] public SManagedCamBlankInfo m_Blank;
+    [JsonIgnore] public SManagedCamPrintingJobInfo m_PrintingJobInfo;
+    [JsonIgnore] public List<SManagedCamRestorationInfo> m_PlacedItems;
 
     public void InitializeBlank() => m_Blank = SiCCAMServerStandIn.Blank(m_sBlankGUID);
 
