@@ -132,21 +132,32 @@ namespace Tests.VelleVanParts
             Assert.Null(GetString(info, 72));
         }
 
-        [Fact]
-        public void SecondRegisterThrowsAndUnregisterClears()
+        private class Receiver
         {
-            int calls = 0;
-            SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate first = data => calls++;
+            public int Calls;
+
+            public void Take(SiSSurveyData data)
+            {
+                Calls++;
+            }
+        }
+
+        [Fact]
+        public void EveryReceiverOfATypeGetsItsMessagesUntilRemoved()
+        {
+            Receiver first = new Receiver(), second = new Receiver();
             SiCAPIMessageHandlerBase handler = SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIShowSurvey));
-            Assert.True(handler.Register(first));
+            Assert.True(handler.Register(new SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate(first.Take)));
+            Assert.True(handler.Register((Action<SiSSurveyData>)second.Take));
 
-            Assert.Throws<ArgumentException>(() => handler.Register(new SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate(data => { })));
-            Assert.Same(first, handler.GetDelegate());
+            Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIShowSurvey", Native(112)));
+            handler.Unregister(new SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate(first.Take));
+            Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIShowSurvey", Native(112)));
+            handler.Unregister((Action<SiSSurveyData>)second.Take);
 
-            handler.Unregister(first);
-            Assert.Null(handler.GetDelegate());
+            Assert.Equal(1, first.Calls);
+            Assert.Equal(2, second.Calls);
             Assert.False(SiCMessageServer.Send("SiCAPIMessageGUIShowSurvey", Native(112)));
-            Assert.Equal(0, calls);
         }
 
         [Fact]

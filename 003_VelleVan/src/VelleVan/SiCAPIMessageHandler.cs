@@ -74,6 +74,55 @@ namespace VelleVan
             get { return GetType().Name; }
         }
 
+        /**
+         * <summary>
+         * Every delegate registered receives the messages: the first registers the handler with
+         * the SI Message Server, the others join it as MsgDelegates, and the last one removed
+         * unregisters it. A delegate is removed by its target and method.
+         * </summary>
+         */
+        private Delegate _receivers;
+
+        public override bool Register(Delegate theDelegate)
+        {
+            if (_receivers == null || theDelegate == null)
+            {
+                bool registered = base.Register(theDelegate);
+                _receivers = _receivers ?? theDelegate;
+                return registered;
+            }
+            _receivers = Delegate.Combine(AsMsgDelegate(_receivers), AsMsgDelegate(theDelegate));
+            return _proxy != null;
+        }
+
+        private static Delegate AsMsgDelegate(Delegate theDelegate)
+        {
+            return theDelegate as MsgDelegate ?? Delegate.CreateDelegate(typeof(MsgDelegate), theDelegate.Target, theDelegate.Method);
+        }
+
+        public override void Unregister(Delegate theDelegate)
+        {
+            if (_receivers != null && theDelegate != null)
+            {
+                _receivers = Delegate.Remove(_receivers, Array.Find(_receivers.GetInvocationList(), d => d.Target == theDelegate.Target && d.Method == theDelegate.Method));
+            }
+            if (_receivers == null)
+            {
+                base.Unregister(theDelegate);
+            }
+        }
+
+        public override void UnregisterAll()
+        {
+            _receivers = null;
+            base.UnregisterAll();
+        }
+
+        public override Delegate GetDelegate()
+        {
+            return _receivers;
+        }
+
         protected void raise_MessageArrived(T data)
         {
             SiCAPIMessageLogger.Log(MessageType, data, "arrived");
