@@ -89,6 +89,22 @@ namespace Tests.VelleVanParts
         }
 
         [Fact]
+        public void DerivedItemIsWrittenAsTheFieldsDeclaredType()
+        {
+            SiSToolAidItemInfo[] items = { new SiSToolAidItemInfo(), new SiSToolAidAdminItemInfo { m_eCombinedType = SiERestorationTypeDesignModeCombination.CrownHigh, m_eDesignMode = EInterfaceRestorationDesignMode.eIRDM_Target, m_eRestorationType = EInterfaceRestorationType.Full } };
+            byte[][] records = new byte[2][];
+            for (int i = 0; i < 2; i++)
+            {
+                IntPtr record = Native(1 << 20);
+                SiCAPIMessageWFASelectionListLevel2.Confirm(new SiSMessageWFASelectionListData { m_ToolAidItemInfo = items[i] }, record);
+                records[i] = new byte[1 << 20];
+                Marshal.Copy(record, records[i], 0, records[i].Length);
+            }
+
+            Assert.Equal(records[0], records[1]);
+        }
+
+        [Fact]
         public void PostedCaseImportReachesTheCore()
         {
             new SiCAPIMessageWorkflowActionCaseImportLevel2("C:/cases/case.zip").Post();

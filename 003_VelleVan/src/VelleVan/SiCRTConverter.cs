@@ -64,12 +64,13 @@ namespace VelleVan
         }
 
         /// <summary>
-        /// Writes data into the native record at pRecord; strings are allocated with
-        /// Marshal.StringToHGlobalUni and belong to the record's owner.
+        /// Writes data into the native record at pRecord, laid out for type (a nested record's
+        /// declared type; the top-level record's own type when none is given); strings are
+        /// allocated with Marshal.StringToHGlobalUni and belong to the record's owner.
         /// </summary>
-        internal static void Write(object data, void* pRecord)
+        internal static void Write(object data, void* pRecord, Type type = null)
         {
-            foreach (KeyValuePair<FieldInfo, int> field in Layout(data.GetType(), out int size, out int align))
+            foreach (KeyValuePair<FieldInfo, int> field in Layout(type ?? data.GetType(), out int size, out int align))
             {
                 Write(field.Key.FieldType, field.Key.GetValue(data), (byte*)pRecord + field.Value);
             }
@@ -259,7 +260,7 @@ namespace VelleVan
             }
             else if (value != null)
             {
-                Write(value, p);
+                Write(value, p, type);
             }
         }
 
