@@ -1,3 +1,4 @@
+// Stands in for the core's HID device manager: registers the window for the raw input of 3D mice and hands that input to the main scene; the core's device evaluation is not rebuilt.
 using System;
 using System.Runtime.InteropServices;
 using VelleVan.Consts;

@@ -1,3 +1,4 @@
+// Stands in for the core's user interface manager: registers the GUI's callbacks for the core's calls, keeps the 3D image scenes it creates (stand-ins that draw nothing) and hands window messages to them.
 using System;
 using System.Collections.Generic;
 using VelleVan.Consts;
