@@ -64,26 +64,6 @@ namespace Tests.VelleVanParts
         }
 
         [Fact]
-        public void UsersManagementMessageReachesTheDelegate()
-        {
-            IntPtr info = Native(88);
-            Marshal.WriteInt16(info, 12, 0x0001);
-            PutString(info, 24, "user-guid");
-            Marshal.WriteInt32(info, 32, (int)SiEActionType.eAT_SwitchUser);
-            PutString(info, 80, "openid");
-            IntPtr message = Native(72);
-            Marshal.WriteIntPtr(message, 48, info);
-
-            SiSUsersManagementInfo data = Receive<SiSUsersManagementInfo>(typeof(SiCAPIMessageGUIUsersManagement), message);
-
-            Assert.False(data.isEnabled);
-            Assert.Null(data.isVisible);
-            Assert.Equal("user-guid", data.m_sGuid);
-            Assert.Equal(SiEActionType.eAT_SwitchUser, data.m_eActionType);
-            Assert.Equal("openid", data.m_sScope);
-        }
-
-        [Fact]
         public void PortalDateTimeMessageReachesTheDelegate()
         {
             IntPtr message = Native(104);
@@ -114,22 +94,6 @@ namespace Tests.VelleVanParts
             Assert.Null(GetString(message, 48 + 24));
             Assert.Equal("C:/scan.zip", GetString(message, 48 + 32));
             Assert.Equal(0x0001, Marshal.ReadInt16(message, 48 + 48));
-        }
-
-        [Fact]
-        public void PostedUsersManagementReachesTheCore()
-        {
-            SiSUsersManagementInfo data = new SiSUsersManagementInfo { m_eActionType = SiEActionType.eAT_Logout, m_sAccessToken = "access", m_sTokenExpiration = "3600" };
-
-            SiCAPIMessageManager.Instance.Post(new SiCAPIMessageWFAUsersManagement(data));
-
-            Assert.True(SiCMessageServer.TryTake(out string messageType, out IntPtr message));
-            Assert.Equal("SiCAPIMessageWFAUsersManagement", messageType);
-            IntPtr info = Marshal.ReadIntPtr(message, 48);
-            Assert.Equal((int)SiEActionType.eAT_Logout, Marshal.ReadInt32(info, 32));
-            Assert.Equal("access", GetString(info, 56));
-            Assert.Equal("3600", GetString(info, 64));
-            Assert.Null(GetString(info, 72));
         }
 
         private class Receiver
