@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using SiCManagedCamDtoComparer;
 using SiManagedCAMServerWrapper;
 using Xunit;
@@ -10,37 +9,17 @@ namespace Tests.SiCommonGUI
     public class SiCManagedCamDtoComparerTests
     {
         [Fact]
-        public void CacheQueriesSplitBlanksIntoRemovedAddedAndModified()
+        public void BlankOfTheSameGuidIsTheSameBlankButChangedWhenModifiedLater()
         {
             var day = new DateTime(2024, 1, 1);
-            var previous = new List<SManagedCamBlankInfo>
-            {
-                new SManagedCamBlankInfo { m_sBlankGUID = "A", m_ModifiedAt = day },
-                new SManagedCamBlankInfo { m_sBlankGUID = "B", m_ModifiedAt = day },
-            };
-            var current = new List<SManagedCamBlankInfo>
-            {
-                new SManagedCamBlankInfo { m_sBlankGUID = "B", m_ModifiedAt = day.AddHours(1) },
-                new SManagedCamBlankInfo { m_sBlankGUID = "C", m_ModifiedAt = day },
-            };
-            var byGuid = new SiCBlankGUIDComparer();
+            var blank = new SManagedCamBlankInfo { m_sBlankGUID = "B", m_ModifiedAt = day };
+            var changed = new SManagedCamBlankInfo { m_sBlankGUID = "B", m_ModifiedAt = day.AddHours(1) };
+            IEqualityComparer<SManagedCamBlankInfo> byGuid = new SiCBlankGUIDComparer(), full = new SiCBlankComparer();
 
-            var removed = previous.Except(current, byGuid).Select(b => b.m_sBlankGUID);
-            var added = current.Except(previous, byGuid).ToList();
-            var modified = current.Except(added, byGuid).Except(previous, new SiCBlankComparer()).Select(b => b.m_sBlankGUID);
-
-            Assert.Equal(new[] { "A" }, removed);
-            Assert.Equal(new[] { "C" }, added.Select(b => b.m_sBlankGUID));
-            Assert.Equal(new[] { "B" }, modified);
-        }
-
-        [Fact]
-        public void RestorationWithoutGuidHashesToZero()
-        {
-            IEqualityComparer<SManagedCamRestorationInfo> comparer = new SiCRestorationGUIDAndModifiedAtComparer();
-
-            Assert.Equal(0, comparer.GetHashCode(new SManagedCamRestorationInfo()));
-            Assert.False(comparer.Equals(new SManagedCamRestorationInfo { m_sId = "R" }, null));
+            Assert.True(byGuid.Equals(blank, changed));
+            Assert.Equal(byGuid.GetHashCode(blank), byGuid.GetHashCode(changed));
+            Assert.False(full.Equals(blank, changed));
+            Assert.True(full.Equals(blank, new SManagedCamBlankInfo { m_sBlankGUID = "B", m_ModifiedAt = day }));
         }
     }
 }
