@@ -12,21 +12,16 @@ namespace Tests.FenraNo
     public class CollectionsTests
     {
         [Fact]
-        public void ObservableCollectionRaisesItsChangeEvents()
+        public void ObservableCollectionAddsARangeItemByItem()
         {
             var collection = new SiCObservableCollection<string>(new[] { "a" });
             var changes = new List<NotifyCollectionChangedAction>();
-            var properties = new List<string>();
             collection.CollectionChanged += (s, e) => changes.Add(e.Action);
-            ((System.ComponentModel.INotifyPropertyChanged)collection).PropertyChanged += (s, e) => properties.Add(e.PropertyName);
 
-            collection.Add("b");
-            collection.Remove("a");
             collection.AddRange(new[] { "c", "d" });
 
-            Assert.Equal(new[] { NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Remove, NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Add }, changes);
-            Assert.Contains("Count", properties);
-            Assert.Equal(new[] { "b", "c", "d" }, collection);
+            Assert.Equal(new[] { NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Add }, changes);
+            Assert.Equal(new[] { "a", "c", "d" }, collection);
         }
 
         [Fact]

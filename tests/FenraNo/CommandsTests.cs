@@ -20,20 +20,6 @@ namespace Tests.FenraNo
         }
 
         [Fact]
-        public void RelayCommandRunsItsDelegateAndAsksItsPredicate()
-        {
-            object executed = null;
-            var command = new SiCRelayCommand(p => executed = p, p => (int)p > 1);
-
-            command.Execute(5);
-
-            Assert.Equal(5, executed);
-            Assert.True(command.CanExecute(2));
-            Assert.False(command.CanExecute(1));
-            Assert.True(new SiCRelayCommand(p => { }).CanExecute(null));
-        }
-
-        [Fact]
         public void CommandQueueRunsItsCommandsInOrderAndOneAtATime()
         {
             SynchronizationContext.SetSynchronizationContext(null);

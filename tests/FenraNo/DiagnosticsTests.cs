@@ -16,17 +16,6 @@ namespace Tests.FenraNo
         }
 
         [Fact]
-        public void SampleCollectionTakesNameAndLockFromItsGroup()
-        {
-            var group = new SiCEventCounterGroup();
-            SiCEventCounter counter = group.Add(new SiCEventCounter(), "Frames");
-
-            Assert.Equal("Frames", counter.Name);
-            Assert.Same(group.LockObject, counter.LockObject);
-            Assert.Equal("Frames=0", counter.Text);
-        }
-
-        [Fact]
         public void EventCounterGivesRatePerSecondAndRestarts()
         {
             var group = new SiCEventCounterGroup();

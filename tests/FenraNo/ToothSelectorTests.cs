@@ -7,31 +7,18 @@ namespace Tests.FenraNo
     public class ToothSelectorTests
     {
         [Fact]
-        public void ToothSorterOrdersByNumberWithinOneQuadrant()
+        public void ToothSorterOrdersByNumberOrAlongTheArchAcrossTheMidline()
         {
             var teeth = new List<int> { 16, 14, 15 };
             teeth.Sort(new SiCToothSorter());
+            var arch = new SiCToothSorter { IsMultiQuadrant = true };
+            var bothJaws = new List<int> { 31, 21, 42, 11, 32, 22, 41, 12 };
+            bothJaws.Sort(arch);
+
             Assert.Equal(new[] { 14, 15, 16 }, teeth);
-        }
-
-        [Fact]
-        public void ToothSorterOrdersAlongTheArchAcrossTheMidline()
-        {
-            var upper = new List<int> { 21, 11, 22, 12 };
-            upper.Sort(new SiCToothSorter { IsMultiQuadrant = true });
-            Assert.Equal(new[] { 12, 11, 21, 22 }, upper);
-
-            var lower = new List<int> { 31, 42, 32, 41 };
-            lower.Sort(new SiCToothSorter { IsMultiQuadrant = true });
-            Assert.Equal(new[] { 42, 41, 31, 32 }, lower);
-        }
-
-        [Fact]
-        public void ToothSorterKeepsJawNumbersInNumericOrder()
-        {
-            var sorter = new SiCToothSorter { IsMultiQuadrant = true };
-            Assert.True(sorter.Compare(0, 11) < 0);
-            Assert.True(sorter.Compare(11, 1) > 0);
+            Assert.Equal(new[] { 12, 11, 21, 22, 42, 41, 31, 32 }, bothJaws);
+            Assert.True(arch.Compare(0, 11) < 0);
+            Assert.True(arch.Compare(11, 1) > 0);
         }
     }
 }

@@ -14,17 +14,19 @@ namespace Tests.VelleVanParts
         [InlineData(31, 24)]
         [InlineData(41, 25)]
         [InlineData(48, 32)]
+        [InlineData(19, 0)]
+        [InlineData(0, 33)]
         public void ConvertsBetweenInternationalAndAmerican(int international, int american)
         {
-            Assert.Equal(american, SiCAPIOdontogramm.InternationalToAmerican(international));
-            Assert.Equal(international, SiCAPIOdontogramm.AmericanToInternational(american));
-        }
-
-        [Fact]
-        public void NumberOfNoPermanentToothGivesZero()
-        {
-            Assert.Equal(0, SiCAPIOdontogramm.InternationalToAmerican(19));
-            Assert.Equal(0, SiCAPIOdontogramm.AmericanToInternational(33));
+            // 0: the number on the other side names no permanent tooth.
+            if (international != 0)
+            {
+                Assert.Equal(american, SiCAPIOdontogramm.InternationalToAmerican(international));
+            }
+            if (american != 0)
+            {
+                Assert.Equal(international, SiCAPIOdontogramm.AmericanToInternational(american));
+            }
         }
     }
 }

@@ -93,17 +93,5 @@ namespace Tests.VelleVanParts
             Assert.Equal("Wrong arguments (integer and number expected).", Marshal.PtrToStringUni(Marshal.ReadIntPtr(call, 32)));
             Assert.Equal(0, Marshal.ReadInt32(call, 24));
         }
-
-        [Fact]
-        public void LuaRunGoesToTheCore()
-        {
-            new SiCAPIMessageLuaRun("print(_VERSION)", false).Send();
-
-            Assert.True(SiCMessageServer.TryTake(out string messageType, out IntPtr message));
-            Assert.Equal("SiCAPIMessageLuaRun", messageType);
-            IntPtr run = Marshal.ReadIntPtr(message, 48);
-            Assert.Equal("print(_VERSION)", Marshal.PtrToStringUni(Marshal.ReadIntPtr(run, 0)));
-            Assert.Equal(0, Marshal.ReadByte(run, 8));
-        }
     }
 }

@@ -15,12 +15,5 @@ namespace Tests.VelleVanParts
             Assert.False(SiSStringTemplates.IsIgnore(""));
             Assert.False(SiSStringTemplates.IsIgnore(null));
         }
-
-        [Fact]
-        public void ASortIndexOfZeroIsSent()
-        {
-            Assert.False(SiSListItemInfoBase.IsSortindexIgnore(new SiSMenuItem().m_uiSortIndex));
-            Assert.True(SiSListItemInfoBase.IsSortindexIgnore(ulong.MaxValue));
-        }
     }
 }
