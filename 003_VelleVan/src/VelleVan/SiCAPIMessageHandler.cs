@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Runtime.InteropServices;
 using SiMessageServer;
 
@@ -77,8 +78,9 @@ namespace VelleVan
         /**
          * <summary>
          * Every delegate registered receives the messages: the first registers the handler with
-         * the SI Message Server, the others join it as MsgDelegates, and the last one removed
-         * unregisters it. A delegate is removed by its target and method.
+         * the SI Message Server, the others join it (as MsgDelegates where their delegate types
+         * differ), and the last one removed unregisters it. A delegate is removed by its target
+         * and method.
          * </summary>
          */
         private Delegate _receivers;
@@ -91,7 +93,8 @@ namespace VelleVan
                 _receivers = _receivers ?? theDelegate;
                 return registered;
             }
-            _receivers = Delegate.Combine(AsMsgDelegate(_receivers), AsMsgDelegate(theDelegate));
+            Delegate[] receivers = _receivers.GetInvocationList().Concat(new[] { theDelegate }).ToArray();
+            _receivers = Delegate.Combine(receivers.All(d => d.GetType() == theDelegate.GetType()) ? receivers : Array.ConvertAll(receivers, AsMsgDelegate));
             return _proxy != null;
         }
 
