@@ -16,13 +16,19 @@ namespace Tests.SiCommonGUI
         }
 
         [Fact]
-        public void NoRegionYetStaysUndefinedForTheMainWindowWhileAnUnknownRegionThrows()
+        public void RegionCodeStoredAtFirstStartIsTakenNoRegionYetStaysAndAnUnknownOneIsRefused()
         {
-            // What SiCCommonApp sets when the launcher saved no region.
-            SiCApplicationInformationManager.Instance.RegionCountryID = 0;
+            SiCApplicationInformationManager info = SiCApplicationInformationManager.Instance;
 
-            Assert.Equal(0, SiCApplicationInformationManager.Instance.RegionCountryID);
-            Assert.Throws<FormatException>(() => SiCApplicationInformationManager.Instance.RegionCountryID = 999);
+            // Austria, "040", as the first-start dialog stores it: int.Parse of its numeric code.
+            info.ForceSetRegionCountryID(40);
+            Assert.Equal(40, info.RegionCountryID);
+
+            // What SiCCommonApp sets when the launcher saved no region.
+            info.RegionCountryID = 0;
+            Assert.Equal(0, info.RegionCountryID);
+
+            Assert.Throws<FormatException>(() => info.ForceSetRegionCountryID(999));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Runtime.InteropServices;
 using SiMessageServer;
 
@@ -72,6 +73,57 @@ namespace VelleVan
         protected virtual string MessageType
         {
             get { return GetType().Name; }
+        }
+
+        /**
+         * <summary>
+         * Every delegate registered receives the messages: the first registers the handler with
+         * the SI Message Server, the others join it (as MsgDelegates where their delegate types
+         * differ), and the last one removed unregisters it. A delegate is removed by its target
+         * and method.
+         * </summary>
+         */
+        private Delegate _receivers;
+
+        public override bool Register(Delegate theDelegate)
+        {
+            if (_receivers == null || theDelegate == null)
+            {
+                bool registered = base.Register(theDelegate);
+                _receivers = _receivers ?? theDelegate;
+                return registered;
+            }
+            Delegate[] receivers = _receivers.GetInvocationList().Concat(new[] { theDelegate }).ToArray();
+            _receivers = Delegate.Combine(receivers.All(d => d.GetType() == theDelegate.GetType()) ? receivers : Array.ConvertAll(receivers, AsMsgDelegate));
+            return _proxy != null;
+        }
+
+        private static Delegate AsMsgDelegate(Delegate theDelegate)
+        {
+            return theDelegate as MsgDelegate ?? Delegate.CreateDelegate(typeof(MsgDelegate), theDelegate.Target, theDelegate.Method);
+        }
+
+        public override void Unregister(Delegate theDelegate)
+        {
+            if (_receivers != null && theDelegate != null)
+            {
+                _receivers = Delegate.Remove(_receivers, Array.Find(_receivers.GetInvocationList(), d => d.Target == theDelegate.Target && d.Method == theDelegate.Method));
+            }
+            if (_receivers == null)
+            {
+                base.Unregister(theDelegate);
+            }
+        }
+
+        public override void UnregisterAll()
+        {
+            _receivers = null;
+            base.UnregisterAll();
+        }
+
+        public override Delegate GetDelegate()
+        {
+            return _receivers;
         }
 
         protected void raise_MessageArrived(T data)
