@@ -16,7 +16,7 @@ namespace Tests.SiCommonGUI
             card.ConnectToMessageHandler();
             try
             {
-                Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIPatientDataInputCardLevel2", message));
+                Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIPatientShowDetailsLevel2", message));
             }
             finally
             {
@@ -28,7 +28,7 @@ namespace Tests.SiCommonGUI
         private static IntPtr Sent()
         {
             Assert.True(SiCMessageServer.TryTake(out string messageType, out IntPtr message));
-            Assert.Equal("SiCAPIMessageWFAPatientDataInputCardLevel2", messageType);
+            Assert.Equal("SiCAPIMessageWorkflowActionPatientModifyStart", messageType);
             return message;
         }
 
@@ -36,7 +36,7 @@ namespace Tests.SiCommonGUI
         public void CardShowsThePatientAndSendsTheEnteredValuesWithIt()
         {
             var patient = new SiSPatient { m_LastName = "Doe", m_LastNameError = "required", m_ExtId = "P-7" };
-            SiCAPIMessageManager.Instance.Post(new SiCAPIMessageWFAPatientDataInputCardLevel2(patient));
+            SiCAPIMessageManager.Instance.Post(new SiCAPIMessageWorkflowActionPatientModifyStart(patient));
 
             SiCPatientDataInputCardViewModel card = Show(Sent());
 

@@ -23,12 +23,12 @@ namespace SiCommonGUI.ViewModel
 
 		public void ConnectToMessageHandler()
 		{
-			SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIPatientDataInputCardLevel2)).Register(new SiCAPIMessageHandler<SiSPatient>.MsgDelegate(OnPatientArrived));
+			SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIPatientShowDetailsLevel2)).Register(new SiCAPIMessageHandler<SiSPatient>.MsgDelegate(OnPatientArrived));
 		}
 
 		public void DisconnectFromMessageHandler()
 		{
-			SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIPatientDataInputCardLevel2)).Unregister(new SiCAPIMessageHandler<SiSPatient>.MsgDelegate(OnPatientArrived));
+			SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIPatientShowDetailsLevel2)).Unregister(new SiCAPIMessageHandler<SiSPatient>.MsgDelegate(OnPatientArrived));
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace SiCommonGUI.ViewModel
 			_patient.m_DateOfBirth = DateOfBirth.Value;
 			_patient.m_ExtId = PatientId.Value;
 			_patient.m_Dentist = Dentist.Value;
-			SiCAPIMessageManager.Instance.Post(new SiCAPIMessageWFAPatientDataInputCardLevel2(_patient));
+			SiCAPIMessageManager.Instance.Post(new SiCAPIMessageWorkflowActionPatientModifyStart(_patient));
 		}
 
 		private void OnPatientArrived(SiSPatient patient)

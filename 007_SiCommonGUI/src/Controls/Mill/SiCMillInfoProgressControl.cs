@@ -254,7 +254,7 @@ namespace SiCommonGUI.Controls.Mill
             // Hands the message on after the title and value are set, so further handling sees the
             // updated display.
             ProcessProxyProgressCommand(progressParams);
-            SiCMillStatusManager.Instance.UpdateProgress(MillInfoParams, progressParams);
+
         }
 
     }

@@ -3,6 +3,7 @@ namespace SiCommonGUI.Controls.Mill.Status
   using System.Collections.Generic;
   using System.Collections.Specialized;
   using System.Linq;
+  using VelleVan;
   using VelleVan.Consts;
 
   /// <summary>
@@ -16,6 +17,12 @@ namespace SiCommonGUI.Controls.Mill.Status
     private readonly List<RestorationMill> _restorationMills = new List<RestorationMill>();
     private readonly HashSet<string> _visibleProgress = new HashSet<string>();
     private readonly Dictionary<string, string> _restaurationBarcodes = new Dictionary<string, string>();
+
+    private SiCMillStatusManager()
+    {
+      SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUINewMillShowMillInfoLevel3)).Register(new SiCAPIMessageHandler<SiSNewMillInfoParams>.MsgDelegate(OnMillInfo));
+      SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUINewMillUpdateProgressLevel3)).Register(new SiCAPIMessageHandler<SiSNewMillUpdateProgressParams>.MsgDelegate(OnProgress));
+    }
 
     public static SiCMillStatusManager Instance
     {
@@ -91,23 +98,26 @@ namespace SiCommonGUI.Controls.Mill.Status
       return _restaurationBarcodes.TryGetValue(restorationId, out barcode) ? barcode : string.Empty;
     }
 
-    /// <summary>
-    /// Takes the progress a mill control shows for the restoration of its info: the mill named
-    /// in the info's key is kept as the one that works on the restoration, and the progress is
-    /// kept while the restoration's progress is shown.
-    /// </summary>
-    public void UpdateProgress(SiSNewMillInfoParams millInfo, SiSNewMillUpdateProgressParams progress)
+    private void OnMillInfo(SiSNewMillInfoParams data)
     {
+      // The info of a restoration names the mill that works on it in its key.
       uint serialNumber;
-      if (string.IsNullOrEmpty(millInfo.sRestorationID) || !uint.TryParse(millInfo.keyContext.GetTargetID(), out serialNumber))
+      if (data != null && !string.IsNullOrEmpty(data.sRestorationID) && data.keyContext != null && uint.TryParse(data.keyContext.GetTargetID(), out serialNumber))
+      {
+        _restorationMills.RemoveAll(r => r.RestorationID == data.sRestorationID);
+        _restorationMills.Add(new RestorationMill(data.sRestorationID, serialNumber));
+      }
+    }
+
+    private void OnProgress(SiSNewMillUpdateProgressParams data)
+    {
+      if (data == null || data.keyContext == null)
       {
         return;
       }
-      _restorationMills.RemoveAll(r => r.RestorationID == millInfo.sRestorationID);
-      _restorationMills.Add(new RestorationMill(millInfo.sRestorationID, serialNumber));
-      if (_visibleProgress.Contains(millInfo.sRestorationID))
+      foreach (RestorationMill mill in _restorationMills.Where(r => r.SerialNumber.ToString() == data.keyContext.GetTargetID() && _visibleProgress.Contains(r.RestorationID)).ToList())
       {
-        ProgressParamses.Set(millInfo.sRestorationID, progress);
+        ProgressParamses.Set(mill.RestorationID, data);
       }
     }
 
