@@ -1344,13 +1344,13 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                 itemForResponse.isSelected = true;
             }
 
-            // Only EMM_EDIT and EMM_VIEW send restoration type, design mode and abutment parts. In
-            // EMM_MULTI_SELECT and any other mode the response holds just the ID, the action and
+            // Only Apply and ApplyChanges send restoration type, design mode and abutment parts. In
+            // MultiSelect and any other mode the response holds just the ID, the action and
             // the selection.
             switch (manipulationMode)
             {
-                case SiEManipulationMode.EMM_EDIT:
-                case SiEManipulationMode.EMM_VIEW:
+                case SiEManipulationMode.Apply:
+                case SiEManipulationMode.ApplyChanges:
                     // Compared against the current RestorationType, not against the
                     // IsRestorationTypeChanged flag. A selected type is also sent when no current
                     // type exists.
@@ -1374,7 +1374,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                     itemForResponse.m_tiBase = TiBase.GetItemForResponse(manipulationMode);
 
                     break;
-                case SiEManipulationMode.EMM_MULTI_SELECT:
+                case SiEManipulationMode.MultiSelect:
                     // Overwrites the isSelected value set by a select request above. It is null
                     // when no multi-selection was requested.
                     itemForResponse.isSelected = _requestedMultiSelectionValue;
@@ -1498,7 +1498,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 
         /// <summary>
         /// Connectors ignore multi-selection, as in ExecuteSelectCommand. The value is only queued;
-        /// it is sent by GetItemForResponse in EMM_MULTI_SELECT mode.
+        /// it is sent by GetItemForResponse in MultiSelect mode.
         /// </summary>
         void SiIMultiSelectableItem.SetMultiSelected(bool isSelected)
         {

@@ -135,7 +135,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
     }
     #region "FenraNo.Collections.SiIMultiSelectableItem"
     /// <summary>
-    /// This only records the requested value. One eMM_RefreshMulti is sent for the whole batch in
+    /// This only records the requested value. One MultiSelect is sent for the whole batch in
     /// HandleMultiSelectionFinished.
     /// </summary>
     void SiIMultiSelectableItem.SetMultiSelected(bool isSelected)
