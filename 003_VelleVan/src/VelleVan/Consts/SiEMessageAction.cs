@@ -96,9 +96,6 @@ namespace VelleVan.Consts
         eUpdateDefault,
         eDeleteDefaultRemoveAll,
         Data,
-        new_,
-        upd,
-        del,
         INITIAL,
         eMA_Insert,
         Config,
@@ -199,6 +196,9 @@ namespace VelleVan.Consts
         eCreate = CREATE,
         INSERT = eMA_Insert,
         eInsert = eMA_Insert,
-        eModify = Modify
+        eModify = Modify,
+        new_ = CREATE,
+        upd = UPDATE,
+        del = DELETE
     }
 }
