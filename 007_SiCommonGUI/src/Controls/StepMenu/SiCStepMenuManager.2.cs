@@ -175,16 +175,16 @@ namespace SiCommonGUI.Controls.StepMenu
             {
               if (itemProxy.OkCommand != null && itemProxy.IsConfirmOkEnabled)
               {
-                SiCShortcutManager.Instance.RegisterShortcut(SiEMenuItemFunction.eMIF_Ok, itemProxy.OkCommand);
-                SiCContextBarManager.Instance.RegisterOption(isCombinedOptions ? positive : SiEMenuItemFunction.eMIF_Ok,
+                SiCShortcutManager.Instance.RegisterShortcut(SiEMenuItemFunction.eMIF_ConfirmationOk, itemProxy.OkCommand);
+                SiCContextBarManager.Instance.RegisterOption(isCombinedOptions ? positive : GetDefaultConfirmationItemType(itemProxy.MenuItemFunction),
                     itemProxy.OkCommand);
               }
 
               if (itemProxy.CancelCommand != null && itemProxy.IsConfirmCancelEnabled)
               {
-                SiCShortcutManager.Instance.RegisterShortcut(SiEMenuItemFunction.eMIF_Cancel, itemProxy.CancelCommand);
+                SiCShortcutManager.Instance.RegisterShortcut(SiEMenuItemFunction.eMIF_ConfirmationCancel, itemProxy.CancelCommand);
                 SiCContextBarManager.Instance.RegisterOption(
-                    isCombinedOptions ? negative : SiEMenuItemFunction.eMIF_Cancel, itemProxy.CancelCommand);
+                    isCombinedOptions ? negative : SiEMenuItemFunction.eMIF_ConfirmationCancel, itemProxy.CancelCommand);
               }
             }
           }
@@ -322,8 +322,8 @@ namespace SiCommonGUI.Controls.StepMenu
       var isCombinedOptions = SplitCombinedOptions(itemProxy.MenuItemFunction, out var positive, out var negative);
 
       // Unregister the positive (OK) and negative (Cancle) SelectOption
-      SiCContextBarManager.Instance.UnregisterOption(isCombinedOptions ? positive : SiEMenuItemFunction.eMIF_Ok, itemProxy.OkCommand);
-      SiCContextBarManager.Instance.UnregisterOption(isCombinedOptions ? negative : SiEMenuItemFunction.eMIF_Cancel, itemProxy.CancelCommand);
+      SiCContextBarManager.Instance.UnregisterOption(isCombinedOptions ? positive : GetDefaultConfirmationItemType(itemProxy.MenuItemFunction), itemProxy.OkCommand);
+      SiCContextBarManager.Instance.UnregisterOption(isCombinedOptions ? negative : SiEMenuItemFunction.eMIF_ConfirmationCancel, itemProxy.CancelCommand);
     }
 
     /// <summary>
