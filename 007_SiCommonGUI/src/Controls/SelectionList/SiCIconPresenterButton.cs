@@ -200,10 +200,16 @@ namespace SiCommonGUI.Controls.SelectionList
         }
 
         /// <summary>
-        /// Called on a click of the button; subclasses send the response for their info.
+        /// Called on a click of the button; subclasses send the response for their info. A case of
+        /// the case list is answered with its id, as the case model does.
         /// </summary>
         protected virtual void OnIconClicked(object sender, SiESelectionClickType clickType)
         {
+            SiSCaseInfo caseInfo = ItemInfo as SiSCaseInfo;
+            if (caseInfo != null)
+            {
+                SendResponse(new SiSMessageWFASelectionListData { selectionListKey = ListKey, selectionClickType = clickType, isSelected = true, m_sCaseID = caseInfo.m_sCaseID });
+            }
         }
 
         /// <summary>
