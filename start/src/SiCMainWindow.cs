@@ -1,6 +1,7 @@
 using System.Windows;
 using FenraNo.Manager;
 using SiCommonGUI;
+using SiCommonGUI.Controls.Mill.Status;
 using SiCommonGUI.Managers;
 using SiConfiguration;
 using VelleVan;
@@ -100,6 +101,8 @@ namespace Start
             SiCCountdownManager.InitInstance();
             SiCAcquireDeviceManager.InitInstance();
             _ = SiCDockBarIconVisibilityManager.Instance;
+            _ = SiCSubsystemManager.Instance;
+            _ = SiCMillStatusManager.Instance;
         }
 
         /// <summary>
