@@ -8,14 +8,13 @@ namespace SiCommonGUI.Controls.Mill.Status
 
   /// <summary>
   /// Singleton that keeps the state of the mills: the device list the core sends, which mill
-  /// works on which restoration, the milling progress of the restorations whose progress is
-  /// shown, and the bar codes entered per restoration until they are sent.
+  /// works on which restoration, the milling progress of each restoration a mill works on, and
+  /// the bar codes entered per restoration until they are sent.
   /// </summary>
   public class SiCMillStatusManager
   {
     private static SiCMillStatusManager _instance;
     private readonly List<RestorationMill> _restorationMills = new List<RestorationMill>();
-    private readonly HashSet<string> _visibleProgress = new HashSet<string>();
     private readonly Dictionary<string, string> _restaurationBarcodes = new Dictionary<string, string>();
 
     private SiCMillStatusManager()
@@ -71,13 +70,8 @@ namespace SiCommonGUI.Controls.Mill.Status
 
     public void SetProgressVisibilityOnRestorationElement(string restorationId, bool isVisible)
     {
-      if (isVisible)
+      if (!isVisible)
       {
-        _visibleProgress.Add(restorationId);
-      }
-      else
-      {
-        _visibleProgress.Remove(restorationId);
         ProgressParamses.Remove(restorationId);
       }
     }
@@ -115,7 +109,7 @@ namespace SiCommonGUI.Controls.Mill.Status
       {
         return;
       }
-      foreach (RestorationMill mill in _restorationMills.Where(r => r.SerialNumber.ToString() == data.keyContext.GetTargetID() && _visibleProgress.Contains(r.RestorationID)).ToList())
+      foreach (RestorationMill mill in _restorationMills.Where(r => r.SerialNumber.ToString() == data.keyContext.GetTargetID()).ToList())
       {
         ProgressParamses.Set(mill.RestorationID, data);
       }
