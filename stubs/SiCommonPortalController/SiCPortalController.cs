@@ -93,7 +93,7 @@ namespace SiCommonPortalController
     public async Task<SiEPortalOrderMessage> CreateOrderAsync(SiCPortalOrder order)
     {
       SiEPortalOrderMessage result = await Post("orders", order).ConfigureAwait(false) ? SiEPortalOrderMessage.SI_E_ORDER_MESSAGE_ACTIVATEORDER : SiEPortalOrderMessage.SI_E_ORDER_MESSAGE_INVALID;
-      OnSendOrderResponse?.Invoke(result, _clientId);
+      // The answer is the result only: the portal manager posts it to the core itself, the first one only.
       return result;
     }
 
