@@ -13,6 +13,11 @@ namespace FenraNo
     {
         private readonly RotateTransform _rotation = new RotateTransform();
 
+        static SiCSpinningWheel()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCSpinningWheel), new FrameworkPropertyMetadata(typeof(SiCSpinningWheel)));
+        }
+
         public SiCSpinningWheel()
         {
             RenderTransform = _rotation;
