@@ -77,6 +77,7 @@ namespace SiCommonGUI.Controls.SelectionList
 
             // This direct cast throws if "ToolAidFunction" exists but is not a TextBlock; a
             // missing element yields null.
+            IconPresenter.ApplyTemplate();
             _descriptionTextBlock =
                 (TextBlock) IconPresenter.Template.FindName("ToolAidFunction", IconPresenter);
 
