@@ -162,10 +162,11 @@ namespace SiCommonGUI.Controls.SelectionList
 
         protected void LoadTemplate()
         {
-            ControlTemplate template = TryFindResource(TemplateName) as ControlTemplate;
+            ControlTemplate template = TemplateName != null ? TryFindResource(TemplateName) as ControlTemplate : null;
             if (template != null)
             {
                 IconPresenter.Template = template;
+                IconPresenter.ApplyTemplate();
             }
         }
 
@@ -178,6 +179,7 @@ namespace SiCommonGUI.Controls.SelectionList
             {
                 return;
             }
+            LoadTemplate();
             DataObject.Update(newItemInfo);
             if (newItemInfo.isSelected.HasValue)
             {
