@@ -52,9 +52,6 @@ namespace VelleVan.Consts
         E_ADD,
         E_UPDATE,
         Init,
-        SetMsg,
-        DelMsg,
-        UpdtMsg,
         REQUEST_BLUECAM_CONFIGURATION,
         RESPONSE_BLUECAM_DEVICE_REMOVED,
         UPDATE_BLUECAM_CONFIGURATION,
@@ -199,6 +196,9 @@ namespace VelleVan.Consts
         eModify = Modify,
         new_ = CREATE,
         upd = UPDATE,
-        del = DELETE
+        del = DELETE,
+        SetMsg = CREATE,
+        UpdtMsg = UPDATE,
+        DelMsg = DELETE
     }
 }
