@@ -39,7 +39,7 @@ namespace SiCommonGUI.Controls.SelectionList.Config
 		/// <inheritdoc />
 		public bool RemoveItem(SiSListItemInfoBase info)
 		{
-			return base.UpdateItem((SiSConfigParametersInfo)info);
+			return base.RemoveItem((SiSConfigParametersInfo)info);
 		}
 
 		/// <inheritdoc />

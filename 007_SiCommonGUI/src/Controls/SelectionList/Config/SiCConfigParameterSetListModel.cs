@@ -44,12 +44,9 @@ namespace SiCommonGUI.Controls.SelectionList.Config
       return base.UpdateItem((SiSParameterSetDTOInfo)info);
     }
 
-    /// <summary>
-    /// Calls base.UpdateItem, not a remove, so nothing is taken out of the list here.
-    /// </summary>
     public bool RemoveItem(SiSListItemInfoBase info)
     {
-      return base.UpdateItem((SiSParameterSetDTOInfo)info);
+      return base.RemoveItem((SiSParameterSetDTOInfo)info);
     }
 
     public override bool ShowOnCrystalLayer()
