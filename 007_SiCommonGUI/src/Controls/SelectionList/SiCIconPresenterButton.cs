@@ -131,9 +131,10 @@ namespace SiCommonGUI.Controls.SelectionList
         }
 
         /// <summary>
-        /// True if info stands for the item this button shows. The config parameter lists and the
-        /// case list show their infos through this button: they match on their key fields, as the
-        /// typed buttons and the case model do.
+        /// True if info stands for the item this button shows. The config parameter lists, the
+        /// case list and the plain icon presenter's infos without a button of their own show their
+        /// infos through this button: they match on their key fields, as the typed buttons, the
+        /// case model and the side panel adapters do (a side panel item on its item type).
         /// </summary>
         public virtual bool IsInfoMatchesTo(SiSListItemInfoBase info)
         {
@@ -149,6 +150,38 @@ namespace SiCommonGUI.Controls.SelectionList
             if (ItemInfo is SiSCaseInfo caseInfo)
             {
                 return info is SiSCaseInfo other && caseInfo.m_sCaseID == other.m_sCaseID;
+            }
+            if (ItemInfo is SiSCaseDetailsRestorationInfo restoration)
+            {
+                return info is SiSCaseDetailsRestorationInfo other && restoration.m_sRestorationID == other.m_sRestorationID;
+            }
+            if (ItemInfo is SiSListInfo listInfo)
+            {
+                return info is SiSListInfo other && listInfo.m_sId == other.m_sId;
+            }
+            if (ItemInfo is SiSMaterial material)
+            {
+                return info is SiSMaterial other && material.m_uiMaterialID == other.m_uiMaterialID;
+            }
+            if (ItemInfo is SiSMaterialClassInfo materialClass)
+            {
+                return info is SiSMaterialClassInfo other && materialClass.m_nID == other.m_nID;
+            }
+            if (ItemInfo is SiSTiBaseCompanyInfo tiBaseCompany)
+            {
+                return info is SiSTiBaseCompanyInfo other && tiBaseCompany.m_uiID == other.m_uiID;
+            }
+            if (ItemInfo is SiSTiScanInfo tiScan)
+            {
+                return info is SiSTiScanInfo other && tiScan.m_uiTiScanID == other.m_uiTiScanID;
+            }
+            if (ItemInfo is SiSSidePanelLabelValueInfo labelValue)
+            {
+                return info is SiSSidePanelLabelValueInfo other && labelValue.m_iID == other.m_iID;
+            }
+            if (ItemInfo is SiSSidePanelItemInfo sidePanelItem)
+            {
+                return info is SiSSidePanelItemInfo other && sidePanelItem.m_eSidePanelItemType == other.m_eSidePanelItemType;
             }
             return Equals(ItemInfo, info);
         }

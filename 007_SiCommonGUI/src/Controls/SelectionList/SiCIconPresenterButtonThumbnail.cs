@@ -15,5 +15,14 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             get { return ItemInfo as SiSThumbnailInfo; }
         }
+
+        /// <summary>
+        /// Thumbnails match by their GUID, as the thumbnail comparer does.
+        /// </summary>
+        public override bool IsInfoMatchesTo(SiSListItemInfoBase info)
+        {
+            SiSThumbnailInfo thumbnailInfo = info as SiSThumbnailInfo;
+            return thumbnailInfo != null && ThumbnailInfo.m_sGUID == thumbnailInfo.m_sGUID;
+        }
     }
 }
