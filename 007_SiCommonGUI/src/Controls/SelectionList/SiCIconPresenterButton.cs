@@ -234,7 +234,8 @@ namespace SiCommonGUI.Controls.SelectionList
 
         /// <summary>
         /// Called on a click of the button; subclasses send the response for their info. A case of
-        /// the case list is answered with its id, as the case model does.
+        /// the case list is answered with its id, as the case model does; a parameter of the config
+        /// parameter lists with the parameter, as the parameter button without slider does.
         /// </summary>
         protected virtual void OnIconClicked(object sender, SiESelectionClickType clickType)
         {
@@ -242,6 +243,11 @@ namespace SiCommonGUI.Controls.SelectionList
             if (caseInfo != null)
             {
                 SendResponse(new SiSMessageWFASelectionListData { selectionListKey = ListKey, selectionClickType = clickType, isSelected = true, m_sCaseID = caseInfo.m_sCaseID });
+            }
+            SiSConfigParametersInfo parameters = ItemInfo as SiSConfigParametersInfo;
+            if (parameters != null)
+            {
+                SendResponse(new SiSMessageWFASelectionListData { selectionListKey = ListKey, selectionClickType = clickType, m_ParameterInfo = parameters });
             }
         }
 
