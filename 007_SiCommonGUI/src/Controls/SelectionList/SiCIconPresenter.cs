@@ -24,6 +24,7 @@ namespace SiCommonGUI.Controls.SelectionList
             { typeof(SiSRecentFileInfo), () => new SiCIconPresenterButtonRecentFiles() },
             { typeof(SiSConfigParametersInfo), () => new SiCIconPresenterButtonConfigParameters() },
             { typeof(SiSToolAidItemInfo), () => new SiCIconPresenterButtonToolAidContent() },
+            { typeof(SiSToolAidAdminItemInfo), () => new SiCIconPresenterButtonToolAidContent() },
             { typeof(SiSMillOptionsInfo), () => new SiCIconPresenterButtonMillOptions() },
             { typeof(SiSMillStackExportInfo), () => new SiCIconPresenterButtonStackExport() },
         };
