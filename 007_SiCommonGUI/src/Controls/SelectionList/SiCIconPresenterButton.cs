@@ -196,7 +196,8 @@ namespace SiCommonGUI.Controls.SelectionList
         protected void LoadTemplate()
         {
             ControlTemplate template = TemplateName != null ? TryFindResource(TemplateName) as ControlTemplate : null;
-            if (template != null)
+            // A presenter given a style of its own (the parameter slider) takes its template from it.
+            if (template != null && IconPresenter.Style == null)
             {
                 IconPresenter.Template = template;
                 IconPresenter.ApplyTemplate();

@@ -92,6 +92,7 @@ namespace SiCommonGUI.Controls.SelectionList
                                 // The outer template and then the presenter template are applied
                                 // straight away so the slider part exists before ValidateSlider
                                 // looks for it.
+                                IconPresenter.ClearValue(TemplateProperty);
                                 IconPresenter.Style = newStyle;
                                 this.ApplyTemplate();
                                 IconPresenter.ApplyTemplate();
