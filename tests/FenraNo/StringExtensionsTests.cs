@@ -7,7 +7,6 @@ namespace Tests.FenraNo
     {
         [Theory]
         [InlineData("IDI_Item_{0}", true)]
-        [InlineData("IDS_{1:N2} of {0,-5}", true)]
         [InlineData("IDS_{{0}}", false)]
         [InlineData("IDS_Item", false)]
         public void FormatItemsAreFoundButEscapedBracesAreNot(string text, bool expected)

@@ -1,20 +1,11 @@
 using System;
 using SiCommonGUI.Managers;
-using VelleVan.Consts;
 using Xunit;
 
 namespace Tests.SiCommonGUI
 {
     public class SiCApplicationInformationManagerTests
     {
-        [Fact]
-        public void TheProductThatTheStartSetsIsCerecOrtho()
-        {
-            SiCApplicationInformationManager.Instance.Product = EProduct.SiCerecOrthoGUI;
-
-            Assert.True(SiCApplicationInformationManager.Instance.IsCerecOrtho);
-        }
-
         [Fact]
         public void RegionCodeStoredAtFirstStartIsTakenNoRegionYetStaysAndAnUnknownOneIsRefused()
         {

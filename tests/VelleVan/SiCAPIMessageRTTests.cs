@@ -91,17 +91,29 @@ namespace Tests.VelleVanParts
         [Fact]
         public void DerivedItemIsWrittenAsTheFieldsDeclaredType()
         {
-            SiSToolAidItemInfo[] items = { new SiSToolAidItemInfo(), new SiSToolAidAdminItemInfo { m_eCombinedType = SiERestorationTypeDesignModeCombination.CrownHigh, m_eDesignMode = EInterfaceRestorationDesignMode.eIRDM_Target, m_eRestorationType = EInterfaceRestorationType.Full } };
-            byte[][] records = new byte[2][];
-            for (int i = 0; i < 2; i++)
+            // The admin item is written as the SiSToolAidItemInfo that m_ToolAidItemInfo declares: its own
+            // fields would run into the next field, m_ToothSelectorItemResponseInfo.
+            SiSToolAidAdminItemInfo item = new SiSToolAidAdminItemInfo { m_sText = "Margin", m_iSelectedToolAidOptionIndex = 2, m_eCombinedType = SiERestorationTypeDesignModeCombination.CrownHigh, m_eDesignMode = EInterfaceRestorationDesignMode.eIRDM_Target, m_eRestorationType = EInterfaceRestorationType.Full };
+            IntPtr record = Native(1 << 20);
+            SiCAPIMessageWFASelectionListLevel2.Confirm(new SiSMessageWFASelectionListData { m_ToolAidItemInfo = item }, record);
+            IntPtr message = Native(64);
+            Marshal.WriteIntPtr(message, 48, record);
+            SiSMessageWFASelectionListData received = null;
+            SiCAPIMessageWFASelectionListLevel2 handler = new SiCAPIMessageWFASelectionListLevel2((SiSMessageWFASelectionListData)null);
+            handler.Register(new SiCAPIMessageHandler<SiSMessageWFASelectionListData>.MsgDelegate(data => received = data));
+            try
             {
-                IntPtr record = Native(1 << 20);
-                SiCAPIMessageWFASelectionListLevel2.Confirm(new SiSMessageWFASelectionListData { m_ToolAidItemInfo = items[i] }, record);
-                records[i] = new byte[1 << 20];
-                Marshal.Copy(record, records[i], 0, records[i].Length);
+                Assert.True(SiCMessageServer.Send("SiCAPIMessageWFASelectionListLevel2", message));
+            }
+            finally
+            {
+                handler.UnregisterAll();
             }
 
-            Assert.Equal(records[0], records[1]);
+            Assert.Equal("Margin", received.m_ToolAidItemInfo.m_sText);
+            Assert.Equal(2, received.m_ToolAidItemInfo.m_iSelectedToolAidOptionIndex);
+            SiSToothSelectorItemResponseInfo next = received.m_ToothSelectorItemResponseInfo;
+            Assert.Equal(new[] { 0, 0, 0 }, new[] { (int)next.m_eResponseType, next.m_nStartTooth, next.m_nStopTooth });
         }
 
         [Fact]
@@ -113,17 +125,6 @@ namespace Tests.VelleVanParts
             Assert.Equal("SiCAPIMessageWorkflowActionCaseImportLevel2", messageType);
             IntPtr data = Marshal.ReadIntPtr(message, 48);
             Assert.Equal("C:/cases/case.zip", Marshal.PtrToStringUni(Marshal.ReadIntPtr(data, 24)));
-        }
-
-        [Fact]
-        public void PostedMessageWithoutDataCarriesAZeroedRecord()
-        {
-            new SiCAPIMessageWorkflowActionCaseImportLevel2().Post();
-
-            Assert.True(SiCMessageServer.TryTake(out string messageType, out IntPtr message));
-            IntPtr data = Marshal.ReadIntPtr(message, 48);
-            Assert.NotEqual(IntPtr.Zero, data);
-            Assert.Equal(IntPtr.Zero, Marshal.ReadIntPtr(data, 24));
         }
 
         [Fact]

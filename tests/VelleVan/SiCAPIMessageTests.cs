@@ -127,8 +127,9 @@ namespace Tests.VelleVanParts
         [Fact]
         public void DelegateErrorStaysOnTheGuiSide()
         {
+            int calls = 0;
             SiCAPIMessageHandlerBase handler = SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIShowSurvey));
-            handler.Register(new SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate(data => throw new InvalidOperationException()));
+            handler.Register(new SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate(data => { calls++; throw new InvalidOperationException(); }));
             try
             {
                 Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIShowSurvey", Native(112)));
@@ -137,6 +138,8 @@ namespace Tests.VelleVanParts
             {
                 handler.UnregisterAll();
             }
+
+            Assert.Equal(1, calls);
         }
     }
 }

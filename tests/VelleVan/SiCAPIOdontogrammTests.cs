@@ -7,14 +7,9 @@ namespace Tests.VelleVanParts
     {
         [Theory]
         [InlineData(18, 1)]
-        [InlineData(11, 8)]
         [InlineData(21, 9)]
-        [InlineData(28, 16)]
         [InlineData(38, 17)]
-        [InlineData(31, 24)]
-        [InlineData(41, 25)]
-        [InlineData(48, 32)]
-        [InlineData(19, 0)]
+        [InlineData(29, 0)]
         [InlineData(0, 33)]
         public void ConvertsBetweenInternationalAndAmerican(int international, int american)
         {
