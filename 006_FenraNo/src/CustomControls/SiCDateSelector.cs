@@ -283,7 +283,7 @@ namespace FenraNo.CustomControls
             var months = new ObservableCollection<SiCComboBoxItem>();
             var years = new ObservableCollection<SiCComboBoxItem>();
             var templates = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern
-                                       .Split(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.ToCharArray());
+                                       .Split(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             // Abbreviation mode uses three characters, for example "JAN", while numeric mode uses
             // two, for example "01".
             var monthLength = (MonthLettersEnabled ? 3 : 2);
@@ -410,10 +410,10 @@ namespace FenraNo.CustomControls
                             // example, with "MAR" as the third item, the text "ma" finds the first
                             // item starting with "MA", index 2, giving "03". Two months sharing a
                             // prefix resolve to the earlier one.
-                            int index = currentBox.IndexOf(currentBox.FirstOrDefault(item => item.Content.ToString().ToUpper().StartsWith(textBoxValue.ToUpper())));
+                            int index = textBoxValue.Length == 0 ? -1 : currentBox.IndexOf(currentBox.FirstOrDefault(item => item.Content.ToString().ToUpper().StartsWith(textBoxValue.ToUpper())));
                             // When no item matches, this part becomes "0", which DateTime.TryParse
                             // rejects later, so the boxes are not rewritten from DateValue.
-                            _parts[i - 1] = (index != -1 ? (index + 1).ToString("00") : 0.ToString());
+                            _parts[i - 1] = (index != -1 ? (index + 1).ToString("00") : (textBoxValue.Length == 0 ? string.Empty : 0.ToString()));
                         }
                         else
                         {
@@ -456,7 +456,7 @@ namespace FenraNo.CustomControls
             {
                 string[] _parts = new string[3];
                 var templates = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern
-                                           .Split(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.ToCharArray());
+                                           .Split(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 System.Func<ObservableCollection<SiCComboBoxItem>>[] boxSelector = new System.Func<ObservableCollection<SiCComboBoxItem>>[] { () => ComboBox1_Items, () => ComboBox2_Items, () => ComboBox3_Items };
 
                 for (int i = 0; i < 3; i++)
@@ -762,9 +762,11 @@ namespace FenraNo.CustomControls
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            // TextChanged is attached on Loaded rather than in OnApplyTemplate. Each Loaded adds
-            // the handler again and Unloaded never removes it, so repeated load cycles run
-            // DateBox_TextChanged more than once.
+            // TextChanged is attached on Loaded rather than in OnApplyTemplate. Each Loaded first
+            // removes the handler, so repeated load cycles attach DateBox_TextChanged only once.
+            _dateBox1?.RemoveHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(DateBox_TextChanged));
+            _dateBox2?.RemoveHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(DateBox_TextChanged));
+            _dateBox3?.RemoveHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(DateBox_TextChanged));
             _dateBox1?.AddHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(DateBox_TextChanged));
             _dateBox2?.AddHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(DateBox_TextChanged));
             _dateBox3?.AddHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(DateBox_TextChanged));
