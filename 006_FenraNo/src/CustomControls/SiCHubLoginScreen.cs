@@ -98,9 +98,9 @@ namespace FenraNo.CustomControls
 
                 BackchannelHandler = new WpfWinHttp()
                 {
-                    ServerCertificateValidationCallback = (_, __, ___, ____) =>
+                    ServerCertificateValidationCallback = (_, __, ___, sslPolicyErrors) =>
                     {
-                        return true;
+                        return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
                     }
                 },
 
@@ -264,7 +264,7 @@ namespace FenraNo.CustomControls
         /// <returns>Whether the certificate is ok.</returns>
         private bool IsCertificateValid(CefErrorCode errorCode, System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
         {
-            return true;
+            return false;
         }
     }
 
