@@ -78,6 +78,15 @@ namespace FenraNo.CustomControls
                 Owner.SizeChanged += OnOwnerSizeChanged;
                 Owner.LocationChanged += OnOwnerLocationChanged;
                 Owner.StateChanged += OnOwnerWindowStateChanged;
+
+                // Detach from the owner once the bubble is closed, so the owner no longer holds it.
+                Window owner = Owner;
+                Closed += (s, e) =>
+                {
+                    owner.SizeChanged -= OnOwnerSizeChanged;
+                    owner.LocationChanged -= OnOwnerLocationChanged;
+                    owner.StateChanged -= OnOwnerWindowStateChanged;
+                };
             }
         }
 
