@@ -136,10 +136,13 @@ namespace FenraNo.CustomControls
         {
             var control = (SiCTimePicker)sender;
             var value = (TimeSpan)args.NewValue;
-            if (control.SelectedHour != value.Hours)
-                control.SelectedHour = value.Hours;
-            if (control.SelectedQuarter != value.Minutes)
-                control.SelectedQuarter = control.ConvertMinuteToQuarter(value.Minutes);
+            var quarter = control.ConvertMinuteToQuarter(value.Minutes);
+            var hours = (value.Hours + quarter / 60) % TwentyFourSystem;
+            quarter %= 60;
+            if (control.SelectedHour != hours)
+                control.SelectedHour = hours;
+            if (control.SelectedQuarter != quarter)
+                control.SelectedQuarter = quarter;
             control.UpdateSelectedTime();
         }
 
