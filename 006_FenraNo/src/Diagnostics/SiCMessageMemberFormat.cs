@@ -176,9 +176,9 @@ namespace FenraNo.Diagnostics
                 {
                     string itemName = string.Format("{0}{1}", itemPrefix, index);
 
-                    // A null list item throws here, because GetType is called on it before
-                    // MemberToStringInternal can skip nulls.
-                    MemberToStringInternal(sbList, listitem, itemName, itemSuffix, GenerateListItemObjectHeader(name, indentString, indentItemBeginString, index, listitem.GetType().Name, sourceCodeMode), GenerateListItemObjectFooter(itemName, name, itemSuffix, indentString, parentObjectName, sourceCodeMode), string.Format("{0}\t", indentString), sourceCodeMode, verbosity);
+                    // A null list item is skipped by MemberToStringInternal but still counts
+                    // towards the index.
+                    MemberToStringInternal(sbList, listitem, itemName, itemSuffix, GenerateListItemObjectHeader(name, indentString, indentItemBeginString, index, listitem?.GetType().Name, sourceCodeMode), GenerateListItemObjectFooter(itemName, name, itemSuffix, indentString, parentObjectName, sourceCodeMode), string.Format("{0}\t", indentString), sourceCodeMode, verbosity);
                     index++;
                 }
 
@@ -542,19 +542,19 @@ namespace FenraNo.Diagnostics
 
                         // Any value whose text contains "ignore" in any case is treated as an
                         // ignore value.
-                        var isIgnoreValue = !(verbosity & OutputVerbosity.OmitIgnoreValues).Equals(0)
+                        var isIgnoreValue = (verbosity & OutputVerbosity.OmitIgnoreValues) != 0
                             && (obj.ToString().ToLower().Contains("ignore") || _ignoreString.Equals(obj.ToString()) || (obj.Equals(defaultValueFromXmlMemberAttribute)));
 
-                        bool isDefaultValueVSC = !(verbosity & OutputVerbosity.OmitDefaultValues).Equals(0) && obj.Equals(defaultValueBuiltInCS);
+                        bool isDefaultValueVSC = (verbosity & OutputVerbosity.OmitDefaultValues) != 0 && obj.Equals(defaultValueBuiltInCS);
 
                         if ((type?.IsValueType == true))
                         {
-                            bool isBoolFalse = !(verbosity & OutputVerbosity.OmitBooleanDefault).Equals(0) && obj is bool && obj.Equals(defaultValueBuiltInCS);
-                            bool isEnumDefault = !(verbosity & OutputVerbosity.OmitEnumDefault).Equals(0) && type.IsEnum && obj.Equals(defaultValueBuiltInCS);
+                            bool isBoolFalse = (verbosity & OutputVerbosity.OmitBooleanDefault) != 0 && obj is bool && obj.Equals(defaultValueBuiltInCS);
+                            bool isEnumDefault = (verbosity & OutputVerbosity.OmitEnumDefault) != 0 && type.IsEnum && obj.Equals(defaultValueBuiltInCS);
                             // Numeric and bool values are compared with the constructed default,
                             // not with zero or false. A field initialised to 5 is hidden only when
                             // it equals 5.
-                            defaultValue = (!(verbosity & OutputVerbosity.OmitNumericDefault).Equals(0) && IsNumeric(type) && obj.Equals(defaultValueBuiltInCS))
+                            defaultValue = ((verbosity & OutputVerbosity.OmitNumericDefault) != 0 && IsNumeric(type) && obj.Equals(defaultValueBuiltInCS))
                                 || isIgnoreValue
                                 || isBoolFalse
                                 || isEnumDefault
@@ -563,7 +563,7 @@ namespace FenraNo.Diagnostics
                         else if (obj is string)
                         {
                             // Strings that only contain whitespace are not treated as empty.
-                            defaultValue = (!(verbosity & OutputVerbosity.OmitEmptyStrings).Equals(0) && obj is string && obj as string == string.Empty)
+                            defaultValue = ((verbosity & OutputVerbosity.OmitEmptyStrings) != 0 && obj is string && obj as string == string.Empty)
                                 || isDefaultValueVSC
                                 || isIgnoreValue;
                         }
