@@ -88,10 +88,10 @@ namespace SiCommonGUI.Configuration
                 case SiEConfigParameters.VE_MarginThickness:
                     return new SiCParameterEditorCompactItemListBoxViewModel(parameter, parameterGroup);
 
-                // CR_MarginThickness gets a checkbox here, while the DI and VE margin thickness
-                // parameters above get a list box.
+                // CR_MarginThickness gets a list box here, like the DI and VE margin thickness
+                // parameters above.
                 case SiEConfigParameters.CR_MarginThickness:
-                    return new SiCParameterEditorCompactItemCheckBoxViewModel(parameter, parameterGroup);
+                    return new SiCParameterEditorCompactItemListBoxViewModel(parameter, parameterGroup);
             }
             return new SiCParameterEditorCompactItemSliderViewModel(parameter);
         }
@@ -172,7 +172,6 @@ namespace SiCommonGUI.Configuration
                 case SiEConfigParameters.CR_MinimalThicknessRadial:
                 case SiEConfigParameters.DI_MinimalThicknessOcclusal:
                 case SiEConfigParameters.DI_MinimalThicknessRadial:
-                case SiEConfigParameters.VE_MinimalThickness:
                 case SiEConfigParameters.VE_ThicknessIncisal:
                 case SiEConfigParameters.VE_ThicknessLabial:
                 case SiEConfigParameters.VE_ThicknessCervical:
@@ -193,6 +192,7 @@ namespace SiCommonGUI.Configuration
                 case SiEConfigParameters.MA_ToolCorrectionY:
                 case SiEConfigParameters.CLASSIC_PassEdgeValue:
                 case SiEConfigParameters.CLASSIC_PenetrationDepth:
+                case SiEConfigParameters.VE_MinimalThickness:
                     return 2;
 
                 // Whole numbers are used for every parameter not listed, including all angles in
