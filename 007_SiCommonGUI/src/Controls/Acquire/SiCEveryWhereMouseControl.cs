@@ -146,8 +146,8 @@ namespace SiCommonGUI.Controls.Acquire
                 winMain.UiLock = lockData;
                 winMain.LockContentLayerInstance.Children.Add(_ACFootModeButton);
                 winMain.LockContentLayerInstance.Visibility = Visibility.Visible;
-                _ACFootModeButton.PreviewMouseLeftButtonDown += EverywhereClickControl_MouseDown;
-                _ACFootModeButton.PreviewMouseLeftButtonUp += EverywhereClickControl_MouseUp;
+                _ACFootModeButton.PreviewMouseDown += EverywhereClickControl_MouseDown;
+                _ACFootModeButton.PreviewMouseUp += EverywhereClickControl_MouseUp;
                 _ACFootModeButton.PreviewMouseDoubleClick += EverywhereClickControl_MouseDoubleClick;
                 _ACFootModeButton.MouseMove += _ACFootModeButton_MouseMove;
             }
@@ -212,8 +212,8 @@ namespace SiCommonGUI.Controls.Acquire
             if (winMain.LockContentLayerInstance.Children.Contains(_ACFootModeButton))
             {
                 _ACFootModeButton.MouseMove -= _ACFootModeButton_MouseMove;
-                _ACFootModeButton.PreviewMouseLeftButtonDown -= EverywhereClickControl_MouseDown;
-                _ACFootModeButton.PreviewMouseLeftButtonUp -= EverywhereClickControl_MouseUp;
+                _ACFootModeButton.PreviewMouseDown -= EverywhereClickControl_MouseDown;
+                _ACFootModeButton.PreviewMouseUp -= EverywhereClickControl_MouseUp;
                 _ACFootModeButton.PreviewMouseDoubleClick -= EverywhereClickControl_MouseDoubleClick;
                 winMain.LockContentLayerInstance.Children.Remove(_ACFootModeButton);
             }
