@@ -724,6 +724,7 @@ namespace SiCommonGUI.Controls.Acquire
             {
                 IsPlaying = true;
                 IsPausing = false;
+                positionRefreshTimer?.Start();
             }
             else if (LoadedBehavior == MediaState.Close || LoadedBehavior == MediaState.Stop)
             {
