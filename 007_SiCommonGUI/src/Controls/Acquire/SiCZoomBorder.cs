@@ -802,6 +802,10 @@ namespace SiCommonGUI.Controls.Acquire
                             // the marker.
                             this.TileRect.SetCurrentValue(RenderTransformProperty, transformGroup);
                         }
+                        else
+                        {
+                            this.TileRect.SetCurrentValue(RenderTransformProperty, Transform.Identity);
+                        }
                     }
                     else
                     {
