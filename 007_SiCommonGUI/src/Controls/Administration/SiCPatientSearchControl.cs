@@ -148,6 +148,10 @@ namespace SiCommonGUI.Controls.Administration
                     itemDataDescriptor.RemoveValueChanged(item, ItemDataChanged);
                     itemDataDescriptor.AddValueChanged(item, ItemDataChanged);
                 }
+                else if (SiCStepMenuHelper.GetStepMenuItem(this) != null)
+                {
+                    SearchText = GetItemDataString(true);
+                }
 
                 #region RegisterCommandBinding
                 // The binding is added on load and removed on unload so the command runs only
