@@ -108,10 +108,10 @@ namespace SiCommonGUI.Controls.BackgroundExtensions {
         /// </summary>
         private static void UpdateTransformationMode(SiCBackgroundExtensionBottom bottom) {
             if (!bottom.TransformationEnabled) {
-				SiCBackgroundExtensionController.Instance.RemoveWish(bottom.ThumbnailContainer);
+				if (bottom.ThumbnailContainer != null) { SiCBackgroundExtensionController.Instance.RemoveWish(bottom.ThumbnailContainer); }
             } else if (bottom.ThumbnailContainer != null && bottom.SelectAreaDetailsModelBar != null && bottom.ThumbnailContainer.IsVisible && !bottom.SelectAreaDetailsModelBar.IsVisible) {
                 SiCBackgroundExtensionController.Instance.SetWish(bottom.ThumbnailContainer, SiEBackgroundExtensionBottomWish.DoNothing);
-            } else {
+            } else if (bottom.ThumbnailContainer != null) {
                 SiCBackgroundExtensionController.Instance.RemoveWish(bottom.ThumbnailContainer);
             }
 
@@ -119,7 +119,7 @@ namespace SiCommonGUI.Controls.BackgroundExtensions {
             // it is visible and the container is hidden.
             if (bottom.ThumbnailContainer != null && bottom.SelectAreaDetailsModelBar != null && !bottom.ThumbnailContainer.IsVisible && bottom.SelectAreaDetailsModelBar.IsVisible) {
                 SiCBackgroundExtensionController.Instance.SetWish(bottom.SelectAreaDetailsModelBar, SiEBackgroundExtensionBottomWish.Open);
-            } else {
+            } else if (bottom.SelectAreaDetailsModelBar != null) {
                 SiCBackgroundExtensionController.Instance.RemoveWish(bottom.SelectAreaDetailsModelBar);
             }
         }
