@@ -80,6 +80,12 @@ namespace SiCommonGUI.Controls.Bagel
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             SiCWFLevel1States.Instance.VisibleSubsystemChanged += Instance_VisibleSubsystemChanged;
+
+            if (_bagel != null)
+            {
+                _bagel.IsVisibleChanged -= bagel_IsVisibleChanged;
+                _bagel.IsVisibleChanged += bagel_IsVisibleChanged;
+            }
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
