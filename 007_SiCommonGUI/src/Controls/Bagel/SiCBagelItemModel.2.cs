@@ -31,7 +31,7 @@ namespace SiCommonGUI.Controls.Bagel {
         public const string PropIsAnySubItemSelected = "IsAnySubItemSelected";
         private SiEBagelItemType _bagelItemType;
         private ICommand _command;
-        private int _shortcutKey;
+        private int _shortcutKey = -1;
         private bool _showSubItems;
         private bool _allowSlidingByShortcut;
         private bool _isShortcutValid;
@@ -198,8 +198,8 @@ namespace SiCommonGUI.Controls.Bagel {
                 if (bagelItemInfo.m_aBagelItemList != null && bagelItemInfo.m_aBagelItemList.Count > 0 && this._showSubItems) {
                     Command = null;
                 } else {
-                    if (BagelItemType != bagelItemInfo.m_eBagelItemType) {
-                        // A new command is built only when the type changes. Its message carries a
+                    if (Command == null || BagelItemType != bagelItemInfo.m_eBagelItemType) {
+                        // A new command is built when none exists or the type changes. Its message carries a
                         // fresh info holding just the type, not the received data.
                         Command = new SiCBagelCommand(this, new VelleVan.SiCAPIMessageWFASelectionListLevel2(new SiSBagelItemInfo(bagelItemInfo.m_eBagelItemType)));
                     }
@@ -224,7 +224,7 @@ namespace SiCommonGUI.Controls.Bagel {
                                     model.Update(info);
                                     Items.Add(model);
                                 }
-                                if (model.IsSelected) {
+                                if (model.IsSelected && !SelectedItems.Contains(model)) {
                                     SelectedItems.Add(model);
                                 }
                                 // In this method the flag is raised on CREATE and UPDATE. It is
@@ -237,7 +237,9 @@ namespace SiCommonGUI.Controls.Bagel {
                                 if (model != null) {
                                     model.Update(info);
                                     if (model.IsSelected) {
-                                        SelectedItems.Add(model);
+                                        if (!SelectedItems.Contains(model)) {
+                                            SelectedItems.Add(model);
+                                        }
                                     } else if (SelectedItems.Contains(model)) {
                                         SelectedItems.Remove(model);
                                     }
