@@ -16,7 +16,7 @@ namespace SiCommonGUI.Controls.Bagel
     {
         private SiEBagelItemType _bagelItemType;
         private ICommand _command;
-        private int _shortcutKey;
+        private int _shortcutKey = -1;
         private bool _showSubItems;
         private bool _allowSlidingByShortcut;
         private bool _isShortcutValid;
@@ -233,9 +233,9 @@ namespace SiCommonGUI.Controls.Bagel
                     info.m_aBagelItemList.Count <= 0 ||
                     _showSubItems == false)
                 {
-                    // The command is rebuilt only when the type changes. A repeated update of the
-                    // same type keeps the existing command instance.
-                    if ((BagelItemType != info.m_eBagelItemType))
+                    // The command is rebuilt only when the type changes or no command exists. A
+                    // repeated update of the same type keeps the existing command instance.
+                    if ((BagelItemType != info.m_eBagelItemType) || (Command == null))
                     {
                         SiSBagelItemInfo infoCommand = new SiSBagelItemInfo(info.m_eBagelItemType);
                         infoCommand.m_sBagelItemText = info.m_sBagelItemText;
@@ -290,7 +290,7 @@ namespace SiCommonGUI.Controls.Bagel
                                     Items.Add(existingItem);
                                 }
 
-                                if (existingItem.IsSelected)
+                                if (existingItem.IsSelected && !SelectedItems.Contains(existingItem))
                                 {
                                     SelectedItems.Add(existingItem);
                                 }
@@ -310,7 +310,10 @@ namespace SiCommonGUI.Controls.Bagel
 
                                     if (existingItem.IsSelected)
                                     {
-                                        SelectedItems.Add(existingItem);
+                                        if (!SelectedItems.Contains(existingItem))
+                                        {
+                                            SelectedItems.Add(existingItem);
+                                        }
                                     }
                                     else if (SelectedItems.Contains(existingItem))
                                     {
