@@ -501,8 +501,8 @@ namespace SiCommonGUI.Controls.Bagel
                         // The loop walks backwards because matches are removed from
                         // displayInfoList while iterating. sidePanelProperties is a lazy OfType
                         // view over that same list, so Count and ElementAt are re-evaluated after
-                        // each removal. The index i is an index within the filtered view, not the
-                        // full list, and it is reused as the insert position.
+                        // each removal. The index i is an index within the filtered view, so the
+                        // insert position is taken from the full list before each removal.
                         for (int i = sidePanelProperties.Count() - 1; i >= 0; i--)
                         {
                             SiSSidePanelItemInfo displayInfo = sidePanelProperties.ElementAt(i);
@@ -516,8 +516,8 @@ namespace SiCommonGUI.Controls.Bagel
                                 if (info.eMsgAction == SiEMessageAction.Delete ||
                                     info.eMsgAction == SiEMessageAction.Update)
                                 {
+                                    oldIndex = displayInfoList.IndexOf(displayInfo);
                                     displayInfoList.Remove(displayInfo);
-                                    oldIndex = i;
                                 }
                                 else if (info.eMsgAction == SiEMessageAction.Merge)
                                 {
@@ -553,8 +553,8 @@ namespace SiCommonGUI.Controls.Bagel
                             {
                                 // Bagel items are always replaced whole, whatever the action. Only
                                 // Delete leaves them out afterwards.
+                                oldIndex = displayInfoList.IndexOf(displayInfo);
                                 displayInfoList.Remove(displayInfo);
-                                oldIndex = i;
                             }
                         }
 
@@ -745,7 +745,7 @@ namespace SiCommonGUI.Controls.Bagel
                             keyPair.Value.CurrentKey == args.PressedKeys[0])
                         {
                             ShowBagel(keyPair.Key);
-                            _shownByKeyPressedTimeout = true;
+                            _shownByKeyPressedTimeout = IsVisible;
 
                             break;
                         }
