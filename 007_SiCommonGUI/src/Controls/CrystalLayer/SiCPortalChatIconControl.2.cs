@@ -29,7 +29,7 @@ namespace SiCommonGUI.Controls.CrystalLayer
 
             // Makes WPF look up the default style keyed by this type.
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCPortalChatIconControl), new FrameworkPropertyMetadata(typeof(SiCPortalChatIconControl)));
-            VisibilityProperty.OverrideMetadata(typeof(DependencyObject), new PropertyMetadata(Visibility.Collapsed));
+            VisibilityProperty.OverrideMetadata(typeof(SiCPortalChatIconControl), new PropertyMetadata(Visibility.Collapsed));
         }
 
         #endregion Statische Constructoren
