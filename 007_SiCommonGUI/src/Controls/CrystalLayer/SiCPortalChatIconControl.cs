@@ -20,7 +20,7 @@ namespace SiCommonGUI.Controls.CrystalLayer
             DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCPortalChatIconControl),
                 new FrameworkPropertyMetadata(typeof(SiCPortalChatIconControl)));
 
-            UIElement.VisibilityProperty.OverrideMetadata(typeof(DependencyObject),
+            UIElement.VisibilityProperty.OverrideMetadata(typeof(SiCPortalChatIconControl),
                 new PropertyMetadata(Visibility.Collapsed));
         }
         public SiCPortalChatIconControl()
