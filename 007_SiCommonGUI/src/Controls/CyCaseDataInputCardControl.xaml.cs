@@ -145,10 +145,18 @@ namespace SiCommonGUI.Controls
                 {
                     control.BirthDateErrorText = errorText.Substring(0, index);
                 }
+                else
+                {
+                    control.BirthDateErrorText = "";
+                }
                 int length = errorText.Length;
                 if (index < (length - 2))
                 {
                     control.PatientIdErrorText = errorText.Substring(index + 2, (length - index - 2));
+                }
+                else
+                {
+                    control.PatientIdErrorText = "";
                 }
             }
         }
