@@ -486,10 +486,9 @@ namespace SiCommonGUI.Controls.FlowDocument
 
 			if (result == true)
 			{
-				// The branch is chosen by the exact extension text, so a name ending in ".XPS"
-				// reaches the ArgumentException below.
+				// The branch is chosen by the extension text, ignoring case.
 				string ext = System.IO.Path.GetExtension(dlg.FileName);
-				if (ext == ".xps")
+				if (string.Equals(ext, ".xps", StringComparison.OrdinalIgnoreCase))
 				{
 					Stream stream = new FileStream(dlg.FileName, FileMode.Create);
 					Package package = Package.Open(stream, FileMode.Create);
@@ -507,7 +506,7 @@ namespace SiCommonGUI.Controls.FlowDocument
 					package.Close();
 					stream.Close();
 				}
-				else if (ext == ".pdf")
+				else if (string.Equals(ext, ".pdf", StringComparison.OrdinalIgnoreCase))
 				{
 					// PDF is not written here; the core receives the legend info and target file
 					// name and does the export. CurrentData must be set through SetDocumentData
@@ -645,6 +644,13 @@ namespace SiCommonGUI.Controls.FlowDocument
 			CommandBindings.Add(new CommandBinding(PrintCommand, OnPrintCommandExecute, OnPrintCommandCanExecuted));
 			CommandBindings.Add(new CommandBinding(SaveCommand, OnSaveCommandExecute, OnSaveCommandCanExecuted));
 			CommandBindings.Add(new CommandBinding(FitToWidthCommand, OnFitToWidthCommandExecute, OnFitToWidthCommandCanExecuted));
+
+			if (_scrollViewHelper == null && _scrollContent != null)
+			{
+				var scrollContent = GetTemplateChild(PART_VIEWPORTCONTENT) as FrameworkElement;
+				_scrollViewHelper = new SiCScrollViewHelper();
+				_scrollViewHelper.Attach(this, _scrollContent, scrollContent);
+			}
 		}
 
 		private void SiCFlowDocumentViewer_Unloaded(object sender, RoutedEventArgs e)
