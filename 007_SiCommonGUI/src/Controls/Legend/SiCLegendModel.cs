@@ -521,6 +521,7 @@ namespace SiCommonGUI.Controls.Legend
 
             if (toolBarImageSource == null)
             {
+                SiCAdornerLayerItemsManager.Instance.Remove(_externalImageBubble);
                 _externalImageBubble = null;
             }
 
