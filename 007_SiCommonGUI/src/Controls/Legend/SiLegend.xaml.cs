@@ -23,6 +23,12 @@ namespace SiCommonGUI.Controls.Legend
 
         }
 
+        public SiCLegendColorBar()
+        {
+            SetValue(ColorRangeListProperty, new List<SiSColorRange>());
+            SetValue(TickMarkListProperty, new List<SiSTickMark>());
+        }
+
         public static readonly DependencyProperty BarWidthProperty =
                     DependencyProperty.Register("BarWidth", typeof(double), typeof(SiCLegendColorBar), new FrameworkPropertyMetadata(10.0));
 
@@ -61,7 +67,7 @@ namespace SiCommonGUI.Controls.Legend
         }
 
         /// <summary>
-        /// The default list instance is shared by every control that does not set its own list.
+        /// Each control receives its own list instance in its constructor.
         /// </summary>
         public static readonly DependencyProperty ColorRangeListProperty =
                      DependencyProperty.Register("ColorRangeList", typeof(List<SiSColorRange>), typeof(SiCLegendColorBar), new FrameworkPropertyMetadata(new List<SiSColorRange>()));
