@@ -17,8 +17,8 @@ namespace SiCommonGUI.Controls.Mill.DMU
         }
         /// <summary>
         /// Gives the group name to string targets and the colour field to Brush targets. Types are
-        /// compared exactly, so a SolidColorBrush target, any other type or another value yields
-        /// UnsetValue and the binding uses its fallback.
+        /// compared exactly, so a SolidColorBrush target, any other type, another value or a colour
+        /// field that is no colour yields UnsetValue and the binding uses its fallback.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
@@ -32,7 +32,13 @@ namespace SiCommonGUI.Controls.Mill.DMU
                 }
                 else if (targetType.Equals(typeof(Brush)))
                 {
-                    return ((SiSMaterialClassMachiningProcessGroup)value).m_sColorHEXRGB;
+                    try
+                    {
+                        return (Brush)new BrushConverter().ConvertFromString(((SiSMaterialClassMachiningProcessGroup)value).m_sColorHEXRGB ?? string.Empty);
+                    }
+                    catch (FormatException)
+                    {
+                    }
                 }
             }
             return obj;
