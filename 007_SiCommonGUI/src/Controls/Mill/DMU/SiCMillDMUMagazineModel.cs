@@ -265,8 +265,16 @@ namespace SiCommonGUI.Controls.Mill.DMU
                             // SolidColorBrush, so earlier colours are overwritten rather than
                             // kept.
                             SolidColorBrush colorToSet = new SolidColorBrush();
-                            if (!String.IsNullOrEmpty(blockHolderUsage.m_sBlankColorHEXRGB))
-                                colorToSet = new SolidColorBrush((Color)ColorConverter.ConvertFromString(blockHolderUsage.m_sBlankColorHEXRGB));
+                            if (!String.IsNullOrEmpty(blockHolderUsage.m_sBlankColorHEXRGB) && !SiSStringTemplates.IsIgnore(blockHolderUsage.m_sBlankColorHEXRGB))
+                            {
+                                try
+                                {
+                                    colorToSet = new SolidColorBrush((Color)ColorConverter.ConvertFromString(blockHolderUsage.m_sBlankColorHEXRGB));
+                                }
+                                catch (FormatException)
+                                {
+                                }
+                            }
 
                             // The preview side becomes visible as soon as any usage entry exists.
                             // Nothing in this callback hides it again.
