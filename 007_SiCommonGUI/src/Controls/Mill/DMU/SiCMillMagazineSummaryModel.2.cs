@@ -142,13 +142,17 @@ namespace SiCommonGUI.Controls.Mill.DMU
                             // Entries without a colour string get a brush with the default colour
                             // instead of null, so the slot binding always receives a brush.
                             var colorBrush = new SolidColorBrush();
-                            if (!string.IsNullOrEmpty(blockholderUsage.m_sBlankColorHEXRGB))
+                            if (!string.IsNullOrEmpty(blockholderUsage.m_sBlankColorHEXRGB) && !SiSStringTemplates.IsIgnore(blockholderUsage.m_sBlankColorHEXRGB))
                             {
-                                // ConvertFromString accepts forms such as "#RRGGBB" or "#AARRGGBB"
-                                // and throws on text it cannot parse. That ends the callback, so
-                                // later entries and the visibility settings after the loop are not
-                                // applied.
-                                colorBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(blockholderUsage.m_sBlankColorHEXRGB));
+                                // ConvertFromString accepts forms such as "#RRGGBB" or "#AARRGGBB";
+                                // text it cannot parse keeps the default brush.
+                                try
+                                {
+                                    colorBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(blockholderUsage.m_sBlankColorHEXRGB));
+                                }
+                                catch (FormatException)
+                                {
+                                }
                             }
 
                             // Set for every entry and never collapsed in this class, so once any
