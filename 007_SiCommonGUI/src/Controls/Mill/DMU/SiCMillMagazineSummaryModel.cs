@@ -242,13 +242,18 @@ namespace SiCommonGUI.Controls.Mill.DMU
 								details = item.m_sBlankDetails;
 							}
 
-							// Without a colour string the slot gets a brush with the default
-							// colour. A non-empty string that ColorConverter cannot parse throws
-							// out of this callback.
+							// Without a colour string, or with one that ColorConverter cannot
+							// parse, the slot gets a brush with the default colour.
 							SolidColorBrush col = new SolidColorBrush();
-							if (!string.IsNullOrEmpty(item.m_sBlankColorHEXRGB))
+							if (!string.IsNullOrEmpty(item.m_sBlankColorHEXRGB) && !SiSStringTemplates.IsIgnore(item.m_sBlankColorHEXRGB))
 							{
-								col = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(item.m_sBlankColorHEXRGB));
+								try
+								{
+									col = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(item.m_sBlankColorHEXRGB));
+								}
+								catch (FormatException)
+								{
+								}
 							}
 
 							// Set on every pass, so any usage entry at all makes the config mode
