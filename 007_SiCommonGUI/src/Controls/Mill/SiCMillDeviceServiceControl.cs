@@ -267,6 +267,10 @@ namespace SiCommonGUI.Controls.Mill
                 if (itemAction == SiEMessageAction.Group || itemAction == SiEMessageAction.Item)
                 {
                     SiSNewMillInfoParams newMillInfo = _ctrl.DeviceServiceModel.NewMillInfo;
+                    if (newMillInfo == null || newMillInfo.eInfo != ENewMillInfoType.EMMIT_WaitIndicator)
+                    {
+                        _ctrl.SetCurrentValue(FlyoutVisibilityProperty, Visibility.Collapsed);
+                    }
                     if (newMillInfo != null)
                     {
                         switch (newMillInfo.eInfo)
