@@ -288,10 +288,15 @@ namespace SiCommonGUI.Controls.Mill
     /// </summary>
     public void ListUpdateCompleted()
     {
-      // Items must hold at least one SiCConfigDeviceServiceInfoViewModel, or this throws. Only the
+      // An empty Items list leaves ServiceItems as it is; otherwise the first item must be a
+      // SiCConfigDeviceServiceInfoViewModel. Only the
       // first item's service list is used. SetCurrentValue keeps any binding on ServiceItems in
       // place. The merge above runs only if ServiceListe is a different instance from the current
       // value.
+      if (Items.Count == 0)
+      {
+        return;
+      }
       SiCConfigDeviceServiceInfoViewModel info = Items[0] as SiCConfigDeviceServiceInfoViewModel;
       this.SetCurrentValue(ServiceItemsProperty, info.ServiceListe);
     }
