@@ -152,9 +152,11 @@ namespace SiCommonGUI.Controls.Mill
             newMillResponse.eButtonType = ENewMillButtonType.BUTTON_PREPARATION;
             newMillResponse.eInfo = ENewMillInfoType.SERIAL_NUMBER;
             newMillResponse.sResult = currentBarcode;
-            // GetTargetID is called on the key without a null check, unlike in
+            // The key is checked for null before GetTargetID is called, as in
             // TextPropertyChanged.
             var restorationId = SiCStepMenuHelper.GetStepMenuKey(_item);
+            if (restorationId == null)
+                return;
             newMillResponse.keyContext = new SiCNewMillContextKey(SiENewMillContextTarget.RESTORATION, SiENewMillContextTargetKind.CONTEXT_COM, 
                 SiCMillStatusManager.Instance.GetSerialNumberFromRestorationId(restorationId.GetTargetID()));
             new SiCAPIMessageGUINewMillShowMillInfoResponseLevel3(newMillResponse).Post();
