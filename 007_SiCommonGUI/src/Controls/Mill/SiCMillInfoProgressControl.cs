@@ -189,7 +189,8 @@ namespace SiCommonGUI.Controls.Mill
                     case SiEDeviceType.deDeviceTypeInLabProfireC5:
                         break;
                     case SiEDeviceType.deDeviceTypeMCXLC4:
-                        break;
+                        ChamberIconBrush = System.Windows.Application.Current.TryFindResource("IDI_MCD12BURCHANGE") as Brush;
+                        return;
                     default:
                         break;
             }
