@@ -217,6 +217,7 @@ namespace SiCommonGUI.Controls.Model
             _isActive = false;
             _reactivateTimer.Stop();      // Reset timer and restart with interval
             _reactivateTimer.Start();     // so that a millisecond long resizing operation lasts x milliseconds.
+            _reactivateTimer.Elapsed -= HandleReactivateTimerElapsed;
             _reactivateTimer.Elapsed += HandleReactivateTimerElapsed;
         }
 
