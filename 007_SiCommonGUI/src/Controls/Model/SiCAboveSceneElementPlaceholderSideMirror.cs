@@ -96,6 +96,11 @@ namespace SiCommonGUI.Controls.Model
         private const uint ValueDataTypeBool = 4;
 
         /// <summary>
+        /// Tells whether the message handler is currently registered.
+        /// </summary>
+        private bool _isHandlerRegistered;
+
+        /// <summary>
         /// Gets or sets the data object that this placeholder should react to.
         /// </summary>
         protected EValueDataObject ReactToDataObject { get; set; }
@@ -108,6 +113,9 @@ namespace SiCommonGUI.Controls.Model
             // Registered at construction, so messages are handled from this point on, even before
             // the control is loaded.
             RegisterMessageHandler();
+            // The handler is released while unloaded and registered again when loaded.
+            Loaded += (sender, e) => RegisterMessageHandler();
+            Unloaded += (sender, e) => UnRegisterMessageHandler();
             // SetCurrentValue leaves any binding or style setter on these properties in effect.
             // The placeholder starts collapsed and appears only after a matching true message.
             SetCurrentValue(AboveSceneElementProperty, this);
@@ -178,9 +186,15 @@ namespace SiCommonGUI.Controls.Model
         /// </summary>
         private void RegisterMessageHandler()
         {
+            if (_isHandlerRegistered)
+            {
+                return;
+            }
+
             SiCAPIMessageManager.Instance
                                 .GetHandler(typeof(SiCAPIMessageGUICADSetValueLevel3))
                                 .Register(new SiCAPIMessageHandler<SiSSetValueMsgData>.MsgDelegate(HandleInterfaceSetValueMessage));
+            _isHandlerRegistered = true;
         }
 
         /// <summary>
@@ -188,9 +202,15 @@ namespace SiCommonGUI.Controls.Model
         /// </summary>
         private void UnRegisterMessageHandler()
         {
+            if (!_isHandlerRegistered)
+            {
+                return;
+            }
+
             SiCAPIMessageManager.Instance
                                 .GetHandler(typeof(SiCAPIMessageGUICADSetValueLevel3))
                                 .Unregister(new SiCAPIMessageHandler<SiSSetValueMsgData>.MsgDelegate(HandleInterfaceSetValueMessage));
+            _isHandlerRegistered = false;
         }
         #endregion
         /// <summary>
