@@ -537,6 +537,8 @@ namespace SiCommonGUI.Controls
             public void Execute(object parameter)
             {
                 SiCDockIconPresenterControlRestorationSelector selector = GetItem(parameter);
+                if (selector == null)
+                    return;
 
                 var payload = new SiSMessageWFASelectionListData
                                   {
@@ -557,7 +559,7 @@ namespace SiCommonGUI.Controls
                 if (parameter == null)
                     return null;
 
-                if (parameter is string)
+                if (parameter is SiCDockIconPresenterControlRestorationSelector)
                     return (SiCDockIconPresenterControlRestorationSelector)parameter;
 
                 if (parameter is ItemsPresenter)
