@@ -140,13 +140,12 @@ namespace SiCommonGUI.Controls.SelectionList.Config
 
           switch (paramValues.m_eParameters)
           {
-            // The first option-type parameter returns from the method. The parameters after it are
-            // skipped and the set itself is never added to ParameterSetModel.
+            // Option-type parameters go to ParameterOptionModel, all others to ParameterModel.
             case SiEConfigParameters.U_NecessaryOptions:
             case SiEConfigParameters.U_SameForAllOptions:
             case SiEConfigParameters.CC_Options:
               ParameterOptionModel.AddItem(paramValues);
-              return;
+              break;
             default:
               ParameterModel.AddItem(paramValues);
               // Only a parameter whose isSelected is true fills ParameterDetails.
@@ -161,8 +160,7 @@ namespace SiCommonGUI.Controls.SelectionList.Config
     }
 
     /// <summary>
-    /// Same routing as AddItem. An option-type parameter returns that update's result and skips the
-    /// set update.
+    /// Same routing as AddItem. The result of the set update is returned.
     /// </summary>
     public bool UpdateItem(SiSListItemInfoBase info)
     {
@@ -180,7 +178,7 @@ namespace SiCommonGUI.Controls.SelectionList.Config
             case SiEConfigParameters.U_SameForAllOptions:
             case SiEConfigParameters.CC_Options:
               retValue = ParameterOptionModel.UpdateItem(paramValues);
-              return retValue;
+              break;
             default:
               ParameterModel.UpdateItem(paramValues);
               ApplySelection(paramValues);
@@ -193,7 +191,7 @@ namespace SiCommonGUI.Controls.SelectionList.Config
     }
 
     /// <summary>
-    /// An option-type parameter returns early, as in AddItem. The results of the plain parameter
+    /// Same routing as AddItem. The results of the parameter
     /// removals are overwritten by the set removal result.
     /// </summary>
     public bool RemoveItem(SiSListItemInfoBase info)
@@ -213,7 +211,7 @@ namespace SiCommonGUI.Controls.SelectionList.Config
             case SiEConfigParameters.U_SameForAllOptions:
             case SiEConfigParameters.CC_Options:
               retValue = ParameterOptionModel.RemoveItem(paramValues);
-              return retValue;
+              break;
             default:
               retValue = ParameterModel.RemoveItem(paramValues);
               break;
@@ -289,6 +287,10 @@ namespace SiCommonGUI.Controls.SelectionList.Config
     public void OnActiveSetDelete(object sender, RoutedEventArgs e)
     {
       SiSParameterSetDTOInfo currentSet = GetCurrentSet();
+      if (currentSet == null)
+      {
+        return;
+      }
       currentSet.m_ePresetCommand = SiEPresetCommand.DELETE;
       SendMessage(currentSet);
     }
@@ -296,6 +298,10 @@ namespace SiCommonGUI.Controls.SelectionList.Config
     public void OnActiveSetRename(object sender, RoutedEventArgs e)
     {
       SiSParameterSetDTOInfo currentSet = GetCurrentSet();
+      if (currentSet == null)
+      {
+        return;
+      }
       currentSet.m_ePresetCommand = SiEPresetCommand.RENAME;
       SendMessage(currentSet);
     }
@@ -303,6 +309,10 @@ namespace SiCommonGUI.Controls.SelectionList.Config
     public void OnActiveSetSaveAs(object sender, RoutedEventArgs e)
     {
       SiSParameterSetDTOInfo currentSet = GetCurrentSet();
+      if (currentSet == null)
+      {
+        return;
+      }
       currentSet.m_ePresetCommand = SiEPresetCommand.SAVE_AS;
       SendMessage(currentSet);
     }
