@@ -41,12 +41,12 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 // An empty GUID, or a helper result of null, falls through to UnsetValue.
                 if (!string.IsNullOrEmpty(item.GUID))
                 {
-                    // For the Brush target a BitmapSource is returned, not a Brush, so a
-                    // Brush-typed property will not accept it.
+                    // For the Brush target the BitmapSource is wrapped in an ImageBrush so a
+                    // Brush-typed property will accept it.
                     BitmapSource source = SiCGuidToImageBrushHelper.GetImageBrushFromGuid(item.GUID);
                     if (source != null)
                     {
-                        return source;
+                        return targetType == typeof(Brush) ? (object)new ImageBrush(source) : source;
                     }
                 }
             }
