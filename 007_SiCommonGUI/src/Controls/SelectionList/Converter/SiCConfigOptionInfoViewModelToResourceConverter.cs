@@ -58,9 +58,8 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 {
                     if (parameter != null && parameter.Equals("AutomationID"))
                     {
-                        // Returns the enum value itself, not a string; the binding converts it for
-                        // display.
-                        returnValue = configOption;
+                        // Returns the name of the enum value as a string.
+                        returnValue = configOption.ToString();
                     }
                     else
                     {
