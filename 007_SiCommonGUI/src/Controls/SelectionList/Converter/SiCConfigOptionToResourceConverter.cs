@@ -112,7 +112,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 {
                     // A direct unboxing cast, so a missing or non-bool BoolValue throws.
                     bool boolValue = (bool)selectionItem.GetProperty("BoolValue");
-                    if (boolValue == true)
+                    if (boolValue == false)
                     {
                         if (parameter.Equals("CheckedNo"))
                         {
