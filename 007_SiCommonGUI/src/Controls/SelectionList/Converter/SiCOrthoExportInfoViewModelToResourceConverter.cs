@@ -48,9 +48,8 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
         {
           if (parameter != null && parameter.Equals("AutomationID"))
           {
-            // This returns the enum value itself, not a string, and the binding converts it to
-            // text.
-            return aItemFunction;
+            // This returns the enum value's name as a string.
+            return aItemFunction.ToString();
           }
 
           return SiCLanguageManager.TranslateString("IDS_" + aItemFunction, "");
