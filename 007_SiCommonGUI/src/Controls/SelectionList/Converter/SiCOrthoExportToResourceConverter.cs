@@ -57,9 +57,8 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 {
                     if (parameter != null && parameter.Equals("AutomationID"))
                     {
-                        // The enum value itself is returned, not its string, even though the
-                        // target type is string.
-                        return function;
+                        // The enum name is returned as a string, matching the target type.
+                        return function.ToString();
                     }
                     // The caption key is IDS_ plus the enum name; a missing resource gives null,
                     // not UnsetValue.
