@@ -43,7 +43,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
             // Enum.TryParse also accepts numeric strings, even ones outside the defined members:
             // "7" succeeds and yields a key of "IDI_780". A text that fails to parse gives
             // UnsetValue for every target.
-            if (Enum.TryParse(typeProp.ToString(), out scanbodyType))
+            if (typeProp != null && Enum.TryParse(typeProp.ToString(), out scanbodyType))
             {
                 if (targetType == typeof(Brush))
                 {
@@ -63,11 +63,10 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 }
                 else if (targetType == typeof(String))
                 {
-                    // For String targets the automation ID is the enum value itself, not its
-                    // string form.
+                    // For String targets the automation ID is the name of the enum value.
                     if (parameter != null && parameter.Equals("AutomationID"))
                     {
-                        return scanbodyType;
+                        return scanbodyType.ToString();
                     }
                     else
                     {
