@@ -585,15 +585,14 @@ namespace SiCommonGUI.Controls.SelectionList.DefaultTileView
 
 		private void RegisterScrollViewerChanged()
 		{
-			// _commonMainWindow is set only by ValidateCommonMainWindow. If that has not run yet,
-			// this dereferences null.
-			_commonMainWindow.SizeChanged += _commonMainWindow_SizeChanged;
+			// _commonMainWindow is set only by ValidateCommonMainWindow, so it is called first.
+			if (ValidateCommonMainWindow()) _commonMainWindow.SizeChanged += _commonMainWindow_SizeChanged;
 			if (parentScroller != null) parentScroller.ScrollChanged += parentScroller_ScrollChanged;
 		}
 
 		private void UnregisterScrollViewerChanged()
 		{
-			_commonMainWindow.SizeChanged -= _commonMainWindow_SizeChanged;
+			if (_commonMainWindow != null) _commonMainWindow.SizeChanged -= _commonMainWindow_SizeChanged;
 			if (parentScroller != null) parentScroller.ScrollChanged -= parentScroller_ScrollChanged;
 		}
 
@@ -1319,9 +1318,9 @@ namespace SiCommonGUI.Controls.SelectionList.DefaultTileView
 
 		protected void TimerChangeTimeout()
 		{
-			// This throws while DataIsObligatory is null. The timer ticks for all tiles, including
-			// ones not yet bound.
-			if (DataIsObligatory.Value && _thumbnailList.Count == 0)
+			// A null DataIsObligatory counts as not obligatory. The timer ticks for all tiles,
+			// including ones not yet bound.
+			if (DataIsObligatory == true && _thumbnailList.Count == 0)
 			{
 				this.SetCurrentValue(IsMandatoryVisibleProperty, true);
 			}
