@@ -141,7 +141,7 @@ namespace SiCommonGUI.Controls.SelectionList.ModelAnalysis
         {
             base.OnItemRemoved(info, itemModel);
             // Called after the base removal. For the last entry the count is then 0, so
-            // ChangedItem only hides the list and leaves the Show* flags as they were.
+            // ChangedItem hides the list and also switches off that entry's Show* flag.
             ChangedItem(info);
         }
 
@@ -163,7 +163,10 @@ namespace SiCommonGUI.Controls.SelectionList.ModelAnalysis
             if (Instance.Items.Count == 0)
             {
                 IsVisible = false;
-                return;
+                if (info.eMsgAction != SiEMessageAction.Remove)
+                {
+                    return;
+                }
             }
             // Switches on the action carried by the message, not on which override called this
             // method.
