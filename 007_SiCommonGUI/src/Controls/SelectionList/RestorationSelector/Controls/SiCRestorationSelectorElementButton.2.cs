@@ -505,8 +505,18 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controls
 
         private void LoadedHandler(object sender, RoutedEventArgs e)
         {
+            // After a reload, restore the registrations that UnloadedHandler removed.
+            if (IsUnloaded)
+            {
+                if (this.userNotificationHelper != null)
+                {
+                    this.userNotificationHelper.AddBeforeSubSystemSwitchDelegate(DoCallBeforeSubSystemSwitch);
+                }
+                SetDependencyKeys(this);
+            }
             if (this.userNotificationHelper != null)
             {
+                this.userNotificationHelper.NotificationChangedEvent -= OnNotificationChanged;
                 this.userNotificationHelper.NotificationChangedEvent += OnNotificationChanged;
             }
             CheckForBringIntoView();
