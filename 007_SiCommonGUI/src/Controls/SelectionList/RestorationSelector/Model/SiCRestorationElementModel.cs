@@ -54,14 +54,13 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
             var value2 = compareToData.LastBridgeToothNumber * 100 +
                          compareToData.ToothNumber;
 
-            // On the same key, the lower or equal layer sorts first. Two equal layers each report
-            // -1, so the order is not symmetric.
+            // On the same key, the lower layer sorts first. Two equal layers compare as equal.
             if (value1 == value2)
             {
                 var restLayer1 = (int) ElementLayer;
                 var restLayer2 = (int) compareToData.ElementLayer;
                 // see which is greater
-                return (restLayer1 <= restLayer2) ? -1 : 1;
+                return restLayer1.CompareTo(restLayer2);
             }
 
             return comparer.Compare(value1, value2);
