@@ -227,10 +227,11 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
                     this._fluentVisibleItems.Clear();
                     this._hiddenItems.Clear();
                 }
-                // Compares group counts, not element counts, so an element added to a bridge that
-                // is already placed is caught only if the counts happen to differ.
+                // Compares group counts and element counts, so an element added to a bridge that
+                // is already placed is caught as well.
                 int groupCount = this.FluentVisibleItems.Groups.Count + this.HiddenItems.Groups.Count;
-                if (groupCount != this.VisibleItems.Groups.Count) {
+                if (groupCount != this.VisibleItems.Groups.Count ||
+                    this.FluentVisibleItems.Count + this.HiddenItems.Count != this.VisibleItems.Count) {
                     foreach (SiISelectionListItem visibleItem in Items) {
                         // Containment is checked on the filtered views, so container elements
                         // never appear there and are added to the hidden list again on every pass.
@@ -357,8 +358,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
             OnPropertyChanged("Items");
             OnModelUpdated(EventArgs.Empty);
 
-            // An empty info has no matching model, so only selections that equal its element id
-            // are cleared, not all of them.
+            // The list is empty now, so no selection can still point at an element.
+            SelectedBridgeId = string.Empty;
+            SelectedElementId = string.Empty;
             EvaluateSelection(new SiSRestorationElementSelectorInfo());
             updateFluentLists();
         }
