@@ -42,9 +42,12 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
                 int leftLayer = (int)((IDictionary<string, object>)Data)["ElementLayer"];
                 int rightLayer = (int)((IDictionary<string, object>)((SiCSelectionListItemAutoModel)obj).Data)["ElementLayer"];
 
-                // When the keys are equal, the lower layer sorts first. Equal layers return -1 in
-                // both directions, never 0.
-                if (leftLayer <= rightLayer)
+                // When the keys are equal, the lower layer sorts first. Equal layers return 0.
+                if (leftLayer == rightLayer)
+                {
+                    return 0;
+                }
+                else if (leftLayer < rightLayer)
                 {
                     return -1;
                 }
