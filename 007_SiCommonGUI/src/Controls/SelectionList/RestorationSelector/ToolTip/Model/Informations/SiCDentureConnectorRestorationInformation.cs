@@ -162,7 +162,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.I
 				var tmp = ((SiIIntermediateInformation)obj);
 				// An intermediate entry is keyed by its start and stop tooth together, so a span
 				// from 14 to 16 gives 1416.
-				toothNumberDifference = SmartiesComparer.Compare(StartTooth, tmp.StartTooth * 100 + tmp.StopTooth);
+				toothNumberDifference = SmartiesComparer.Compare(StartTooth * 100 + StopTooth, tmp.StartTooth * 100 + tmp.StopTooth);
 			}
 			// obj must be a non-null SiCRestorationInformationBase; anything else makes this cast
 			// or the property access throw.
