@@ -152,8 +152,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.I
         }
         #region Updates
         /// <summary>
-        /// Copies design mode and restoration type. The combination is not copied, so
-        /// DesignModeText keeps using the old combination whenever it is not Invalid.
+        /// Copies design mode, restoration type and the combination.
         /// </summary>
         public override void Update(SiCRestorationInformationBase info) {
             base.Update(info);
@@ -161,6 +160,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.I
             if(design_info != null) {
                 DesignMode = design_info.DesignMode;
                 RestorationType = design_info.RestorationType;
+                RestorationTypeDesignModeCombination = design_info.RestorationTypeDesignModeCombination;
             }
         }
         #endregion
