@@ -65,13 +65,14 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.I
 
         #region Updates
         /// <summary>
-        /// Only the tooth number is copied. The design mode combination is not taken over.
+        /// The tooth number and the design mode combination are copied.
         /// </summary>
         public override void Update(SiCRestorationInformationBase info) {
             base.Update(info);
             SiCElementRestorationInformation tooth_info = info as SiCElementRestorationInformation;
             if(tooth_info != null) {
                 ToothNumber = tooth_info.ToothNumber;
+                RestorationTypeDesignModeCombination = tooth_info.RestorationTypeDesignModeCombination;
             }
         }
         #endregion
