@@ -195,8 +195,8 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model
                                 {
                                     if (RestorationInformations[i].IsEqualTo(info))
                                     {
-                                        RestorationInformations[i + args.OldStartingIndex - args.NewStartingIndex] = RestorationInformations[i];
-                                        RestorationInformations.RemoveAt(i);
+                                        int target = Math.Max(0, Math.Min(RestorationInformations.Count - 1, i + args.NewStartingIndex - args.OldStartingIndex));
+                                        RestorationInformations.Move(i, target);
                                         break;
                                     }
                                 }
@@ -307,8 +307,8 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model
                             {
                                 if (RestorationInformations[i].IsEqualTo(info))
                                 {
-                                    RestorationInformations[i + args.OldStartingIndex - args.NewStartingIndex] = RestorationInformations[i];
-                                    RestorationInformations.RemoveAt(i);
+                                    int target = Math.Max(0, Math.Min(RestorationInformations.Count - 1, i + args.NewStartingIndex - args.OldStartingIndex));
+                                    RestorationInformations.Move(i, target);
                                     break;
                                 }
                             }
@@ -402,8 +402,8 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model
                             {
                                 if (RestorationInformations[i].IsEqualTo(info))
                                 {
-                                    RestorationInformations[i + args.OldStartingIndex - args.NewStartingIndex] = RestorationInformations[i];
-                                    RestorationInformations.RemoveAt(i);
+                                    int target = Math.Max(0, Math.Min(RestorationInformations.Count - 1, i + args.NewStartingIndex - args.OldStartingIndex));
+                                    RestorationInformations.Move(i, target);
                                     break;
                                 }
                             }
