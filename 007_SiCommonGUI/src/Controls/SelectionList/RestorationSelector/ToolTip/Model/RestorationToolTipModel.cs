@@ -180,9 +180,8 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model
                                 {
                                     if (RestorationInformations[i].IsEqualTo(oldInformation))
                                     {
-                                        RestorationInformations[i + args.OldStartingIndex - args.NewStartingIndex]
-                                            = RestorationInformations[i];
-                                        RestorationInformations.RemoveAt(i);
+                                        int target = Math.Max(0, Math.Min(RestorationInformations.Count - 1, i + args.NewStartingIndex - args.OldStartingIndex));
+                                        RestorationInformations.Move(i, target);
                                         break;
                                     }
                                 }
@@ -290,9 +289,8 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model
                                 {
                                     if (RestorationInformations[i].IsEqualTo(oldInformation))
                                     {
-                                        RestorationInformations[i + args.OldStartingIndex - args.NewStartingIndex]
-                                            = RestorationInformations[i];
-                                        RestorationInformations.RemoveAt(i);
+                                        int target = Math.Max(0, Math.Min(RestorationInformations.Count - 1, i + args.NewStartingIndex - args.OldStartingIndex));
+                                        RestorationInformations.Move(i, target);
                                         break;
                                     }
                             }
@@ -378,9 +376,8 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model
                             {
                                 if (RestorationInformations[i].IsEqualTo(oldInformation))
                                 {
-                                    RestorationInformations[i + args.OldStartingIndex - args.NewStartingIndex]
-                                        = RestorationInformations[i];
-                                    RestorationInformations.RemoveAt(i);
+                                    int target = Math.Max(0, Math.Min(RestorationInformations.Count - 1, i + args.NewStartingIndex - args.OldStartingIndex));
+                                    RestorationInformations.Move(i, target);
                                     break;
                                 }
                             }
