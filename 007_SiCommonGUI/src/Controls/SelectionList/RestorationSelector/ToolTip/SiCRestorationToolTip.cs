@@ -243,6 +243,10 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip
                     foreach (object Item in BridgeItems)
                     {
                         SiCRestorationElementSelectorInfoComparableViewModel ViewModel = Item as SiCRestorationElementSelectorInfoComparableViewModel;
+                        if (ViewModel == null)
+                        {
+                            continue;
+                        }
                         // SPLINT_REL items are left out of the id match, but the range checks
                         // below still run for them.
                         if (ViewModel != null && ViewModel.Type != EInterfaceRestorationType.SPLINT_REL)
