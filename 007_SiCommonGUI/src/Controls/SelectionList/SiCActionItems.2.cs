@@ -43,14 +43,14 @@ namespace SiCommonGUI.Controls.SelectionList
 
         public int ArchiveCount
         {
-            get { return (int)GetValue(_archiveCountProperty); }
-            set { SetValue(_archiveCountProperty, value); }
+            get { int count; return int.TryParse(GetValue(_archiveCountProperty) as string, out count) ? count : 0; }
+            set { SetValue(_archiveCountProperty, value.ToString()); }
         }
 
         public int ToDoCount
         {
-            get { return (int)GetValue(_todoCountProperty); }
-            set { SetValue(_todoCountProperty, value); }
+            get { int count; return int.TryParse(GetValue(_todoCountProperty) as string, out count) ? count : 0; }
+            set { SetValue(_todoCountProperty, value.ToString()); }
         }
 
         // archive count
