@@ -391,7 +391,7 @@ namespace SiCommonGUI.Controls.SelectionList
       // An empty value or the default caption counts as no dentist filter, and the same holds for
       // the search below.
       bool flag1 = !string.IsNullOrEmpty(this._selectedDentistFilter) && !this._selectedDentistFilter.Equals(SiCActionItemsModel._defaultFilterAllDentists);
-      bool flag2 = !string.IsNullOrEmpty(this._currentCaseSearch) && !this._currentCaseSearch.Equals(SiCActionItemsModel._defaultCaseSearch);
+      bool flag2 = !string.IsNullOrEmpty(this._currentCaseSearch) && !this._currentCaseSearch.Equals(SiCActionItemsModel._defaultCaseSearch?.ToLowerInvariant());
       if (flag1)
         dentistFilter = (Predicate<object>) (item => ((SiCActionItemViewModel) item).PatientInfo.Dentist.Equals(this._selectedDentistFilter));
       if (flag2)
