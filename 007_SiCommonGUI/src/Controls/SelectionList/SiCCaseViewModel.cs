@@ -215,13 +215,13 @@ namespace SiCommonGUI.Controls.SelectionList
                         {
                             viewModel.Material = restorationInfo.m_sMaterialName;
                         }
-                        else if (!string.IsNullOrEmpty(viewModel.BottomMaterial) || !string.IsNullOrEmpty(viewModel.TopMaterial))
+                        else if ((!string.IsNullOrEmpty(viewModel.BottomMaterial) && !string.IsNullOrEmpty(viewModel.TopMaterial)) || ((!string.IsNullOrEmpty(viewModel.BottomMaterial) || !string.IsNullOrEmpty(viewModel.TopMaterial)) && !viewModel.Material.Equals(restorationInfo.m_sMaterialName)))
                         {
                             viewModel.Material = string.Format("{0}{1}{2}", string.IsNullOrEmpty(viewModel.BottomMaterial) ? "-": viewModel.BottomMaterial, "/", string.IsNullOrEmpty(viewModel.TopMaterial) ? "-" : viewModel.TopMaterial);
                         }
                         else
                         {
-                            // Material is set and no bottom or top material exists; this only
+                            // Material is set and no combined form applies; this only
                             // traces when a second, different name arrives, and Material keeps the
                             // first one.
                             Trace.WriteIf(!viewModel.Material.Equals(restorationInfo.m_sMaterialName), string.Format("Data inconsistency: Restoration on pos {0} encountered 2 different main materials {1} and {2} but no bottom or top material.\n", actRestoration.m_uiToothNumber, viewModel.Material, restorationInfo.m_sMaterialName));
