@@ -171,17 +171,20 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             base.OnItemsCleared();
 
-            foreach (SiSBlockShadeColorInfo bottom in Info.m_aBottomColors)
+            if (Info != null)
             {
-                BottomModel.ClearItems();
-            }
-            foreach (SiSBlockShadeColorInfo center in Info.m_aCenterColors)
-            {
-                CenterModel.ClearItems();
-            }
-            foreach (SiSBlockShadeColorInfo top in Info.m_aTopColors)
-            {
-                TopModel.ClearItems();
+                foreach (SiSBlockShadeColorInfo bottom in Info.m_aBottomColors)
+                {
+                    BottomModel.ClearItems();
+                }
+                foreach (SiSBlockShadeColorInfo center in Info.m_aCenterColors)
+                {
+                    CenterModel.ClearItems();
+                }
+                foreach (SiSBlockShadeColorInfo top in Info.m_aTopColors)
+                {
+                    TopModel.ClearItems();
+                }
             }
         }
 
