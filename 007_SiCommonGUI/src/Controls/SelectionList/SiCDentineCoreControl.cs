@@ -591,6 +591,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     }
                 }
 
+                oldView = this.ViewCollection.SourceCollection as List<ViewSelection>;
                 if (DentineModel.Info.isCervicalDeviationEnabled != null && oldView != null)
                 {
                     if (DentineModel.Info.isCervicalDeviationEnabled.Value == true)
