@@ -181,14 +181,14 @@ namespace SiCommonGUI.Controls.SelectionList
         protected uint GetVisibilityCount()
         {
             uint itemcounter = 0;
-            // The foreach casts every entry, so Items must hold only this button type. isVisible
-            // must have a value, because .Value is read directly.
+            // The foreach casts every entry, so Items must hold only this button type. An unset
+            // isVisible counts as not visible.
             foreach (SiCIconPresenterButtonAcqLiveViewOption item in this.Items)
             {
                 var icon = item as SiCIconPresenterButtonAcqLiveViewOption;
                 if (icon != null)
                 {
-                    if (icon.OptionInfo.isVisible.Value)
+                    if (icon.OptionInfo.isVisible == true)
                     {
                         itemcounter++;
                         //PlusWinkel
