@@ -467,7 +467,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     // SetMsg and UpdtMsg reconfigure the slider from m_SliderInfo. Setting
                     // DataContext to this lets the slider template bind to Unit and
                     // PrecisionValue.
-                    if (optionInfo.eMsgAction == SiEMessageAction.SetMsg || optionInfo.eMsgAction == SiEMessageAction.UpdtMsg)
+                    if ((optionInfo.eMsgAction == SiEMessageAction.SetMsg || optionInfo.eMsgAction == SiEMessageAction.UpdtMsg) && ValidateSlider())
                     {
                         _slider.SetupSlider(optionInfo.m_SliderInfo);
 
