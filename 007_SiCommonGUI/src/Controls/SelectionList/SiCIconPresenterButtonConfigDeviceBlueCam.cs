@@ -136,7 +136,8 @@ namespace SiCommonGUI.Controls.SelectionList
             {
                 _slider.SliderValueChanged += SliderValueChanged;
             }
-            if (newItem.eMsgAction == SiEMessageAction.RESPONSE_BLUECAM_DEVICE_REMOVED)
+            if (newItem.eMsgAction == SiEMessageAction.RESPONSE_BLUECAM_DEVICE_REMOVED &&
+                _slider != null)
             {
                 _slider.SliderValueChanged -= SliderValueChanged;
             }
@@ -147,7 +148,10 @@ namespace SiCommonGUI.Controls.SelectionList
                 SetupText(newItem.m_sDescription);
                 SetupAutoDeleteCheckBox(newItem);
                 SetupStitchingCheckBox2(newItem);
-                _slider.SetupSlider(newItem.m_AcquisitionMode);
+                if (ValidateSlider())
+                {
+                    _slider.SetupSlider(newItem.m_AcquisitionMode);
+                }
             }
 
             // The icon is set on every info change, whatever the message action.
