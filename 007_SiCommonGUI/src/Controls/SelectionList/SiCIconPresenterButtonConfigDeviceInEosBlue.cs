@@ -110,7 +110,8 @@ namespace SiCommonGUI.Controls.SelectionList
             {
                 _slider.SliderValueChanged += SliderValueChanged;
             }
-            if(newItem.eMsgAction == SiEMessageAction.RESPONSE_INEOSBLUE_DEVICE_REMOVED)
+            if(newItem.eMsgAction == SiEMessageAction.RESPONSE_INEOSBLUE_DEVICE_REMOVED &&
+                _slider != null)
             {
                 _slider.SliderValueChanged -= SliderValueChanged;
             }
@@ -118,7 +119,10 @@ namespace SiCommonGUI.Controls.SelectionList
             if(newItem.eMsgAction == SiEMessageAction.REQUEST_INEOSBLUE_CONFIGURATION ||
                newItem.eMsgAction == SiEMessageAction.UPDATE_INEOSBLUE_CONFIGURATION)
             {
-                _slider.SetupSlider(newItem.m_AcquisitionMode);
+                if(ValidateSlider())
+                {
+                    _slider.SetupSlider(newItem.m_AcquisitionMode);
+                }
                 SetupText(newItem.m_sDescription);
             }
 
