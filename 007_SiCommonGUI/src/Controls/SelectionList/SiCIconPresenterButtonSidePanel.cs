@@ -100,7 +100,7 @@ namespace SiCommonGUI.Controls.SelectionList
             {
                 _slideWasActive = false;
             }
-            else if (_messageData.m_hasToggle.Value && System.Math.Abs(upPosition.X - _mouseDownPosition.X) < 3.0 && System.Math.Abs(upPosition.Y - _mouseDownPosition.Y) < 3.0)
+            else if (_messageData.m_hasToggle.GetValueOrDefault() && System.Math.Abs(upPosition.X - _mouseDownPosition.X) < 3.0 && System.Math.Abs(upPosition.Y - _mouseDownPosition.Y) < 3.0)
             {
                 SiSMessageWFASelectionListData data = new SiSMessageWFASelectionListData();
                 data.selectionListKey = ListKey;
@@ -114,7 +114,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     data.m_SidePanelItemInfo.m_rangeInfo.m_eRangeManipulation = SiERangeManipulation.RANGE_MANIPULATION_INVALID;
                 }
                 new SiCAPIMessageWFASelectionListLevel2(data).Post();
-                _messageData.m_toggleValue = !_messageData.m_toggleValue.Value;
+                _messageData.m_toggleValue = data.m_SidePanelItemInfo.m_toggleValue;
             }
 
             // This runs on every left-button release, including after a drag. Only these
