@@ -37,8 +37,8 @@ namespace SiCommonGUI.Controls.SelectionList
                 lInfo.sBlockMaterialName = lBlockMaterialName != null ? lBlockMaterialName.ToString() : string.Empty;
                 lInfo.sName = lName != null ? lName.ToString() : string.Empty;
                 lInfo.tsShowCheckbox = (bool?)lTsShowCheckbox;
-                // This overwrites the tsShowCheckbox value set on the line above with null.
-                lInfo.tsShowCheckbox = (bool?)lTsIsChecked;
+                // The checked state starts unset.
+                lInfo.m_tsIsChecked = (bool?)lTsIsChecked;
 
                 response.m_BlockInfo = lInfo;
                 return true;
