@@ -53,10 +53,10 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             SiCMultiLayerImageControlItem item = sender as SiCMultiLayerImageControlItem;
             ImageSource nextValue = args.NewValue as ImageSource;
-            // DataContext must already be a SiCRestorationElementSelectorInfoViewModel here,
-            // otherwise this throws.
+            // DataContext may not be a SiCRestorationElementSelectorInfoViewModel here,
+            // for example while the item is removed or recycled.
             SiCRestorationElementSelectorInfoViewModel viewModel = item.DataContext as SiCRestorationElementSelectorInfoViewModel;
-            bool isMultiLayer = viewModel.IsMultilayer;
+            bool isMultiLayer = viewModel != null && viewModel.IsMultilayer;
             bool deleteOnly = args.OldValue != null;
 
             if (item.timer == null)
