@@ -27,9 +27,9 @@ namespace SiCommonGUI.Controls.SelectionList
                 // nothing.
                 return DependencyProperty.UnsetValue;
             }
-            // Throws if values[1] is not a boxed bool, e.g. UnsetValue while the binding is still
-            // resolving.
-            bool isSelected = (bool)values[1];
+            // Treated as not selected if values[1] is not a boxed bool, e.g. UnsetValue while the
+            // binding is still resolving.
+            bool isSelected = values[1] is bool && (bool)values[1];
             var iToothNumber = System.Convert.ToUInt32(item.ToothNumber);
             var iLastBridgeToothNumber = System.Convert.ToUInt32(item.LastBridgeToothNumber);
             // Dummy icon is returned when the resource built from the element's state cannot be
