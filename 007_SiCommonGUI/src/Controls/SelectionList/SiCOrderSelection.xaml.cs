@@ -145,8 +145,8 @@ namespace SiCommonGUI.Controls.SelectionList
     /// <inheritdoc />
     public string NoPatientsFoundGridVisibility
     {
-      get { return (string)GetValue(_noPatientsFoundGridVisibilityProperty); }
-      set { SetValue(_noPatientsFoundGridVisibilityProperty, value); }
+      get { return GetValue(_noPatientsFoundGridVisibilityProperty).ToString(); }
+      set { SetValue(_noPatientsFoundGridVisibilityProperty, (Visibility)Enum.Parse(typeof(Visibility), value)); }
     }
 
     public static readonly DependencyProperty _addPatientVisibilityProperty = DependencyProperty.Register
