@@ -829,12 +829,12 @@ namespace SiCommonGUI.Controls.SelectionList
         private void DoCaseUnlockCommand(object sender, ExecutedRoutedEventArgs e)
         {
             var dataGrid = sender as DataGrid;
-            if (dataGrid == null || dataGrid.Name != "CaseInfoDataGrid")
+            if (dataGrid != null && dataGrid.Name != "CaseInfoDataGrid")
             {
                 return;
             }
 
-            SiCCaseViewModel caseViewModel = dataGrid.SelectedItem as SiCCaseViewModel;
+            SiCCaseViewModel caseViewModel = dataGrid != null ? dataGrid.SelectedItem as SiCCaseViewModel : SelectedCase;
 
             // Unlock acts only when the grid's selected row is the case this model already holds
             // as selected.
@@ -857,12 +857,18 @@ namespace SiCommonGUI.Controls.SelectionList
 
         /// <summary>
         /// The double tap is delayed 300 ms. A list update starting within that time cancels it in
-        /// ListUpdateStarted. A second double tap within 300 ms replaces the field, and the first
-        /// timer then still fires.
+        /// ListUpdateStarted. A second double tap within 300 ms stops and replaces the first
+        /// timer.
         /// </summary>
         private void DoDoubleTapCommand(object sender, ExecutedRoutedEventArgs e)
         {
+            if (_doubleTapDelay != null)
+            {
+                _doubleTapDelay.Stop();
+                _doubleTapDelay.Dispose();
+            }
             _doubleTapDelay = new System.Timers.Timer(300);
+            _doubleTapDelay.AutoReset = false;
             _doubleTapDelay.Elapsed += DoDoubleTap;
             _doubleTapDelay.Start();
         }
