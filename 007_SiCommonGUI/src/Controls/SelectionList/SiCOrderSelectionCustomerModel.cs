@@ -1079,6 +1079,10 @@ namespace SiCommonGUI.Controls.SelectionList
     protected override void OnItemsCleared()
     {
       base.OnItemsCleared();
+      if (_timerSendData != null)
+      {
+        _timerSendData.Stop();
+      }
       if (IsEditing)
       {
         IsEditing = false;
@@ -1087,6 +1091,7 @@ namespace SiCommonGUI.Controls.SelectionList
         _editDateOfBirth = null;
         _editLastName = null;
         _editFirstName = null;
+        _editExtID = null;
       }
       if (IsEditing)
       {
