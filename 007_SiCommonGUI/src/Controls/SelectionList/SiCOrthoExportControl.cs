@@ -181,14 +181,22 @@ namespace SiCommonGUI.Controls.SelectionList
 		}
 
 		/// <summary>
-		/// Selects the source list box item if there is one. The message then carries the first
-		/// Portal-group item in Model.Items; if no such item exists, nothing is sent.
+		/// Selects the source list box item if there is one. The message then carries the clicked
+		/// Portal-group item, or else the first Portal-group item in Model.Items; if no such item
+		/// exists, nothing is sent.
 		/// </summary>
 		private void DoPortalSingleClickCommand(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
 		{
 			if (e.OriginalSource is System.Windows.Controls.ListBoxItem lbitem)
 			{
 				lbitem.IsSelected = true;
+			}
+
+			SiCOrthoExportInfoViewModel clicked = GetClickedItem(e);
+			if (clicked != null && clicked.ItemGroup == SiEOrthoExportItemGroup.Portal)
+			{
+				OnPortalItemClicked(item: clicked as SiISelectionListItem, SiESelectionClickType.SingleClick);
+				return;
 			}
 
 			foreach (SiCOrthoExportInfoViewModel item in Model.Items)
@@ -207,6 +215,13 @@ namespace SiCommonGUI.Controls.SelectionList
 		/// </summary>
 		private void DoPortalDoubleClickCommand(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
 		{
+			SiCOrthoExportInfoViewModel clicked = GetClickedItem(e);
+			if (clicked != null && clicked.ItemGroup == SiEOrthoExportItemGroup.Portal)
+			{
+				OnPortalItemClicked(item: clicked as SiISelectionListItem, SiESelectionClickType.DoubleClick);
+				return;
+			}
+
 			foreach (SiCOrthoExportInfoViewModel item in Model.Items)
 			{
 				if (item.ItemGroup == SiEOrthoExportItemGroup.Portal)
@@ -216,6 +231,16 @@ namespace SiCommonGUI.Controls.SelectionList
 					return;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Returns the item the command was raised for, from the parameter or the source's data context.
+		/// </summary>
+		private static SiCOrthoExportInfoViewModel GetClickedItem(System.Windows.Input.ExecutedRoutedEventArgs e)
+		{
+			if (e.Parameter is SiCOrthoExportInfoViewModel parameterItem)
+				return parameterItem;
+			return (e.OriginalSource as FrameworkElement)?.DataContext as SiCOrthoExportInfoViewModel;
 		}
 
 		/// <summary>
