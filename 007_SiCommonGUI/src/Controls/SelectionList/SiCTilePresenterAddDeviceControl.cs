@@ -194,8 +194,8 @@ namespace SiCommonGUI.Controls.SelectionList
         [Browsable(true), Category("Evvovik"), Description("Beschreibungstext des Devices")]
         public List<SiSComPortDescItem> ComPorts
         {
-            // Holds the merged list of ports. DataComPortsCoerceValue changes this same list
-            // instance in place.
+            // Holds the merged list of ports. DataComPortsCoerceValue replaces it with a merged
+            // copy.
             get { return (List<SiSComPortDescItem>)GetValue(ComPortsProperty); }
             set { SetValue(ComPortsProperty, value); }
         }
@@ -222,8 +222,8 @@ namespace SiCommonGUI.Controls.SelectionList
         [Browsable(true), Category("Evvovik"), Description("Beschreibungstext des Devices")]
         public List<SiSBaudRateDescItem> BaudRates
         {
-            // Holds the merged list of baud rates. DataBaudRatesCoerceValue changes this same list
-            // instance in place.
+            // Holds the merged list of baud rates. DataBaudRatesCoerceValue replaces it with a
+            // merged copy.
             get { return (List<SiSBaudRateDescItem>)GetValue(BaudRatesProperty); }
             set { SetValue(BaudRatesProperty, value); }
         }
@@ -322,17 +322,18 @@ namespace SiCommonGUI.Controls.SelectionList
 
             if (list != null && control != null)
             {
-                // Each item overwrites both flags, so only the last item in the list decides. For
-                // example, [network selected, serial not selected] ends with both flags false.
+                // A flag becomes true when any item of its interface in the list is selected.
+                bool isNetwork = false;
+                bool isSerial = false;
                 foreach (SiSInterfaceDescItem item in list)
                 {
                     // Reading isSelected.Value throws InvalidOperationException if the item's
                     // isSelected has no value, so every item must carry one.
-                    control.SetCurrentValue(SiCTilePresenterAddDeviceControl.IsNetworkOptionsActiveProperty, 
-                        item.m_eInterface.Equals(SiEInterfaces.SI_INTERFACE_NETWORK) && (item.isSelected).Value);
-                    control.SetCurrentValue(SiCTilePresenterAddDeviceControl.IsSerialOptionsActiveProperty, 
-                        item.m_eInterface.Equals(SiEInterfaces.SI_INTERFACE_SERIAL) && (item.isSelected).Value);
+                    isNetwork |= item.m_eInterface.Equals(SiEInterfaces.SI_INTERFACE_NETWORK) && (item.isSelected).Value;
+                    isSerial |= item.m_eInterface.Equals(SiEInterfaces.SI_INTERFACE_SERIAL) && (item.isSelected).Value;
                 }
+                control.SetCurrentValue(SiCTilePresenterAddDeviceControl.IsNetworkOptionsActiveProperty, isNetwork);
+                control.SetCurrentValue(SiCTilePresenterAddDeviceControl.IsSerialOptionsActiveProperty, isSerial);
             }
 
             // Returning null discards the list as the effective value. Only its effect on the two
@@ -377,9 +378,9 @@ namespace SiCommonGUI.Controls.SelectionList
 
             if (list != null && control != null)
             {
-                // The existing ComPorts list is extended in place; a new list is created only when
+                // A copy of the existing ComPorts list is extended; a new list is created when
                 // none exists yet.
-                List<SiSComPortDescItem> resultList = control.ComPorts;
+                List<SiSComPortDescItem> resultList = control.ComPorts != null ? new List<SiSComPortDescItem>(control.ComPorts) : null;
                 if (resultList == null)
                 {
                     resultList = new List<SiSComPortDescItem>();
@@ -461,7 +462,7 @@ namespace SiCommonGUI.Controls.SelectionList
 
             if (list != null && control != null)
             {
-                List<SiSBaudRateDescItem> resultList = control.BaudRates;
+                List<SiSBaudRateDescItem> resultList = control.BaudRates != null ? new List<SiSBaudRateDescItem>(control.BaudRates) : null;
                 if (resultList == null)
                 {
                     resultList = new List<SiSBaudRateDescItem>();
