@@ -177,11 +177,11 @@ namespace SiCommonGUI.Controls.SelectionList
                     }
                     else
                     {
-                        // On STOP the indicator is made visible only when the state visibility is
+                        // On STOP the indicator is hidden only when the state visibility is
                         // Collapsed; otherwise WorkindicatorVisible keeps its previous value.
                         if (obj.WorkindicatorStateVisibility.Equals(Visibility.Collapsed))
                         {
-                            obj.WorkindicatorVisible = Visibility.Visible;
+                            obj.WorkindicatorVisible = Visibility.Collapsed;
                         }
                     }
                 }
