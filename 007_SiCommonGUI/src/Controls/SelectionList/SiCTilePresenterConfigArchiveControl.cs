@@ -186,9 +186,6 @@ namespace SiCommonGUI.Controls.SelectionList
                 int archiveValue = (int)args.NewValue;
                 if (archiveValue > -1)
                 {
-                    // Any stored value of 0 or more switches the rule on. The active flag's own
-                    // change handler then sends a message, so loading a value can trigger a send.
-                    archiveControl.SetCurrentValue(IsMoveToArchiveActiveProperty, true);
                     TimeUnit currentUnit = archiveControl.GetTimeUnit(archiveValue);
 
                     archiveControl.SetCurrentValue(SelectedMoveToArchUnitProperty, currentUnit);
@@ -196,6 +193,10 @@ namespace SiCommonGUI.Controls.SelectionList
                     // and the integer division is always exact because GetTimeUnit only picks a
                     // unit that divides the value.
                     archiveControl.SetCurrentValue(MoveToArchInputTextProperty, (archiveValue / (int)currentUnit).ToString());
+                    // Any stored value of 0 or more switches the rule on. The active flag's own
+                    // change handler then sends a message, so loading a value can trigger a send.
+                    archiveControl.SetCurrentValue(IsMoveToArchiveActiveProperty, true);
+                    archiveControl.SetCurrentValue(IsMoveToArchiveMandatoryProperty, archiveValue < 1);
                 }
                 else
                 {
@@ -233,12 +234,13 @@ namespace SiCommonGUI.Controls.SelectionList
                 int blankValue = (int) args.NewValue;
                 if (blankValue > -1)
                 {
-                    archiveControl.SetCurrentValue(IsDeleteBlanksActiveProperty, true);
                     TimeUnit currentUnit = archiveControl.GetTimeUnit(blankValue);
 
                     archiveControl.SetCurrentValue(SelectedDeleteBlankUnitProperty, currentUnit);
                     // The stored days are split into count and unit. 730 shows "2" with Years.
                     archiveControl.SetCurrentValue(DeleteBlankInputTextProperty, (blankValue / (int)currentUnit).ToString());
+                    archiveControl.SetCurrentValue(IsDeleteBlanksActiveProperty, true);
+                    archiveControl.SetCurrentValue(IsDeleteBlankMandatoryProperty, blankValue < 1);
                 }
                 else
                 {
@@ -275,12 +277,13 @@ namespace SiCommonGUI.Controls.SelectionList
                 int jobValue = (int)args.NewValue;
                 if (jobValue > -1)
                 {
-                    archiveControl.SetCurrentValue(IsDeleteItemsActiveProperty, true);
                     TimeUnit currentUnit = archiveControl.GetTimeUnit(jobValue);
 
                     archiveControl.SetCurrentValue(SelectedDeleteItemUnitProperty, currentUnit);
                     // The stored days are split into count and unit. 90 shows "3" with Months.
                     archiveControl.SetCurrentValue(DeleteItemInputTextProperty, (jobValue / (int)currentUnit).ToString());
+                    archiveControl.SetCurrentValue(IsDeleteItemsActiveProperty, true);
+                    archiveControl.SetCurrentValue(IsDeleteJobMandatoryProperty, jobValue < 1);
                 }
                 else
                 {
