@@ -94,9 +94,9 @@ namespace SiCommonGUI.Controls.SelectionList
                     }
                     else if (separatorItemControl != null)
                     {
-                        // Separators are shown only in eTPS_ListBoxHorizontal and collapsed in
+                        // Separators are collapsed in eTPS_ListBoxHorizontal and shown in
                         // every other style.
-                        if (this.StylePattern == SiETilePresenterStyle.eTPS_ListBoxHorizontal)
+                        if (this.StylePattern != SiETilePresenterStyle.eTPS_ListBoxHorizontal)
                         {
                            separatorItemControl.Visibility = Visibility.Visible;
                         }
