@@ -42,6 +42,7 @@ namespace SiCommonGUI.Controls.SelectionList
             Loaded += SiCTilePresenterDeviceDetailControl_Loaded;
             Unloaded += SiCTilePresenterDeviceDetailControl_Unloaded;
             DataContextChanged += SiCTilePresenterDeviceDetailControl_DataContextChanged;
+            SetCurrentValue(ShadeGuideListProperty, new Dictionary<int, string>());
         }
         
         private void SiCTilePresenterDeviceDetailControl_Unloaded(object sender, RoutedEventArgs e)
@@ -1058,9 +1059,8 @@ namespace SiCommonGUI.Controls.SelectionList
                             {
                                 // ShadeGuideList is changed in place and no new dictionary is
                                 // assigned, so no property-changed notification fires for the list
-                                // itself. The metadata default is one shared dictionary instance,
-                                // so every control that never assigns its own list mutates the
-                                // same object.
+                                // itself. Each control starts with its own dictionary from the
+                                // constructor, so controls do not share the list.
                                 ShadeGuideList.Add(keyValuePair.m_iKey, keyValuePair.m_sValue);
                             }
                             break;
