@@ -372,7 +372,7 @@ namespace SiCommonGUI.Controls.SelectionList
                 SiSComPortDescItem newValue = (SiSComPortDescItem)args.NewValue;
                 // to avoid that current selecteded item will be overwritten
                 if ((tilePresenterAddOn.DataSelectedPort != null) && (newValue != null)
-                    && (!newValue.isSelected.Value))
+                    && (!newValue.isSelected.GetValueOrDefault()))
                 {
                     tilePresenterAddOn.SendMessage();
                 }
@@ -457,7 +457,7 @@ namespace SiCommonGUI.Controls.SelectionList
                 SiSBaudRateDescItem newValue = (SiSBaudRateDescItem)args.NewValue;
                 // to avoid that current selecteded item will be overwritten
                 if ((tilePresenterAddOn.DataSelectedBaudrate != null) && (newValue != null)
-                    && (!newValue.isSelected.Value))
+                    && (!newValue.isSelected.GetValueOrDefault()))
                 {
                     tilePresenterAddOn.SendMessage();
                 }
