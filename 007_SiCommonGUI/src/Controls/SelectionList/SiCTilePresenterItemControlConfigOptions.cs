@@ -280,7 +280,7 @@ namespace SiCommonGUI.Controls.SelectionList
                         }
                         else if (control.IsRadio4Checked != control.IsRadio3Checked)
                         {
-                            if (!data.AdditionalBoolValue.Equals(newVal))
+                            if (!(!data.AdditionalBoolValue).Equals(newVal))
                             {
                                 control.SendMessage();
                             }
