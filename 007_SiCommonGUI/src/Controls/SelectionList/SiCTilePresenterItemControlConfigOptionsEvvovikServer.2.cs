@@ -379,13 +379,26 @@ namespace SiCommonGUI.Controls.SelectionList
             if (control != null && baseValue != null)
             {
                 bool newValue = (bool)baseValue;
-                // This copies the core-side value into the GUI-side property. When
-                // IsNetworkScanCheckedPropertyChanged then runs, the two are equal, so an incoming
-                // value produces no outgoing message.
-                control.SetCurrentValue(IsNetworkScanCheckedProperty, newValue);
+                // This copies the core-side value into the GUI-side property. While it runs,
+                // IsNetworkScanCheckedPropertyChanged sees the flag set, so an incoming value
+                // produces no outgoing message.
+                control._isApplyingNetworkScanMsgValue = true;
+                try
+                {
+                    control.SetCurrentValue(IsNetworkScanCheckedProperty, newValue);
+                }
+                finally
+                {
+                    control._isApplyingNetworkScanMsgValue = false;
+                }
             }
             return baseValue;
         }
+
+        /// <summary>
+        /// True while the core-side value is being copied into the GUI-side checkbox.
+        /// </summary>
+        private bool _isApplyingNetworkScanMsgValue;
         #endregion
 
         #region IsNetworkScanChecked
@@ -408,7 +421,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     // This compares the GUI value with the core value held on this control, not
                     // with the view model. A message is sent only when the user's checkbox state
                     // differs from what the core last reported.
-                    if (!control.IsNetworkScanChecked.Equals(control.IsNetworkScanCheckedMsgValue))
+                    if (!control._isApplyingNetworkScanMsgValue && !control.IsNetworkScanChecked.Equals(control.IsNetworkScanCheckedMsgValue))
                     {
                         control.SendMessage();
                     }
