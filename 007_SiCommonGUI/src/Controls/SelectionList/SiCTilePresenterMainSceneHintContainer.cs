@@ -31,7 +31,7 @@ namespace SiCommonGUI.Controls.SelectionList
 		/// <param name="parentkey">key of parent if already set</param>
 		public override void AddItem(object item, string parentkey = null)
 		{
-			base.AddItem(item);
+			base.AddItem(item, parentkey);
 			// Any add makes the strip visible.
 			this.Visibility = Visibility.Visible;
 		}
