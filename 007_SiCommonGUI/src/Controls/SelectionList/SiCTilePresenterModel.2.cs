@@ -234,7 +234,7 @@ namespace SiCommonGUI.Controls.SelectionList
                         if (itemModel != item)
                         {
                             _selectedElement.isSelected = false;
-                            item.Update(_selectedElement);
+                            item?.Update(_selectedElement);
                         }
                     }
 
@@ -384,7 +384,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     // The favourite count is added to the header that was just reset above, so it
                     // appears only once, for example "Materials (3 / 12)". The loop casts every
                     // item, so all items must be material view models.
-                    if (GuiElementKey.GetTarget().Equals(SiESelectionTarget.materialList))
+                    if (GuiElementKey != null && GuiElementKey.GetTarget().Equals(SiESelectionTarget.materialList))
                     {
                         int favCount = 0;
                         foreach (SiCMaterialViewModel tmpMaterial in Items)
