@@ -165,7 +165,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     if (_selectedElement != null)
                     {
                         SiISelectionListItem vmSelectedItem = GetItemModel(_selectedElement);
-                        if (itemModel != vmSelectedItem)
+                        if (vmSelectedItem != null && itemModel != vmSelectedItem)
                         {
                             _selectedElement.isSelected = false;
                             vmSelectedItem.Update(_selectedElement);
@@ -273,7 +273,7 @@ namespace SiCommonGUI.Controls.SelectionList
                         AdditionalHeaderInformation = headerInfo;
                 }
 
-                if ((Items[0] is SiCMaterialViewModel) && (GuiElementKey.GetTarget().Equals(SiESelectionTarget.LI_SETTINGS_MATERIAL)))
+                if ((Items[0] is SiCMaterialViewModel) && (GuiElementKey != null) && (GuiElementKey.GetTarget().Equals(SiESelectionTarget.LI_SETTINGS_MATERIAL)))
                 {
                     int favoriteCount = 0;
                     // Every item is cast to SiCMaterialViewModel, so the list must hold only
