@@ -697,12 +697,12 @@ namespace SiCommonGUI.Controls.SelectionList
         }
 
         /// <summary>
-        /// The tile is a drag source when global drag-and-drop, copy/move dragging or delete
-        /// dragging is enabled. All three default to true.
+        /// The tile is a drag source when global drag-and-drop is enabled and copy/move dragging or
+        /// delete dragging is enabled. All three default to true.
         /// </summary>
         private void RefreshIsDragSource()
         {
-            SiCDragDropHelper.SetIsDragSource(this, SiCThumbnailDragDropManager.Instance.DragAndDrop || IsDragableCopyMove || IsDragableDelete);
+            SiCDragDropHelper.SetIsDragSource(this, SiCThumbnailDragDropManager.Instance.DragAndDrop && (IsDragableCopyMove || IsDragableDelete));
         }
 
         /// <summary>
