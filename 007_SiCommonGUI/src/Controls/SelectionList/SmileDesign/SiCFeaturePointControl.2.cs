@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -73,8 +74,10 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
         /// <param name="e">Ereignisargumente.</param>
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
-            // The handlers are added again only when the template is applied again.
+            // The handlers are added again when the control is loaded again.
             Unloaded -= OnUnloaded;
+            Loaded -= OnLoaded;
+            Loaded += OnLoaded;
 
             if (_currentSlider != null)
             {
@@ -87,6 +90,30 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
             }
            
 
+        }
+
+        /// <summary>
+        /// Wird aufgerufen wenn das control nach dem Entladen wieder geladen wurde.
+        /// </summary>
+        /// <param name="sender">Wer hat es ausgelöst.</param>
+        /// <param name="e">Ereignisargumente.</param>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            Loaded -= OnLoaded;
+            Unloaded -= OnUnloaded;
+            Unloaded += OnUnloaded;
+
+            if (_currentSlider != null)
+            {
+                _currentSlider.IsMouseCaptureWithinChanged -= OnSliderIsMouseCaptureWithinChanged;
+                _currentSlider.IsMouseCaptureWithinChanged += OnSliderIsMouseCaptureWithinChanged;
+            }
+
+            if (Application.Current != null)
+            {
+                Application.Current.Exit -= Current_Exit;
+                Application.Current.Exit += Current_Exit;
+            }
         }
 
         /// <summary>
@@ -470,8 +497,8 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
                     newValueString = newValueString.Trim();
                 }
 
-                // TryParse reads the text with the current culture.
-                parseSuccessNew = double.TryParse(newValueString, out newTextDoubleValue);
+                // TryParse reads both ',' and '.' as the decimal separator.
+                parseSuccessNew = double.TryParse(newValueString.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out newTextDoubleValue);
             }
 
             if (args.OldValue != null)
@@ -484,7 +511,7 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
                     oldValueString = oldValueString.Trim();
                 }
 
-                parseSuccessOld = double.TryParse(oldValueString, out oldTextDoubleValue);
+                parseSuccessOld = double.TryParse(oldValueString.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out oldTextDoubleValue);
             }
 
             if (parseSuccessNew && !double.IsNaN(newTextDoubleValue))
@@ -548,6 +575,7 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
                     {
                         value = tempValue.Insert(0, "-");
                     }
+                    maxNumber = (string)value;
                 }
 
                 if (!string.IsNullOrEmpty(separator))
