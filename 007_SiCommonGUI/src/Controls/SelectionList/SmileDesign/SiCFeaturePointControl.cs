@@ -7,6 +7,7 @@ using FenraNo.CustomControls;
 using VelleVan.Consts;
 using static SiConfiguration.SiConfigConsts;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -72,10 +73,13 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
 		/// <summary>
 		/// Undoes the subscriptions made in OnApplyTemplate. Otherwise the long-lived
 		/// Application.Exit event would keep this control alive after it leaves the tree.
+		/// OnLoaded makes them again when the control is loaded again.
 		/// </summary>
 		private void OnUnloaded(object sender, RoutedEventArgs e)
 		{
 			this.Unloaded -= new RoutedEventHandler(OnUnloaded);
+			this.Loaded -= new RoutedEventHandler(OnLoaded);
+			this.Loaded += new RoutedEventHandler(OnLoaded);
 
 			if (_currentSlider != null)
 			{
@@ -85,6 +89,28 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
 			if (Application.Current != null)
 			{
 				Application.Current.Exit -= Current_Exit;
+			}
+		}
+
+		/// <summary>
+		/// Makes the subscriptions of OnApplyTemplate again after an unload.
+		/// </summary>
+		private void OnLoaded(object sender, RoutedEventArgs e)
+		{
+			this.Loaded -= new RoutedEventHandler(OnLoaded);
+			this.Unloaded -= new RoutedEventHandler(OnUnloaded);
+			this.Unloaded += new RoutedEventHandler(OnUnloaded);
+
+			if (_currentSlider != null)
+			{
+				_currentSlider.IsMouseCaptureWithinChanged -= OnSliderIsMouseCaptureWithinChanged;
+				_currentSlider.IsMouseCaptureWithinChanged += OnSliderIsMouseCaptureWithinChanged;
+			}
+
+			if (Application.Current != null)
+			{
+				Application.Current.Exit -= Current_Exit;
+				Application.Current.Exit += Current_Exit;
 			}
 		}
 
@@ -446,7 +472,7 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
 					val = val.Remove(index);
 					val = val.Trim();
 				}
-				valTryResult = Double.TryParse(val, out precText);
+				valTryResult = Double.TryParse(val.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out precText);
 			}
 
 			if (args.OldValue != null)
@@ -458,7 +484,7 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
 					precVal = precVal.Remove(index);
 					precVal = precVal.Trim();
 				}
-				precValTryResult = Double.TryParse(precVal, out precValInDouble);
+				precValTryResult = Double.TryParse(precVal.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out precValInDouble);
 			}
 
 			if (valTryResult && !Double.IsNaN(precText))
@@ -518,6 +544,7 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
 					{
 						value = newString.Insert(0, "-");
 					}
+					precision = (string)value;
 				}
 
 				// Digits after the separator are cut, not rounded. "12.345" with PrecisionValue 1
