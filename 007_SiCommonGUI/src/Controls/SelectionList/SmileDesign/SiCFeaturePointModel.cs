@@ -482,9 +482,9 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign {
                         }                        
                     }
                     // The slider range comes from the incoming point, not the list, and only when
-                    // that point is visible and selected; otherwise the old range stays. isVisible
-                    // and isSelected must both have values here, because .Value is read directly.
-                    if (point != null && point.isVisible.Value && point.isSelected.Value) {
+                    // that point is visible and selected; otherwise the old range stays. An unset
+                    // isVisible or isSelected counts as false.
+                    if (point != null && point.isVisible == true && point.isSelected == true) {
                         RangeInfoInterocularDistance = point.m_InterocularDistance;
                         // Value, minimum and maximum are copied out as plain doubles so the slider
                         // binds to them, not to the range fields.
