@@ -164,6 +164,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             }
 
             this.Unloaded += SiCStackArchivePrintingJobControl_Unloaded;
+            this.Loaded += SiCStackArchivePrintingJobControl_Loaded;
 
             // These fields are static, so every new instance overwrites them for all instances
             // with the language current at construction time.
@@ -181,9 +182,24 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         /// </summary>
         ~SiCStackArchivePrintingJobControl()
         {
-            if (SiCStackArchivePrintingJobModel.Instance != null)
+            if (SiCStackArchivePrintingJobModel.Instance != null && ReferenceEquals(SiCStackArchivePrintingJobModel.Instance.ArchivePrintingJobControl, this))
             {
                 SiCStackArchivePrintingJobModel.Instance.ArchivePrintingJobControl = null;
+            }
+        }
+
+        private void SiCStackArchivePrintingJobControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (_dateFilter != null)
+            {
+                _dateFilter.FilterDateRangeChanged -= DateFilter_FilterDateRangeChanged;
+                _dateFilter.FilterDateRangeChanged += DateFilter_FilterDateRangeChanged;
+            }
+
+            if (_materialClassFilter != null)
+            {
+                _materialClassFilter.FilterListItemsChanged -= MaterialClassFilter_ItemsChanged;
+                _materialClassFilter.FilterListItemsChanged += MaterialClassFilter_ItemsChanged;
             }
         }
 
@@ -201,7 +217,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
             // Filters are reset on every unload, so the filter state does not survive the control
             // leaving the visual tree. Handlers are detached here and re-attached in
-            // OnApplyTemplate.
+            // OnApplyTemplate and on Loaded.
             ResetAllFilters();
         }
 
