@@ -161,8 +161,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
         public SiCCAMActiveJobControl()
         {
-            // The window handler is attached only if a main window exists when the control is
-            // built; otherwise the keyboard shortcuts never fire for this instance.
+            // The window handler is attached here and on each load, if a main window exists at
+            // that time.
             if (Application.Current?.MainWindow != null)
             {
                 Application.Current.MainWindow.PreviewKeyDown += OnPreviewKeyDown;
@@ -181,12 +181,12 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         }
 
         /// <summary>
-        /// Runs on the finalizer thread and detaches the model from any control, not only from this
+        /// Runs on the finalizer thread and detaches the model only if it still refers to this
         /// instance.
         /// </summary>
         ~SiCCAMActiveJobControl()
         {
-            if (SiCCAMActiveJobModel.Instance != null)
+            if (SiCCAMActiveJobModel.Instance != null && ReferenceEquals(SiCCAMActiveJobModel.Instance.Control, this))
             {
                 SiCCAMActiveJobModel.Instance.Control = null;
             }
@@ -228,11 +228,26 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
         private void SiCCAMActiveJobControl_Loaded(object sender, RoutedEventArgs e)
         {
+            if (Application.Current?.MainWindow != null)
+            {
+                Application.Current.MainWindow.PreviewKeyDown -= OnPreviewKeyDown;
+                Application.Current.MainWindow.PreviewKeyDown += OnPreviewKeyDown;
+            }
+            if (_dateFilter != null)
+            {
+                _dateFilter.FilterDateRangeChanged -= new EventHandler(DateFilter_FilterDateRangeChanged);
+                _dateFilter.FilterDateRangeChanged += new EventHandler(DateFilter_FilterDateRangeChanged);
+            }
+            if (_materialClassFilter != null)
+            {
+                _materialClassFilter.FilterListItemsChanged -= new EventHandler<NotifyCollectionChangedEventArgs>(MaterialClassFilter_ItemsChanged);
+                _materialClassFilter.FilterListItemsChanged += new EventHandler<NotifyCollectionChangedEventArgs>(MaterialClassFilter_ItemsChanged);
+            }
         }
 
         /// <summary>
         /// The handlers are detached before ResetAllFilters, so filter events raised during the
-        /// reset no longer reach this control. OnApplyTemplate is the only place that attaches them
+        /// reset no longer reach this control. OnApplyTemplate and the Loaded handler attach them
         /// again.
         /// </summary>
         private void SiCCAMActiveJobControl_Unloaded(object sender, RoutedEventArgs e)
