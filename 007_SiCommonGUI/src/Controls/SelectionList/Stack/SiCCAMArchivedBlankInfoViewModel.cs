@@ -281,16 +281,16 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             foreach (string word in words)
             {
                 uint resultCount = 0;
-                // Each word is used as a regex pattern, so characters such as '.' or '*' act as
-                // pattern syntax. The fields are lowercased but the words are not, so a word
+                // Each word is matched literally, so characters such as '.' or '*' match only
+                // themselves. The fields are lowercased but the words are not, so a word
                 // containing capitals never matches these fields. An empty word matches at every
                 // position, giving 4 hits in "abc".
-                resultCount += (uint)Regex.Matches(lowerName, word).Count;
-                resultCount += (uint)Regex.Matches(lowerDate, word).Count;
-                resultCount += (uint)Regex.Matches(lowerDeviceType, word).Count;
-                resultCount += (uint)Regex.Matches(lowerMaterial, word).Count;
-                resultCount += (uint)Regex.Matches(lowerColor, word).Count;
-                resultCount += (uint)Regex.Matches(lowerLotNumber, word).Count;
+                resultCount += (uint)Regex.Matches(lowerName, Regex.Escape(word)).Count;
+                resultCount += (uint)Regex.Matches(lowerDate, Regex.Escape(word)).Count;
+                resultCount += (uint)Regex.Matches(lowerDeviceType, Regex.Escape(word)).Count;
+                resultCount += (uint)Regex.Matches(lowerMaterial, Regex.Escape(word)).Count;
+                resultCount += (uint)Regex.Matches(lowerColor, Regex.Escape(word)).Count;
+                resultCount += (uint)Regex.Matches(lowerLotNumber, Regex.Escape(word)).Count;
 
                 resultCount += GetSearchResultCountInJobs(word);
 
@@ -347,6 +347,11 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             if (other == null) return false;
             return this._blank.m_sBlankGUID.Equals(other._blank.m_sBlankGUID);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as SiCCAMArchivedBlankInfoViewModel);
         }
 
         /// <summary>
