@@ -65,12 +65,12 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 			foreach(string word in words)
 			{
 				uint resultOne = 0;
-				resultOne += (uint)Regex.Matches(displayName, word).Count;
-				resultOne += (uint)Regex.Matches(productionDate, word).Count;
-				resultOne += (uint)Regex.Matches(printerPixelSize, word).Count;
-				resultOne += (uint)Regex.Matches(printingMode, word).Count;
-				resultOne += (uint)Regex.Matches(materialName, word).Count;
-				resultOne += (uint)Regex.Matches(blank, word).Count;
+				resultOne += (uint)Regex.Matches(displayName, Regex.Escape(word)).Count;
+				resultOne += (uint)Regex.Matches(productionDate, Regex.Escape(word)).Count;
+				resultOne += (uint)Regex.Matches(printerPixelSize, Regex.Escape(word)).Count;
+				resultOne += (uint)Regex.Matches(printingMode, Regex.Escape(word)).Count;
+				resultOne += (uint)Regex.Matches(materialName, Regex.Escape(word)).Count;
+				resultOne += (uint)Regex.Matches(blank, Regex.Escape(word)).Count;
 				uint resultPlaced = WordCountInPlacedItems(word);
 				resultOne += resultPlaced;
 				if (resultOne == 0)
