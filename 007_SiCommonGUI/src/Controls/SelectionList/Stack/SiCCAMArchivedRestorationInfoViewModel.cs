@@ -285,16 +285,17 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             foreach (string word in words)
             {
                 uint resultCount = 0;
-                // Each word is a regex pattern matched case-sensitively against lowercased text.
+                // Each word is matched literally and case-sensitively against lowercased text.
                 // An empty word matches at every position, giving 4 hits in "abc".
-                resultCount += (uint)Regex.Matches(lowerDentist, word).Count;
-                resultCount += (uint)Regex.Matches(lowerPatient, word).Count;
-                resultCount += (uint)Regex.Matches(lowerRestorationType, word).Count;
-                resultCount += (uint)Regex.Matches(lowerDeviceType, word).Count;
-                resultCount += (uint)Regex.Matches(lowerMaterial, word).Count;
-                resultCount += (uint)Regex.Matches(lowerDate, word).Count;
+                string pattern = Regex.Escape(word);
+                resultCount += (uint)Regex.Matches(lowerDentist, pattern).Count;
+                resultCount += (uint)Regex.Matches(lowerPatient, pattern).Count;
+                resultCount += (uint)Regex.Matches(lowerRestorationType, pattern).Count;
+                resultCount += (uint)Regex.Matches(lowerDeviceType, pattern).Count;
+                resultCount += (uint)Regex.Matches(lowerMaterial, pattern).Count;
+                resultCount += (uint)Regex.Matches(lowerDate, pattern).Count;
                 // Unlike the other fields, the height text is not lowercased.
-                resultCount += (uint)Regex.Matches(lowerHeight, word).Count;
+                resultCount += (uint)Regex.Matches(lowerHeight, pattern).Count;
 
                 resultCount += GetSearchResultCountInJobs(word);
 
