@@ -866,6 +866,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             else
             {
                 SelectedMaterialIndex = -1;
+                _materialCollection.Clear();
             }
         }
 
@@ -893,6 +894,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             else
             {
                 SelectedProcessingModeIndex = -1;
+                _processingModeCollection.Clear();
             }
         }
 
@@ -920,6 +922,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             else
             {
                 SelectedBlankIndex = -1;
+                _blankCollection.Clear();
             }
         }
 
