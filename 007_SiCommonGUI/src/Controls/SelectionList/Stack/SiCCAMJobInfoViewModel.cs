@@ -580,13 +580,14 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         #endregion
 
         /// <summary>
-        /// Counts the non-overlapping matches of the pattern word in every searchable text of every
+        /// Counts the non-overlapping literal matches of word in every searchable text of every
         /// placed item. For example, "an" in the patient "Anna" (lowercased "anna") counts 1. The
         /// device type and stack type are matched in their displayed, translated form, not as enum
         /// names.
         /// </summary>
         protected UInt32 WordCountInPlacedItems(string word)
         {
+            word = Regex.Escape(word);
             UInt32 resultCount = 0;
 
             foreach (var item in this.PlacedItems)
@@ -630,8 +631,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         public virtual bool ContainsText(string[] words)
         {
             // CAM Job Info
-            string materialName = this.MaterialName.ToLower();
-            string displayName = this.DisplayName.ToLower();
+            string materialName = (this.MaterialName ?? string.Empty).ToLower();
+            string displayName = (this.DisplayName ?? string.Empty).ToLower();
 
             string printJobDeviceType = _deviceConverter.Convert(this.DeviceType, typeof(string), null, null) as string;
             printJobDeviceType = printJobDeviceType.ToLower();
@@ -664,8 +665,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             }
             else
             {
-                blankColorName = this.BlankColorName.ToLower();
-                blankName = this.BlankName.ToLower();
+                blankColorName = (this.BlankColorName ?? string.Empty).ToLower();
+                blankName = (this.BlankName ?? string.Empty).ToLower();
                 // The LOT number is read from the stored blank, not from a cached field, and is
                 // searched only when it is non-empty.
                 if (!string.IsNullOrEmpty(_jobInfo?.m_Blank?.m_sLOTNumber))
@@ -677,33 +678,33 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             //Placed Items
             UInt32 totalResultCount = 0;
 
-            // Each word is used as a regular expression pattern, not as literal text, so
-            // characters such as '.' or '(' carry their regex meaning. A word that is not a valid
-            // pattern makes Regex throw ArgumentException. The texts are lowercased, so a word
-            // with uppercase letters finds no letter matches.
+            // Each word is matched as literal text, so characters such as '.' or '(' match only
+            // themselves. The texts are lowercased, so a word with uppercase letters finds no
+            // letter matches.
             foreach(var word in words)
             {
                 //Get result for words in current SManagedCamJobInfo
                 UInt32 residualResultCount = 0;
+                string pattern = Regex.Escape(word);
 
-                residualResultCount += ((UInt32)Regex.Matches(materialName, word).Count);
-                residualResultCount += ((UInt32)Regex.Matches(displayName, word).Count);
-                residualResultCount += ((UInt32)Regex.Matches(printJobDeviceType, word).Count);
-                residualResultCount += ((UInt32)Regex.Matches(printJobProductionState, word).Count);
-                residualResultCount += ((UInt32)Regex.Matches(generatedAt, word).Count);
+                residualResultCount += ((UInt32)Regex.Matches(materialName, pattern).Count);
+                residualResultCount += ((UInt32)Regex.Matches(displayName, pattern).Count);
+                residualResultCount += ((UInt32)Regex.Matches(printJobDeviceType, pattern).Count);
+                residualResultCount += ((UInt32)Regex.Matches(printJobProductionState, pattern).Count);
+                residualResultCount += ((UInt32)Regex.Matches(generatedAt, pattern).Count);
 
                 if (this.IsPrintingJob)
                 {
-                    residualResultCount += ((UInt32)Regex.Matches(printerPixelSizeString, word).Count);
-                    residualResultCount += ((UInt32)Regex.Matches(printerPrintingModeString, word).Count);
+                    residualResultCount += ((UInt32)Regex.Matches(printerPixelSizeString, pattern).Count);
+                    residualResultCount += ((UInt32)Regex.Matches(printerPrintingModeString, pattern).Count);
                 }
                 else
                 {
-                    residualResultCount += ((UInt32)Regex.Matches(blankColorName, word).Count);
-                    residualResultCount += ((UInt32)Regex.Matches(blankName, word).Count);
+                    residualResultCount += ((UInt32)Regex.Matches(blankColorName, pattern).Count);
+                    residualResultCount += ((UInt32)Regex.Matches(blankName, pattern).Count);
                     if (!string.IsNullOrEmpty(LOT))
                     {
-                        residualResultCount += ((UInt32)Regex.Matches(LOT, word).Count);
+                        residualResultCount += ((UInt32)Regex.Matches(LOT, pattern).Count);
                     }
                 }
 
