@@ -527,8 +527,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             get
             {
-                // The text is converted from Date only on the first read and then kept. Later
-                // changes to Date don't reach it unless VisibleDate itself is set.
+                // The text is converted from Date on the first read and then kept. Later changes
+                // to Date reach it only when UpdatePresenter supplies a date or VisibleDate itself is set.
                 if (_visibleDate == null)
                 {
                     this._visibleDate = _dateConverter.Convert(this.Date, typeof(string), null, Thread.CurrentThread.CurrentCulture).ToString();
@@ -641,6 +641,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if (!string.IsNullOrEmpty(machType))
                 {
                     data.Add(machType);
+                    this._machineTypeData.Add(element);
 
                     if (element.isSelected.HasValue && element.isSelected.Value)
                     {
@@ -739,6 +740,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if (!string.IsNullOrEmpty(restType))
                 {
                     data.Add(restType);
+                    this._restorationTypeData.Add(element);
 
                     if (element.isSelected.HasValue && element.isSelected.Value)
                     {
@@ -932,13 +934,14 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if(date != null)
                 {
                     this.Date = date;
+                    this._visibleDate = null;
+                    this.OnPropertyChanged(new PropertyChangedEventArgs("VisibleDate"));
                 }
             }
 
-            // The data list is stored before SetMachineType runs, because the index setter it
-            // calls marks items in this list. The same order holds for restoration type, maker,
-            // material and processing.
-            this._machineTypeData = machineType;
+            // The data list starts empty and takes each displayed item, so a display index finds
+            // its item here. The same holds for restoration type, maker, material and processing.
+            this._machineTypeData = new List<SiSDeviceTypeItem>();
             SetMachineType(machineType);
 
             PreviewImageSource = SiCGuidToImageBrushHelper.GetImageBrushFromGuid(guidPreviewImage);
@@ -948,12 +951,12 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 this.MachineSelectionActive = (bool)machineSelectionActive;
             }
 
-            this._restorationTypeData = restorationType;
+            this._restorationTypeData = new List<SiSRestorationImportTypeItem>();
             SetRestorationType(restorationType);
 
             var manData = new List<string>();
             int sInd = -1;
-            this._companyData = manufacturer;
+            this._companyData = new List<SiSBlockCompanyInfo>();
             foreach (var element in manufacturer)
             {
                 // Makers without a name are skipped. As with machine types, the last selected
@@ -961,6 +964,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if (!string.IsNullOrEmpty(element.m_Name))
                 {
                     manData.Add(element.m_Name);
+                    this._companyData.Add(element);
 
                     if (element.isSelected.HasValue && element.isSelected.Value)
                     {
@@ -982,12 +986,13 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
             sInd = -1;
             var matData = new List<string>();
-            this._materialData = material;
+            this._materialData = new List<SiSMaterial>();
             foreach (var element in material)
             {
                 if (!string.IsNullOrEmpty(element.m_MaterialName))
                 {
                     matData.Add(element.m_MaterialName);
+                    this._materialData.Add(element);
 
                     if (element.isSelected.HasValue && element.isSelected.Value)
                     {
@@ -1006,7 +1011,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
             sInd = -1;
             var procData = new List<string>();
-            this._processingModeData = processing;
+            this._processingModeData = new List<SiSMaterialProcessing>();
             foreach (var element in processing)
             {
                 var temp = element.eProcessingMode;
@@ -1017,6 +1022,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if (!string.IsNullOrEmpty(procMode))
                 {
                     procData.Add(procMode);
+                    this._processingModeData.Add(element);
 
                     if (element.isSelected.HasValue && element.isSelected.Value)
                     {
