@@ -144,6 +144,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             int currenSelectionyIndex = -1;
             List<string> selectedMachineType = new List<string>();
+            List<SiSDeviceTypeItem> shownMachineType = new List<SiSDeviceTypeItem>();
             foreach (SiSDeviceTypeItem item in machineType)
             {
                 string str = string.Empty;
@@ -189,6 +190,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if (!string.IsNullOrEmpty(str))
                 {
                     selectedMachineType.Add(str);
+                    shownMachineType.Add(item);
                     if (item.isSelected.HasValue && item.isSelected.Value)
                     {
                         currenSelectionyIndex = selectedMachineType.IndexOf(str);
@@ -204,6 +206,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             }
             
             this.MachineType = selectedMachineType;
+            _machineTypeData = shownMachineType;
             // Runs after the data list was replaced and the index reset to -1, so the setter only
             // flags the item in the new data.
             this.SelectedMachineTypeIndex = currenSelectionyIndex;
@@ -217,6 +220,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             int currenSelectionyIndex = -1;
             List<string> selectedRestorationType = new List<string>();
+            List<SiSRestorationImportTypeItem> shownRestorationType = new List<SiSRestorationImportTypeItem>();
             foreach (SiSRestorationImportTypeItem item in restorationType)
             {
                 string str = string.Empty;
@@ -308,6 +312,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if (!string.IsNullOrEmpty(str))
                 {
                     selectedRestorationType.Add(str);
+                    shownRestorationType.Add(item);
                     if (item.isSelected.HasValue && item.isSelected.Value)
                     {
                         currenSelectionyIndex = selectedRestorationType.IndexOf(str);
@@ -321,6 +326,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             }
 
             this.RestorationType = selectedRestorationType;
+            _restorationTypeData = shownRestorationType;
             this.SelectedRestorationTypeIndex = currenSelectionyIndex;
         }
 
@@ -1100,12 +1106,13 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             {
                 // ignore date if a invalid date set
                 this.Date = date;
+                this.VisibleDate = null;
             }
         
             // The machine type has to be translated here, because the data values are mutiple scripts
             _machineTypeData = machineType;
-            // _machineTypeData must hold the new list before this call, because the index setter
-            // inside writes isSelected into it.
+            // SetMachineType narrows _machineTypeData to the displayed items before the index
+            // setter inside writes isSelected into it.
             this.SetMachineType(machineType);
             
             // The preview image
@@ -1120,12 +1127,13 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
             // The restoration type has to be translated here, because the data values are mutiple scripts
             _restorationTypeData = restorationType;
-            // _restorationTypeData must be replaced first for the same reason as the machine data.
+            // _restorationTypeData is narrowed inside the call the same way as the machine data.
             this.SetRestorationType(restorationType);
             
             // SiSBlockCompanyInfo data to string collection
             int currenSelectionyIndex = -1;
             List<string> companyData = new List<string>();
+            List<SiSBlockCompanyInfo> shownCompanyData = new List<SiSBlockCompanyInfo>();
             _companyData = manufacturer;
             foreach (SiSBlockCompanyInfo item in manufacturer)
             {
@@ -1134,6 +1142,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if (!string.IsNullOrEmpty(item.m_Name))
                 {
                     companyData.Add(item.m_Name);
+                    shownCompanyData.Add(item);
                     if (item.isSelected.HasValue && item.isSelected.Value)
                     {
                         currenSelectionyIndex = companyData.IndexOf(item.m_Name);
@@ -1147,6 +1156,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             }
 
             this.Company = companyData;
+            _companyData = shownCompanyData;
             // Must run before _materialData and _processingModeData are replaced below. When this
             // sets a selection, the setter clears the material and processing lists in place, so
             // at this point it empties the lists from the previous call. Moved after the
@@ -1156,6 +1166,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             // SiSMaterial data to string collection
             currenSelectionyIndex = -1;
             List<string> materialData = new List<string>();
+            List<SiSMaterial> shownMaterialData = new List<SiSMaterial>();
             _materialData = material;
             foreach (SiSMaterial item in material)
             {
@@ -1164,6 +1175,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if (!string.IsNullOrEmpty(item.m_MaterialName))
                 {
                     materialData.Add(item.m_MaterialName);
+                    shownMaterialData.Add(item);
                     if (item.isSelected.HasValue && item.isSelected.Value)
                     {
                         currenSelectionyIndex = materialData.IndexOf(item.m_MaterialName);
@@ -1177,6 +1189,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             }
 
             this.Material = materialData;
+            _materialData = shownMaterialData;
             // Same ordering rule as for the company: setting a material clears the processing
             // lists in place, so this must run before _processingModeData is replaced.
             this.SelectedMaterialIndex = currenSelectionyIndex;
@@ -1184,6 +1197,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             // SiSMaterialProcessing data to string collection
             currenSelectionyIndex = -1;
             List<string> processingData = new List<string>();
+            List<SiSMaterialProcessing> shownProcessingData = new List<SiSMaterialProcessing>();
             _processingModeData = processing;
             foreach (SiSMaterialProcessing item in processing)
             {
@@ -1194,6 +1208,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 if (!string.IsNullOrEmpty(processingTranslated))
                 {
                     processingData.Add(processingTranslated);
+                    shownProcessingData.Add(item);
                     if (item.isSelected.HasValue && item.isSelected.Value)
                     {
                         currenSelectionyIndex = processingData.IndexOf(processingTranslated);
@@ -1207,6 +1222,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             }
 
             this.ProcessingMode = processingData;
+            _processingModeData = shownProcessingData;
             this.SelectedProcessingModeIndex = currenSelectionyIndex;
 
             // bool check
