@@ -40,8 +40,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             :base()
         {
             // The handler hooks the main window, so the shortcuts work wherever focus is inside
-            // it. This only happens if a main window already exists when the control is
-            // constructed.
+            // it. This happens at construction and on each load, if a main window exists at
+            // that time.
             if (Application.Current?.MainWindow != null)
             {
                 Application.Current.MainWindow.PreviewKeyDown += OnPreviewKeyDown;
@@ -81,8 +81,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         }
 
         /// <summary>
-        /// The unload handler removes the key hook added in the constructor. Loaded does not add it
-        /// back, so after a reload the shortcuts no longer reach the model.
+        /// The unload handler removes the key hook added in the constructor. Loaded adds it
+        /// back, so after a reload the shortcuts still reach the model.
         /// </summary>
         private void SiCStackArchiveControl_Unloaded(object sender, RoutedEventArgs e)
         {
@@ -97,6 +97,11 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
         private void SiCStackArchiveControl_Loaded(object sender, RoutedEventArgs e)
         {
+            if (Application.Current?.MainWindow != null)
+            {
+                Application.Current.MainWindow.PreviewKeyDown -= OnPreviewKeyDown;
+                Application.Current.MainWindow.PreviewKeyDown += OnPreviewKeyDown;
+            }
             SiCStackArchiveModel.Instance.InitializeCollections();
         }
 
