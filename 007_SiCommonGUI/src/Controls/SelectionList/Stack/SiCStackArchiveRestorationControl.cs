@@ -268,6 +268,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 SiCStackArchiveRestorationModel.Instance.ArchiveRestorationControl = this;
             }
             this.Unloaded += SiCStackArchiveRestorationControl_Unloaded;
+            this.Loaded += SiCStackArchiveRestorationControl_Loaded;
 
             // Default captions are translated before the model fills its filters, so both buttons
             // start on their "all" text.
@@ -283,12 +284,30 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
         ~SiCStackArchiveRestorationControl()
         {
-            if (SiCStackArchiveRestorationModel.Instance != null)
+            if (SiCStackArchiveRestorationModel.Instance != null
+                && ReferenceEquals(SiCStackArchiveRestorationModel.Instance.ArchiveRestorationControl, this))
             {
                 SiCStackArchiveRestorationModel.Instance.ArchiveRestorationControl = null;
             }
         }
         #endregion Constructors
+        /// <summary>
+        /// Attaches the filter handlers again when the control is loaded after an unload.
+        /// </summary>
+        private void SiCStackArchiveRestorationControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (_dateFilter != null)
+            {
+                _dateFilter.FilterDateRangeChanged -= DateFilter_FilterDateRangeChanged;
+                _dateFilter.FilterDateRangeChanged += DateFilter_FilterDateRangeChanged;
+            }
+            if (_materialClassFilter != null)
+            {
+                _materialClassFilter.FilterListItemsChanged -= MaterialClassFilter_ItemsChanged;
+                _materialClassFilter.FilterListItemsChanged += MaterialClassFilter_ItemsChanged;
+            }
+        }
+
         /// <summary>
         /// Detaches the handlers that OnApplyTemplate attached and resets all filters, so the panel
         /// starts unfiltered when it is shown again.
