@@ -624,6 +624,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         {
             // Applies host updates to the display list. Create and Update add a name once, and
             // Remove deletes it. Device types not listed below give an empty name and are skipped.
+            List<SiSDeviceTypeItem> shownItems = new List<SiSDeviceTypeItem>();
             foreach (SiSDeviceTypeItem item in machineType)
             {
                 string name=string.Empty;
@@ -666,12 +667,18 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                             // Names are unique in the list, so a second item with the same name
                             // adds nothing.
                             if (!MachineType.Contains(name))
+                            {
                                 MachineType.Add(name);
+                                shownItems.Add(item);
+                            }
                             break;
 
                         case SiEMessageAction.Remove:
                             if (MachineType.Contains(name))
+                            {
+                                shownItems.RemoveAt(MachineType.IndexOf(name));
                                 MachineType.Remove(name);
+                            }
                             break;
                     }
 
@@ -683,12 +690,15 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                         // selected wins. The field is set directly, so neither the setter nor a
                         // send runs during setup.
                         _SelectedMachineTypeIndex = MachineType.IndexOf(name);
+                        if (_SelectedMachineTypeIndex >= 0)
+                            shownItems[_SelectedMachineTypeIndex] = item;
                         // Same printer test as in the property handler. Keep the two in step.
                         _isPrinterSelected = (item.m_eDeviceType == SiEDeviceType.PRINTER_KID_P27);
                     }
 
                 }
             }
+            _machineTypeData = shownItems;
         }
 
         /// <summary>
