@@ -18,9 +18,10 @@ namespace SiCommonGUI.Controls.SelectionList.Thumbnail
         public SiCTilePresenterThumbBar()
         {
             SiCSelectionListManager.Instance.AddTilePresenterBarForKey(SiESelectionTarget.ThumbnailBar, this);
-            // Each constructed bar adds its own handler, and the handler filters drops by source
+            // Each bar adds its own handler while loaded, and the handler filters drops by source
             // and target type.
-            SiCDragDropHelper.ItemDropped += DragDropHelper_ItemDropped;
+            Loaded += (s, e) => { SiCDragDropHelper.ItemDropped -= DragDropHelper_ItemDropped; SiCDragDropHelper.ItemDropped += DragDropHelper_ItemDropped; };
+            Unloaded += (s, e) => SiCDragDropHelper.ItemDropped -= DragDropHelper_ItemDropped;
         }
 
 
@@ -50,8 +51,8 @@ namespace SiCommonGUI.Controls.SelectionList.Thumbnail
             if (e.DragTarget == null)
                 return;
 
-            // Only drags that start from a thumbnail item are handled; other sources are ignored.
-            if (e.DragSource is SiCTilePresenterThumbnailItemControl)
+            // Only drags that start from a thumbnail item in this bar are handled; other sources are ignored.
+            if (e.DragSource is SiCTilePresenterThumbnailItemControl && ((SiCTilePresenterThumbnailItemControl)e.DragSource).IsDescendantOf(this))
             {
                 var src = e.DragSource as SiCTilePresenterThumbnailItemControl;
                 if (e.DragTarget is SiCAcqAreaImageItemControl)
