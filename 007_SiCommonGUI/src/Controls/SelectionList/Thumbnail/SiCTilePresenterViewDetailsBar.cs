@@ -137,9 +137,9 @@ namespace SiCommonGUI.Controls.SelectionList.Thumbnail
 
                             foreach (var item in element._listOfOptions)
                             {
-                                // Each model in _listOfOptions needs at least one child here;
-                                // Items[0] throws on an empty model.
-                                if (item.Items[0] is ViewModel.Data.SiCThumbnailModifyInfoViewModel)
+                                // Models without children are skipped; only the first child is
+                                // checked for its type.
+                                if (item.Items?.Count > 0 && item.Items[0] is ViewModel.Data.SiCThumbnailModifyInfoViewModel)
                                 {
                                     // When several models match, each replaces the one before, so
                                     // the last match in _listOfOptions stays shown.
@@ -151,7 +151,7 @@ namespace SiCommonGUI.Controls.SelectionList.Thumbnail
                         case SiEThumbnailBarViewOptions.Options:
                             foreach (var item in element._listOfOptions)
                             {
-                                if (item.Items[0] is ViewModel.Data.SiCThumbnailOptionsInfoViewModel)
+                                if (item.Items?.Count > 0 && item.Items[0] is ViewModel.Data.SiCThumbnailOptionsInfoViewModel)
                                 {
                                     element.SetItem(element, item);
                                 }
@@ -163,7 +163,7 @@ namespace SiCommonGUI.Controls.SelectionList.Thumbnail
 
                             foreach (var item in element._listOfOptions)
                             {
-                                if (item.Items[0] is ViewModel.Data.SiCThumbnailSelectInfoViewModel)
+                                if (item.Items?.Count > 0 && item.Items[0] is ViewModel.Data.SiCThumbnailSelectInfoViewModel)
                                 {
                                     element.SetItem(element, item);
                                 }
@@ -174,7 +174,7 @@ namespace SiCommonGUI.Controls.SelectionList.Thumbnail
                         case SiEThumbnailBarViewOptions.Filter:
                             foreach (var item in element._listOfOptions)
                             {
-                                if (item.Items[0] is ViewModel.Data.SiCThumbnailFilterInfoViewModel)
+                                if (item.Items?.Count > 0 && item.Items[0] is ViewModel.Data.SiCThumbnailFilterInfoViewModel)
                                 {
                                     element.SetItem(element, item);
                                 }
