@@ -86,7 +86,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Converters
                     case EProduct.Primescan:
                         {
                             isUpper = true;
-                            return isUpper;
+                            break;
                         }
                     default:
                         break;
