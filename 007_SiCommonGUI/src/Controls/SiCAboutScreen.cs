@@ -310,7 +310,7 @@ new FrameworkPropertyMetadata(0d));
             // The target address comes from the translation table, so each language can point to
             // its own help page.
             string linktext = SiCLanguageManager.TranslateString("IDS_AboutDlg_HyperlinkUri", "");
-            if (linktext != null)
+            if (!string.IsNullOrEmpty(linktext))
             {
                 Process.Start(new ProcessStartInfo(linktext));
                 e.Handled = true;
