@@ -16,6 +16,8 @@ public abstract class SiCAboveSceneElementPlaceholderBase : Control
 
 	private Size _lastSize;
 
+	private Window _containingWindow;
+
 	protected bool? _isActive;
 
 	/// <summary>
@@ -39,6 +41,7 @@ public abstract class SiCAboveSceneElementPlaceholderBase : Control
 		if (window != null && window != Application.Current?.MainWindow)
 		{
 			window.LocationChanged += HandleContainingWindowLocationChanged;
+			_containingWindow = window;
 			Application.Current.MainWindow.LocationChanged += HandleMainWindowLocationChanged;
 		}
 		CalculateCurrentPositionAndSendIfRequired();
@@ -49,11 +52,11 @@ public abstract class SiCAboveSceneElementPlaceholderBase : Control
 		LayoutUpdated -= HandleLayoutUpdated;
 		IsVisibleChanged -= HandleIsVisibleChanged;
 		Unloaded -= HandleUnloaded;
-		Loaded -= HandleLoaded;
-		Window window = Window.GetWindow(this);
+		Window window = _containingWindow;
 		if (window != null)
 		{
 			window.LocationChanged -= HandleContainingWindowLocationChanged;
+			_containingWindow = null;
 		}
 		if (Application.Current?.MainWindow != null)
 		{
