@@ -332,9 +332,11 @@ namespace SiCommonGUI.Controls
 
         private void RegisterScrollViewerChanged()
         {
-            // Relies on _commonMainWindow having been set already, which ValidateCommonMainWindow
-            // does.
-            _commonMainWindow.SizeChanged += new SizeChangedEventHandler(_commonMainWindow_SizeChanged);
+            // ValidateCommonMainWindow sets _commonMainWindow when the main window is available.
+            if (ValidateCommonMainWindow())
+            {
+                _commonMainWindow.SizeChanged += new SizeChangedEventHandler(_commonMainWindow_SizeChanged);
+            }
             if (parentScroller != null)
             {
                 parentScroller.ScrollChanged += new ScrollChangedEventHandler(parentScroller_ScrollChanged);
@@ -343,7 +345,10 @@ namespace SiCommonGUI.Controls
 
         private void UnregisterScrollViewerChanged()
         {
-            _commonMainWindow.SizeChanged -= new SizeChangedEventHandler(_commonMainWindow_SizeChanged);
+            if (_commonMainWindow != null)
+            {
+                _commonMainWindow.SizeChanged -= new SizeChangedEventHandler(_commonMainWindow_SizeChanged);
+            }
             if (parentScroller != null)
             {
                 parentScroller.ScrollChanged -= new ScrollChangedEventHandler(parentScroller_ScrollChanged);
@@ -1102,10 +1107,10 @@ namespace SiCommonGUI.Controls
 
         protected void TimerChangeTimeout()
         {
-            // Expects DataIsObligatory to be set when the timer ticks. An obligatory area with no
+            // A null DataIsObligatory counts as not obligatory. An obligatory area with no
             // thumbnails pulses the mandatory animation; any other area gets the off animation.
             // Both storyboards may be missing, since TryFindResource returns null.
-            if(DataIsObligatory.Value && _thumbnailList.Count == 0)
+            if(DataIsObligatory == true && _thumbnailList.Count == 0)
             {
                 if(_mandatoryOn != null)
                     _mandatoryOn.Begin(this);
