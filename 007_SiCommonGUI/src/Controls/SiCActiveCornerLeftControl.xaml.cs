@@ -80,10 +80,10 @@ namespace SiCommonGUI.Controls
             {
                 return;
             }
-            // Dictionary.Add throws on a duplicate key. The dictionaries are static, so creating a
-            // second left corner control, or configuring the same command twice, throws here.
-            dictActiveCornerLeftToIconBrush.Add(cmd, brush);
-            DictActiveCornerLeftTotextResKey.Add(cmd, textResKey);
+            // The dictionaries are static and shared by all left corner controls; a command that
+            // is added again replaces its earlier entry.
+            dictActiveCornerLeftToIconBrush[cmd] = brush;
+            DictActiveCornerLeftTotextResKey[cmd] = textResKey;
         }
 
         /// <summary>
