@@ -33,8 +33,8 @@ namespace SiCommonGUI.Controls
     {
         #region Members
         /// <summary>
-        /// One shared timer debounces resizes for every instance. Each constructor adds its own
-        /// Tick handler to it.
+        /// One shared timer debounces resizes for every instance. Each loaded instance adds its
+        /// own Tick handler to it.
         /// </summary>
         private static DispatcherTimer _resizeRenderTimer = new DispatcherTimer
         {
@@ -478,7 +478,6 @@ namespace SiCommonGUI.Controls
         public SiCD3DISceneControl()
         {
             this._currentKeyboardManager = SiCKeyboardManager.Instance;
-            _resizeRenderTimer.Tick += _resizeRenderTimer_Tick;
             d3dImage.IsFrontBufferAvailableChanged += OnIsFrontBufferAvailableChanged;
             InitializeComponent();
             ImageContent.Source = d3dImage;
@@ -498,12 +497,15 @@ namespace SiCommonGUI.Controls
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             mainWindow = SiCWpfHelper.TryFindParent<Window>(this);
+            _resizeRenderTimer.Tick -= _resizeRenderTimer_Tick;
+            _resizeRenderTimer.Tick += _resizeRenderTimer_Tick;
             InitRenderingScene();
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
             mainWindow = null;
+            _resizeRenderTimer.Tick -= _resizeRenderTimer_Tick;
             // Unloading stops per-frame rendering but keeps the native scene. A later load does
             // not recreate it, because IsSceneInited stays true.
             RenderingEnabled = false;
@@ -853,11 +855,11 @@ namespace SiCommonGUI.Controls
             {
                 var target = SiCAPIUserInterfaceManager.Instance;
                 var scene = target.GetD3DImageScene(D3DImageScene);
-                var handle = scene.GetRenderTargetSurface();
+                var handle = scene?.GetRenderTargetSurface();
 
                 // Mode 0 renders from this event alone. Mode 2 also runs the idle dispatcher loop,
                 // and mode 1 uses only that loop for drawing.
-                if (renderMode == 0 || renderMode == 2)
+                if (scene != null && (renderMode == 0 || renderMode == 2))
                 {
                     // WM_ONRENDERING and a render happen only when the scene reports initiated
                     // rendering, a new frame, or when a UI frame was queued. Otherwise an idle
@@ -905,7 +907,7 @@ namespace SiCommonGUI.Controls
             {
                 var target = SiCAPIUserInterfaceManager.Instance;
                 var scene = target.GetD3DImageScene(D3DImageScene);
-                var handle = scene.GetRenderTargetSurface();
+                var handle = scene?.GetRenderTargetSurface();
 
                 // TryLock waits at most 150 ms, so a busy front buffer skips this frame instead of
                 // blocking the UI thread.
@@ -1173,7 +1175,7 @@ namespace SiCommonGUI.Controls
                     imageScene.SetLocation(entry.Value, ref renderArea);
                 }
 
-                _lastChangedLocations.Clear();
+                Dispatcher.BeginInvoke(new Action(_lastChangedLocations.Clear));
             }
         }
 
