@@ -44,6 +44,7 @@ namespace SiCommonGUI.Controls
             // The handler detaches itself, so bindings are removed once per unload.
             Parent.Unloaded -= new RoutedEventHandler(OnParentUnloaded);
             UnregisterCommandBindings(Parent);
+            Parent.Loaded += new RoutedEventHandler(OnParentLoaded);
         }
 
         /// <summary>
