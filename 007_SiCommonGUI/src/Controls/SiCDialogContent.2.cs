@@ -131,6 +131,11 @@ namespace SiCommonGUI.Controls
 			// same type keep its state; unknown types clear the DataContext.
 			if (info.m_eDialogType != DialogType)
 			{ // neuer Dialogtyp wird empfangen
+				var oldCommandModel = DataContext as SiICommandViewModel;
+				if (IsLoaded && oldCommandModel != null)
+				{
+					oldCommandModel.UnregisterCommandBindings(this);
+				}
 				switch (info.m_eDialogType)
 				{
 					case SiEDialogType.PRE_EXPORT:
@@ -157,6 +162,11 @@ namespace SiCommonGUI.Controls
 						DataContext = null;
 						break;
 				}
+				var newCommandModel = DataContext as SiICommandViewModel;
+				if (IsLoaded && newCommandModel != null)
+				{
+					newCommandModel.RegisterCommandBindings(this);
+				}
 			}
 			// Must follow the type comparison above, otherwise the change would never be detected.
 			DialogType = info.m_eDialogType;
@@ -175,10 +185,10 @@ namespace SiCommonGUI.Controls
 			{
 				if ( !SiSStringTemplates.IsIgnore( info.m_sSubHeader ) )
 				{
-					// Set before SubHeader on purpose: the SubHeader setter resets this flag to
+					// Set after SubHeader on purpose: the SubHeader setter resets this flag to
 					// false.
-					HasSubHeaderChanged = true;
 					SubHeader = info.m_sSubHeader;
+					HasSubHeaderChanged = true;
 				}
 			}
 			else
