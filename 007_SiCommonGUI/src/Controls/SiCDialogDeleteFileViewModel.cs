@@ -50,13 +50,13 @@ namespace SiCommonGUI.Controls
 		{
 			responseData.eMsgAction = SiEMessageAction.UPDATE;
 			SiSDialogDeleteFileInfo deleteFileInfo = new SiSDialogDeleteFileInfo();
-			// SelectedIndex must be a valid index into the entry list; an empty list or -1 throws.
+			// A SelectedIndex outside the entry list, such as -1 or any index of an empty list, gives no entry.
 			// The object built on the line before is thrown away.
-			deleteFileInfo = _deleteFileInfoList[SelectedIndex];
-			// This changes the stored entry itself, because the list holds a reference to it.
-			deleteFileInfo.eMsgAction = SiEMessageAction.UPDATE;
+			deleteFileInfo = (SelectedIndex >= 0 && SelectedIndex < _deleteFileInfoList.Count) ? _deleteFileInfoList[SelectedIndex] : null;
 			if ( deleteFileInfo != null )
 			{
+				// This changes the stored entry itself, because the list holds a reference to it.
+				deleteFileInfo.eMsgAction = SiEMessageAction.UPDATE;
 			    responseData.m_deleteFileInfoList = new List<SiSDialogDeleteFileInfo>();
 				responseData.m_deleteFileInfoList.Add(deleteFileInfo);
 			}
