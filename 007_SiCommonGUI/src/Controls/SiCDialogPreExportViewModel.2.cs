@@ -82,7 +82,7 @@ namespace SiCommonGUI.Controls
                     model.FileName = $"{model.FileName.Remove(model.FileName.LastIndexOf('.'))}.{model._exportFormatExtensionDictionary[newKey]}";
                 }
 
-                // These comparisons use the literal names in the list. If the translated display
+                // The case comparison uses the literal names in the list. If the translated display
                 // name differs from these literals, the case panel stays hidden.
                 if (newFormat == "CEREC Cases" || newFormat == "Evvovik Connect Cases" || newFormat == "CEREC Ortho Cases")
                 {
@@ -94,7 +94,7 @@ namespace SiCommonGUI.Controls
                 {
                     model.SetCurrentValue(ShowCaseExtensionPanelProperty, false);
                 }
-                if (newFormat == "STL Files")
+                if (newKey == "STL Files")
                 {
                     model.SetCurrentValue(ShowSTLResolutionPanelProperty, true);
                 }
@@ -547,7 +547,13 @@ namespace SiCommonGUI.Controls
 
         public void UnregisterCommandBindings(UIElement sender)
         {
-            sender.CommandBindings.Remove(new CommandBinding(FolderDialogCommand, DoFolderDialog, CanDoFolderDialog));
+            for (int i = sender.CommandBindings.Count - 1; i >= 0; i--)
+            {
+                if (sender.CommandBindings[i].Command == FolderDialogCommand)
+                {
+                    sender.CommandBindings.RemoveAt(i);
+                }
+            }
 
             SiCLanguageManager.CultureChanged -= new EventHandler<CultureChangeEventArgs>(OnCultureChanged);
         }
