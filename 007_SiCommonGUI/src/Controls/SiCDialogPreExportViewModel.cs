@@ -531,7 +531,13 @@ namespace SiCommonGUI.Controls
 		/// <param name="sender">UIElement, an das die CommandBindings gebunden werden</param>
 		public void UnregisterCommandBindings(UIElement sender)
 		{
-			sender.CommandBindings.Remove(new CommandBinding(FolderDialogCommand, DoFolderDialog, CanDoFolderDialog));
+			for (int i = sender.CommandBindings.Count - 1; i >= 0; i--)
+			{
+				if (sender.CommandBindings[i].Command == FolderDialogCommand)
+				{
+					sender.CommandBindings.RemoveAt(i);
+				}
+			}
 			SiCLanguageManager.CultureChanged -= OnCultureChanged;
 		}
 
