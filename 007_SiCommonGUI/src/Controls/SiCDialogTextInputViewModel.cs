@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows;
 using VelleVan.Consts;
 using SiCommonGUI.ViewModel;
@@ -421,9 +422,9 @@ namespace SiCommonGUI.Controls
 
             // Both dimensions must parse and lie in the inclusive range 1 to 2. Commas are
             // accepted as decimal separators.
-            if (double.TryParse(unifiedXY, out vXY) && (vXY >= 1 && vXY <= 2))
+            if (double.TryParse(unifiedXY, NumberStyles.Float, CultureInfo.InvariantCulture, out vXY) && (vXY >= 1 && vXY <= 2))
             {
-                if (double.TryParse(unifiedZ, out vZ) && (vZ >= 1 && vZ <= 2))
+                if (double.TryParse(unifiedZ, NumberStyles.Float, CultureInfo.InvariantCulture, out vZ) && (vZ >= 1 && vZ <= 2))
                 {
                     isValid = true;
                 }
