@@ -39,8 +39,8 @@ namespace SiCommonGUI.Controls
             { SiEDeviceType.eMCXLLAB15, Application.Current.TryFindResource("IDI_Dockbar_MC_XL_LAB_15") as Brush },
             { SiEDeviceType.eMCXLVA, Application.Current.TryFindResource("IDI_Dockbar_MC_XL_VA") as Brush },
             { SiEDeviceType.eMCXLVX, Application.Current.TryFindResource("IDI_Dockbar_MC_XL_VX") as Brush },
-            { SiEDeviceType.eMCD12, Application.Current.TryFindResource("IDI_Dockbar_DMUMag") as Brush },
-            { SiEDeviceType.eMCDMagX, Application.Current.TryFindResource("IDI_Dockbar_MC_D12") as Brush },
+            { SiEDeviceType.eMCD12, Application.Current.TryFindResource("IDI_Dockbar_MC_D12") as Brush },
+            { SiEDeviceType.eMCDMagX, Application.Current.TryFindResource("IDI_Dockbar_DMUMag") as Brush },
             { SiEDeviceType.eLinkBoxCommanderCEREC_Rocket, Application.Current.TryFindResource("IDI_Dockbar_HTC_Rocket") as Brush },
             { SiEDeviceType.ePrimeScan, Application.Current.TryFindResource("IDI_Dockbar_MC_XL2") as Brush },
             { SiEDeviceType.ePrimeScanCP, Application.Current.TryFindResource("IDI_Dockbar_PC_P17") as Brush }
