@@ -126,6 +126,15 @@ namespace SiCommonGUI.Controls
             if (newInfo.m_uiSortIndex != 0)
                 RestorationData.m_uiSortIndex = newInfo.m_uiSortIndex;
 
+            if (newInfo.m_nLastBridgeToothNumber != 0)
+                RestorationData.m_nLastBridgeToothNumber = newInfo.m_nLastBridgeToothNumber;
+
+            if (newInfo.m_isMultilayer.HasValue)
+                RestorationData.m_isMultilayer = newInfo.m_isMultilayer;
+
+            if (newInfo.m_eElementLayer != SiERestorationElementLayer.SiERESTORATIONELEMENTLAYERNONE)
+                RestorationData.m_eElementLayer = newInfo.m_eElementLayer;
+
             if (newInfo.m_isBridgeSelected.HasValue)
                 RestorationData.m_isBridgeSelected = newInfo.m_isBridgeSelected;
 
@@ -239,9 +248,8 @@ namespace SiCommonGUI.Controls
 
         public SiCDockIconPresenterControlRestorationSelector()
         {
-            // The notification helper exists from construction on, but its handler is removed in
-            // OnUnloaded and never added again in OnLoaded. After a reload the control no longer
-            // gets notification changes.
+            // The notification helper exists from construction on. Its handler is removed in
+            // OnUnloaded and added again in OnLoaded.
             _userNotificationHelper = new SiCUserNotificationHelper(EUserNotificationTargetArea.BarArea, DoCallBeforeSubSystemSwitch);
             _userNotificationHelper.NotificationChangedEvent += OnNotificationChanged;
 
@@ -256,6 +264,8 @@ namespace SiCommonGUI.Controls
         protected override void OnLoaded(RoutedEventArgs e)
         {
             base.OnLoaded(e);
+            _userNotificationHelper.NotificationChangedEvent -= OnNotificationChanged;
+            _userNotificationHelper.NotificationChangedEvent += OnNotificationChanged;
             // A new helper is made on every load and only its handlers are removed on unload, so
             // each reload creates a fresh helper.
             _doubleClickHelper = new SiCDoubleClickHelper(this);
