@@ -81,6 +81,27 @@ namespace SiCommonGUI.Controls
             _timerTextChanged.Interval = TimeSpan.FromMilliseconds(_textChangeDelay);
             _timerTextChanged.Tick += new EventHandler(this.TimerElapsed);
 
+            // re-attach the part handlers that OnUnloaded detached (removal first avoids doubles)
+            if (this._txtLastName != null)
+            {
+                this._txtLastName.TextChanged -= OnTextBoxTextChanged;
+                this._txtLastName.TextChanged += OnTextBoxTextChanged;
+                this._txtLastName.LostFocus -= OnTextBoxLostFocus;
+                this._txtLastName.LostFocus += OnTextBoxLostFocus;
+            }
+            if (this._txtPatientId != null)
+            {
+                this._txtPatientId.TextChanged -= OnTextBoxTextChanged;
+                this._txtPatientId.TextChanged += OnTextBoxTextChanged;
+                this._txtPatientId.LostFocus -= OnTextBoxLostFocus;
+                this._txtPatientId.LostFocus += OnTextBoxLostFocus;
+            }
+            if (this._patientAndDuplicates != null)
+            {
+                this._patientAndDuplicates.SelectionChanged -= this.OnTogglePatientAndDuplicates;
+                this._patientAndDuplicates.SelectionChanged += this.OnTogglePatientAndDuplicates;
+            }
+
             // check the input mask toggle whenever the control becomes visible
             this.IsVisibleChanged += OnIsVisibleChanged;
         }
@@ -173,9 +194,9 @@ namespace SiCommonGUI.Controls
                 if (this._timerTextChanged != null)
                 {
                     this._timerTextChanged.Stop();
+                    // Start the timer to update the duplicates display
+                    this._timerTextChanged.Start();
                 }
-                // Start the timer to update the duplicates display
-                this._timerTextChanged.Start();
             }
             // One previous value is shared by both text boxes, so switching fields compares
             // against the other field's last text.
