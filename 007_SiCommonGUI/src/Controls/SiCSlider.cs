@@ -317,9 +317,11 @@ namespace SiCommonGUI.Controls
                             Unit = string.Empty;
                         }
 
-                        // Tick spacing always follows the small change, even when that field is
-                        // NaN.
-                        TickFrequency = rangeInfo.m_dSmallChange;
+                        // Tick spacing follows the small change whenever that field is set.
+                        if (!double.IsNaN(rangeInfo.m_dSmallChange))
+                        {
+                            TickFrequency = rangeInfo.m_dSmallChange;
+                        }
 
                         if (!double.IsNaN(rangeInfo.m_dValue))
                         {
@@ -414,9 +416,9 @@ namespace SiCommonGUI.Controls
         /// <param name="e">The KeyEventArgs.</param>
         private void Slider_KeyManipulationStarted(object sender, KeyEventArgs e)
         {
-            // Only arrow keys count as manipulations; other keys such as Page Up still change the
-            // value without a Started.
-            if (e.Key == Key.Up || e.Key == Key.Right || e.Key == Key.Left || e.Key == Key.Down)
+            // Arrow, Page Up, Page Down, Home and End keys count as manipulations.
+            if (e.Key == Key.Up || e.Key == Key.Right || e.Key == Key.Left || e.Key == Key.Down ||
+                e.Key == Key.PageUp || e.Key == Key.PageDown || e.Key == Key.Home || e.Key == Key.End)
             {
                 SliderManipulationInternal(SiEManipulationSource.eBMS_Key, SiERangeManipulation.eSRM_Started);
             }
@@ -429,7 +431,8 @@ namespace SiCommonGUI.Controls
         /// <param name="e">The KeyEventArgs.</param>
         private void Slider_KeyManipulationCompleted(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Up || e.Key == Key.Right || e.Key == Key.Left || e.Key == Key.Down)
+            if (e.Key == Key.Up || e.Key == Key.Right || e.Key == Key.Left || e.Key == Key.Down ||
+                e.Key == Key.PageUp || e.Key == Key.PageDown || e.Key == Key.Home || e.Key == Key.End)
             {
                 SliderManipulationInternal(SiEManipulationSource.eBMS_Key, SiERangeManipulation.eSRM_Completed);
             }
