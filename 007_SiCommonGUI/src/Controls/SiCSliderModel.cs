@@ -291,9 +291,11 @@ namespace SiCommonGUI.Controls
                             Unit = string.Empty;
                         }
 
-                        // Tick spacing follows the small change step. A NaN small change is copied
-                        // here as well, unlike the guarded SmallChange above.
-                        TickFrequency = rangeInfo.m_dSmallChange;
+                        // Tick spacing follows the small change step whenever that field is set.
+                        if (!double.IsNaN(rangeInfo.m_dSmallChange))
+                        {
+                            TickFrequency = rangeInfo.m_dSmallChange;
+                        }
                         // Value comes after the bounds, so it is checked against the new range,
                         // not the old one.
                         if (!double.IsNaN(rangeInfo.m_dValue))
@@ -350,11 +352,14 @@ namespace SiCommonGUI.Controls
             {
                 return;
             }
-            // A change without a prior press, such as a click on the track, first synthesizes a
-            // mouse start so listeners always see a start before a value change.
+            // A change without a prior press, such as a click on the track, synthesizes a mouse
+            // start before and a completion after the value change, so listeners always see both.
             if (!_sliderProcessing)
             {
                 SliderManipulationInternal(SiEManipulationSource.eBMS_Mouse, SiERangeManipulation.eManipulationStarted);
+                SliderManipulationInternal(_manipulationSource, SiERangeManipulation.eValueChanged);
+                SliderManipulationInternal(SiEManipulationSource.eBMS_Mouse, SiERangeManipulation.eManipulationCompleted);
+                return;
             }
             if (_sliderProcessing)
             {
