@@ -514,7 +514,7 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
             }
             SendResponse(message);
 
-            _messageData.m_toggleValue = !_messageData.m_toggleValue.Value;
+            _messageData.m_toggleValue = message.m_SidePanelItemInfo.m_toggleValue;
         }
 
         /// <summary>
