@@ -87,7 +87,8 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
           multiButton.SliderValueChanged += this.MultiButtonSliderValueChanged;
           multiButton.PreviewToggle += MultiButtonPreviewToggle;
 
-          multiButton.IsRadioButton = ItemInfo.m_eToolAidItemType == SiEToolAidItemType.eTAIT_RADIO_BUTTON;
+          multiButton.IsRadioButton = this.SiEToolAidItemType == SiEToolAidItemType.eTAIT_RADIO_BUTTON;
+          multiButton.CanSlide = this.SiEToolAidItemType == SiEToolAidItemType.eTAIT_SLIDER;
           multiButton.IsChecked = this.isSelected;
         }
       }
@@ -352,10 +353,10 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
       }
 
       if (this.multiButton != null)
-        this.multiButton.IsRadioButton = itemInfo.m_eToolAidItemType == SiEToolAidItemType.eTAIT_RADIO_BUTTON;
+        this.multiButton.IsRadioButton = this.SiEToolAidItemType == SiEToolAidItemType.eTAIT_RADIO_BUTTON;
 
       if (this.multiButton != null)
-        this.multiButton.CanSlide = itemInfo.m_eToolAidItemType == SiEToolAidItemType.eTAIT_SLIDER;
+        this.multiButton.CanSlide = this.SiEToolAidItemType == SiEToolAidItemType.eTAIT_SLIDER;
 
       // Kept for OnApplyTemplate, because the multi button may not exist yet.
       this.rangeInfo = itemInfo.m_rangeInfo;
