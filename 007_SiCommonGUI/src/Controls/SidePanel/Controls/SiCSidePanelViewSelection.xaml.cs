@@ -405,6 +405,10 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
         {
             // Hides the list through the explicit interface property, which raises PropertyChanged
             // for "IsVisible". UIElement.Visibility is left unchanged.
+            foreach( var type in new List<SiEViewOptionsItemType>( _dictCommands.Keys ) )
+            {
+                DetachShortcut( type );
+            }
             _model.ClearItems();
             ( (SiISelectionList<SiSListItemInfoBase, SiESelectionListType>)this ).IsVisible = false;
         }
