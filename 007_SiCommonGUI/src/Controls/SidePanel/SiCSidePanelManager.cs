@@ -732,7 +732,7 @@ namespace SiCommonGUI.Controls.SidePanel
 
         // An empty list hides the bubble, and hiding it clears TargetGroupButton and
         // ClickedTargetItem through the IsBubbleVisible setter.
-        this.IsBubbleVisible = !this.ItemsView.View.IsEmpty;
+        this.IsBubbleVisible = this.ItemsView.View != null && !this.ItemsView.View.IsEmpty;
         // IsToolAidCollapsed is computed from TargetGroupButton and the lists, none of which raise
         // a notification for it, so it is raised here after every rebind.
         this.OnPropertyChanged(new PropertyChangedEventArgs("IsToolAidCollapsed"));
