@@ -167,21 +167,20 @@ namespace SiCommonGUI.Controls.StepMenu {
                         // Only the pair item uses this group ID, and it always takes the first two
                         // buttons of the list whether or not they are visible.
                         if (currentStepMenuItemProxy.Group.Equals(UpBottomGroupID)) {
-                            // Dictionary Add throws on a duplicate key, so this relies on each
-                            // refresh seeing ExData without these keys already set; the pair group
-                            // also assumes at least two buttons are in the list.
-                            dynObject.Add(PropDynamicUpperText, _availableConfirmButtons[0].Text);
-                            dynObject.Add(PropDynamicUpperBrush, new ImageBrush(_availableConfirmButtons[0].Icon));
-                            dynObject.Add(PropDynamicBottomText, _availableConfirmButtons[1].Text);
-                            dynObject.Add(PropDynamicBottomBrush, new ImageBrush(_availableConfirmButtons[1].Icon));
+                            // Each refresh overwrites any values set by an earlier refresh; the
+                            // pair group assumes at least two buttons are in the list.
+                            dynObject[PropDynamicUpperText] = _availableConfirmButtons[0].Text;
+                            dynObject[PropDynamicUpperBrush] = new ImageBrush(_availableConfirmButtons[0].Icon);
+                            dynObject[PropDynamicBottomText] = _availableConfirmButtons[1].Text;
+                            dynObject[PropDynamicBottomBrush] = new ImageBrush(_availableConfirmButtons[1].Icon);
                         } else {
                             // The group ID of a single confirm item is the button text, so the
                             // text is used to find the matching button again; items of other
                             // groups find nothing and get no confirm data.
                             SiCDynamicConfirmButtonInformation currentButtonInformation = FindButtonInformationByText(currentStepMenuItemProxy.Group);
                             if (currentButtonInformation != null) {
-                                dynObject.Add(PropConfirmText, currentButtonInformation.Text);
-                                dynObject.Add(PropConfirmIcon, currentButtonInformation.Icon);
+                                dynObject[PropConfirmText] = currentButtonInformation.Text;
+                                dynObject[PropConfirmIcon] = currentButtonInformation.Icon;
                             }
                         }
                     }
@@ -329,9 +328,8 @@ namespace SiCommonGUI.Controls.StepMenu {
                 if (ConfirmOrientation == Orientation.Horizontal) {
                     IDictionary<string, object> dynObject = item.ExData;
                     // Horizontal items carry the button text in ExData under PropConfirmText; the
-                    // indexer throws if that key is absent, so this relies on the menu model
-                    // having been refreshed after creation or update.
-                    object text = dynObject[PropConfirmText];
+                    // items without that key find no button and are not forwarded.
+                    dynObject.TryGetValue(PropConfirmText, out object text);
                     string textAsString = text as string;
                     if (!string.IsNullOrWhiteSpace(textAsString)) {
                         currentDynamicConfirmButtonInformation = FindButtonInformationByText(textAsString);
@@ -358,8 +356,12 @@ namespace SiCommonGUI.Controls.StepMenu {
         }
 
         private void ButtonInformation_PropertyChanged(object sender, PropertyChangedEventArgs e) {
-            // Any button property change sends a menu update, whatever property changed.
-            UpdateMenu();
+            // A visibility change rebuilds the menu; any other property change sends a menu update.
+            if (e.PropertyName == nameof(SiCDynamicConfirmButtonInformation.IsVisible)) {
+                OnIsConfirmItemVisibleChanged();
+            } else {
+                UpdateMenu();
+            }
         }
     }
 }
