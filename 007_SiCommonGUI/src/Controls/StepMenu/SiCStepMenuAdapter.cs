@@ -432,7 +432,7 @@ namespace SiCommonGUI.Controls.StepMenu
             // separate enabled flags for each half, isConfirmOkEnabled for the first and
             // isConfirmCancelEnabled for the second. OnExecute later maps the clicked half back to
             // a single function.
-            if (IsOkVisible && IsCancelVisible)
+            if (IsOkVisible && IsCancelVisible && !(IsStartVisible && !IsStopVisible))
             {
                 menu.items.Add(new SiSMenuItem { eMsgAction = action, m_sGroupID = "OKCancel", eMenuItemFunction = SiEMenuItemFunction.ConfirmOkCancel, isConfirmOkEnabled = IsOkEnabled, isConfirmCancelEnabled = IsCancelEnabled });
             }
@@ -440,7 +440,7 @@ namespace SiCommonGUI.Controls.StepMenu
             {
                 menu.items.Add(new SiSMenuItem { eMsgAction = action, m_sGroupID = "OK", eMenuItemFunction = SiEMenuItemFunction.ConfirmOk, isEnabled = IsOkEnabled });
             }
-            else if (IsCancelVisible)
+            else if (IsCancelVisible && !(IsStartVisible && !IsStopVisible))
             {
                 menu.items.Add(new SiSMenuItem { eMsgAction = action, m_sGroupID = "Cancel", eMenuItemFunction = SiEMenuItemFunction.ConfirmCancel, isEnabled = IsCancelEnabled });
             }
@@ -498,9 +498,9 @@ namespace SiCommonGUI.Controls.StepMenu
                 menu.items.Add(new SiSMenuItem { eMsgAction = action, m_sGroupID = "RetryStop", eMenuItemFunction = SiEMenuItemFunction.ConfirmRetryStop, isConfirmOkEnabled = IsRetryEnabled, isConfirmCancelEnabled = IsStopEnabled });
                 SetFlag(ref test, EButton.Retry | EButton.Stop, false);
             }
-            // This check has no effect on the main output. If Cancel is visible, IsCancelVisible
-            // above has already added an OK/Cancel or Cancel item. In that case Cancel is shown
-            // twice, once there and once in this StartCancel pair.
+            // Cancel joins this pair when Start is visible and not taken by Stop. The OK/Cancel
+            // and Cancel items above leave Cancel out in that case, so Cancel is shown only once,
+            // here in this StartCancel pair.
             if (GetFlag(test, EButton.Cancel | EButton.Start))
             {
                 menu.items.Add(new SiSMenuItem { eMsgAction = action, m_sGroupID = "StartCancel", eMenuItemFunction = SiEMenuItemFunction.ConfirmCancelStart, isConfirmOkEnabled = IsStartEnabled, isConfirmCancelEnabled = IsCancelEnabled });
