@@ -23,8 +23,8 @@ namespace SiCommonGUI.Controls
         public static readonly DependencyProperty DialogProperty = DependencyProperty.Register("Dialog", typeof(SiCDialogContent), typeof(SiCDialogWindow), new FrameworkPropertyMetadata(null));
 
         /// <summary>
-        /// This default collection instance is shared by every window that never assigns
-        /// ButtonItems.
+        /// This default collection instance would be shared by all windows, so the constructor
+        /// gives each window its own.
         /// </summary>
         public static readonly DependencyProperty ButtonItemsProperty = DependencyProperty.Register("ButtonItems", typeof(ObservableCollection<SiCDialogButton>),
             typeof(SiCDialogWindow), new FrameworkPropertyMetadata(new ObservableCollection<SiCDialogButton>()));
@@ -57,6 +57,7 @@ namespace SiCommonGUI.Controls
         /// </summary>
         public SiCDialogWindow(string ID)
         {
+            this.ButtonItems = new ObservableCollection<SiCDialogButton>();
             this.InitializeComponent();
             this.SuppressResponseOnClose = false;
             this.Dialog = new SiCDialogContent(ID);
