@@ -296,7 +296,7 @@ namespace SiCommonGUI.Controls
 			}
 			else
 			{
-				VisualStateManager.GoToState(DockIcon, "FlashStart", true);
+				VisualStateManager.GoToState(DockIcon, "FlashOff", true);
 			}
 		}
 
