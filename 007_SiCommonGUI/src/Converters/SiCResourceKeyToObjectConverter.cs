@@ -41,9 +41,9 @@ namespace SiCommonGUI.Converters
                 if (!string.IsNullOrEmpty(translation)) return translation;
             }
 
-            // Precondition: value must not be null here, since ToString is called on it.
+            // A null value skips the lookup, since ToString is called on it.
             // TryFindResource returns null when the key is missing.
-            var resource = Application.Current.TryFindResource(value.ToString());
+            var resource = value == null ? null : Application.Current.TryFindResource(value.ToString());
             if (resource != null)
                 return resource;
 
