@@ -34,9 +34,8 @@ namespace SiCommonGUI.Converters
 		{
 			DateTime date;
 			string str = value.ToString();
-			// Parses with the binding culture's "g" pattern, while Convert uses the thread
-			// culture.
-			if (!DateTime.TryParseExact(str, "g", culture, DateTimeStyles.None, out date))
+			// Parses with the thread culture's "f" pattern, matching what Convert produces.
+			if (!DateTime.TryParseExact(str, "f", Thread.CurrentThread.CurrentCulture, DateTimeStyles.None, out date))
 			{
 				// 値の変換に失敗したら
 				return null;
