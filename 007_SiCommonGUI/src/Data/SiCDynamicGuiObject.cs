@@ -288,7 +288,7 @@ namespace SiCommonGUI.Data
                 {
                     object innerValue = UpdateInnerValue(instanceFieldValue, fi.GetValue(oldValue));
                     // store the field value of the newly calculated object into our "copy" object
-                    fi.SetValue(outValue, fi.GetValue(innerValue));
+                    fi.SetValue(outValue, innerValue);
                 }
                 else
                 {
@@ -297,7 +297,7 @@ namespace SiCommonGUI.Data
                     {
                         object innerValueList = UpdateInnerValueList(instanceFieldValue, fi.GetValue(oldValue));
                         // store the field value of the newly calculated object into our "copy" object
-                        fi.SetValue(outValue, fi.GetValue(innerValueList));
+                        fi.SetValue(outValue, innerValueList ?? instanceFieldValue);
                     }
                     else
                     {
