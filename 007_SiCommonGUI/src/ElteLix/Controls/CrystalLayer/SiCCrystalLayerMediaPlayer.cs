@@ -457,10 +457,10 @@ namespace SiCommonGUI.Controls.CrystalLayer
 		//Konstruktuor
 		public SiCCrystalLayerMediaPlayer()
 		{
-			// The binding is registered for the Button class, so a button in the template that
-			// raises ClosePlayerCommand reaches DoClosePlayerCommand. Its CanExecute always allows
+			// The binding is added to this control, so a button in the template that raises
+			// ClosePlayerCommand reaches DoClosePlayerCommand. Its CanExecute always allows
 			// the command.
-			CommandManager.RegisterClassCommandBinding(typeof(Button), new CommandBinding(ClosePlayerCommand, DoClosePlayerCommand, CanDoClosePlayerCommand));
+			this.CommandBindings.Add(new CommandBinding(ClosePlayerCommand, DoClosePlayerCommand, CanDoClosePlayerCommand));
 			this.Loaded += SiCCrystalLayerMediaPlayer_Loaded;
 			this.Unloaded += SiCCrystalLayerMediaPlayer_Unloaded;
 		}
@@ -481,6 +481,11 @@ namespace SiCommonGUI.Controls.CrystalLayer
 				if (_headerText != null)
 				{
 					_headerText.Visibility = Visibility.Hidden;
+				}
+				if (_mediaItem == null)
+				{
+					// The template parts are set up once OnApplyTemplate runs.
+					return;
 				}
 				_mediaItem.Visibility = Visibility.Visible;
 				_priorityPanel.RefreshChildrenVisiblity();
@@ -576,8 +581,10 @@ namespace SiCommonGUI.Controls.CrystalLayer
 					var uri = Source;
 					Source = null;
 					Source = uri;
+					lockPostMessage = true;
 					_mediaItem.Play();
 					_mediaItem.Pause();
+					lockPostMessage = false;
 				}
 			}
 		}
@@ -701,16 +708,24 @@ namespace SiCommonGUI.Controls.CrystalLayer
 			debounceStopButtonTimer = new DispatcherTimer(new TimeSpan(0, 0, 0, 0, DebounceStopButtonRefreshTime), DispatcherPriority.Send, DebounceStopButtonTimerTick, this.Dispatcher);
 			debounceStopButtonTimer.Stop();
 
-			// The handlers are attached after the template parts are read. Loaded attaches them
-			// again, and Unloaded removes them.
-			_mediaSlider.PreviewMouseDown += MediaSlider_PreviewMouseDown;
-			_mediaSlider.PreviewMouseUp += MediaSlider_PreviewMouseUp;
+			// When the template is applied after Loaded, the handlers are attached here;
+			// otherwise Loaded attaches them. Unloaded removes them.
+			if (IsLoaded)
+			{
+				_mediaSlider.PreviewMouseDown += MediaSlider_PreviewMouseDown;
+				_mediaSlider.PreviewMouseUp += MediaSlider_PreviewMouseUp;
 
-			_mediaItem.PlayExecuted += MediaItem_PlayExecuted;
-			_mediaItem.PauseExecuted += MediaItem_PauseExecuted;
-			_mediaItem.StopExecuted += MediaItem_StopExecuted;
-			_mediaItem.RewindExecuted += MediaItem_RewindExecuted;
-			_mediaItem.ForwardExecuted += MediaItem_ForwardExecuted;
+				_mediaItem.PlayExecuted += MediaItem_PlayExecuted;
+				_mediaItem.PauseExecuted += MediaItem_PauseExecuted;
+				_mediaItem.StopExecuted += MediaItem_StopExecuted;
+				_mediaItem.RewindExecuted += MediaItem_RewindExecuted;
+				_mediaItem.ForwardExecuted += MediaItem_ForwardExecuted;
+			}
+
+			if (CanPause || CanPlay)
+			{
+				CanStateChanged();
+			}
 		}
 
 		private void CommandCanExecute(object sender, CanExecuteRoutedEventArgs args)
@@ -773,14 +788,17 @@ namespace SiCommonGUI.Controls.CrystalLayer
 			debounceStopButtonTimer.Stop();
 			debounceStopButtonTimer = null;
 
-			_mediaSlider.PreviewMouseDown -= MediaSlider_PreviewMouseDown;
-			_mediaSlider.PreviewMouseUp -= MediaSlider_PreviewMouseUp;
+			if (_mediaItem != null)
+			{
+				_mediaSlider.PreviewMouseDown -= MediaSlider_PreviewMouseDown;
+				_mediaSlider.PreviewMouseUp -= MediaSlider_PreviewMouseUp;
 
-			_mediaItem.PlayExecuted -= MediaItem_PlayExecuted;
-			_mediaItem.PauseExecuted -= MediaItem_PauseExecuted;
-			_mediaItem.StopExecuted -= MediaItem_StopExecuted;
-			_mediaItem.RewindExecuted -= MediaItem_RewindExecuted;
-			_mediaItem.ForwardExecuted -= MediaItem_ForwardExecuted;
+				_mediaItem.PlayExecuted -= MediaItem_PlayExecuted;
+				_mediaItem.PauseExecuted -= MediaItem_PauseExecuted;
+				_mediaItem.StopExecuted -= MediaItem_StopExecuted;
+				_mediaItem.RewindExecuted -= MediaItem_RewindExecuted;
+				_mediaItem.ForwardExecuted -= MediaItem_ForwardExecuted;
+			}
 
 			this.CommandBindings.Remove(mediaPathCommandBinding);
 			SiCMediaPlayerManager.Instance.UnregisterMediaPlayer(this);
