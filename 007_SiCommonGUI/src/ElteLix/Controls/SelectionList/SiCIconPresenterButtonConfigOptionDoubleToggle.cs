@@ -273,7 +273,8 @@ namespace SiCommonGUI.Controls.SelectionList
                 }
             }
 
-            SetupImage(info.m_eOption);
+            if (info != null)
+                SetupImage(info.m_eOption);
         }
 
 
