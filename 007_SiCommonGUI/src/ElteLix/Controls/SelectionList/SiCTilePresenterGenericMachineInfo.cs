@@ -27,8 +27,6 @@ namespace SiCommonGUI.Controls.SelectionList
     {
         #region Privat Member
 
-        private static Dictionary<string, string> _axisItems = new Dictionary<string, string>();
-
         private SiSRangeInfo instrumentDiameterSliderValue = new SiSRangeInfo();
 
         private SiSRangeInfo _axisASliderValue = new SiSRangeInfo();
@@ -335,6 +333,7 @@ namespace SiCommonGUI.Controls.SelectionList
         #region Privat Member
 
         private List<SiSAxisGenericMachineInfo> _axisItemsInputFromMessage;
+        private Dictionary<string, string> _translatedAxisItems = new Dictionary<string, string>();
         private bool _selectedAxisFromMessage;
         private bool _selectedConfigurationFromMessage;
         private bool _selectedManualOptionFromMessage;
@@ -837,8 +836,9 @@ namespace SiCommonGUI.Controls.SelectionList
                 // ComboBox shows the translations in this order.
                 var axisListSorted = axisList.OrderByDescending(item => item).ToList();
 
+                element._translatedAxisItems = TranslatedListDictionary(axisListSorted);
                 element.SetCurrentValue(AxisItemsProperty,
-                                        TranslatedListDictionary(axisListSorted)
+                                        element._translatedAxisItems
                                             .Values.ToList());
 
                 // Kept for GenerateMessageData to look up the axis number of the selected axis.
@@ -1723,19 +1723,19 @@ namespace SiCommonGUI.Controls.SelectionList
 
         #region Translate ListTilePresenter
         /// <summary>
-        /// Replaces the static map shared by all instances of this control. Keys are untranslated
+        /// Builds a new map for the calling instance. Keys are untranslated
         /// names and values are the displayed translations. An empty translation is stored as
         /// returned.
         /// </summary>
         private static Dictionary<string, string> TranslatedListDictionary(List<string> items)
         {
-            _axisItems = new Dictionary<string, string>();
+            var axisItems = new Dictionary<string, string>();
             foreach (string item in items)
             {
-                _axisItems.Add(item, SiCLanguageManager.TranslateString(item, ""));
+                axisItems.Add(item, SiCLanguageManager.TranslateString(item, ""));
             }
 
-            return _axisItems;
+            return axisItems;
         }
 
         #endregion
@@ -1789,15 +1789,17 @@ namespace SiCommonGUI.Controls.SelectionList
                 selectedAxis.isSelected = true;
                 // The visible ComboBox text is the translated name, so the untranslated axis name
                 // is found again by searching the dictionary values. If two axes translate to the
-                // same text, the first match wins. The lookup uses the static _axisItems, which
-                // holds the map built by the most recent TranslatedListDictionary call of any
-                // instance.
-                selectedAxis.m_sAxisName = _axisItems.FirstOrDefault(a => a.Value == SelectedAxis).Key;
+                // same text, the first match wins. The lookup uses _translatedAxisItems, which
+                // holds the map built for this instance from its last AxisItemsInput.
+                selectedAxis.m_sAxisName = _translatedAxisItems.FirstOrDefault(a => a.Value == SelectedAxis).Key;
                 // The axis number comes from the last AxisItemsInput list this control received,
                 // matched by the untranslated name found above.
-                selectedAxis.m_nAxisNumber =
-                    _axisItemsInputFromMessage.FirstOrDefault(a => a.m_sAxisName == selectedAxis.m_sAxisName)
-                        .m_nAxisNumber;
+                var inputAxis =
+                    _axisItemsInputFromMessage?.FirstOrDefault(a => a.m_sAxisName == selectedAxis.m_sAxisName);
+                if (inputAxis != null)
+                {
+                    selectedAxis.m_nAxisNumber = inputAxis.m_nAxisNumber;
+                }
 
                 sendData.m_AxisList.Add(selectedAxis);
             }
