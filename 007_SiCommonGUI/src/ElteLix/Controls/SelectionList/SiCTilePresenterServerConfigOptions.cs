@@ -324,6 +324,7 @@ namespace SiCommonGUI.Controls.SelectionList
             //only send data if the selection was changed by the user and not by an incoming message
             if (c != null && selectedServer != null && !selectedServer.Equals(c._selectedEvvovikServerFromMessage))
             {
+                c._selectedEvvovikServerFromMessage = null;
                 c.WaitForBindingsAndSendMessage();
             }
         }
