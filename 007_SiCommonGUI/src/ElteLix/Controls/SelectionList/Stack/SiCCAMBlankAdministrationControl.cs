@@ -326,7 +326,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         /// </summary>
         ~SiCCAMBlankAdministrationControl()
         {
-            if (SiCCAMBlankAdministrationModel.Instance != null)
+            if (SiCCAMBlankAdministrationModel.Instance != null && ReferenceEquals(SiCCAMBlankAdministrationModel.Instance.Control, this))
                 SiCCAMBlankAdministrationModel.Instance.Control = null;
         }
 
@@ -376,8 +376,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             CommandBindings.Remove(new CommandBinding(ButtonShowHistoryClickCommand, DoButtonShowHistoryClickCommand));
             CommandBindings.Remove(new CommandBinding(ButtonExportClickCommand, DoButtonExportClickCommand));
 
-            this.Loaded -= SiCCAMBlankAdministrationControl_Loaded;
-            this.Unloaded -= SiCCAMBlankAdministrationControl_Unloaded;
 
             if (this._dateFilter != null)
                 this._dateFilter.FilterDateRangeChanged -= DateFilter_FilterDateRangeChanged;
@@ -400,6 +398,24 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             CommandBindings.Add(new CommandBinding(ButtonEditClickCommand, DoButtonEditClickCommand, CanDoButtonEditClickCommand));
             CommandBindings.Add(new CommandBinding(ButtonShowHistoryClickCommand, DoButtonShowHistoryClickCommand));
             CommandBindings.Add(new CommandBinding(ButtonExportClickCommand, DoButtonExportClickCommand));
+
+            if (this._dateFilter != null)
+            {
+                this._dateFilter.FilterDateRangeChanged -= DateFilter_FilterDateRangeChanged;
+                this._dateFilter.FilterDateRangeChanged += DateFilter_FilterDateRangeChanged;
+            }
+
+            if (this._materialClassFilter != null)
+            {
+                this._materialClassFilter.FilterListItemsChanged -= MaterialClassFilter_ItemsChanged;
+                this._materialClassFilter.FilterListItemsChanged += MaterialClassFilter_ItemsChanged;
+            }
+
+            if (Application.Current?.MainWindow != null)
+            {
+                Application.Current.MainWindow.PreviewKeyDown -= OnPreviewKeyDown;
+                Application.Current.MainWindow.PreviewKeyDown += OnPreviewKeyDown;
+            }
         }
 
         private void DateFilter_FilterDateRangeChanged(object sender, EventArgs e)
