@@ -16,7 +16,7 @@ namespace SiCommonGUI.Controls
         /// </summary>
         protected static readonly DependencyProperty TextProperty =
             DependencyProperty.Register("Text", typeof(string), typeof(SiCInPlaceEditTextBlock),
-                new FrameworkPropertyMetadata("", FrameworkPropertyMetadataOptions.AffectsParentArrange, null, null, true, UpdateSourceTrigger.PropertyChanged));
+                new FrameworkPropertyMetadata("", FrameworkPropertyMetadataOptions.AffectsParentArrange, OnTextOrFormatChanged, null, true, UpdateSourceTrigger.PropertyChanged));
 
         protected static readonly DependencyProperty FormattedTextProperty =
             DependencyProperty.Register("FormattedText", typeof(string), typeof(SiCInPlaceEditTextBlock),
@@ -32,7 +32,16 @@ namespace SiCommonGUI.Controls
 
         protected static readonly DependencyProperty TextFormatProperty =
             DependencyProperty.Register("TextFormat", typeof(string), typeof(SiCInPlaceEditTextBlock),
-                new PropertyMetadata("{0}"));
+                new PropertyMetadata("{0}", OnTextOrFormatChanged));
+
+        private static void OnTextOrFormatChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            SiCInPlaceEditTextBlock control = (SiCInPlaceEditTextBlock)d;
+            if (control.TextFormat != null)
+            {
+                control.FormattedText = string.Format(control.TextFormat, control.Text);
+            }
+        }
 
         /// <summary>
         /// The text before entering the edit mode, restored when editing is cancelled
