@@ -272,6 +272,8 @@ namespace ElteLix.Managers
             SiCKeyGesture gesture = GetGestureForKey(key);
             if (gesture != null)
             {
+                // An entry without a binding, left by a GUI shortcut message, is replaced here.
+                _dictUsedShortcuts.Remove(key);
                 AddInputBinding(key, command, gesture);
                 return true;
             }
