@@ -76,7 +76,7 @@ namespace SiCommonGUI.Events
 
         public bool IsWaitCursorHidden()
         {
-            return _data.eFlags.HasFlag(ELockInterfaceFlags.ShowWaitCursor);
+            return !_data.eFlags.HasFlag(ELockInterfaceFlags.ShowWaitCursor);
         }
     }
 }
