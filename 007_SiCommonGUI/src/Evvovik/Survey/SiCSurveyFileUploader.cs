@@ -265,7 +265,7 @@ namespace Evvovik.Survey
                 // A failed poll does not end the loop. It is retried after the delay.
                 try
                 {
-                    var progress = await _loggingClient.GetUploadProgress(_packageId, _tokenSource.Token);
+                    var progress = await _loggingClient.GetUploadProgress(_packageId, CancellationToken.None);
 
                     // The first poll always raises the event; later polls raise it only when the
                     // transferred byte count has moved.
