@@ -50,6 +50,18 @@ namespace SiCommonGUI.Helpers
                 ctrl.PreviewMouseLeftButtonUp -= OnClick;
                 DoubleclickTimerStop();
                 ctrl.Unloaded -= HandleCtrlUnloaded;
+                ctrl.Loaded += HandleCtrlLoaded;
+            }
+        }
+
+        private void HandleCtrlLoaded(object sender, RoutedEventArgs e)
+        {
+            var ctrl = sender as FrameworkElement;
+            if (ctrl != null)
+            {
+                ctrl.Loaded -= HandleCtrlLoaded;
+                ctrl.PreviewMouseLeftButtonUp += OnClick;
+                ctrl.Unloaded += HandleCtrlUnloaded;
             }
         }
 
