@@ -370,7 +370,7 @@ namespace SiCommonGUI.Helpers
             {
                 // Use our own msg window ?
                 Boolean isHandled = false;
-                if (Application.Current != null)
+                if (Application.Current != null && Application.Current.Dispatcher.CheckAccess())
                 {
                     if (Application.Current.MainWindow != null)
                     {
@@ -526,21 +526,19 @@ namespace SiCommonGUI.Helpers
         }
 
         /// <summary>
-        /// The error dialog is shown first, possibly queued on the owner's dispatcher, and then a
-        /// dump without a second dialog follows. With BeginInvoke the dump can run before the
-        /// dialog appears.
+        /// The error dialog is shown first, possibly on the owner's dispatcher, and then a
+        /// dump without a second dialog follows once the dialog has been closed.
         /// </summary>
         public static void ShowErrorMessageBox(Window owner, ShowMessageBoxEventArgs e)
         {
             // call thread-safe to GUI
             if (owner.Dispatcher != null)
             {
-                // From a worker thread, BeginInvoke queues the dialog and returns at once instead
-                // of waiting for it.
+                // From a worker thread, Invoke shows the dialog on the dispatcher and waits for it.
                 if (!owner.Dispatcher.CheckAccess())
                 {
                     // CheckAccess returns true if you're on the dispatcher thread
-                    owner.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(delegate ()
+                    owner.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate ()
                     {
                         // Show messagebox in own window
                         SiCMessageBoxWindow.Show(owner, e.Data, e.PtrData, false);
