@@ -39,9 +39,9 @@ namespace SiCommonGUI.Helpers
 
             var heavyUsedPath = useCommonPath ? _commonPath : _productPath;
 
-            // Cache key omits useCommonPath, so the same path and name under product and common
-            // roots share one cache entry.
-            if (useCache && GetCachedInt(scope, path, name, ref result))
+            // Cache key includes the root path, so the same path and name under product and common
+            // roots have separate cache entries.
+            if (useCache && GetCachedInt(scope, heavyUsedPath + path, name, ref result))
             {
                 return result;
             }
@@ -57,7 +57,7 @@ namespace SiCommonGUI.Helpers
 
             // The default is cached too when the key is missing, so a later external write is
             // ignored.
-            SetCachedInt(scope, path, name, result);
+            SetCachedInt(scope, heavyUsedPath + path, name, result);
 
             return result;
         }
@@ -74,7 +74,7 @@ namespace SiCommonGUI.Helpers
                 dict.Close();
             }
 
-            SetCachedInt(scope, path, name, value);
+            SetCachedInt(scope, heavyUsedPath + path, name, value);
         }
 
         // Liest den string vorhandenen Wert mit dem Namen name
@@ -84,7 +84,7 @@ namespace SiCommonGUI.Helpers
 
             var heavyUsedPath = useCommonPath ? _commonPath : _productPath;
 
-            if (useCache && GetCachedString(scope, path, name, ref result))
+            if (useCache && GetCachedString(scope, heavyUsedPath + path, name, ref result))
             {
                 return result;
             }
@@ -96,7 +96,7 @@ namespace SiCommonGUI.Helpers
                 dict.Close();
             }
 
-            SetCachedString(scope, path, name, result);
+            SetCachedString(scope, heavyUsedPath + path, name, result);
 
             return result;
         }
@@ -113,7 +113,7 @@ namespace SiCommonGUI.Helpers
                 dict.Close();
             }
 
-            SetCachedString(scope, path, name, value);
+            SetCachedString(scope, heavyUsedPath + path, name, value);
         }
 
         // Check if registry key has any value in its list of values
