@@ -652,10 +652,23 @@ namespace SiCommonGUI.Helpers
                 }
             }
 
-            // An empty target id clears the whole queue without raising the queued items. A
-            // non-empty id with an empty call GUID leaves the queue as it is.
+            // An empty target id answers every queued item with ResultReset and clears the whole
+            // queue. A non-empty id with an empty call GUID leaves the queue as it is.
             if(args.Data.sTargetID.Length == 0 )
             {
+                foreach (var queuedArgs in _notificationEventArgsQueue)
+                {
+                    if (queuedArgs.IsAutoConfirmTimerRunning)
+                    {
+                        queuedArgs.StopAutoConfirmTimer();
+                    }
+
+                    if (!queuedArgs.IsRaised())
+                    {
+                        queuedArgs.Data.eResult = EUserNotificationResult.ResultReset;
+                        queuedArgs.RaiseReset();
+                    }
+                }
                 _notificationEventArgsQueue.Clear();
             }
             else if (args.Data.sCallGUID.Length > 0)
