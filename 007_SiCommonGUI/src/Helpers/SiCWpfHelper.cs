@@ -87,7 +87,7 @@ namespace SiCommonGUI.Helpers
 		{
 			if (depObj == null) return null;
 
-			if (depObj is TChildItem && (depObj as FrameworkElement).Name == childName)
+			if (depObj is TChildItem && GetElementName(depObj) == childName)
 				return depObj as TChildItem;
 
 			for (int i = 0; i < VisualTreeHelper.GetChildrenCount(depObj); i++)
@@ -111,19 +111,27 @@ namespace SiCommonGUI.Helpers
 		{
 			if (depObj == null) return null;
 
-			if (depObj is TChildItem && (depObj as FrameworkElement).Name == childName)
+			if (depObj is TChildItem && GetElementName(depObj) == childName)
 				return depObj as TChildItem;
 
 			var children = LogicalTreeHelper.GetChildren(depObj);
-			foreach (DependencyObject child in children)
+			foreach (object child in children)
 			{
-				TChildItem childItem = FindLogicalChild<TChildItem>(child, childName);
+				TChildItem childItem = FindLogicalChild<TChildItem>(child as DependencyObject, childName);
 
 				if (childItem != null)
 					return childItem;
 			}
 
 			return null;
+		}
+
+		private static string GetElementName(DependencyObject obj)
+		{
+			FrameworkElement fe = obj as FrameworkElement;
+			if (fe != null) return fe.Name;
+			FrameworkContentElement fce = obj as FrameworkContentElement;
+			return fce != null ? fce.Name : null;
 		}
 
 
