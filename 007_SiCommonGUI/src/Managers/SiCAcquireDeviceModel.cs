@@ -223,9 +223,8 @@ namespace SiCommonGUI.Managers
                 AcquireDeviceDescription = info.m_sDescription;
             }
 
-            // The new device is stored before the switch is worked out. The switch uses
-            // info.eAcqDevice, not the stored value, so a message with NoChange never reaches a
-            // device-specific case.
+            // The new device is stored before the switch is worked out. The switch uses the
+            // stored value, so a message with NoChange reaches the current device's case.
             if (!info.eAcqDevice.Equals(EGUIAcquireDevice.NoChange))
             {
                 AcquireDevice = info.eAcqDevice;
@@ -244,10 +243,9 @@ namespace SiCommonGUI.Managers
             else if (info.tsIsStarted.HasValue)
             {
                 bool started = info.tsIsStarted.Value;
-                // The switch is keyed on the message's device, not the stored AcquireDevice. For
-                // example, NoChange with tsIsStarted = true falls to default and resets the switch
-                // to Default.
-                switch (info.eAcqDevice)
+                // The switch is keyed on the stored AcquireDevice, so NoChange with tsIsStarted
+                // sets the On/Off state of the current device.
+                switch (AcquireDevice)
                 {
                     case EGUIAcquireDevice.CAD:
                         AcquireDeviceSwitch = started ? SiEAcquireDeviceSwitches.CadOn : SiEAcquireDeviceSwitches.CadOff;
@@ -306,7 +304,7 @@ namespace SiCommonGUI.Managers
             // Live-view texts are only written for the ICam and ICamFhd devices. For any other
             // device, or when no rule below applies, the previous header and detail stay as they
             // were.
-            if (info.eAcqDevice == EGUIAcquireDevice.ICam || info.eAcqDevice == EGUIAcquireDevice.ICamFhd)
+            if (AcquireDevice == EGUIAcquireDevice.ICam || AcquireDevice == EGUIAcquireDevice.ICamFhd)
             {
                 if (info.tsIsStarted.HasValue)
                 {
@@ -318,14 +316,14 @@ namespace SiCommonGUI.Managers
                         // The resource key is built from the enum name, for example
                         // "IDS_ICam_SwitchedOffHeader". Renaming an enum member changes which key
                         // is looked up.
-                        LiveViewDescriptionHeader = SiCLanguageManager.TranslateString(string.Format("IDS_{0}_SwitchedOffHeader", info.eAcqDevice), "");
-                        LiveViewDescriptionDetail = SiCLanguageManager.TranslateString(string.Format("IDS_{0}_SwitchedOffDetail", info.eAcqDevice), "");
+                        LiveViewDescriptionHeader = SiCLanguageManager.TranslateString(string.Format("IDS_{0}_SwitchedOffHeader", AcquireDevice), "");
+                        LiveViewDescriptionDetail = SiCLanguageManager.TranslateString(string.Format("IDS_{0}_SwitchedOffDetail", AcquireDevice), "");
                     }
 
                     if (info.eAcqDeviceStatus == EGUIAcquireDeviceStatus.AcquireDeviceStatusSleepMode_2)
                     {
-                        LiveViewDescriptionHeader = SiCLanguageManager.TranslateString(string.Format("IDS_{0}_SleepModeHeader", info.eAcqDevice), "");
-                        LiveViewDescriptionDetail = SiCLanguageManager.TranslateString(string.Format("IDS_{0}_SleepModeDetail", info.eAcqDevice), "");
+                        LiveViewDescriptionHeader = SiCLanguageManager.TranslateString(string.Format("IDS_{0}_SleepModeHeader", AcquireDevice), "");
+                        LiveViewDescriptionDetail = SiCLanguageManager.TranslateString(string.Format("IDS_{0}_SleepModeDetail", AcquireDevice), "");
                     }
                 }
 
