@@ -1124,6 +1124,11 @@ namespace SiCommonGUI.Managers
             var currentStepMenu = currentSelectedNode?.CurrentStepMenu;
 
             var items = currentStepMenu?.Items.ToList();
+            if (items == null)
+            {
+                return;
+            }
+
             foreach (var proxy in items)
             {
                 // The snapshot holds the function used for matching, plus the confirm and enabled
@@ -1170,7 +1175,7 @@ namespace SiCommonGUI.Managers
             var currentStepMenu = currentSelectedNode?.CurrentStepMenu;
 
             var items = currentStepMenu?.Items;
-            for (var i = 0; i < items.Count; i++)
+            for (var i = 0; items != null && i < items.Count; i++)
             {
                 var proxy = items[i];
                 // When one function has several snapshots, the first is used; it holds the state
