@@ -158,6 +158,10 @@ namespace SiCommonGUI.Managers
         /// </summary>
         private void OnShrinkItems(object value, EventArgs e)
         {
+            if (MainContextBar == null)
+            {
+                return;
+            }
             foreach (SiCContextBarItem item in MainContextBar.ContextBarItemsViewLeft)
             {
                 item.IsShrinked = (bool)value;
