@@ -105,7 +105,7 @@ namespace SiCommonGUI.Managers
                 {
                     // This picks the first registered control with a blank ID. That control then
                     // takes the message ID below, so the next create picks the next blank one.
-                    matchedCountdownControl = registeredCountdownControls.Find(countdownControl => string.IsNullOrWhiteSpace(countdownControl.ID));
+                    matchedCountdownControl = controlsOfSpeicifiedCountdownTarget.Find(countdownControl => string.IsNullOrWhiteSpace(countdownControl.ID));
                 }
                 else
                 {
