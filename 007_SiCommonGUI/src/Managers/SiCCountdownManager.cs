@@ -79,7 +79,7 @@ namespace SiCommonGUI.Managers
         //If we have an init call, take the first registered control that has no ID yet
         if (data.eMsgAction == SiEMessageAction.MA_Create)
         {
-          siCountdownControl = this.registeredCountdownControls.Find(
+          siCountdownControl = count.Find(
                  (countdownControl) =>
                  {
                    return string.IsNullOrWhiteSpace(countdownControl.ID);
