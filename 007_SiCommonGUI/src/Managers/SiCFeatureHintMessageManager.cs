@@ -93,7 +93,7 @@ namespace SiCommonGUI.Managers
                     // coupled hints get a "FeatureHint_<ID>" entry.
                     if (SiCFeatureHintManager.Instance.IsDecoupled(messageData.m_sID) == false)                        
                     {
-                        ToggleFeatureHint(messageData.m_sID, messageData.m_tsIsFeatureHintActivated.Value);
+                        ToggleFeatureHint(messageData.m_sID + $"_{SiCApplicationInformationManager.Instance.ProductInfo.eProduct}", messageData.m_tsIsFeatureHintActivated.Value);
                     }
                 }
 
