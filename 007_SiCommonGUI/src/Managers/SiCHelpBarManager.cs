@@ -194,6 +194,7 @@ namespace SiCommonGUI.Managers
                             if ((wasOpenedAtLastRun = SiCConfigurationManager.Instance.GetConfigBool(SiEConfigScope.GLOBAL, SiEConfigSection.TFCONFIG_STORE_SIDEPANEL_EXPAND_ITEMS, id, "isOpen", true)))
                             {
                                 HelpBarViewModel.SetSelectionByID(id);
+                                break;
                             }
                         }
 
