@@ -185,8 +185,8 @@ namespace SiCommonGUI.Managers
                 {
                     if (File.Exists(data.m_sMediaPath))
                     {
-                        System.Uri uri = new System.Uri(data.m_sMediaPath, UriKind.RelativeOrAbsolute);
-                        // AbsolutePath is read here, which assumes an absolute URI; File.Exists
+                        System.Uri uri = new System.Uri(Path.GetFullPath(data.m_sMediaPath), UriKind.RelativeOrAbsolute);
+                        // AbsolutePath is read here, so the path is made full first; File.Exists
                         // can also accept relative paths.
                         if ((mediaPlayer.Source != null) && (uri.AbsolutePath != mediaPlayer.Source.AbsolutePath) || (mediaPlayer.Source == null))
                         {
@@ -267,21 +267,20 @@ namespace SiCommonGUI.Managers
                     mediaPlayer.MediaIndex = data.m_uiMediaIndex;
                 }
 
-                // The checks below are guarded against null only in the action switch; the three
-                // flag setters assume the player is a SiCMediaPlayer.
+                // The flag setters and the action switch below only apply to a SiCMediaPlayer.
                 var mediaPlayerGUI = mediaPlayer as SiCMediaPlayer;
 
-                if ( data.m_tsUseGuiLogic.HasValue )
+                if ( data.m_tsUseGuiLogic.HasValue && ( mediaPlayerGUI != null ) )
                 {
                     mediaPlayerGUI.UseGUILogic = data.m_tsUseGuiLogic.Value;
                 }
 
-                if ( data.m_tsUseAdditionalFeatures.HasValue )
+                if ( data.m_tsUseAdditionalFeatures.HasValue && ( mediaPlayerGUI != null ) )
                 {
                     mediaPlayerGUI.UsePanorama = data.m_tsUseAdditionalFeatures.Value;
                 }
 
-                if ( data.m_tsShowAutoStartStop.HasValue )
+                if ( data.m_tsShowAutoStartStop.HasValue && ( mediaPlayerGUI != null ) )
                 {
                     mediaPlayerGUI.IsAutoStartStopVisibile = data.m_tsShowAutoStartStop.Value;
                 }
