@@ -15,6 +15,11 @@ namespace Tests.FenraNo
             public string Empty;
         }
 
+        private class ListMessage
+        {
+            public List<string> Items;
+        }
+
         [Fact]
         public void EventCounterGivesRatePerSecondAndRestarts()
         {
@@ -68,6 +73,26 @@ namespace Tests.FenraNo
 
             Assert.Contains("Zero = 0", text);
             Assert.Contains("Empty = ", text);
+        }
+
+        [Fact]
+        public void MessageMemberFormatSkipsNullListItems()
+        {
+            string text = SiCMessageMemberFormat.MemberToString(new ListMessage { Items = new List<string> { "a", null, "b" } });
+
+            Assert.Contains("\"a\"", text);
+            Assert.Contains("\"b\"", text);
+            Assert.Contains("Length: 3", text);
+        }
+
+        [Fact]
+        public void MessageMemberFormatOmitsOnlyTheChosenDefaults()
+        {
+            string text = SiCMessageMemberFormat.MemberToString(new Message { Empty = "" }, false, SiCMessageMemberFormat.OutputVerbosity.OmitNullValues);
+
+            Assert.Contains("Zero = 0", text);
+            Assert.Contains("Empty = ", text);
+            Assert.DoesNotContain("Text", text);
         }
     }
 }
