@@ -47,8 +47,7 @@ namespace SiCommonGUI.Controls.Mill
         }
 
         /// <summary>
-        /// Unlike the progress panel, MCXLC4 has its own icon here, and the MCXL2 and Atlas types
-        /// depend on eInfo.
+        /// Unlike the progress panel, the MCXL2 and Atlas types depend on eInfo here.
         /// </summary>
         private void setupImage(SiEDeviceType type, ENewMillInfoType eInfo)
         {
@@ -117,7 +116,6 @@ namespace SiCommonGUI.Controls.Mill
                     break;
                 case SiEDeviceType.deDeviceTypeInLabProfireC5:
                     break;
-                // MCXLC4 is handled here but not in the progress control, where it throws.
                 case SiEDeviceType.deDeviceTypeMCXLC4:
                     {
                         ChamberIconBrush = System.Windows.Application.Current.TryFindResource("IDI_MCD12BURCHANGE") as Brush;
