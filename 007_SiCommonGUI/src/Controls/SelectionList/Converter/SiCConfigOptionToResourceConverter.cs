@@ -47,8 +47,8 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 {
                     if ((parameter != null) && (parameter.Equals("AutomationID")))
                     {
-                        // Returns the enum value, not a string, as the automation ID.
-                        return option;
+                        // Returns the name of the enum value as the automation ID.
+                        return option.ToString();
                     }
                     return FenraNo.Manager.SiCLanguageManager.TranslateString("IDS_" + option, "");
                 }
