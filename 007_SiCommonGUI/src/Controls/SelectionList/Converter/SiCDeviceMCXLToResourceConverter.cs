@@ -92,8 +92,8 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 {
                     if (parameter.Equals("AutomationID"))
                     {
-                        // This returns the enum value, not a string, for the automation id.
-                        return MCXLType;
+                        // The automation id is the name of the enum value.
+                        return MCXLType.ToString();
                     }
                     else if (parameter.Equals("MCXLType"))
                     {
