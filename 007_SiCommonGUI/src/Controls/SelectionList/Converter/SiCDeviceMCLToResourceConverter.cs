@@ -57,9 +57,8 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                         {
                             if (parameter.Equals("AutomationID"))
                             {
-                                // This returns the enum value, not a string, even though the
-                                // target type is string.
-                                return TopicMCLType;
+                                // The automation id is the name of the enum value.
+                                return TopicMCLType.ToString();
                             }
                         }
 
