@@ -49,10 +49,10 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 }
                 if (targetType == typeof(string))
                 {
-                    // Returns the device type value itself, not a translated caption.
+                    // Returns the device type name, not a translated caption.
                     if (parameter != null && parameter.Equals("AutomationID"))
                     {
-                        return templatesElementName;
+                        return templatesElementName.ToString();
                     }                  
                     // With no parameter the caption is the serial number. A null serial number
                     // ends in UnsetValue.
