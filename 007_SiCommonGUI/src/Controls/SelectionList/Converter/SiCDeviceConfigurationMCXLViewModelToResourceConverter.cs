@@ -72,7 +72,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 {
                     if (parameter.Equals("AutomationID"))
                     {
-                        return templatesElementName;
+                        return templatesElementName.ToString();
                     }
                     if (parameter.Equals("MCXLType"))
                     {
