@@ -124,7 +124,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 // languages.
                 if (parameter != null && parameter.Equals("AutomationID"))
                 {
-                    return scanbodyType;
+                    return scanbodyType.ToString();
                 }
                 else
                 {
