@@ -156,13 +156,15 @@ namespace SiCommonGUI.Controls.SelectionList
         }
 
         /// <summary>
-        /// Info must be set before clearing, or the loops throw. Each child model is cleared once
-        /// per colour in the matching array of the last Info, so an empty array leaves that child
-        /// model uncleared.
+        /// Without an Info nothing more is cleared. Each child model is cleared once per colour in
+        /// the matching array of the last Info, so an empty array leaves that child model uncleared.
         /// </summary>
         protected override void OnItemsCleared()
         {
             base.OnItemsCleared();
+
+            if (this.Info == null)
+                return;
 
             foreach (SiSBlockShadeColorInfo bottomColor in this.Info.m_aBottomColors)
                 this.BottomModel.ClearItems();
