@@ -150,7 +150,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     _slider.SliderValueChanged += new EventHandler<SiSRangeInfoEventArgs>(SliderValueChanged);
                 }
             }
-            if (inEos2Info.eMsgAction == SiEMessageAction.eRemoved)
+            if (inEos2Info.eMsgAction == SiEMessageAction.eRemoved && _slider != null)
             {
                 _slider.SliderValueChanged -= new EventHandler<SiSRangeInfoEventArgs>(SliderValueChanged);
             }
@@ -159,7 +159,10 @@ namespace SiCommonGUI.Controls.SelectionList
                 (inEos2Info.eMsgAction == SiEMessageAction.eUpdated))
             {
                 // Pushes the stored acquisition mode into the slider on add and update.
-                _slider.SetupSlider(inEos2Info.m_AcquisitionMode);
+                if (ValidateSlider())
+                {
+                    _slider.SetupSlider(inEos2Info.m_AcquisitionMode);
+                }
             }
 
             // Size and icon are reapplied on every item change, whatever the message action.
