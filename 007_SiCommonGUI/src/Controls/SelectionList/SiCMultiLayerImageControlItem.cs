@@ -60,7 +60,7 @@ namespace SiCommonGUI.Controls.SelectionList
             ImageSource imageSource = args.NewValue as ImageSource;
 
             SiCRestorationElementSelectorInfoViewModel element = icon.DataContext as SiCRestorationElementSelectorInfoViewModel;
-            bool multiMimix = element.IsMultilayer;
+            bool multiMimix = element != null && element.IsMultilayer;
             bool isMouseOver = (args.OldValue != null);          
 
             // The first change waits 300 ms. A change while a timer is pending restarts it at 150
