@@ -256,8 +256,15 @@ namespace SiCommonGUI.Controls.SelectionList
 				listBoxItem.IsSelected = true;
 			}
 
-			// Only the first portal item in Model.Items is reported, whatever item was clicked;
+			// The clicked portal item is reported, or else the first portal item in Model.Items;
 			// with no portal item nothing is sent.
+			SiCOrthoExportInfoViewModel clickedItem = GetClickedItem(eventArgs);
+			if (clickedItem != null && clickedItem.ItemGroup == SiEOrthoExportItemGroup.Portal)
+			{
+				OnPortalItemClicked(clickedItem, SiESelectionClickType.SingleClick);
+				return;
+			}
+
 			foreach (SiCOrthoExportInfoViewModel viewModel in Model.Items)
 			{
 				if (viewModel.ItemGroup == SiEOrthoExportItemGroup.Portal)
@@ -275,8 +282,15 @@ namespace SiCommonGUI.Controls.SelectionList
 		/// <param name="eventArgs">The event arguments</param>
 		private void DoPortalDoubleClickCommand(object sender, ExecutedRoutedEventArgs eventArgs)
 		{
-			// Same first-portal-item rule as the single click, but without touching the list box
+			// Same portal item rule as the single click, but without touching the list box
 			// selection.
+			SiCOrthoExportInfoViewModel clickedItem = GetClickedItem(eventArgs);
+			if (clickedItem != null && clickedItem.ItemGroup == SiEOrthoExportItemGroup.Portal)
+			{
+				OnPortalItemClicked(clickedItem, SiESelectionClickType.DoubleClick);
+				return;
+			}
+
 			foreach (SiCOrthoExportInfoViewModel viewModel in Model.Items)
 			{
 				if (viewModel.ItemGroup == SiEOrthoExportItemGroup.Portal)
@@ -285,6 +299,19 @@ namespace SiCommonGUI.Controls.SelectionList
 					break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Returns the item the command was raised for, from the parameter or the source's data context.
+		/// </summary>
+		/// <param name="eventArgs">The event arguments</param>
+		private static SiCOrthoExportInfoViewModel GetClickedItem(ExecutedRoutedEventArgs eventArgs)
+		{
+			if (eventArgs.Parameter is SiCOrthoExportInfoViewModel parameterItem)
+			{
+				return parameterItem;
+			}
+			return (eventArgs.OriginalSource as FrameworkElement)?.DataContext as SiCOrthoExportInfoViewModel;
 		}
 
 		/// <summary>
