@@ -43,7 +43,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
 		/// <summary>
 		/// Counts matches over each placed item's dentist, patient, material, device, restoration
-		/// type and height text. The word is a regex pattern matched against lowercased text.
+		/// type and height text. The word, escaped by the caller, is matched literally against
+		/// lowercased text.
 		/// </summary>
 		private uint GetSearchResultCountInPlacedItems(string word)
 		{
@@ -76,6 +77,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 		/// </summary>
 		public uint GetSearchResultCount(string word)
 		{
+			word = Regex.Escape(word);
 			uint searchCount = 0;
 			if (DisplayName != null)
 			{
