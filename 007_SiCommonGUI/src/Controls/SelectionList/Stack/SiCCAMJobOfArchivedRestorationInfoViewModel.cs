@@ -114,12 +114,13 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 		public SiCCAMArchivedRestorationInfoViewModel ArchivedRestoration => _archivedRestoration;
 
 		/// <summary>
-		/// Counts regex matches of word in the lowercased display name, material, processed date
+		/// Counts literal matches of word in the lowercased display name, material, processed date
 		/// and device text. It then checks the vat name for printing jobs, or the blank color and
 		/// lot number otherwise. Null fields add nothing.
 		/// </summary>
 		public uint GetSearchResultCount(string word)
 		{
+			word = Regex.Escape(word);
 			uint searchCount = 0;
 			if (DisplayName != null)
 			{
@@ -129,7 +130,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 			{
 				searchCount += (uint)Regex.Matches(MaterialName.ToLower(), word).Count;
 			}
-			// The date is searched as the converter formats it, so the pattern must match that
+			// The date is searched as the converter formats it, so the word must match that
 			// display text.
 			if (_dateConverter.Convert(ProcessedAt, typeof(string), null, null) is string productionDate)
 			{
