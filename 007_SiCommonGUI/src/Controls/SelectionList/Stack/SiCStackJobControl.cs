@@ -172,8 +172,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         public SiCStackJobControl()
         {
             // Keys are caught on the main window rather than on this control, so Ctrl+A and Escape
-            // work wherever focus is. If no main window exists yet at construction time, there is
-            // no subscription. Unloaded removes it.
+            // work wherever focus is. It is attached here and on each load, if a main window
+            // exists at that time. Unloaded removes it.
             if (Application.Current?.MainWindow != null)
             {
                 Application.Current.MainWindow.PreviewKeyDown += OnPreviewKeyDown;
@@ -460,11 +460,28 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
         private void SiCStackJobControl_Loaded(object sender, RoutedEventArgs e)
         {
+            if (Application.Current?.MainWindow != null)
+            {
+                Application.Current.MainWindow.PreviewKeyDown -= OnPreviewKeyDown;
+                Application.Current.MainWindow.PreviewKeyDown += OnPreviewKeyDown;
+            }
+
+            if (_dateFilter != null)
+            {
+                _dateFilter.FilterDateRangeChanged -= DateFilter_FilterDateRangeChanged;
+                _dateFilter.FilterDateRangeChanged += DateFilter_FilterDateRangeChanged;
+            }
+
+            if (_materialClassFilter != null)
+            {
+                _materialClassFilter.FilterListItemsChanged -= MaterialClassFilter_ItemsChanged;
+                _materialClassFilter.FilterListItemsChanged += MaterialClassFilter_ItemsChanged;
+            }
         }
 
         /// <summary>
-        /// Every subscription is detached here, including the window hook and these lifetime
-        /// handlers.
+        /// Every subscription is detached here, including the window hook; Loaded attaches them
+        /// again.
         /// </summary>
         private void SiCStackJobControl_Unloaded(object sender, RoutedEventArgs e)
         {
@@ -472,9 +489,6 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             {
                 Application.Current.MainWindow.PreviewKeyDown -= OnPreviewKeyDown;
             }
-
-            this.Loaded -= SiCStackJobControl_Loaded;
-            this.Unloaded -= SiCStackJobControl_Unloaded;
 
             if (_dateFilter != null)
             {
