@@ -69,6 +69,10 @@ namespace SiCommonGUI.Controls.SelectionList
                 {
                     if (SiCShortcutManager.Instance.RegisterShortcut(value, RelayCommand))
                     {
+                        if (_shortcutKey != null && !_shortcutKey.Equals(value))
+                        {
+                            SiCShortcutManager.Instance.UnregisterShortcut(_shortcutKey, RelayCommand);
+                        }
                         _shortcutKey = value;
                     }
                 }
