@@ -193,6 +193,11 @@ namespace SiCommonGUI.Controls
             // Falls der Typ hier anders gesetzt worden ist soll die ViewModel-Klasse im DataContext neu erstellt werden
             if (info.m_eDialogType != DialogType)
             {
+                var oldViewModel = DataContext as SiICommandViewModel;
+                if (IsLoaded && oldViewModel != null)
+                {
+                    oldViewModel.UnregisterCommandBindings(this);
+                }
                 // DialogType starts at default(SiEDialogType), so a first info carrying that value
                 // skips this switch and keeps the current DataContext. Repeating the same type
                 // keeps the existing view model and its state. Unlisted types clear DataContext.
@@ -224,6 +229,11 @@ namespace SiCommonGUI.Controls
                         break;
                     }
                 }
+                var newViewModel = DataContext as SiICommandViewModel;
+                if (IsLoaded && newViewModel != null)
+                {
+                    newViewModel.RegisterCommandBindings(this);
+                }
             }
             // DialogType must be set before the lookup because StyleKey derives from it.
             // TryFindResource returns null when no style has this key, and Style is then set to
@@ -243,8 +253,8 @@ namespace SiCommonGUI.Controls
             {
                 if (VelleVan.Consts.SiSStringTemplates.IsIgnore(info.m_sSubHeader) == false)
                 {
-                    HasSubHeaderChanged = true;
                     SubHeader = info.m_sSubHeader; 
+                    HasSubHeaderChanged = true;
                 }
             }
             else
