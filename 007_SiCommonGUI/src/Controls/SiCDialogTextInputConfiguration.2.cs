@@ -43,7 +43,13 @@ namespace SiCommonGUI.Controls
         public override void UnregisterCommandBindings(UIElement sender)
         {
             base.UnregisterCommandBindings(sender);
-            sender.CommandBindings.Remove(new CommandBinding(SaveButtonCommand, DoSaveButtonCommand, CanDoSaveButtonCommand));
+            for (int i = sender.CommandBindings.Count - 1; i >= 0; i--)
+            {
+                if (sender.CommandBindings[i].Command == SaveButtonCommand)
+                {
+                    sender.CommandBindings.RemoveAt(i);
+                }
+            }
         }
 
         public RoutedUICommand SaveButtonCommand
