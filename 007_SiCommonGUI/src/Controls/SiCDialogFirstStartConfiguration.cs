@@ -183,11 +183,14 @@ namespace SiCommonGUI.Controls
         {
             base.UnregisterCommandBindings(sender);
 
-            // A CommandBinding is a new object each time, so this Remove receives a different
-            // instance from the one added in RegisterCommandBindings.
-            sender.CommandBindings.Remove(new CommandBinding(NextButtonCommand, this.DoNextButtonCommand, this.CanDoNextButtonCommand));
-            sender.CommandBindings.Remove(new CommandBinding(BackButtonCommand, this.DoBackButtonCommand, this.CanDoBackButtonCommand));
-            sender.CommandBindings.Remove(new CommandBinding(StartButtonCommand, this.DoStartButtonCommand, this.CanDoStartButtonCommand));
+            for (int i = sender.CommandBindings.Count - 1; i >= 0; i--)
+            {
+                ICommand command = sender.CommandBindings[i].Command;
+                if (command == NextButtonCommand || command == BackButtonCommand || command == StartButtonCommand)
+                {
+                    sender.CommandBindings.RemoveAt(i);
+                }
+            }
         }
 
         private void OnCultureChanged(object sender, CultureChangeEventArgs e)
