@@ -361,6 +361,8 @@ public class SiCShortcutManager
         //Check if a KeyGesture is defined for the parameter
         if (rGesture is not null)
         {
+            // An entry without a binding, left by a GUI shortcut message, is replaced here.
+            _ = _dictUsedShortcuts.Remove(key);
             //Create a new InputBinding and add the command and the KeyGesture.
             AddInputBinding(key, rCommand, rGesture);
 
