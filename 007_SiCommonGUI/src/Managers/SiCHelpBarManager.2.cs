@@ -204,9 +204,8 @@ namespace SiCommonGUI.Managers
 
                     // HelfBar kann nach Schritt-/Subsystemwechsel wieder offen sein
                     bool bOpen = false;
-                    // Every item whose stored flag is set gets SetSelectionByID, in collection
-                    // order. bOpen keeps only the last item's flag, so the last item alone decides
-                    // whether the bar is activated. With an empty collection bOpen stays false.
+                    // The first item whose stored flag is set gets SetSelectionByID, and the bar
+                    // is then activated. With an empty collection bOpen stays false.
                     foreach (SiCHelpBarItemViewModel itemViewModel in HelpBarViewModel.HelpItemsView.SourceCollection)
                     {
                         string sHelpBarItem = itemViewModel.ItemID;
@@ -214,6 +213,7 @@ namespace SiCommonGUI.Managers
                         if (bOpen)
                         {
                             HelpBarViewModel.SetSelectionByID(sHelpBarItem);
+                            break;
                         }
                     }
                     if (bOpen)
