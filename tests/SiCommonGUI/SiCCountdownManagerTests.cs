@@ -66,5 +66,28 @@ namespace Tests.SiCommonGUI
             Assert.Equal("b", second.ID);
             Assert.Equal(new[] { "show 20" }, second.Calls);
         }
+
+        [Fact]
+        public void CreateLeavesAControlWithoutIdOfAnotherTargetAlone()
+        {
+            Countdown other = new Countdown { CurrentGUICountdownTarget = SiEGUICountdownTarget.Default };
+            Countdown own = new Countdown();
+            SiCCountdownManager.Instance.RegisterCountdownControl(other);
+            SiCCountdownManager.Instance.RegisterCountdownControl(own);
+            try
+            {
+                Send(SiEMessageAction.eMA_Create, SiECountdownAction.eCA_Inital, 30, "a");
+            }
+            finally
+            {
+                SiCCountdownManager.Instance.UnregisterCountdownControl(other);
+                SiCCountdownManager.Instance.UnregisterCountdownControl(own);
+            }
+
+            Assert.Null(other.ID);
+            Assert.Empty(other.Calls);
+            Assert.Equal("a", own.ID);
+            Assert.Equal(new[] { "show 30" }, own.Calls);
+        }
     }
 }
