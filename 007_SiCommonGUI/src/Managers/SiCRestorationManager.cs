@@ -73,8 +73,8 @@ namespace SiCommonGUI.Managers
             SiSMessageGUISelectionListData data = args.Data;
             if (data != null && data.selectionListKey.GetTarget() == SiESelectionTarget.RestorationList)
             {
-                List<string> oldSelectionValues  = _selectedRestorationIDs;
-                List<string> oldVisibilityValues = _visibleRestorationIDs;
+                List<string> oldSelectionValues  = new List<string>(_selectedRestorationIDs);
+                List<string> oldVisibilityValues = new List<string>(_visibleRestorationIDs);
 
                 if (data.eMsgAction == SiEMessageAction.RESET)
                 {
