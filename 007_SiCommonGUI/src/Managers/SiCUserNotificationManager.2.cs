@@ -336,15 +336,15 @@ namespace SiCommonGUI.Managers
           }
           else
           {
-            if (_notificationAsyncEventArgsDict.ContainsKey(args.Data.sCallGUID) == true)
+            SiCShowUserNotificationEventArgs savedArgs = null;
+
+            Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
             {
-              SiCShowUserNotificationEventArgs savedArgs = null;
+              _notificationAsyncEventArgsDict.TryGetValue(args.Data.sCallGUID, out savedArgs);
+            }));
 
-              Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
-              {
-                _notificationAsyncEventArgsDict.TryGetValue(args.Data.sCallGUID, out savedArgs);
-              }));
-
+            if (savedArgs != null)
+            {
               // Blocks this worker thread. Result 1 means confirmed and leads to the switch, 0
               // means timeout and keeps the entry so a later confirmation can still match it, and
               // any other value is treated as an error and the entry is dropped.
