@@ -372,7 +372,7 @@ namespace SiCommonGUI.Managers
                             args.Handled = true;
                         }));
                     } 
-                    else if (_notificationAsyncEventArgsDict.ContainsKey(args.Data.sCallGUID))
+                    else
                     {
                         // try to find the WaitHandle we used in OnShowUserNotificationAsync
                         SiCShowUserNotificationEventArgs savedArgs = null;
@@ -381,6 +381,10 @@ namespace SiCommonGUI.Managers
                         Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() => {
                             _notificationAsyncEventArgsDict.TryGetValue(args.Data.sCallGUID, out savedArgs);
                         }));
+                        if (savedArgs == null)
+                        {
+                            return;
+                        }
 
                         // 1 (confirmed) switches the subsystem as in the sync path. -1 (not
                         // allowed or shutting down) marks INTERNAL_ERROR and keeps the entry. 0
