@@ -484,6 +484,8 @@ namespace SiCommonGUI.Managers.SystemInformation
                 {
                     if(!ignore)
                         changed = (!_lastValues.TryGetValue(property, out oldValue) || (oldValue.CompareTo(newValue) != 0));
+                    else
+                        changed = false;
                     _lastValues.Remove(property);
                     // The cache is updated whether or not a notification is sent, so GetLastValue
                     // always returns the latest value.
