@@ -52,9 +52,10 @@ namespace SiCommonGUI.Managers.SystemInformation
             try
             {
                 //---------------------------------------
+                _process.Refresh();
                 _values.Add("WorkingSet64", _process.WorkingSet64.ToString());
-                // Process caches these figures after the first read. They change between calls
-                // only if the Process object is refreshed elsewhere.
+                // Process caches these figures after the first read. It is refreshed above so
+                // each call reports current figures.
                 _types.Add("WorkingSet64", CimType.SInt64.ToString());
                 //---------------------------------------
                 _values.Add("PeakWorkingSet64", _process.PeakWorkingSet64.ToString());
