@@ -107,10 +107,10 @@ namespace SiCommonGUI.Managers.SystemInformation
                         {
                             value = data.Value.ToString();  
                         }
-                        _values.Add(data.Name, value);
+                        _values[data.Name] = value;
                         // data.Type is a CimType, so these type names use the same vocabulary as
                         // the other queries' SInt64 entries.
-                        _types.Add(data.Name, data.Type.ToString());
+                        _types[data.Name] = data.Type.ToString();
                     }
                 }
             }
