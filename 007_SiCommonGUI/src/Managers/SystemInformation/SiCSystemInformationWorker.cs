@@ -251,9 +251,9 @@ namespace SiCommonGUI.Managers.SystemInformation
             {
                 try
                 {
-                    // Invoke blocks this worker until the UI thread has run the handlers, so a
-                    // busy UI thread delays the next sample.
-                    System.Windows.Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate ()
+                    // The handlers are queued to the UI thread, so this worker does not wait for
+                    // them while it holds collectLock.
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate ()
                     {
                         if (LimitReached != null)
                         {
@@ -283,8 +283,8 @@ namespace SiCommonGUI.Managers.SystemInformation
                     if (_lastValues.TryGetValue(args.property, out lastValue))
                     {
                         // Compared as strings, so "100" and "0100" count as a change; a null
-                        // stored value makes CompareTo throw, which the catch below swallows.
-                        if (lastValue.CompareTo(args.newValue) != 0)
+                        // stored value compares as different from any non-null new value.
+                        if (String.Compare(lastValue, args.newValue) != 0)
                         {
                             args.oldValue = lastValue;
                             raiseEvent = true;
@@ -322,7 +322,7 @@ namespace SiCommonGUI.Managers.SystemInformation
             {
                 try
                 {
-                    System.Windows.Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate ()
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate ()
                     {
                         if (ValueChanged != null)
                         {
@@ -349,8 +349,8 @@ namespace SiCommonGUI.Managers.SystemInformation
                 System.GC.WaitForPendingFinalizers();
                 System.GC.Collect(2, GCCollectionMode.Forced, true);
 
-                // ManagedMemory goes through CheckValueChanged, so reading it may raise
-                // ValueChanged on the calling thread's dispatcher call.
+                // ManagedMemory goes through CheckValueChanged, so reading it may queue
+                // ValueChanged to the UI thread.
                 lock (collectLock)
                 {
                     SiCSystemInformationQuery query = SiCSystemInformationQueryFactory.CreateGarbageCollector();
