@@ -351,7 +351,14 @@ namespace SiCommonGUI.Media
                             if (Sounds[SoundPlaying] != null)
                             {
                                 SiCLogger.DevInfo("SiCSoundController: Plaing");
-                                Sounds[SoundPlaying].Play();
+                                try
+                                {
+                                    Sounds[SoundPlaying].Play();
+                                }
+                                catch (Exception ex)
+                                {
+                                    SiCLogger.Error(ex.Message);
+                                }
                             }
                             break;
                     }
