@@ -111,7 +111,7 @@ namespace SiCommonGUI.MessageAdapter
                         }
                         break;
                     case ECAIValueDataTypeFlags.TristateVal:
-                        valueData.tsVal = (Boolean?) Convert.ChangeType(newValue, typeof(Boolean?));
+                        valueData.tsVal = newValue == null ? (Boolean?)null : Convert.ToBoolean(newValue);
                         break;
                     default:
 
