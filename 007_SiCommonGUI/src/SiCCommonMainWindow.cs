@@ -1365,7 +1365,7 @@ namespace SiCommonGUI
             try
             {
                 // bitmap opened
-                fs = new System.IO.FileStream(pathToImage, System.IO.FileMode.Open);
+                fs = new System.IO.FileStream(pathToImage, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 var bi = new BitmapImage();
                 bi.BeginInit();
 
@@ -3291,10 +3291,10 @@ namespace SiCommonGUI
                         }
 
                         // The raw message is also forwarded to the 3D scene when there is no
-                        // primary touch, when a primary touch went down on the scene image, or
-                        // when more than one finger is down. Single-finger touches on the GUI stay
-                        // with WPF only.
-                        if (!hasPrimaryTouch || primaryTouchDown && !_isPrimaryTouchOnGUI || fingerCount > 1)
+                        // primary touch, when the primary touch of the gesture went down on the
+                        // scene image, or when more than one finger is down. Single-finger touches
+                        // on the GUI stay with WPF only.
+                        if (!hasPrimaryTouch || !_isPrimaryTouchOnGUI || fingerCount > 1)
                         {
                             allTouchPointsMouseSimulated = true;
                         }
@@ -3319,10 +3319,14 @@ namespace SiCommonGUI
                     }
 
                     eventConsumed = true;
-                    // The touch input handle is closed only after it has been fully read and
-                    // forwarded. When GetTouchInputInfo fails, the handle is left open and the
-                    // message is reported as not consumed.
-                    Win32Helper.CloseTouchInputHandle(lParam);
+                    // The touch input handle is closed here only when the message is not
+                    // forwarded. A forwarded message is posted asynchronously, so the handle stays
+                    // open for the scene. When GetTouchInputInfo fails, the handle is left open
+                    // and the message is reported as not consumed.
+                    if (!allTouchPointsMouseSimulated)
+                    {
+                        Win32Helper.CloseTouchInputHandle(lParam);
+                    }
                 }
             }
             else if (MainSceneInstance != null)
