@@ -205,15 +205,19 @@ namespace SiCommonGUI
 				// Store the text before restarting the timer so the delayed send and any later OK
 				// or Cancel use the latest text.
 				_textBoxText = txBox.Text;
-				// Each change restarts the 350 ms timer, so the text is sent 350 ms after the last
-				// change.
-				TimerSendData();
+				// Each non-empty change restarts the 350 ms timer, so the text is sent 350 ms after
+				// the last change.
 				// kein Text, dann können wir nichts senden (Crash CAPI)
 				if( string.IsNullOrEmpty( _textBoxText ) )
 				{
+					_timerSendData?.Stop();
 					// The argument means "disable": true forces OKEnable to false while the box is
 					// empty.
 					DataInputModel.SetOKStatus( true );
+				}
+				else
+				{
+					TimerSendData();
 				}
 			}
 		}
