@@ -213,7 +213,7 @@ namespace SiCommonGUI.ViewModel.CrystalLayer
             // that Convert.ToInt32 rejects. Example: MinValue 0, MaxValue 200 and CurrentValue 50
             // give 50 / 2 = 25, shown as "25 %". Math.Round rounds halves to even, so 12.5 becomes
             // 12.
-            int currentPercentage = range == 0 ? 0 : Convert.ToInt32(Math.Round(CurrentValue / (range * 0.01)));
+            int currentPercentage = range == 0 ? 0 : Convert.ToInt32(Math.Round((CurrentValue - MinValue) / (range * 0.01)));
             PercentageText = String.Format("{0} %", currentPercentage);
         }
 
