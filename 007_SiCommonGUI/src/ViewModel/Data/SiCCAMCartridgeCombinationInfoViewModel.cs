@@ -410,12 +410,12 @@ namespace SiCommonGUI.ViewModel.Data
                 if (ExpirationDate is DateTime)
                 {
                     // With a date, the result is true when foil fitness is zero or below.
-                    // Otherwise it is true while the date, converted to UTC, is not yet past. A
+                    // Otherwise it is true once the date, converted to UTC, is past. A
                     // NaN fitness fails "<= 0" and so reaches the date comparison.
                     if (!(FoilFitness <= 0))
                     {
                         // ToUniversalTime treats a date of Unspecified kind as local time.
-                        return ((DateTime)ExpirationDate).ToUniversalTime() >= DateTime.UtcNow;
+                        return ((DateTime)ExpirationDate).ToUniversalTime() < DateTime.UtcNow;
                     }
                     else
                     {
