@@ -7,6 +7,7 @@ namespace VelleVan.Consts
         NoReasonGiven,
         Notset,
         INVALID_SERIAL_NUMBER,
-        NONE
+        NONE,
+        Ignore
     }
 }

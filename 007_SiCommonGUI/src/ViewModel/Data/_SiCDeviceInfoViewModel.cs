@@ -159,9 +159,9 @@ namespace SiCommonGUI.ViewModel.Data {
          // Axes and AdditionalAngles are likewise always overwritten, 0 included.
          Axes = updateInfo.uiAxes;
          AdditionalAngles = updateInfo.uiAdditionalAngles;
-         // This filter tests for none, not Ignore. Because none is never copied, once another
-         // tooltip has been set, no update can return DisabledToolTip to none.
-         if(updateInfo.m_eDisabledToolTip != SiEDisabledDeviceToolTip.none)
+         // Only Ignore is skipped; none is copied, so an update can return DisabledToolTip to
+         // none.
+         if(updateInfo.m_eDisabledToolTip != SiEDisabledDeviceToolTip.Ignore)
             DisabledToolTip = updateInfo.m_eDisabledToolTip;
          // Runs last, after every property has been set.
          base.OnUpdate(updateInfo);
