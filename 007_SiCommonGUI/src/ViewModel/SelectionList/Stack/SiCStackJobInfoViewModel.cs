@@ -308,6 +308,10 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
             {
                 RestorationElementID = updateInfo.m_sRestorationElementID;
             }
+            if (updateInfo.m_eStackRestorationType != 0)
+            {
+                StackRestorationType = updateInfo.m_eStackRestorationType;
+            }
             if (updateInfo.m_sToothNumber != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sToothNumber))
             {
                 ToothNumber = updateInfo.m_sToothNumber;
