@@ -719,9 +719,9 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
             }
             // MachineType follows the first entry of the list, but only when that entry is a
             // concrete type; an empty list or an ALL entry keeps the previous MachineType. This
-            // test runs before the list is replaced and reads the incoming list, so a null list
-            // throws here.
-            if (updateInfo.m_eMachineTypeList.Count > 0 && updateInfo.m_eMachineTypeList[0].m_eDeviceType != SiEDeviceType.EDeviceType_ALL)
+            // test runs before the list is replaced and reads the incoming list; a null list keeps
+            // the previous MachineType.
+            if (updateInfo.m_eMachineTypeList != null && updateInfo.m_eMachineTypeList.Count > 0 && updateInfo.m_eMachineTypeList[0].m_eDeviceType != SiEDeviceType.EDeviceType_ALL)
             {
                 MachineType = updateInfo.m_eMachineTypeList[0].m_eDeviceType;
             }
