@@ -284,6 +284,7 @@ namespace SiCommonGUI.ViewModel
 
       // Factors are display units per core unit: display NM with core UM gives 1000, so 1.5 µm
       // shows as 1500 nm.
+      _unitConversionValue = 1;
       if (newUnit != CoreUnit)
       {
         switch (newUnit)
@@ -294,8 +295,8 @@ namespace SiCommonGUI.ViewModel
               default:
                 break;
               case SiEParameterUnit.UM:
-                // The assignment runs only for recognised pairs; any other pair keeps the previous
-                // factor.
+                // The assignment runs only for recognised pairs; any other pair keeps the factor
+                // 1.
                 _unitConversionValue = 1000;
                 break;
               case SiEParameterUnit.MM:
