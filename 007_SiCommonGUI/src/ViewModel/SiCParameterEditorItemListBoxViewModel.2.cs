@@ -172,6 +172,10 @@ namespace SiCommonGUI.ViewModel
                     // and 2. The entries are built when the count differs from Maximum.
                     if (Maximum != _itemsVM.Count)
                     {
+                        // Clearing moves the current entry and so overwrites CurrentValue; the
+                        // selection below uses the value from before.
+                        double selectedValue = CurrentValue;
+                        _itemsVM.Clear();
                         for (int i = 0; i < Maximum; i++)
                         {
                             // The key is "IDS_" followed by the parameter name and the index, so
@@ -189,8 +193,8 @@ namespace SiCommonGUI.ViewModel
 
                             _itemsVM.Add(item);
                             // Position and value are the same number, so the entry equal to
-                            // CurrentValue becomes the current one.
-                            if (CurrentValue == i)
+                            // the selected value becomes the current one.
+                            if (selectedValue == i)
                             {
                                 (Items as CollectionViewSource).View.MoveCurrentToPosition(i);
                             }
