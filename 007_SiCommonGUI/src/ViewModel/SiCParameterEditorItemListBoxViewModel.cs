@@ -175,6 +175,11 @@ namespace SiCommonGUI.ViewModel
                 // Items are added only when the count differs from Maximum. With Maximum 5 and
                 // five items, nothing is added and only the selection moves.
                 bool addingPossible = !EqualsDoubleInt(Maximum, _itemsVM.Count);
+                double selectedValue = CurrentValue;
+                if (addingPossible)
+                {
+                    _itemsVM.Clear();
+                }
                 for (int index = 0; index < Maximum; index++)
                 {
                     // Stops a near-whole Maximum from adding an extra item. With Maximum 3.0005,
@@ -200,7 +205,7 @@ namespace SiCommonGUI.ViewModel
                     }
 
                     // Selection is by position, so CurrentValue must be an index into Items.
-                    if (EqualsDoubleInt(CurrentValue, index))
+                    if (EqualsDoubleInt(selectedValue, index))
                     {
                         Items.View.MoveCurrentToPosition(index);
                     }
