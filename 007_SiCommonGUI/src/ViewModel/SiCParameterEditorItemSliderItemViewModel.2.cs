@@ -73,7 +73,11 @@ namespace SiCommonGUI.ViewModel
                 if ((bool)args.NewValue == false)
                 {
                     double val = double.NaN;
-                    if (Double.TryParse(sliderVM.CurrentText.ToString(), out val))
+                    string textWithoutUnit = sliderVM.CurrentText.ToString();
+                    int indexOfUnitInText = textWithoutUnit.IndexOf(sliderVM.Unit);
+                    if (indexOfUnitInText > 0)
+                        textWithoutUnit = textWithoutUnit.Remove(indexOfUnitInText).Trim();
+                    if (Double.TryParse(textWithoutUnit, out val))
                     {
                         if (val < sliderVM.Minimum)
                         {
@@ -253,6 +257,8 @@ namespace SiCommonGUI.ViewModel
                     //only restore the sign if sliderVM.Minimum is below 0
                     if (sliderVM.Minimum < 0)
                         returnValue = valueStr_withoutMinus.Insert(0, "-");
+
+                    valueStr = returnValue as string;
                 }
 
                 if (!string.IsNullOrEmpty(comma))
@@ -278,7 +284,7 @@ namespace SiCommonGUI.ViewModel
 
                 //Within CoerceValue Callback Previous Value property  such as (Minimum, Maximum…) might have been initialise
                 if (string.IsNullOrEmpty(returnValue as string))
-                    returnValue = sliderVM.Minimum;
+                    returnValue = sliderVM.Minimum.ToString();
             }
 
 
