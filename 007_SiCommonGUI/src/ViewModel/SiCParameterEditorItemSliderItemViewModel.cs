@@ -55,7 +55,16 @@ namespace SiCommonGUI.ViewModel
             if (args.NewValue != null && (bool)args.NewValue == false)
             {
                 double tempValue = double.NaN;
-                if(double.TryParse(vm.CurrentText.ToString(), out tempValue))
+                string focusText = vm.CurrentText;
+                if (focusText != null)
+                {
+                    int index = focusText.IndexOf(vm.Unit);
+                    if (index > 0)
+                    {
+                        focusText = focusText.Remove(index).Trim();
+                    }
+                }
+                if(focusText != null && double.TryParse(focusText, out tempValue))
                 {
                     if (tempValue < vm.Minimum)
                     {
@@ -232,6 +241,7 @@ namespace SiCommonGUI.ViewModel
                     {
                         newValue = tempText.Insert(0, "-");
                     }
+                    text = (string)newValue;
                 }
 
                 if (!string.IsNullOrEmpty(splitter))
@@ -256,11 +266,10 @@ namespace SiCommonGUI.ViewModel
                     }
                 }
 
-                // Empty text becomes Minimum as a number, not a string. The string-only steps
-                // below therefore skip it.
+                // Empty text becomes Minimum as text.
                 if (string.IsNullOrEmpty(newValue as string))
                 {
-                    newValue = vm.Minimum;
+                    newValue = vm.Minimum.ToString();
                 }
             }
             
