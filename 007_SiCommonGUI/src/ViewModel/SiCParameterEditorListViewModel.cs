@@ -169,6 +169,7 @@ namespace SiCommonGUI.ViewModel
 
                     if(listItem.IsSelected)
                     {
+                        SelectedItem = listItem;
                         ImageSource = Application.Current.TryFindResource(updateValue.m_ItemInfoList[index].m_sImageResourceKey) as BitmapImage;
                     }
 
