@@ -249,7 +249,7 @@ namespace SiCommonGUI.ViewModel
 
             if (this.OriginalValue != null)
             {
-                result = this.HeaderCache.ToString();
+                result = this.HeaderCache ?? string.Empty;
             }
 
             return result;
