@@ -64,7 +64,12 @@ namespace SiCommonGUI.ViewModel
             private set { SetField(ref _scannerStatus, value); }
         }
 
-        public ImageSource ScannerStatusIcon { get; private set; }
+        private ImageSource _scannerStatusIcon;
+        public ImageSource ScannerStatusIcon
+        {
+            get { return _scannerStatusIcon; }
+            private set { SetField(ref _scannerStatusIcon, value); }
+        }
 
         private string _scannerStatusDescription;
         public string ScannerStatusDescription
