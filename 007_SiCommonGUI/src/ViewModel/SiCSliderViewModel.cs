@@ -166,13 +166,12 @@ namespace SiCommonGUI.ViewModel
                     result = viewModel.Minimum;
                 } else if (newval > viewModel.Maximum && viewModel.IsMinMaxGUIValidationActive) {
                     result = viewModel.Maximum;
-                } else if (SiCThemeSettings.CurrentControlStyle == EControlStyle.NumValue1412Style && newval >= viewModel.Minimum && newval <= viewModel.Maximum) {
+                } else if (SiCThemeSettings.CurrentControlStyle == EControlStyle.NumValue1412Style && newval >= viewModel.Minimum && newval <= viewModel.Maximum && Math.Round(viewModel.SmallChange, viewModel.Precision) != 0) {
                     //truncate the value to the small change
                     var smallchange = Math.Round(viewModel.SmallChange, viewModel.Precision);
                     // Snaps to a multiple of SmallChange. For example, 2.37 with SmallChange 0.05
                     // and Precision 2 gives 47.4, which rounds to 47 and then to 2.35. A
-                    // SmallChange that rounds to 0 at this precision divides by zero, giving
-                    // Infinity or NaN before the int cast.
+                    // SmallChange that rounds to 0 at this precision skips this branch.
                     var roundingWholeNumbers = Math.Round(newval/smallchange, viewModel.Precision);
                     // The cast to int overflows for quotients beyond the int range, which a very
                     // small step combined with a large value can reach.
