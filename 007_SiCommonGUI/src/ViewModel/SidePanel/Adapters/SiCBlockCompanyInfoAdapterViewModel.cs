@@ -49,7 +49,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
     public override void Update(VelleVan.Consts.SiSBlockCompanyInfo updateInfo)
     {
       base.Update(updateInfo);
-      if (updateInfo.m_Name != null && !SiSStringTemplates.IsIgnore(updateInfo.m_Name))
+      if (!string.IsNullOrEmpty(updateInfo.m_Name) && !SiSStringTemplates.IsIgnore(updateInfo.m_Name))
       {
         this.SetField(ref ItemInfo.m_Name, updateInfo.m_Name);
         OnPropertyChanged("Description");
