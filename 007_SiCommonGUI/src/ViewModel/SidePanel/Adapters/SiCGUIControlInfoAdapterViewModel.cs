@@ -348,7 +348,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
 
                 // The ignore marker and an empty path both leave the old path in place. Hiding the
                 // tooltip goes through the enabled flag instead.
-                if ((!updateInfo.m_sToolTipPath.Equals(SiSStringTemplates.GetIgnore()) && !string.IsNullOrEmpty(updateInfo.m_sToolTipPath)))
+                if ((!string.IsNullOrEmpty(updateInfo.m_sToolTipPath) && !updateInfo.m_sToolTipPath.Equals(SiSStringTemplates.GetIgnore())))
                 {
                     ItemInfo.m_sToolTipPath = updateInfo.m_sToolTipPath;
                     OnPropertyChanged(nameof(ToolTip));
