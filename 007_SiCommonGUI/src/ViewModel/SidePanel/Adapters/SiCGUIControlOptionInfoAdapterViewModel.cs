@@ -110,7 +110,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
                 OnPropertyChanged(nameof(Description));
             }
 
-            if (!updateInfo.m_sToolTipPath.Equals(SiSStringTemplates.GetIgnore()) && !string.IsNullOrEmpty(updateInfo.m_sToolTipPath))
+            if (!string.IsNullOrEmpty(updateInfo.m_sToolTipPath) && !updateInfo.m_sToolTipPath.Equals(SiSStringTemplates.GetIgnore()))
             {
                 ItemInfo.m_sToolTipPath = updateInfo.m_sToolTipPath;
                 // The enabled flag is taken only together with a new path. A flag change that
