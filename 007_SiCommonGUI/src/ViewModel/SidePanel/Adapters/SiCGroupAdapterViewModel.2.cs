@@ -68,11 +68,11 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
     {
       get
       {
-        if (_itemsWithoutDummy == null)
+        if ((_itemsWithoutDummy == null) || (!_itemsWithoutDummy.Any()))
           return 0;
 
-        // The group sorts at its lowest member's index, e.g. members at 7 and 3 give 3. Min on an
-        // empty set throws, so a set list must hold at least one real item.
+        // The group sorts at its lowest member's index, e.g. members at 7 and 3 give 3. A group
+        // without real items sorts at 0.
         return _itemsWithoutDummy.Min(itemVM => itemVM.Adapter.SortIndex);
       }
     }
