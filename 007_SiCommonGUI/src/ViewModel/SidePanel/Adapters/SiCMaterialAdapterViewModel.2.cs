@@ -117,9 +117,9 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         }
         else if (ItemInfo.m_uiMaterialID == SelectMaterialId)
         {
-          // The own item is the select entry, so it goes first; this check precedes the one for
-          // the other item, so two select entries give -1.
-          ret = -1;
+          // The own item is the select entry, so it goes first; two select entries compare as
+          // equal.
+          ret = (otherMat.ItemInfo.m_uiMaterialID == SelectMaterialId) ? 0 : -1;
         }
         else if (otherMat.ItemInfo.m_uiMaterialID == SelectMaterialId)
         {
