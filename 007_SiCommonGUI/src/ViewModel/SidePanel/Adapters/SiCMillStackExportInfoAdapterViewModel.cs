@@ -80,7 +80,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
             // Deep copy so overriding m_sSelectedStackItem below leaves ItemInfo untouched.
             responseData.m_MillStackExportInfo = SiCDeepCopyHelper.DeepCopy(ItemInfo);
 
-            // Nothing here clears the field, so after the first pick it overrides every later
+            // A pick made since the last update overrides the application's selection in the
             // response.
             if (_selectedStackItem != null)
             {
@@ -94,6 +94,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
             base.Update(updateInfo);
 
             ItemInfo = updateInfo;
+            _selectedStackItem = null;
 
             // An empty selection from the application does not refresh the binding.
             if (string.IsNullOrEmpty(ItemInfo.m_sSelectedStackItem) == false)
