@@ -122,7 +122,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
 				// The FLAT resource key is the function name with "eTAF" replaced by "FLAT", for
 				// example eTAF_Scan_Position becomes FLAT_Scan_Position. If no resource is found,
 				// iconGeometry stays null.
-				if (isFLATtaf && SiCThemeSettings.CurrentControlStyle == EControlStyle.FLAT)
+				if (isFLATtaf && (SiCThemeSettings.CurrentControlStyle == EControlStyle.FLAT || SiCThemeSettings.CurrentControlStyle == EControlStyle.FLATOnDark))
 					iconGeometry = Application.Current.TryFindResource (ItemInfo.m_eToolAidFunction.ToString ().Replace ("eTAF","FLAT")) as Geometry;
 
 				switch (ItemInfo.m_eToolAidItemType)
