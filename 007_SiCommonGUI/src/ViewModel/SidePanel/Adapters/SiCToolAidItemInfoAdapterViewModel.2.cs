@@ -595,9 +595,9 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
                 OnPropertyChanged(nameof(IsMandatory));
             }
 
-            // Any watermark except the ignore marker, including an empty string, replaces the
-            // current one.
-            if (updateInfo.m_sWaterMark.Equals(SiSStringTemplates.GetIgnore()) == false)
+            // Any watermark except null or the ignore marker, including an empty string, replaces
+            // the current one.
+            if (updateInfo.m_sWaterMark != null && updateInfo.m_sWaterMark.Equals(SiSStringTemplates.GetIgnore()) == false)
             {
                 ItemInfo.m_sWaterMark = updateInfo.m_sWaterMark;
                 OnPropertyChanged(nameof(Hint));
@@ -606,7 +606,13 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
             // Only non-negative indices are accepted, so the host cannot reset the selection to -1
             // through an update. Sending -1 leaves the current index in place.
             if (_selectedToolAidOptionIndex != updateInfo.m_iSelectedToolAidOptionIndex && updateInfo.m_iSelectedToolAidOptionIndex > -1)
+            {
                 _selectedToolAidOptionIndex = updateInfo.m_iSelectedToolAidOptionIndex;
+                if (_comboBoxVM != null)
+                    _comboBoxVM.ToolTip = ToolTip;
+                OnPropertyChanged(nameof(SelectedItem));
+                OnPropertyChanged(nameof(ToolTip));
+            }
             if (updateInfo.m_aToolAidOptionItemsList?.Count > 0)
             {
                 ItemInfo.m_aToolAidOptionItemsList = updateInfo.m_aToolAidOptionItemsList;
