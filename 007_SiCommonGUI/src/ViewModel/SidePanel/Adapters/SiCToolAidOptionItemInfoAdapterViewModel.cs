@@ -90,7 +90,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
 
             // The enabled flag is taken only along with a new path. An ignored or empty path keeps
             // both old values.
-            if (!updateInfo.m_sToolTipPath.Equals(SiSStringTemplates.GetIgnore()) && !string.IsNullOrEmpty(updateInfo.m_sToolTipPath))
+            if (!string.IsNullOrEmpty(updateInfo.m_sToolTipPath) && !updateInfo.m_sToolTipPath.Equals(SiSStringTemplates.GetIgnore()))
             {
                 this.ItemInfo.m_sToolTipPath = updateInfo.m_sToolTipPath;
                 this.ItemInfo.m_bIsToolTipEnabled = updateInfo.m_bIsToolTipEnabled;
