@@ -139,6 +139,11 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
                 otherUpperJaw = otherTreatmentStepInfo.IsAfterTreatment;
             }
 
+            if ((IsBeforeTreatment && otherLowerJaw) || (IsAfterTreatment && otherUpperJaw))
+            {
+                return 0;
+            }
+
             // Also returns -1 when the other item is the after step, so this item sorts ahead of
             // it.
             if ((IsBeforeTreatment) || (otherUpperJaw))
