@@ -114,8 +114,11 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
                 otherIsAfterTreatment = otherStep.IsAfterTreatment;
             }
 
-            // "This is before" is checked first, so a before step sorts ahead of an after step.
-            // Steps of neither kind fall through to the base order.
+            // Two steps of the same kind, or of neither kind, keep the base order. Otherwise "this
+            // is before" is checked first, so a before step sorts ahead of an after step.
+            if (this.IsBeforeTreatment == otherIsBeforeTreatment && this.IsAfterTreatment == otherIsAfterTreatment)
+                return base.CompareTo(other);
+
             if (this.IsBeforeTreatment || otherIsAfterTreatment)
                 return -1;
 
