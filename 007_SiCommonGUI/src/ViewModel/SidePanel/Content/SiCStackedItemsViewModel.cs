@@ -784,11 +784,11 @@ namespace SiCommonGUI.ViewModel.SidePanel.Content
             // Create the Sub-Group
             if (groupIds.Length == 2)
             {
-               var groupVM = GetFirstGroupVM(groupIds[1]);
+               var parentVM = GetFirstGroupVM(groupIds[0]);
+               var groupVM = parentVM?.AllItems?.OfType<SiCGroupViewModel>().FirstOrDefault(subGroupVM => subGroupVM.GroupId == groupIds[1]);
                if (groupVM == null)
                {
                   groupVM = CreateGroupViewModel(itemVM, groupIds[1]);
-                  var parentVM = GetFirstGroupVM(groupIds[0]);
 
                   if (parentVM != null)
                   {
