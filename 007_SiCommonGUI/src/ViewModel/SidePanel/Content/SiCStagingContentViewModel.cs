@@ -105,6 +105,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Content
             else if (buttonVM != null)
             {
                 _buttonVMs.Add(buttonVM);
+                OnButtonPropertyChanged();
             }
         }
 
