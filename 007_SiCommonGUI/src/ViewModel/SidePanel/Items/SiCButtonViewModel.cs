@@ -54,10 +54,10 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
          ShrinkToContent = shrinkToContent;
          RenderTransformAnimationEnabled = renderTransformAnimationEnabled;
          DoubleButton = doubleButton;
-         // The wide-only and wide-with-icon flags never both hold. With isWide and hasIcon both
-         // true, both flags stay false.
+         // The wide-only and wide-with-icon flags never both hold. With isWide false, both
+         // flags stay false.
          IsWideOnly = isWide && !hasIcon;
-         IsWideWithIcon = !isWide && hasIcon;
+         IsWideWithIcon = isWide && hasIcon;
          IsSmall = isSmall;
          HeightCategory = SiEHeightCategory.Medium;
       }
