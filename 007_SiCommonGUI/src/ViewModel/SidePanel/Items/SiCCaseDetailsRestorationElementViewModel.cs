@@ -964,7 +964,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                     // depends on the mold region of the current tooth. For tooth 11 the format
                     // becomes "IDS_CaseDetails_Anterior_{0}"; for a tooth outside the listed
                     // regions it is "IDS_CaseDetails_{0}".
-                    if (RestorationType.Value == EInterfaceRestorationType.EIRT_FixedTryInLowerFullDenture)
+                    if (IsFullDenture)
                     {
                         var typeDescResourceFormat = "IDS_CaseDetails" +
                             ConvertToothNumberToMoldRegion() + "_{0}";
