@@ -369,6 +369,10 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             // "Tool_Contrast" gives "Contrast"; with no '_', it is the whole identifier.
             if (Adapter.SelectionListKey.GetTarget() == SiESelectionTarget.ToolPanel)
             {
+                double loggedValue;
+                if (!double.TryParse(ValueTextWithoutUnit, NumberStyles.Number, CultureInfo.CurrentUICulture, out loggedValue))
+                    loggedValue = _sliderVM.GetRangeInfo().m_dValue;
+
                 SiCAnalyticsLoggingHelper.Instance.LogToAnalytics(
                     "application",
                     "gui",
@@ -378,7 +382,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                         Tool = Adapter.Identifier.ToString().Substring(Adapter.Identifier.ToString().LastIndexOf('_') + 1),
                         KeyboardInputs = _logInputsKeyboard,
                         SliderInputs = _logInputsSlider,
-                        Value = Convert.ToDouble(ValueTextWithoutUnit)
+                        Value = loggedValue
                     });
             }
         }
