@@ -68,7 +68,8 @@ namespace SiCommonGUI.ViewModel.SidePanel
                 case SiESelectionTarget.eWorkflow:
                     // The height is read from Application.Current.MainWindow at call time, so it
                     // follows the window's current height.
-                    height = (int)Application.Current.MainWindow.ActualHeight - _footerHeaderHeightPlusGap;
+                    if (Application.Current?.MainWindow != null)
+                        height = (int)Application.Current.MainWindow.ActualHeight - _footerHeaderHeightPlusGap;
                     break;
                 case SiESelectionTarget.eSiConstructDesigner:
                     height = 360;
@@ -87,8 +88,11 @@ namespace SiCommonGUI.ViewModel.SidePanel
             {
                 case SiESelectionTarget.eWorkflow:
                     {
+                        if (Application.Current?.MainWindow == null)
+                            break;
                         var screenHeight = (int)Application.Current.MainWindow.ActualHeight - _footerHeaderHeightPlusGap;
-                        size = new Size(290, screenHeight);
+                        if (screenHeight >= 0)
+                            size = new Size(290, screenHeight);
                         break;
                     }
                 case SiESelectionTarget.eMillDeviceSelection:
