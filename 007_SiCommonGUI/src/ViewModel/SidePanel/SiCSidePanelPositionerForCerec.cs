@@ -122,8 +122,13 @@ namespace SiCommonGUI.ViewModel.SidePanel
                 if (Application.Current?.MainWindow != null)
                 {
                     // The height must match the Patient value used for centering and max height,
-                    // or the panel is centered on a height it does not have.
-                    floatingSize = new Size(290, (int)Application.Current.MainWindow.ActualHeight - _footerHeaderHeightPlusGap);
+                    // or the panel is centered on a height it does not have. Before the main window
+                    // is laid out the height is negative, and the base size is kept.
+                    int height = (int)Application.Current.MainWindow.ActualHeight - _footerHeaderHeightPlusGap;
+                    if (height >= 0)
+                    {
+                        floatingSize = new Size(290, height);
+                    }
                 }
             }
             else if (SelectionTarget == SiESelectionTarget.MillDevices)
