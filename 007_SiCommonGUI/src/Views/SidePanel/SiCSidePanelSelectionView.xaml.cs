@@ -66,7 +66,11 @@ namespace SiCommonGUI.Views.SidePanel
                 {
                     foreach (SiCSidePanelViewModel item in e.NewItems)
                     {
-                        this.GenerateAndShowSidePanelWindow(item);
+                        // An earlier Reset rebuild may already have created this window.
+                        if (!this._sidePanelWindows.ContainsKey(item))
+                        {
+                            this.GenerateAndShowSidePanelWindow(item);
+                        }
                     }
                 }
                 else if (e.Action == NotifyCollectionChangedAction.Remove)
