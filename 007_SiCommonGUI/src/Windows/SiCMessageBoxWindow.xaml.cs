@@ -40,6 +40,7 @@ namespace SiCommonGUI.Windows
 
 		public static string taskBarIconUri = "pack://application:,,,/Resources/Application.ico";
 		private bool _isException;
+		private bool _closeByResult;
 
 	  protected IntPtr ptrData = IntPtr.Zero;
 	  protected SiSMessageBoxData data;
@@ -102,7 +103,7 @@ namespace SiCommonGUI.Windows
             SiCWin32Helper.EnableMenuItem(systemMenu, 0xF060, 1);
           }
         }
-        else if (msg == 0x0010) // WM_CLOSE
+        else if (msg == 0x0010 && !_closeByResult) // WM_CLOSE
 				{
 					handled = true;
         }
@@ -360,6 +361,7 @@ namespace SiCommonGUI.Windows
 
 			this.data = msgBox.Data;
 
+			_closeByResult = true;
 			this.DialogResult = true;
 			this.Close();
 		}
