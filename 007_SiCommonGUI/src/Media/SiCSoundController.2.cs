@@ -307,10 +307,17 @@ namespace SiCommonGUI.Media
                {
                   SiCLogger.DevInfo("SiCSoundController: Plaing");
 
+                  try
+                  {
                      // SoundPlayer.Play is asynchronous, so this returns at once and a later
                      // request can start while this sound is still audible. PlaySound's stop flag
                      // is what cuts a running sound short.
                      this.Sounds[this.SoundPlaying].Play();
+                  }
+                  catch (Exception e)
+                  {
+                     SiCLogger.Error(e.Message);
+                  }
                }
             }
          }
