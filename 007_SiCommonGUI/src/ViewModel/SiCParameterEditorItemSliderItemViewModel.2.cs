@@ -70,7 +70,7 @@ namespace SiCommonGUI.ViewModel
 
             if (args.NewValue != null)
             {
-                if ((bool)args.NewValue == false)
+                if ((bool)args.NewValue == false && sliderVM.CurrentText != null)
                 {
                     double val = double.NaN;
                     string textWithoutUnit = sliderVM.CurrentText.ToString();
