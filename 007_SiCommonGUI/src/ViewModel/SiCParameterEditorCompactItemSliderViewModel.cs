@@ -754,10 +754,10 @@ namespace SiCommonGUI.ViewModel
           controlValue = baseValue;
         }
 
-        // Empty text falls back to Minimum.
+        // Empty text falls back to Minimum, as text.
         if (string.IsNullOrEmpty(controlValue.ToString()))
         {
-          controlValue = control.Minimum;
+          controlValue = control.Minimum.ToString();
         }
       }
 
@@ -786,7 +786,7 @@ namespace SiCommonGUI.ViewModel
           double isNumeric = double.NaN;
 
           // Is the input a number?
-          if (double.TryParse(control.CurrentText.ToString(), out isNumeric))
+          if (control.CurrentText != null && double.TryParse(control.CurrentText.ToString(), out isNumeric))
           {
             if (isNumeric < control.Minimum)
             {
