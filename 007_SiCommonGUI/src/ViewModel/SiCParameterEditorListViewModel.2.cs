@@ -276,8 +276,8 @@ namespace SiCommonGUI.ViewModel
                     // only update IsSelected of items
                     int ii = 0;
                     // The count is unchanged, so positions are assumed to match the message one to
-                    // one. Only the selection flags and image are refreshed, and the items are not
-                    // recreated.
+                    // one. Only the selection flags, selected item and image are refreshed, and the
+                    // items are not recreated.
                     foreach (SiCParameterEditorListItemViewModel item in _itemsVM)
                     {
                         if (item.IsSelected != updateValue.m_ItemInfoList[ii].isSelected.Value)
@@ -286,6 +286,7 @@ namespace SiCommonGUI.ViewModel
                         }
                         if (item.IsSelected)
                         {
+                            this.SelectedItem = item;
                             this.ImageSource = Application.Current.TryFindResource(updateValue.m_ItemInfoList[ii].m_sImageResourceKey) as BitmapImage;
                         }
                         ii++;
