@@ -166,7 +166,7 @@ namespace SiCommonGUI.ViewModel
             string result = string.Empty;
             if (OriginalValue != null)
             {
-                result = HeaderCache.ToString();
+                result = HeaderCache ?? string.Empty;
             }
             return result;
         }
