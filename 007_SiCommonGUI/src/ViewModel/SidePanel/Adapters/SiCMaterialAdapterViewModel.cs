@@ -110,7 +110,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
                 {
                     if (this.ItemInfo.m_uiMaterialID == SelectMaterialId)
                     {
-                        compareResult = -1;
+                        compareResult = (otherMaterialAdapter.ItemInfo.m_uiMaterialID == SelectMaterialId) ? 0 : -1;
                     }
                     else if (otherMaterialAdapter.ItemInfo.m_uiMaterialID == SelectMaterialId)
                     {
