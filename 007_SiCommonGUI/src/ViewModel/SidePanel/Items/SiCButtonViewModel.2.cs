@@ -40,10 +40,10 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 
         public SiCButtonViewModel(SiIListItemInfoAdapterViewModel adapter, bool isWide = false, bool hasIcon = false, bool isSmall = false) : base(adapter)
         {
-            // The wide-only and wide-with-icon variants exclude each other. A wide button with an
-            // icon sets neither flag, and so does a narrow button without an icon.
+            // The wide-only and wide-with-icon variants exclude each other. A narrow button sets
+            // neither flag.
             IsWideOnly = isWide && !hasIcon;
-            IsWideWithIcon = !isWide && hasIcon;
+            IsWideWithIcon = isWide && hasIcon;
             IsSmall = isSmall;
             HeightCategory = SiEHeightCategory.Medium;
         }
