@@ -186,7 +186,7 @@ namespace VelleVan
             {
                 int stride = Stride(element);
                 byte* pElements = *(byte**)p;
-                System.Collections.IList list = type.IsArray ? (System.Collections.IList)Array.CreateInstance(element, *(int*)(p + 8)) : (System.Collections.IList)Activator.CreateInstance(type);
+                System.Collections.IList list = type.IsArray ? Array.CreateInstance(element, *(int*)(p + 8)) : (System.Collections.IList)Activator.CreateInstance(type);
                 for (int i = 0; i < *(int*)(p + 8); i++)
                 {
                     object item = Read(element, pElements + i * stride);
