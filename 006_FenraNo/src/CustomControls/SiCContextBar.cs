@@ -24,7 +24,7 @@ namespace FenraNo.CustomControls
         /// <summary>
         /// Time in milliseconds that the clicked-item panel stays visible, 1 * 1000 = 1000 ms.
         /// </summary>
-        private const int _highlightDelay = (int)1 * 1000; //1s
+        private const int _highlightDelay = 1 * 1000; //1s
         /// <summary>
         /// Window message and parameter posted to the lock tool's windows in
         /// ExecuteLockScreenCommand; both must match what that tool expects.

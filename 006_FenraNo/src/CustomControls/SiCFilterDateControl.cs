@@ -28,7 +28,7 @@ namespace FenraNo.CustomControls
         /// </summary>
         public IEnumerable<DateTime> FilterDateRange
         {
-            get { return _calendar != null ? (IEnumerable<DateTime>)_calendar.SelectedDates : new DateTime[0]; }
+            get { return _calendar != null ? _calendar.SelectedDates : new DateTime[0]; }
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace FenraNo.CustomControls
 
         public object ContentObject
         {
-            get { return (object)GetValue(ContentObjectProperty); }
+            get { return GetValue(ContentObjectProperty); }
             set { SetValue(ContentObjectProperty, value); }
         }
 

@@ -18,7 +18,7 @@ namespace FenraNo.Data
 
         public override object GroupNameFromItem(object item, int level, CultureInfo culture)
         {
-            return item is TItem typed ? (object)_keySelector(typed) : null;
+            return item is TItem typed ? _keySelector(typed) : null;
         }
     }
 }
