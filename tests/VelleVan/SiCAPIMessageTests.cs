@@ -112,12 +112,12 @@ namespace Tests.VelleVanParts
             Receiver first = new Receiver(), second = new Receiver();
             SiCAPIMessageHandlerBase handler = SiCAPIMessageManager.Instance.GetHandler(typeof(SiCAPIMessageGUIShowSurvey));
             Assert.True(handler.Register(new SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate(first.Take)));
-            Assert.True(handler.Register((Action<SiSSurveyData>)second.Take));
+            Assert.True(handler.Register(second.Take));
 
             Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIShowSurvey", Native(112)));
             handler.Unregister(new SiCAPIMessageHandler<SiSSurveyData>.MsgDelegate(first.Take));
             Assert.True(SiCMessageServer.Send("SiCAPIMessageGUIShowSurvey", Native(112)));
-            handler.Unregister((Action<SiSSurveyData>)second.Take);
+            handler.Unregister(second.Take);
 
             Assert.Equal(1, first.Calls);
             Assert.Equal(2, second.Calls);
