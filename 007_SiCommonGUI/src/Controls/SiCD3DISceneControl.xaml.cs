@@ -1670,7 +1670,7 @@ namespace SiCommonGUI.Controls
                 // The lParam layout follows Win32 key messages: the repeat count is in the low
                 // word. Key-up sets bits 30 and 31 (0xC0000000), and a repeated key-down sets bit
                 // 30 only. Example: the third repeat of a held key gives 0x40000003.
-                int lParam = (int)repeatCount;
+                int lParam = repeatCount;
 
                 switch (msg)
                 {

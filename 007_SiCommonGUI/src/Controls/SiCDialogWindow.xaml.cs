@@ -425,7 +425,7 @@ namespace SiCommonGUI.Controls
                 // Custom buttons match when the description equals the button's Content text,
                 // which requires Content to be non-null.
                 if ((info.m_eButtonType == SiEButtonType.Custom) &&
-                    (info.m_sDescription == ((System.Windows.Controls.Button) (item)).Content.ToString()))
+                    (info.m_sDescription == item.Content.ToString()))
                 {
                     button = item;
                     break;

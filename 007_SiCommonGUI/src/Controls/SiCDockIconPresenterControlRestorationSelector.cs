@@ -455,7 +455,7 @@ namespace SiCommonGUI.Controls
             {
                 // is this an element in a bridge?
                 // -> add position key to element if it is part of a bridge
-                FrameworkElement parent = this as FrameworkElement;
+                FrameworkElement parent = this;
                 // Walks up the ItemsPresenters until one named "ItemsPresenter" is found, and
                 // anchors the step menu to the whole bridge group there.
                 while (parent != null)

@@ -212,7 +212,7 @@ namespace SiCommonGUI.Controls
         public Double ProgressSpeed
         {
             get { return (Double) GetValue(ProgressSpeedProperty); }
-            set { SetValue(ProgressSpeedProperty, (Double) value); }
+            set { SetValue(ProgressSpeedProperty, value); }
         }
 
         public static void OnProgressSpeedChanged(object sender, DependencyPropertyChangedEventArgs e)

@@ -137,7 +137,7 @@ namespace SiCommonGUI.Controls
         private void MessageQueueController_Process(object sender, SiCHandledEventArgs<SiSMessageGUIPortalChatIconData> e)
         {
             // e.Data is already of this type; the cast only filters out null.
-            SiSMessageGUIPortalChatIconData data = e.Data as SiSMessageGUIPortalChatIconData;
+            SiSMessageGUIPortalChatIconData data = e.Data;
 
             if (data != null)
             {

@@ -136,7 +136,7 @@ public class SiCTilePresenterAcqAreaBar : SiCTilePresenterContainer
 			// The flags are computed against Model's entries, not the sender's list. Only visible
 			// entries count, so a single visible entry sets both flags. With visible entries A, B,
 			// C and B selected, both flags are false.
-			if (siCAcqAreaImageItemModel == Enumerable.FirstOrDefault(Enumerable.OfType<SiCAcqAreaImageItemModel>((System.Collections.IEnumerable)Model.Items), (SiCAcqAreaImageItemModel item) => item.IsVisible))
+			if (siCAcqAreaImageItemModel == Enumerable.FirstOrDefault(Enumerable.OfType<SiCAcqAreaImageItemModel>(Model.Items), (SiCAcqAreaImageItemModel item) => item.IsVisible))
 			{
 				// SetCurrentValue keeps any binding on the property in place.
 				SetCurrentValue(IsFirstImageProperty, value: true);
@@ -145,7 +145,7 @@ public class SiCTilePresenterAcqAreaBar : SiCTilePresenterContainer
 			{
 				SetCurrentValue(IsFirstImageProperty, value: false);
 			}
-			if (siCAcqAreaImageItemModel == Enumerable.LastOrDefault(Enumerable.OfType<SiCAcqAreaImageItemModel>((System.Collections.IEnumerable)Model.Items), (SiCAcqAreaImageItemModel item) => item.IsVisible))
+			if (siCAcqAreaImageItemModel == Enumerable.LastOrDefault(Enumerable.OfType<SiCAcqAreaImageItemModel>(Model.Items), (SiCAcqAreaImageItemModel item) => item.IsVisible))
 			{
 				SetCurrentValue(IsLastImageProperty, value: true);
 			}

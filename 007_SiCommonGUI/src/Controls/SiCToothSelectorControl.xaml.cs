@@ -110,7 +110,7 @@ namespace SiCommonGUI.Controls
         /// tooth buttons.
         /// </summary>
         public static readonly DependencyProperty IsUpperJawEnabledProperty
-            = DependencyProperty.Register("IsUpperJawEnabled", typeof(Boolean), typeof(SiCToothSelectorControl), new FrameworkPropertyMetadata((Boolean)true, new PropertyChangedCallback(IsUpperJawEnabledPropertyChanged)));
+            = DependencyProperty.Register("IsUpperJawEnabled", typeof(Boolean), typeof(SiCToothSelectorControl), new FrameworkPropertyMetadata(true, new PropertyChangedCallback(IsUpperJawEnabledPropertyChanged)));
 
         public Boolean IsUpperJawEnabled
         {
@@ -140,7 +140,7 @@ namespace SiCommonGUI.Controls
         }
 
         public static readonly DependencyProperty IsLowerJawEnabledProperty
-            = DependencyProperty.Register("IsLowerJawEnabled", typeof(Boolean), typeof(SiCToothSelectorControl), new FrameworkPropertyMetadata((Boolean)true, new PropertyChangedCallback(IsLowerJawEnabledPropertyChanged)));
+            = DependencyProperty.Register("IsLowerJawEnabled", typeof(Boolean), typeof(SiCToothSelectorControl), new FrameworkPropertyMetadata(true, new PropertyChangedCallback(IsLowerJawEnabledPropertyChanged)));
 
         public Boolean IsLowerJawEnabled
         {

@@ -15,9 +15,9 @@ namespace SiCommonGUI.Controls;
 /// </summary>
 public class SiCVolumeDataImportModel : SiCSelectionListModel<SiCVolumeDataImportItemModel, SiSVolumeInfo>
 {
-	public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(SiCVolumeDataImportItemModel), typeof(SiCVolumeDataImportModel), new FrameworkPropertyMetadata((object)null, OnSelectedItemChanged));
+	public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(SiCVolumeDataImportItemModel), typeof(SiCVolumeDataImportModel), new FrameworkPropertyMetadata(null, OnSelectedItemChanged));
 
-	public static readonly DependencyProperty FolderPathProperty = DependencyProperty.Register("FolderPath", typeof(string), typeof(SiCVolumeDataImportModel), new FrameworkPropertyMetadata((object)string.Empty));
+	public static readonly DependencyProperty FolderPathProperty = DependencyProperty.Register("FolderPath", typeof(string), typeof(SiCVolumeDataImportModel), new FrameworkPropertyMetadata(string.Empty));
 
 	public event EventHandler SelectedItemChanged;
 
@@ -85,7 +85,7 @@ public class SiCVolumeDataImportModel : SiCSelectionListModel<SiCVolumeDataImpor
 	{
 		// Items are matched by ID against m_uiID. Returns null when no item has that ID, and the
 		// first match when IDs repeat.
-		SiCVolumeDataImportItemModel siCVolumeDataImportItemModel = Enumerable.FirstOrDefault(Enumerable.Where(Enumerable.OfType<SiCVolumeDataImportItemModel>((System.Collections.IEnumerable)base.Items), (SiCVolumeDataImportItemModel item) => item.ID == info.m_uiID));
+		SiCVolumeDataImportItemModel siCVolumeDataImportItemModel = Enumerable.FirstOrDefault(Enumerable.Where(Enumerable.OfType<SiCVolumeDataImportItemModel>(Items), (SiCVolumeDataImportItemModel item) => item.ID == info.m_uiID));
 		return siCVolumeDataImportItemModel;
 	}
 }

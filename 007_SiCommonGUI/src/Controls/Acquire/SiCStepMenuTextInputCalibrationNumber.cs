@@ -41,7 +41,7 @@ namespace SiCommonGUI.Controls.Acquire
         // Keeps the step menu item's extra data in sync with the input text
         protected override void OnInputTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            ((SiCStepMenuItemProxy)_item).ExtraData = InputText;
+            _item.ExtraData = InputText;
         }
     }
 }

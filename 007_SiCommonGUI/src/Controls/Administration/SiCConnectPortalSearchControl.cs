@@ -35,7 +35,7 @@ namespace SiCommonGUI.Controls.Administration
         {
             // Handlers are attached on Loaded and removed on Unloaded so that a control that is
             // loaded again gets exactly one subscription per event.
-            this.Loaded += (RoutedEventHandler)((sender, args) =>
+            this.Loaded += (sender, args) =>
             {
                 // ClearTextButton is not checked here; a template without "ClearButton" throws
                 // when its handler is attached.
@@ -45,8 +45,8 @@ namespace SiCommonGUI.Controls.Administration
                     SearchIconRect.MouseUp += new MouseButtonEventHandler(SearchIconRect_MouseUp);
                     ClearTextButton.Click += new RoutedEventHandler(ClearTextButton_Click);
                 }
-            });
-            this.Unloaded += (RoutedEventHandler)((sender, args) =>
+            };
+            this.Unloaded += (sender, args) =>
             {
                 if (searchTextBox != null && SearchIconRect != null)
                 {
@@ -54,7 +54,7 @@ namespace SiCommonGUI.Controls.Administration
                     SearchIconRect.MouseUp -= new MouseButtonEventHandler(SearchIconRect_MouseUp);
                     ClearTextButton.Click -= new RoutedEventHandler(ClearTextButton_Click);
                 }
-            });
+            };
         }
 
 

@@ -137,7 +137,7 @@ namespace SiCommonGUI.Controls.Legend
         {
             foreach (SiISelectionListItem sitem in Items)
             {
-                IDictionary<string, Object> itemData = (IDictionary<string, Object>)((SiCSelectionListItemAutoModel)sitem).Data;
+                IDictionary<string, Object> itemData = ((SiCSelectionListItemAutoModel)sitem).Data;
                 SiSMovingLegendItemInfo newData = (SiSMovingLegendItemInfo)info;
                 if ((SiEMovingLegendType)itemData["LegendType"] == SiEMovingLegendType.SI_EML_TOOGLE_BUTTON_COMBO)
                 {
@@ -215,13 +215,13 @@ namespace SiCommonGUI.Controls.Legend
         {
             foreach (SiISelectionListItem itemData in Items)
             {
-                IDictionary<string, Object> item = (IDictionary<string, Object>)((SiCSelectionListItemAutoModel)itemData).Data;
+                IDictionary<string, Object> item = ((SiCSelectionListItemAutoModel)itemData).Data;
                 SiEMovingLegendTargetType type;
                 // LegendTargetType is parsed from its string form, so both an enum value and its
                 // name match. Entries that do not parse are left alone.
                 if (System.Enum.TryParse(item["LegendTargetType"].ToString(), out type) && (type == SiEMovingLegendTargetType.SI_EMLT_CURSORDETAILS))
                 {
-                    ((IDictionary<string, Object>) ((SiCSelectionListItemAutoModel) itemData).Data)["IsVisible"] = false;
+                    ((SiCSelectionListItemAutoModel) itemData).Data["IsVisible"] = false;
                 }
             }
         }
@@ -338,7 +338,7 @@ namespace SiCommonGUI.Controls.Legend
             List<SiISelectionListItem> itemsToBeRemoved = new List<SiISelectionListItem>();
             foreach (SiISelectionListItem itemData in Items)
             {
-                IDictionary<string, Object> item = (IDictionary<string, Object>)((SiCSelectionListItemAutoModel)itemData).Data;
+                IDictionary<string, Object> item = ((SiCSelectionListItemAutoModel)itemData).Data;
                 SiEMovingLegendTargetType type;
                 if (System.Enum.TryParse(item["LegendTargetType"].ToString(), out type) && (type == legendTargetType))
                 {

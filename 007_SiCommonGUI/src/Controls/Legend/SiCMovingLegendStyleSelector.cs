@@ -21,7 +21,7 @@ namespace SiCommonGUI.Controls.Legend
             // return null, which leaves the default style.
             if (item != null && listView != null)
             {
-                IDictionary<string, Object> itemData = (IDictionary<string, Object>)((SiCSelectionListItemAutoModel)item).Data;
+                IDictionary<string, Object> itemData = ((SiCSelectionListItemAutoModel)item).Data;
                 SiEMovingLegendType type;
                 if (System.Enum.TryParse(itemData["LegendType"].ToString(), out type))
                 {

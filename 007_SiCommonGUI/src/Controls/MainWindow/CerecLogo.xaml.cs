@@ -137,7 +137,7 @@ namespace SiCommonGUI.Controls.MainWindow
             // Only messages for CrowPatientInfo count. isVisible.Value must hold a bool or the
             // cast throws.
             if (data.controlKey.GetTarget() == SiEControlTarget.CrowPatientInfo)
-                Visibility = (bool)data.isVisible.Value ? Visibility.Visible : Visibility.Collapsed;
+                Visibility = data.isVisible.Value ? Visibility.Visible : Visibility.Collapsed;
         }
 
         void MessageDelegatesHandler_EnableWindowAdministrationLevel2(object sender, MessageHandler.EnableWindowAdministrationLevel2EventArgs e)

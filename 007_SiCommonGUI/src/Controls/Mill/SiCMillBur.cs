@@ -106,7 +106,7 @@ namespace SiCommonGUI.Controls.Mill
             try
             {
                 var instance = ApiResourceMgr.Instance;
-                IntPtr gumPixmap = (IntPtr)instance.CloneCoreBitmap(guid);
+                IntPtr gumPixmap = instance.CloneCoreBitmap(guid);
 
                 // A zero handle means no bitmap was found for the ID.
                 if (gumPixmap != IntPtr.Zero)

@@ -14,7 +14,7 @@ namespace SiCommonGUI.Controls.Mill
     {
       for (int i = Items.Count - 1; i >= 0; --i)
       {
-        SiCMillDeviceModel info = Items[i] as SiCMillDeviceModel;
+        SiCMillDeviceModel info = Items[i];
         if ((info != null) && (info.SerialNumber == serialNumber))
         {
           return info;

@@ -208,7 +208,7 @@ namespace SiCommonGUI.Controls.Mill
        "ChangeBurIcon",
         typeof(Brush),
         typeof(SiCMillInstrumentationControl),
-         new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+         new FrameworkPropertyMetadata(null));
 
         /// <summary>
         /// Property will be visible in Property GridView

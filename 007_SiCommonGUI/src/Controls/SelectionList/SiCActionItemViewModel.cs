@@ -36,7 +36,7 @@ namespace SiCommonGUI.Controls.SelectionList
       }
       private set
       {
-        this.UpdateStringProperty(nameof (PatientFullname), (System.Action<string>) (newValue => this._patientFullname = newValue), value);
+        this.UpdateStringProperty(nameof (PatientFullname), newValue => this._patientFullname = newValue, value);
       }
     }
 
@@ -48,7 +48,7 @@ namespace SiCommonGUI.Controls.SelectionList
       }
       set
       {
-        this.UpdateStringProperty(nameof (StepName), (System.Action<string>) (newValue => this._stepName = newValue), value);
+        this.UpdateStringProperty(nameof (StepName), newValue => this._stepName = newValue, value);
       }
     }
 
@@ -60,7 +60,7 @@ namespace SiCommonGUI.Controls.SelectionList
       }
       set
       {
-        this.UpdateStringProperty(nameof (CreatedAt), (System.Action<string>) (newValue => this._createdAt = newValue), value);
+        this.UpdateStringProperty(nameof (CreatedAt), newValue => this._createdAt = newValue, value);
       }
     }
 
@@ -72,7 +72,7 @@ namespace SiCommonGUI.Controls.SelectionList
       }
       set
       {
-        this.UpdateStringProperty(nameof (ModifiedAt), (System.Action<string>) (newValue => this._modifiedAt = newValue), value);
+        this.UpdateStringProperty(nameof (ModifiedAt), newValue => this._modifiedAt = newValue, value);
       }
     }
 
@@ -97,7 +97,7 @@ namespace SiCommonGUI.Controls.SelectionList
 
         public SiCActionItemViewModel()
     {
-      this.DeleteMessageClickCommand = new SiCRelayCommand(new System.Action<object>(this.OnDeleteMessageButtonClick), (System.Predicate<object>) null);
+      this.DeleteMessageClickCommand = new SiCRelayCommand(new System.Action<object>(this.OnDeleteMessageButtonClick), null);
     }
 
         #endregion
@@ -116,23 +116,23 @@ namespace SiCommonGUI.Controls.SelectionList
       {
         if (this.CaseInfo == null)
           this.CaseInfo = new SiCCaseViewModel();
-        this.CaseInfo.DataUpdate((object) siSactionItemInfo.m_CaseInfo);
+        this.CaseInfo.DataUpdate(siSactionItemInfo.m_CaseInfo);
       }
       if (siSactionItemInfo.m_PatientInfo != null)
       {
         if (this.PatientInfo == null)
           this.PatientInfo = new SiCPatientViewModel(SiEOrderSelectionViewMode.CERECMode);
-        this.PatientInfo.DataUpdate((object) siSactionItemInfo.m_PatientInfo);
+        this.PatientInfo.DataUpdate(siSactionItemInfo.m_PatientInfo);
       }
       if (this.PatientInfo != null)
-        this.PatientFullname = string.Format("{0} {1}", (object) this.PatientInfo.FirstName, (object) this.PatientInfo.LastName);
+        this.PatientFullname = string.Format("{0} {1}", this.PatientInfo.FirstName, this.PatientInfo.LastName);
       else
         this.PatientFullname = string.Empty;
       this.StepName = siSactionItemInfo.m_sStepName;
       SiCStringToDateStringConverter dateStringConverter = new SiCStringToDateStringConverter();
       // Dates are stored already formatted, and the search filter matches this display text.
-      this.CreatedAt = dateStringConverter.Convert((object) siSactionItemInfo.m_sCreatedAt, typeof (string), (object) null, (System.Globalization.CultureInfo) null).ToString();
-      this.ModifiedAt = dateStringConverter.Convert((object) siSactionItemInfo.m_sModifiedAt, typeof (string), (object) null, (System.Globalization.CultureInfo) null).ToString();
+      this.CreatedAt = dateStringConverter.Convert(siSactionItemInfo.m_sCreatedAt, typeof (string), null, null).ToString();
+      this.ModifiedAt = dateStringConverter.Convert(siSactionItemInfo.m_sModifiedAt, typeof (string), null, null).ToString();
       bool? isEnabled = siSactionItemInfo.isEnabled;
       // Null flags mean "unchanged", so an update can leave enabled, visible and selected state as
       // they were.

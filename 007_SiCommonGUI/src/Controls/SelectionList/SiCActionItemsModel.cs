@@ -52,7 +52,7 @@ namespace SiCommonGUI.Controls.SelectionList
     /// </summary>
     private static string _placeholderFilterDentistUnknown = "---";
 
-    public static readonly DependencyProperty WaitLayerVisibilityProperty = DependencyProperty.Register("WaitLayerVisibility", typeof (Visibility), typeof (SiCActionItemsModel), new FrameworkPropertyMetadata((object) Visibility.Collapsed));
+    public static readonly DependencyProperty WaitLayerVisibilityProperty = DependencyProperty.Register("WaitLayerVisibility", typeof (Visibility), typeof (SiCActionItemsModel), new FrameworkPropertyMetadata(Visibility.Collapsed));
     private bool _hasSelectionRecentlyChanged;
     private SiCActionItemViewModel _selectedActionItem;
     private bool _doCasePreview;
@@ -225,7 +225,7 @@ namespace SiCommonGUI.Controls.SelectionList
       }
       set
       {
-        this.SetValue(SiCActionItemsModel.WaitLayerVisibilityProperty, (object) value);
+        this.SetValue(SiCActionItemsModel.WaitLayerVisibilityProperty, value);
       }
     }
 
@@ -238,7 +238,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         public SiCActionItemsModel()
     {
-      this._actionItemsView = new ListCollectionView((IList) this.Items);
+      this._actionItemsView = new ListCollectionView(this.Items);
       this._doCasePreview = false;
       this.SelectedListMode = 0;
     }
@@ -362,7 +362,7 @@ namespace SiCommonGUI.Controls.SelectionList
       data.sText = str == null ? string.Empty : str;
       // Show blocks until answered and writes the choice back into data.eResult; anything but Yes
       // cancels the delete.
-      SiCMessageBoxWindow.Show(Application.Current.MainWindow, data, new IntPtr(), false, (string) null);
+      SiCMessageBoxWindow.Show(Application.Current.MainWindow, data, new IntPtr(), false, null);
       if (data.eResult != EMessageBoxResult.Yes)
         return;
       this.SendSelectionClickMessage(SiESelectionClickType.RemoveActionItem);
@@ -393,19 +393,19 @@ namespace SiCommonGUI.Controls.SelectionList
       bool flag1 = !string.IsNullOrEmpty(this._selectedDentistFilter) && !this._selectedDentistFilter.Equals(SiCActionItemsModel._defaultFilterAllDentists);
       bool flag2 = !string.IsNullOrEmpty(this._currentCaseSearch) && !this._currentCaseSearch.Equals(SiCActionItemsModel._defaultCaseSearch?.ToLowerInvariant());
       if (flag1)
-        dentistFilter = (Predicate<object>) (item => ((SiCActionItemViewModel) item).PatientInfo.Dentist.Equals(this._selectedDentistFilter));
+        dentistFilter = item => ((SiCActionItemViewModel) item).PatientInfo.Dentist.Equals(this._selectedDentistFilter);
       if (flag2)
-        searchFilter = (Predicate<object>) (item =>
+        searchFilter = item =>
         {
           SiCActionItemViewModel actionItemViewModel = (SiCActionItemViewModel) item;
           // Substring match over every displayed column, so the search also hits dates and
           // external IDs as they are shown.
           return actionItemViewModel.CaseInfo.Casename.ToLowerInvariant().Contains(this._currentCaseSearch) || actionItemViewModel.StepName.ToLowerInvariant().Contains(this._currentCaseSearch) || actionItemViewModel.PatientInfo.Dentist.ToLowerInvariant().Contains(this._currentCaseSearch) || actionItemViewModel.PatientInfo.ExtID.ToLowerInvariant().Contains(this._currentCaseSearch) || actionItemViewModel.PatientInfo.DateOfBirth.ToLowerInvariant().Contains(this._currentCaseSearch) || actionItemViewModel.PatientFullname.ToLowerInvariant().Contains(this._currentCaseSearch) || actionItemViewModel.CreatedAt.ToLowerInvariant().Contains(this._currentCaseSearch) || actionItemViewModel.ModifiedAt.ToLowerInvariant().Contains(this._currentCaseSearch);
-        });
-      Predicate<object> predicate = (Predicate<object>) null;
+        };
+      Predicate<object> predicate = null;
       // A null predicate shows every item in the view.
       if (flag1 & flag2)
-        predicate = (Predicate<object>) (item => dentistFilter(item) && searchFilter(item));
+        predicate = item => dentistFilter(item) && searchFilter(item);
       else if (flag1)
         predicate = dentistFilter;
       else if (flag2)
@@ -437,7 +437,7 @@ namespace SiCommonGUI.Controls.SelectionList
       {
         if (this.SelectedActionItem == null || !(this.SelectedActionItem.CaseInfo.CaseID == caseID))
           return;
-        this.SelectedActionItem = (SiCActionItemViewModel) null;
+        this.SelectedActionItem = null;
       }
     }
 
@@ -476,12 +476,12 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         private SiCActionItemViewModel GetActionItemViewModelByID(string caseID)
     {
-      return this.Items.Cast<SiCActionItemViewModel>().FirstOrDefault<SiCActionItemViewModel>((Func<SiCActionItemViewModel, bool>) (actionItemModel =>
+      return this.Items.Cast<SiCActionItemViewModel>().FirstOrDefault<SiCActionItemViewModel>(actionItemModel =>
       {
         if (actionItemModel != null)
           return actionItemModel.CaseInfo.CaseID == caseID;
         return false;
-      }));
+      });
     }
 
     /// <summary>
@@ -511,7 +511,7 @@ namespace SiCommonGUI.Controls.SelectionList
       if (this._hasSelectionRecentlyChanged)
         return;
       this.DentistsFilterList?.Clear();
-      this.ActionItemsView.Filter = (Predicate<object>) null;
+      this.ActionItemsView.Filter = null;
     }
 
     #endregion
@@ -523,14 +523,14 @@ namespace SiCommonGUI.Controls.SelectionList
     /// </summary>
     protected override SiISelectionListItem CreateItemModel(SiSActionItemInfo info)
     {
-      return (SiISelectionListItem) new SiCActionItemViewModel();
+      return new SiCActionItemViewModel();
     }
 
     protected override SiISelectionListItem GetItemModel(SiSActionItemInfo info)
     {
       // Looks up the existing row by case ID so the base updates it in place instead of adding a
       // duplicate.
-      return (SiISelectionListItem) this.GetActionItemViewModelByID(info.m_CaseInfo.m_sCaseID);
+      return this.GetActionItemViewModelByID(info.m_CaseInfo.m_sCaseID);
     }
 
     protected override void OnItemAdded(SiSActionItemInfo info, SiISelectionListItem itemModel)
@@ -566,7 +566,7 @@ namespace SiCommonGUI.Controls.SelectionList
     {
       base.OnItemsCleared();
       this.ResetList();
-      this.SelectedActionItem = (SiCActionItemViewModel) null;
+      this.SelectedActionItem = null;
       this.IsVisible = false;
       this.ActionItemsView.Refresh();
       SiCActionItems.Instance.SetListVisibility();
@@ -609,7 +609,7 @@ namespace SiCommonGUI.Controls.SelectionList
         }
         // Order: all-dentists caption first, then the unknown placeholder if any item has it, then
         // the names sorted by ordinal order.
-        List<string> list = stringList.OrderBy<string, string>((Func<string, string>) (x => x)).ToList<string>();
+        List<string> list = stringList.OrderBy<string, string>(x => x).ToList<string>();
         if (flag)
           list.Insert(0, SiCActionItemsModel._placeholderFilterDentistUnknown);
         list.Insert(0, SiCActionItemsModel._defaultFilterAllDentists);
@@ -631,9 +631,9 @@ namespace SiCommonGUI.Controls.SelectionList
       if (!parameters.ContainsKey("IsWaitLayerVisible") || !bool.TryParse(parameters["IsWaitLayerVisible"], out result))
         return;
       if (result)
-        this.SetCurrentValue(SiCActionItemsModel.WaitLayerVisibilityProperty, (object) Visibility.Visible);
+        this.SetCurrentValue(SiCActionItemsModel.WaitLayerVisibilityProperty, Visibility.Visible);
       else
-        this.SetCurrentValue(SiCActionItemsModel.WaitLayerVisibilityProperty, (object) Visibility.Collapsed);
+        this.SetCurrentValue(SiCActionItemsModel.WaitLayerVisibilityProperty, Visibility.Collapsed);
     }
 
         #endregion

@@ -185,7 +185,7 @@ namespace SiCommonGUI.Controls.SelectionList
             // isVisible counts as not visible.
             foreach (SiCIconPresenterButtonAcqLiveViewOption item in this.Items)
             {
-                var icon = item as SiCIconPresenterButtonAcqLiveViewOption;
+                var icon = item;
                 if (icon != null)
                 {
                     if (icon.OptionInfo.isVisible == true)

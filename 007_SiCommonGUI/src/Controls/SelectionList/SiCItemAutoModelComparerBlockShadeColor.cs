@@ -29,7 +29,7 @@ namespace SiCommonGUI.Controls.SelectionList
       {
         // ShadeColorID must be boxed exactly as uint; a missing or differently typed value makes
         // the unboxing throw.
-        uint value = (uint)(object)x.GetProperty("ShadeColorID");
+        uint value = (uint)x.GetProperty("ShadeColorID");
 
         if (value == item.m_uiShadeColorID)
         {

@@ -29,7 +29,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     // Only the first item is read, and it must be an
                     // SiCSelectionListItemAutoModel. Missing Data or a missing "AutoPrint" key
                     // yields false, and a non-bool value makes the cast throw.
-                    IDictionary<string, object> data = (Items[0] as SiCSelectionListItemAutoModel).Data as IDictionary<string, object>;
+                    IDictionary<string, object> data = (Items[0] as SiCSelectionListItemAutoModel).Data;
 
                     if (data != null && data.ContainsKey("AutoPrint"))
                     {

@@ -530,7 +530,7 @@ namespace SiCommonGUI.Controls.SelectionList
               "RadioMsgValue",
               typeof(Nullable<bool>),
               typeof(SiCTilePresenterItemControlConfigOptions),
-              new FrameworkPropertyMetadata((Nullable<bool>)null, RadioMsgValuePropertyChanged, RadioMsgValueCoerceValue)
+              new FrameworkPropertyMetadata(null, RadioMsgValuePropertyChanged, RadioMsgValueCoerceValue)
               );
         private static void RadioMsgValuePropertyChanged(
             DependencyObject sender, DependencyPropertyChangedEventArgs args)
@@ -586,7 +586,7 @@ namespace SiCommonGUI.Controls.SelectionList
               "RadioMsgAddValue",
               typeof(Nullable<bool>),
               typeof(SiCTilePresenterItemControlConfigOptions),
-              new FrameworkPropertyMetadata((Nullable<bool>)null, RadioMsgAddValuePropertyChanged, RadioMsgAddValueCoerceValue)
+              new FrameworkPropertyMetadata(null, RadioMsgAddValuePropertyChanged, RadioMsgAddValueCoerceValue)
               );
         private static void RadioMsgAddValuePropertyChanged(
             DependencyObject sender, DependencyPropertyChangedEventArgs args)

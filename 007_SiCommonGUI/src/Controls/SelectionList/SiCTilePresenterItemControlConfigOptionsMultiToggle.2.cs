@@ -77,7 +77,7 @@ namespace SiCommonGUI.Controls.SelectionList
                                 // changes made in the same pass are applied before
                                 // GenerateMessageData reads all three flags.
                                 control.Dispatcher.BeginInvoke(
-                                    (Action)(() => control.SendMessage()),
+                                    () => control.SendMessage(),
                                     DispatcherPriority.Render);
                             }
                         }
@@ -122,7 +122,7 @@ namespace SiCommonGUI.Controls.SelectionList
                                 if (!options.AdditionalBoolValue.Equals(bValue))
                                 {
                                     control.Dispatcher.BeginInvoke(
-                                        (Action)(() => control.SendMessage()),
+                                        () => control.SendMessage(),
                                         DispatcherPriority.Render);
                                 }
                             }
@@ -168,7 +168,7 @@ namespace SiCommonGUI.Controls.SelectionList
                                 if (!options.ThirdBoolValue.Equals(bValue))
                                 {
                                     control.Dispatcher.BeginInvoke(
-                                        (Action)(() => control.SendMessage()),
+                                        () => control.SendMessage(),
                                         DispatcherPriority.Render);
                                 }
                             }

@@ -18,7 +18,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         public static readonly DependencyProperty IsRadio1CheckedProperty =
             DependencyProperty.Register("IsRadio1Checked", typeof(bool), typeof(SiCTilePresenterItemControlConfigOptionsParallelMilling),
-                new FrameworkPropertyMetadata((bool)false, new PropertyChangedCallback(IsRadio1CheckedPropertyChanged)));
+                new FrameworkPropertyMetadata(false, new PropertyChangedCallback(IsRadio1CheckedPropertyChanged)));
 
         /// <summary> Description of the IsRadio1CheckedProperty dependency property. </summary>
         [System.ComponentModel.Browsable(true)]
@@ -78,7 +78,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         public static readonly DependencyProperty IsRadio2CheckedProperty =
             DependencyProperty.Register("IsRadio2Checked", typeof(bool), typeof(SiCTilePresenterItemControlConfigOptionsParallelMilling),
-                new FrameworkPropertyMetadata((bool)false, new PropertyChangedCallback(IsRadio2CheckedPropertyChanged)));
+                new FrameworkPropertyMetadata(false, new PropertyChangedCallback(IsRadio2CheckedPropertyChanged)));
 
         /// <summary> Description of the IsRadio2CheckedProperty dependency property. </summary>
         [System.ComponentModel.Browsable(true)]
@@ -135,7 +135,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         public static readonly DependencyProperty IsCheck1CheckedProperty =
             DependencyProperty.Register("IsCheck1Checked", typeof(bool), typeof(SiCTilePresenterItemControlConfigOptionsParallelMilling),
-                new FrameworkPropertyMetadata((bool)false, new PropertyChangedCallback(IsCheck1CheckedPropertyChanged)));
+                new FrameworkPropertyMetadata(false, new PropertyChangedCallback(IsCheck1CheckedPropertyChanged)));
 
         /// <summary> Description of the IsCheck1CheckedProperty dependency property. </summary>
         [System.ComponentModel.Browsable(true)]
@@ -193,7 +193,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         public static readonly DependencyProperty RadioMsgValueProperty =
             DependencyProperty.Register("RadioMsgValue", typeof(Nullable<bool>), typeof(SiCTilePresenterItemControlConfigOptionsParallelMilling),
-                new FrameworkPropertyMetadata((Nullable<bool>)null,
+                new FrameworkPropertyMetadata(null,
                     new PropertyChangedCallback(RadioMsgValuePropertyChanged),
                     new CoerceValueCallback(RadioMsgValueCoerceValue)));
 
@@ -256,7 +256,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         public static readonly DependencyProperty RadioMsgAddValueProperty =
             DependencyProperty.Register("RadioMsgAddValue", typeof(Nullable<bool>), typeof(SiCTilePresenterItemControlConfigOptionsParallelMilling),
-                new FrameworkPropertyMetadata((Nullable<bool>)null,
+                new FrameworkPropertyMetadata(null,
                     new PropertyChangedCallback(RadioMsgAddValuePropertyChanged),
                     new CoerceValueCallback(RadioMsgAddValueCoerceValue)));
 
@@ -318,7 +318,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         public static readonly DependencyProperty CheckMsgValueProperty =
             DependencyProperty.Register("CheckMsgValue", typeof(Nullable<bool>), typeof(SiCTilePresenterItemControlConfigOptionsParallelMilling),
-                new FrameworkPropertyMetadata((Nullable<bool>)null, null, new CoerceValueCallback(CheckMsgValueCoerceValue)));
+                new FrameworkPropertyMetadata(null, null, new CoerceValueCallback(CheckMsgValueCoerceValue)));
 
         /// <summary> Description of the CheckMsgValueProperty dependency property. </summary>
         [System.ComponentModel.Browsable(true)]

@@ -30,7 +30,7 @@ namespace SiCommonGUI.Controls.StepMenu
         public static Func<Object, Object> MenuItemFunctionGetter = f =>
         {
             var menuItem = f as SiCStepMenuItemProxy<VelleVan.Consts.SiEMenuItemFunction>;
-            return menuItem == null ? null : (Object)menuItem.MenuItemFunction;
+            return menuItem == null ? null : menuItem.MenuItemFunction;
             };
 
         internal static SiCStepMenuItemProxy<SiEMenuItemFunction> GetStepMenuItem(Object parameter)

@@ -45,7 +45,7 @@ namespace SiCommonGUI.Controls.ToothSelector
 
         public SiCToolTipInfo(SiSRestorationElementSelectionInfo restorationElementSelectionInfo)
         {
-            _internationalToothNumber = (uint)restorationElementSelectionInfo.nToothNumber;
+            _internationalToothNumber = restorationElementSelectionInfo.nToothNumber;
             // Translation keys are "IDS_" followed by the enum value's name. For example, a value
             // named Crown gives "IDS_Crown".
             _restorationType = SiCLanguageManager.TranslateString(string.Concat("IDS_", restorationElementSelectionInfo.eType), "");

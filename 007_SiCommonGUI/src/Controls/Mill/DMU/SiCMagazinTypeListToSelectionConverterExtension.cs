@@ -28,7 +28,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
                 var list = (List<SiSMaterialClassMachiningProcessGroup>)value;
                 foreach (SiSMaterialClassMachiningProcessGroup sbase in list)
                 {
-                    if (((SiSItemInfoBase)sbase).isSelected.Value)
+                    if (sbase.isSelected.Value)
                     {
                         obj = sbase;
                     }

@@ -325,7 +325,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         private static object ActualDataCoerceValue(DependencyObject sender, object baseValue)
         {
             SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue as object;
+            object newValue = baseValue;
             return newValue;
         }
 
@@ -1038,7 +1038,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         private static object Slot1SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
             SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue as object;
+            object newValue = baseValue;
             return newValue;
         }
 
@@ -1124,7 +1124,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         private static object Slot2SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
             SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue as object;
+            object newValue = baseValue;
             return newValue;
         }
 
@@ -1210,7 +1210,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         private static object Slot3SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
             SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue as object;
+            object newValue = baseValue;
             return newValue;
         }
 
@@ -1296,7 +1296,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         private static object Slot4SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
             SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue as object;
+            object newValue = baseValue;
             return newValue;
         }
 
@@ -1382,7 +1382,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         private static object Slot5SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
             SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue as object;
+            object newValue = baseValue;
             return newValue;
         }
 
@@ -1469,7 +1469,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         private static object Slot6SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
             SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue as object;
+            object newValue = baseValue;
             return newValue;
         }
 

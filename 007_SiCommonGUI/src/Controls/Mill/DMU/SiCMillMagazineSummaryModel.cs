@@ -263,7 +263,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
 							// multi-block slots, and any other position is skipped.
 							switch (item.m_ePos)
 							{
-								case (SiEMultiBlockAdapterPosition)0:
+								case 0:
 									// Only position 0 makes the single-blank view visible. Without
 									// it the multi-block view is shown instead.
 									visibility = Visibility.Visible;

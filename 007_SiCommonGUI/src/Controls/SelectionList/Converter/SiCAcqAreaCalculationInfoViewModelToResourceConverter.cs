@@ -46,7 +46,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                     BitmapSource source = SiCGuidToImageBrushHelper.GetImageBrushFromGuid(item.GUID);
                     if (source != null)
                     {
-                        return targetType == typeof(Brush) ? (object)new ImageBrush(source) : source;
+                        return targetType == typeof(Brush) ? new ImageBrush(source) : source;
                     }
                 }
             }

@@ -83,7 +83,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 else
                 {
                     // Normal ImageSource
-                    returnValue= FindImageSource("IDI_ManufacturerNone80") as ImageSource;
+                    returnValue= FindImageSource("IDI_ManufacturerNone80");
                 }
             }
             // string

@@ -53,7 +53,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 object text = SiCLanguageManager.TranslateString("IDS_" + type, "");
                 // If translation returns null, the enum value itself is returned as the caption,
                 // not a string, so the binding formats it.
-                return text != null ? text.ToString() : (object)type;
+                return text != null ? text.ToString() : type;
             }
             else
             {

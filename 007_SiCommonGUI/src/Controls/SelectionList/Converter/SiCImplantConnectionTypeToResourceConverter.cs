@@ -40,7 +40,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
             {
                 object result = FenraNo.Manager.SiCLanguageManager.TranslateString("IDS_" + connection.ToString(), "");
                 // If the translation returns null, the enum value itself is returned as the text.
-                return result != null ? (object)result.ToString() : connection;
+                return result != null ? result.ToString() : connection;
             }
 
             return DependencyProperty.UnsetValue;

@@ -269,7 +269,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                     VelleVan.SiCAPIResourceManager appResources = VelleVan.SiCAPIResourceManager.Instance;
                     // CloneCoreBitmap hands back a GDI bitmap handle. It is released with
                     // DeleteObject once the BitmapSource has been created from it.
-                    IntPtr BitmapHandle = (IntPtr)appResources.CloneCoreBitmap(BitmapGuid);
+                    IntPtr BitmapHandle = appResources.CloneCoreBitmap(BitmapGuid);
 
                     if (BitmapHandle != IntPtr.Zero)
                     {

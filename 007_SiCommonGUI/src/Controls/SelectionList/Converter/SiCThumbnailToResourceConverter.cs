@@ -91,7 +91,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                     // The clone yields a GDI handle owned here, so it must be deleted after the
                     // WPF bitmap is created from it. The bitmap source must be built before the
                     // handle is deleted.
-                    System.IntPtr hBitmap = (System.IntPtr)rm.CloneCoreBitmap(BitmapGuid);
+                    System.IntPtr hBitmap = rm.CloneCoreBitmap(BitmapGuid);
                     if (hBitmap != System.IntPtr.Zero)
                     {
                         BitmapSource imgSource = SiCAPIResourceManager.Instance.CreateBitmapSource(hBitmap);

@@ -95,7 +95,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
             try
             {
                 VelleVan.SiCAPIResourceManager appResources = VelleVan.SiCAPIResourceManager.Instance;
-                IntPtr BitmapHandle = (IntPtr)appResources.CloneCoreBitmap(guid);
+                IntPtr BitmapHandle = appResources.CloneCoreBitmap(guid);
 
                 if (BitmapHandle != IntPtr.Zero)
                 {
@@ -103,7 +103,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
 
                     try
                     {
-                        retArrowBrush = new ImageBrush((ImageSource)appResources.CreateBitmapSource(BitmapHandle));
+                        retArrowBrush = new ImageBrush(appResources.CreateBitmapSource(BitmapHandle));
                     }
                     catch (Exception)
                     {

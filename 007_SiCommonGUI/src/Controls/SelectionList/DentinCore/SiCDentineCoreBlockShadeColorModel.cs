@@ -26,7 +26,7 @@ namespace SiCommonGUI.Controls.SelectionList.DentinCore
         {
             // The view wraps Items itself, so it follows the list contents. Items must implement
             // IList for this cast.
-            _collectionView = new ListCollectionView((IList)Items);
+            _collectionView = new ListCollectionView(Items);
         }
 
         protected override void OnItemAdded(SiSBlockShadeColorInfo info, SiISelectionListItem itemModel)

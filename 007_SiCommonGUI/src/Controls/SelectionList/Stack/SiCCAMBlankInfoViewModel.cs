@@ -221,7 +221,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack {
 		/// no event.
 		/// </summary>
 		public DateTime GeneratedAt {
-			get { return (DateTime)_blankInfo.m_GeneratedAt; }
+			get { return _blankInfo.m_GeneratedAt; }
 			set {
 				if (!value.Equals(_blankInfo.m_GeneratedAt)) {
 					_blankInfo.m_GeneratedAt = value;
@@ -425,7 +425,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack {
 				BlowFactorBarcode = blankInfo.m_sBlowFactorBarcode;
 				PreviewGUID = blankInfo.m_sPreviewGUID;
 				LegendGUID = blankInfo.m_sLegendGUID;
-				GeneratedAt = (DateTime)blankInfo.m_GeneratedAt;
+				GeneratedAt = blankInfo.m_GeneratedAt;
 				ProductionState = blankInfo.m_eProductionState;
 				DeviceType = blankInfo.m_eDeviceType;
 				HasBeenMachined = blankInfo.m_bHasBeenMachined;

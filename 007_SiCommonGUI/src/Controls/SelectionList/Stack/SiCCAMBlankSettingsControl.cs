@@ -731,7 +731,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 }
 
                 // BlankID
-                blankInfo.m_uiBlankID = (uint)(_selectedBlankIndex > -1 ? _blankCollection.ElementAt(_selectedBlankIndex).BlankID : 0);
+                blankInfo.m_uiBlankID = _selectedBlankIndex > -1 ? _blankCollection.ElementAt(_selectedBlankIndex).BlankID : 0;
 
                 // Blow Factors
                 if (_isBlowFactorComplete)

@@ -122,8 +122,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                     _materialClassGroupMPColorRGB = _jobInfo.m_Blank.m_uiMaterialClassGroupMPColorRGB;
                     // A milling job has no printer settings, so both enums are set to their zero
                     // value.
-                    _printerPixelSize = (SiEPrinterPixelSize)0;
-                    _printingMode = (SiEPrintingMode) 0;
+                    _printerPixelSize = 0;
+                    _printingMode = 0;
                     _generatedAt = _jobInfo.m_Blank.m_GeneratedAt;
                 }
             }
@@ -173,8 +173,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                         BlankColorName = jobInfo.m_Blank.m_sBlankColorName;
                         IsRonde = jobInfo.m_Blank.m_bIsRonde;
                         MaterialClassGroupMPColorRGB = jobInfo.m_Blank.m_uiMaterialClassGroupMPColorRGB;
-                        PrinterPixelSize = (SiEPrinterPixelSize)0;
-                        PrintingMode = (SiEPrintingMode)0;
+                        PrinterPixelSize = 0;
+                        PrintingMode = 0;
                         GeneratedAt = jobInfo.m_Blank.m_GeneratedAt;
                     }
                 }
@@ -738,7 +738,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             // the call cannot leave a null delegate to invoke.
             PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if (propertyChanged != null)
-                propertyChanged((object)this, e);
+                propertyChanged(this, e);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack {
 		public bool IsUndefined { get { return _restorationInfo.m_bIsUndefined; } }
 		public bool IsValid { get { return _restorationInfo.m_bIsValid; } }
 		public uint MaterialClassGroupMPColorRGB { get { return _restorationInfo.m_uiMaterialClassGroupMPColorRGB; } }
-		public DateTime GeneratedAt { get { return (DateTime)_restorationInfo.m_GeneratedAt; } }
+		public DateTime GeneratedAt { get { return _restorationInfo.m_GeneratedAt; } }
 		public uint FirstTooth { get { return _restorationInfo.m_uiFirstTooth; }}
 		public uint LastTooth {	get { return _restorationInfo.m_uiLastTooth; } }
 		public string ToothNumber { get { return _restorationInfo.m_sToothNumber; } }

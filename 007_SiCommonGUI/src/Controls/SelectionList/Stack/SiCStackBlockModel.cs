@@ -503,7 +503,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// </summary>
     public bool? IsPrinterInfoValid
     {
-      get { return PrinterInfo == null ? (bool?)null : !string.IsNullOrEmpty(PrinterInfo.m_sPrintJobGUID) && PrinterInfo.m_uiBlankID != 0; }
+      get { return PrinterInfo == null ? null : !string.IsNullOrEmpty(PrinterInfo.m_sPrintJobGUID) && PrinterInfo.m_uiBlankID != 0; }
     }
 
     /// <summary>
@@ -511,7 +511,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// </summary>
     public bool? IsSendingPrinterInfoNecessary
     {
-      get { return PrinterInfo == null ? (bool?)null : _isPrinterInfoChanged; }
+      get { return PrinterInfo == null ? null : _isPrinterInfoChanged; }
     }
 
     /// <summary>

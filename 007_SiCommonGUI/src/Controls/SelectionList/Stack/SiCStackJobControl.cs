@@ -53,7 +53,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             "StatusFilterButtonText",
             typeof(string),
             typeof(SiCStackJobControl),
-            new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+            new FrameworkPropertyMetadata(null));
 
         [Browsable(true)]
         [Category("Evvovik")]
@@ -95,7 +95,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             "MaterialClassFilterButtonText",
             typeof(string),
             typeof(SiCStackJobControl),
-            new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+            new FrameworkPropertyMetadata(null));
 
         #endregion
 

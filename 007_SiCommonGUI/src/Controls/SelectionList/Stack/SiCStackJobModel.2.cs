@@ -324,12 +324,12 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             {
                 // Deferred through the dispatcher so the selection is read after the DataGrid has
                 // applied the new sort order, not before it.
-                dataGrid.Dispatcher.BeginInvoke((Action)(() =>
+                dataGrid.Dispatcher.BeginInvoke(() =>
                     {
                         SetSelectionView(sender);
                         SendSelectedElements(SiESelectionClickType.Single);
                         UpdateThumbnails();
-                    }));
+                    });
             }
         }
         #endregion

@@ -23,7 +23,7 @@ namespace SiCommonGUI.Controls.SelectionList.Thumbnail
         /// </summary>
         public static readonly DependencyProperty ThumbnailBarItemsProperty =
           DependencyProperty.Register("ThumbnailBarItems", typeof(ListCollectionView), typeof(SiCBindableScrollBarThumbnail),
-              new FrameworkPropertyMetadata((ListCollectionView)null, 
+              new FrameworkPropertyMetadata(null, 
                   ThumbnailBarPropertyChanged));
 
         private static void ThumbnailBarPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)

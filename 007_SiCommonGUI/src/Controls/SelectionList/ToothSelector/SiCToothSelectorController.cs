@@ -625,7 +625,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
                 // Every item must be an auto model whose Data dictionary holds
                 // "RestorationElementID", or the cast or lookup throws. The comparison is by
                 // string value, and a null id matches a null entry.
-                IDictionary<string, object> dic = (IDictionary<string, object>)(item as SiCSelectionListItemAutoModel).Data;
+                IDictionary<string, object> dic = (item as SiCSelectionListItemAutoModel).Data;
 
                 if (toothSelectorElementRepresentationBase.RestorationElementId == (string)dic["RestorationElementID"])
                 {

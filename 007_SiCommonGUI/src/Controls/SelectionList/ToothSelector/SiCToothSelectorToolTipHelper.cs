@@ -103,7 +103,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
                             // is set. In that case the combination decides the text. Every other
                             // mode that reaches here passes this check.
                             if (design != EInterfaceRestorationDesignMode.eDesignInvalid ||
-                                (SiERestorationTypeDesignModeCombination)item.RestorationTypeDesignModeCombination != SiERestorationTypeDesignModeCombination.None)
+                                item.RestorationTypeDesignModeCombination != SiERestorationTypeDesignModeCombination.None)
                             {
                                 // An empty text suppresses the row, so the tooltip never shows a
                                 // design-mode label with a blank value.
@@ -239,7 +239,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
                                     default:
                                     {
                                         if (design != EInterfaceRestorationDesignMode.eDesignInvalid ||
-                                            (SiERestorationTypeDesignModeCombination)viewModel.RestorationTypeDesignModeCombination != SiERestorationTypeDesignModeCombination.None)
+                                            viewModel.RestorationTypeDesignModeCombination != SiERestorationTypeDesignModeCombination.None)
                                         {
                                             if (!string.IsNullOrEmpty(designText))
                                             {

@@ -163,7 +163,7 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
           {
             selectionListKey = ListKey,
             selectionClickType = clickType,
-            m_ToolAidItemInfo = this.ItemInfo is SiSToolAidAdminItemInfo ? null : (SiSToolAidItemInfo)ItemInfo,
+            m_ToolAidItemInfo = this.ItemInfo is SiSToolAidAdminItemInfo ? null : ItemInfo,
             m_ToolAidAdminItemInfo = ItemInfo is SiSToolAidAdminItemInfo ? (SiSToolAidAdminItemInfo)ItemInfo : null
           };
 
@@ -178,7 +178,7 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
           {
             selectionListKey = ListKey,
             selectionClickType = clickType,
-            m_ToolAidItemInfo = this.ItemInfo is SiSToolAidAdminItemInfo ? null : (SiSToolAidItemInfo)ItemInfo,
+            m_ToolAidItemInfo = this.ItemInfo is SiSToolAidAdminItemInfo ? null : ItemInfo,
             m_ToolAidAdminItemInfo = ItemInfo is SiSToolAidAdminItemInfo ? (SiSToolAidAdminItemInfo)ItemInfo : null
           };
 
@@ -190,7 +190,7 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
           {
             selectionListKey = ListKey,
             selectionClickType = clickType,
-            m_ToolAidItemInfo = this.ItemInfo is SiSToolAidAdminItemInfo ? null : (SiSToolAidItemInfo)ItemInfo,
+            m_ToolAidItemInfo = this.ItemInfo is SiSToolAidAdminItemInfo ? null : ItemInfo,
             m_ToolAidAdminItemInfo = ItemInfo is SiSToolAidAdminItemInfo ? (SiSToolAidAdminItemInfo)ItemInfo : null
           };
 
@@ -395,7 +395,7 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
       {
         selectionListKey = this.ListKey,
         selectionClickType = SiESelectionClickType.eSCT_SingleClick,
-        m_ToolAidItemInfo = (SiSToolAidItemInfo)this.ItemInfo
+        m_ToolAidItemInfo = ItemInfo
       };
 
       // The range is written into the shared ItemInfo object itself, not a copy, so the local info

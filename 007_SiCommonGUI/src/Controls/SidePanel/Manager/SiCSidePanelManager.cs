@@ -308,27 +308,27 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
           case SiEGroupButton.RestorationModeSingle:
             s = "IDI_SidePanelGroup_RestorationModeSingle";
             s2 = "IDS_SidePanel_eTAF_RestorationModeSingle";
-            obj = (object) this.SidePanelSingleRestoration;
+            obj = this.SidePanelSingleRestoration;
             break;
           case SiEGroupButton.RestorationModeBridge:
             s = "IDI_SidePanelGroup_RestorationModeBridge";
             s2 = "IDS_SidePanel_eTAF_RestorationModeBridge";
-            obj = (object) this.SidePanelBridgeRestoration;
+            obj = this.SidePanelBridgeRestoration;
             break;
           case SiEGroupButton.RestorationModeModel:
             s = "IDI_SidePanelGroup_RestorationModeModel";
             s2 = "IDS_SidePanel_eTAF_RestorationModeModel";
-            obj = (object) this.SidePanelModelRestoration;
+            obj = this.SidePanelModelRestoration;
             break;
           case SiEGroupButton.AdministrationOptions:
             s = "IDI_SidePanelGroup_AdministrationOptions";
             s2 = "IDS_SidePanelGroup_AdministrationOptions";
-            obj = (object) this.SidePanelAdministrationOptions;
+            obj = this.SidePanelAdministrationOptions;
             break;
           case SiEGroupButton.AdministrationVirtualSeating:
             s = "IDI_SidePanelGroup_AdministrationVirtualSeating";
             s2 = "IDS_SidePanelGroup_AdministrationVirtualSeating";
-            obj = (object) this.SidePanelAdministrationVirtualSeating;
+            obj = this.SidePanelAdministrationVirtualSeating;
             break;
           case SiEGroupButton.AcquisitionMode:
             s = "IDI_SidePanelGroup_AcquisitionMode";
@@ -361,7 +361,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
           case SiEGroupButton.RestorationGuide:
             s = "IDI_SidePanelGroup_RestorationGuide";
             s2 = "IDS_SidePanelGroup_RestorationGuide";
-            obj = (object) this.SidePanelGuideRestoration;
+            obj = this.SidePanelGuideRestoration;
             break;
           default:
             // Every key in _dictGroupButtons needs a case above. A key without one throws here,
@@ -369,27 +369,27 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
             // initialise, and every later use of Instance throws TypeInitializationException.
             throw new ArgumentOutOfRangeException();
         }
-        groupButton.SetResourceReference(FrameworkElement.StyleProperty, (object) "GroupButtonStyle");
+        groupButton.SetResourceReference(FrameworkElement.StyleProperty, "GroupButtonStyle");
         // The command lambdas and the shortcut registration capture this local, so each button's
         // command stays tied to its own group.
         SiEGroupButton groupButtonTypeDeepCopy = SiCDeepCopyHelper.DeepCopy<SiEGroupButton>(index);
         // CanExecute goes through CanDoGroupSelection, which also sets the button's Visibility and
         // can fire BubbleListCleared. Every evaluation of CanExecute has those side effects. The
         // button is enabled only while its group model reports IsEnabled.
-        groupButton.Command = (ICommand) new SiCRelayCommand((Action<object>) (param =>  this.DoGroupSelection(groupButtonTypeDeepCopy)), (Predicate<object>) (param => this.CanDoGroupSelection(groupButtonTypeDeepCopy)));
+        groupButton.Command = new SiCRelayCommand(param =>  this.DoGroupSelection(groupButtonTypeDeepCopy), param => this.CanDoGroupSelection(groupButtonTypeDeepCopy));
         SiCButtonImageTextPair pair = new SiCButtonImageTextPair(index, s, s2);
-        groupButton.DataContext = (object) pair;
-        AutomationProperties.SetAutomationId((DependencyObject) groupButton, pair.ToString());
+        groupButton.DataContext = pair;
+        AutomationProperties.SetAutomationId(groupButton, pair.ToString());
         // Content is bound through the language manager to the IDS key rather than assigned once.
-        SiCLanguageManager.BindDependencyProperty(s2, (DependencyObject) groupButton, ContentControl.ContentProperty);
+        SiCLanguageManager.BindDependencyProperty(s2, groupButton, ContentControl.ContentProperty);
         if (index == SiEGroupButton.AdministrationOptions || index == SiEGroupButton.AdministrationVirtualSeating)
         {
           // A top margin of 40 device-independent units sets the two administration buttons apart
           // from the groups above them.
           groupButton.Margin = new Thickness(0.0, 40.0, 0.0, 0.0);
         }
-        this.buttons.Add((ButtonBase) groupButton);
-        SiCShortcutManager.Instance.RegisterShortcut((object) groupButtonTypeDeepCopy, groupButton.Command);
+        this.buttons.Add(groupButton);
+        SiCShortcutManager.Instance.RegisterShortcut(groupButtonTypeDeepCopy, groupButton.Command);
         // Only the restoration, guide and administration groups get a model here, and their
         // Visibility follows the model's IsVisible through this binding. A local Visibility
         // assignment would replace the binding. CanDoGroupSelection therefore leaves these groups
@@ -400,12 +400,12 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
           binding1.Source = obj;
           Binding binding = binding1;
           SiCEqualityToValueConverter valueConverter = new SiCEqualityToValueConverter();
-          valueConverter.CompareValue = (object) true;
-          valueConverter.FalseValue = (object) Visibility.Collapsed;
-          valueConverter.TrueValue = (object) Visibility.Visible;
+          valueConverter.CompareValue = true;
+          valueConverter.FalseValue = Visibility.Collapsed;
+          valueConverter.TrueValue = Visibility.Visible;
           SiCEqualityToValueConverter toValueConverter = valueConverter;
-          binding.Converter = (IValueConverter) toValueConverter;
-          groupButton.SetBinding(UIElement.VisibilityProperty, (BindingBase) binding);
+          binding.Converter = toValueConverter;
+          groupButton.SetBinding(UIElement.VisibilityProperty, binding);
         }
       }
       // Each list below drives transitions through ToolListItemsChanged when its items change.
@@ -433,12 +433,12 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
       this.SidePanelGuideRestoration.Items.CollectionChanged += new NotifyCollectionChangedEventHandler(this.ToolListItemsChanged);
       this.SidePanelAdministrationOptions.Items.CollectionChanged += new NotifyCollectionChangedEventHandler(this.ToolListItemsChanged);
       this.SidePanelAdministrationVirtualSeating.Items.CollectionChanged += new NotifyCollectionChangedEventHandler(this.ToolListItemsChanged);
-      ((SiCSelectableItemsNotifyObject<FenraNo.SelectionList.SiISelectionListItem>) this.SidePanelSingleRestoration).SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
-      ((SiCSelectableItemsNotifyObject<FenraNo.SelectionList.SiISelectionListItem>) this.SidePanelBridgeRestoration).SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
-      ((SiCSelectableItemsNotifyObject<FenraNo.SelectionList.SiISelectionListItem>) this.SidePanelModelRestoration).SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
-      ((SiCSelectableItemsNotifyObject<FenraNo.SelectionList.SiISelectionListItem>) this.SidePanelGuideRestoration).SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
-      ((SiCSelectableItemsNotifyObject<FenraNo.SelectionList.SiISelectionListItem>) this.SidePanelAdministrationOptions).SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
-      ((SiCSelectableItemsNotifyObject<FenraNo.SelectionList.SiISelectionListItem>) this.SidePanelAdministrationVirtualSeating).SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
+      this.SidePanelSingleRestoration.SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
+      this.SidePanelBridgeRestoration.SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
+      this.SidePanelModelRestoration.SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
+      this.SidePanelGuideRestoration.SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
+      this.SidePanelAdministrationOptions.SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
+      this.SidePanelAdministrationVirtualSeating.SelectedItems.CollectionChanged += new NotifyCollectionChangedEventHandler(this.AdminSelectedItemsChanged);
     }
 
     /// <summary>
@@ -472,7 +472,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
         // The source is attached on first read, so the view has no source until something asks for
         // ButtonsViewSource.
         if (this.buttonsViewSource.Source == null)
-          this.buttonsViewSource.Source = (object) this.buttons;
+          this.buttonsViewSource.Source = this.buttons;
         return this.buttonsViewSource;
       }
     }
@@ -522,7 +522,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
           // on the dispatcher; emptying is reported at once. Suppose the list is filled and
           // emptied within one dispatcher turn. ToolAidListCleared then runs before the deferred
           // ToolAidListFilled.
-          Application.Current.Dispatcher.BeginInvoke((Action) (() => SiCSidePanelStateMachine.DoTransition(SiCSidePanelStateMachine.SiESidePanelStateTransitions.ToolAidListFilled)), DispatcherPriority.Render, new object[0]);
+          Application.Current.Dispatcher.BeginInvoke(() => SiCSidePanelStateMachine.DoTransition(SiCSidePanelStateMachine.SiESidePanelStateTransitions.ToolAidListFilled), DispatcherPriority.Render, new object[0]);
         }
       }
       else if (sender == this.SidePanelVirtualSeatingToolAid.Items)
@@ -535,7 +535,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
         }
         else
         {
-          Application.Current.Dispatcher.BeginInvoke((Action) (() => SiCSidePanelStateMachine.DoTransition(SiCSidePanelStateMachine.SiESidePanelStateTransitions.RestorationModeBubbleFilled)), DispatcherPriority.Render, new object[0]);
+          Application.Current.Dispatcher.BeginInvoke(() => SiCSidePanelStateMachine.DoTransition(SiCSidePanelStateMachine.SiESidePanelStateTransitions.RestorationModeBubbleFilled), DispatcherPriority.Render, new object[0]);
         }
       }
       else if (sender == this.SidePanelRestorationMode.Items)
@@ -655,9 +655,9 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
     }
 
 
-    public static readonly DependencyProperty IsMouseOverSidePanelProperty = DependencyProperty.Register("IsMouseOverSidePanel", typeof(bool), typeof(SiCSidePanelManager), new FrameworkPropertyMetadata((object) false, new PropertyChangedCallback(SiCSidePanelManager.IsMouseOverSidePanelChanged), new CoerceValueCallback(IsMouseOverSidePanelCoerceCallback)));
-    public static readonly DependencyProperty IsMouseOverBubbleProperty = DependencyProperty.Register("IsMouseOverBubble", typeof(bool), typeof(SiCSidePanelManager), new FrameworkPropertyMetadata((object) false, new PropertyChangedCallback(SiCSidePanelManager.IsMouseOverBubbleChanged), new CoerceValueCallback(IsMouseOverSidePanelCoerceCallback)));
-    public static readonly DependencyProperty IsBubbleVisibleProperty = DependencyProperty.Register("IsBubbleVisible", typeof(bool), typeof(SiCSidePanelManager), new FrameworkPropertyMetadata((object) false, new PropertyChangedCallback(SiCSidePanelManager.IsBubbleVisiblePropertyChanged)));
+    public static readonly DependencyProperty IsMouseOverSidePanelProperty = DependencyProperty.Register("IsMouseOverSidePanel", typeof(bool), typeof(SiCSidePanelManager), new FrameworkPropertyMetadata(false, new PropertyChangedCallback(SiCSidePanelManager.IsMouseOverSidePanelChanged), new CoerceValueCallback(IsMouseOverSidePanelCoerceCallback)));
+    public static readonly DependencyProperty IsMouseOverBubbleProperty = DependencyProperty.Register("IsMouseOverBubble", typeof(bool), typeof(SiCSidePanelManager), new FrameworkPropertyMetadata(false, new PropertyChangedCallback(SiCSidePanelManager.IsMouseOverBubbleChanged), new CoerceValueCallback(IsMouseOverSidePanelCoerceCallback)));
+    public static readonly DependencyProperty IsBubbleVisibleProperty = DependencyProperty.Register("IsBubbleVisible", typeof(bool), typeof(SiCSidePanelManager), new FrameworkPropertyMetadata(false, new PropertyChangedCallback(SiCSidePanelManager.IsBubbleVisiblePropertyChanged)));
 
 
     public bool IsMouseOverSidePanel
@@ -668,7 +668,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
       }
       set
       {
-        this.SetValue(SiCSidePanelManager.IsMouseOverSidePanelProperty, (object) value);
+        this.SetValue(SiCSidePanelManager.IsMouseOverSidePanelProperty, value);
       }
     }
 
@@ -708,7 +708,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
       }
       set
       {
-        this.SetValue(SiCSidePanelManager.IsMouseOverBubbleProperty, (object) value);
+        this.SetValue(SiCSidePanelManager.IsMouseOverBubbleProperty, value);
       }
     }
 
@@ -852,7 +852,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
         }
         if (valueToSet.HasValue)
           groupButton.Visibility = valueToSet.Value ? Visibility.Visible : Visibility.Collapsed;
-        if (object.Equals((object) this.BubbleNupsyTarget, (object) groupButton) && !flag)
+        if (object.Equals(this.BubbleNupsyTarget, groupButton) && !flag)
           SiCSidePanelStateMachine.DoTransition(SiCSidePanelStateMachine.SiESidePanelStateTransitions.BubbleListCleared);
       }
       return flag;
@@ -1006,7 +1006,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
               // These three groups get no IsBubbleVisible binding in BindBubbleTo, so the bubble
               // is shown here instead. SetCurrentValue leaves any existing binding in place rather
               // than replacing it with a local value.
-              this.SetCurrentValue(SiCSidePanelManager.IsBubbleVisibleProperty, (object) true);
+              this.SetCurrentValue(SiCSidePanelManager.IsBubbleVisibleProperty, true);
               break;
           }
         }
@@ -1025,7 +1025,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
       PropertyChangedEventHandler changedEventHandler = this.PropertyChanged;
       if (changedEventHandler == null)
         return;
-      changedEventHandler((object) this, e);
+      changedEventHandler(this, e);
     }
 
     public SiCSidePanelViewSelectionWrapperModel SidePanelViewOptions
@@ -1309,7 +1309,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
       }
       set
       {
-        this.SetValue(SiCSidePanelManager.IsBubbleVisibleProperty, (object) value);
+        this.SetValue(SiCSidePanelManager.IsBubbleVisibleProperty, value);
       }
     }
 
@@ -1355,7 +1355,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
     /// </summary>
     public void BindBubbleTo(VelleVan.Consts.SiESelectionTarget listTarget)
     {
-      Button button = (Button) null;
+      Button button = null;
       // The generic restoration target is narrowed in this priority order: guide with a selection,
       // administration options with items, administration virtual seating with items, virtual
       // seating tool aid with items, then bridge, single and model with a selection. Example:
@@ -1401,15 +1401,15 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
           }
           else
             this.ItemsView = this.sidePanelVirtualSeatingToolAid.ItemsViewSource;
-          this.SetBubbleVisibleBinding((object) this.SidePanelVirtualSeatingToolAid);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelVirtualSeatingToolAid);
+          this.DesignModeView = null;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_ModelingToolsList:
           button = this.GetGroupButton(SiEGroupButton.BagelTools);
           // Showing the tool aid resets the bagel button to its default icon and text. Other
           // groups show the selected tool aid function through SetBagelToolsGroupButtonIcon.
           SiCButtonImageTextPair dataContext1 = new SiCButtonImageTextPair(SiEGroupButton.BagelTools, "IDI_eBIT_ToolNothing45", "IDS_eBIT_ToolNothing");
-          button.DataContext = (object) dataContext1;
+          button.DataContext = dataContext1;
           if (this.IsToolAidCollapsed)
           {
             if (this.sidePanelToolAid.NonCollapsingItems.Count > 0)
@@ -1419,8 +1419,8 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
           }
           else
             this.ItemsView = this.sidePanelToolAid.ItemsViewSource;
-          this.SetBubbleVisibleBinding((object) this.SidePanelToolAid);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelToolAid);
+          this.DesignModeView = null;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_RestorationModeSingleList:
           button = this.GetGroupButton(SiEGroupButton.RestorationModeSingle);
@@ -1428,41 +1428,41 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
           // DesignModeView.
           this.DesignModeView = this.SidePanelSingleRestorationDesignMode.ItemsViewSource;
           this.ItemsView = this.SidePanelSingleRestoration.ItemsViewSource;
-          this.SetBubbleVisibleBinding((object) this.SidePanelSingleRestoration);
+          this.SetBubbleVisibleBinding(this.SidePanelSingleRestoration);
           this.selectedGroupButton = SiEGroupButton.RestorationModeSingle;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_RestorationModeBridgeList:
           button = this.GetGroupButton(SiEGroupButton.RestorationModeBridge);
           this.DesignModeView = this.SidePanelBridgeRestorationDesignMode.ItemsViewSource;
           this.ItemsView = this.SidePanelBridgeRestoration.ItemsViewSource;
-          this.SetBubbleVisibleBinding((object) this.SidePanelBridgeRestoration);
+          this.SetBubbleVisibleBinding(this.SidePanelBridgeRestoration);
           this.selectedGroupButton = SiEGroupButton.RestorationModeBridge;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_RestorationModeModelList:
           button = this.GetGroupButton(SiEGroupButton.RestorationModeModel);
-          this.SetBubbleVisibleBinding((object) this.SidePanelModelRestoration);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelModelRestoration);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelModelRestoration.ItemsViewSource;
           this.selectedGroupButton = SiEGroupButton.RestorationModeModel;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_RestorationGuideList:
           button = this.GetGroupButton(SiEGroupButton.RestorationGuide);
-          this.SetBubbleVisibleBinding((object) this.SidePanelGuideRestoration);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelGuideRestoration);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelGuideRestoration.ItemsViewSource;
           this.selectedGroupButton = SiEGroupButton.RestorationGuide;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_AdminernOptionsList:
           button = this.GetGroupButton(SiEGroupButton.AdministrationOptions);
-          this.SetBubbleVisibleBinding((object) this.SidePanelAdministrationOptions);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelAdministrationOptions);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelAdministrationOptions.ItemsViewSource;
           this.selectedGroupButton = SiEGroupButton.AdministrationOptions;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_AdminernVirtualSeatingList:
           button = this.GetGroupButton(SiEGroupButton.AdministrationVirtualSeating);
-          this.SetBubbleVisibleBinding((object) this.SidePanelAdministrationVirtualSeating);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelAdministrationVirtualSeating);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelAdministrationVirtualSeating.ItemsViewSource;
           this.selectedGroupButton = SiEGroupButton.AdministrationVirtualSeating;
           break;
@@ -1475,78 +1475,78 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
             button = this.GetGroupButton(SiEGroupButton.RestorationMode);
             this.ItemsView = this.SidePanelRestorationMode.ItemsViewSource;
           }
-          this.DesignModeView = (CollectionViewSource) null;
-          this.SetBubbleVisibleBinding((object) this.SidePanelRestorationMode);
+          this.DesignModeView = null;
+          this.SetBubbleVisibleBinding(this.SidePanelRestorationMode);
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_ModelingOptionsList:
           button = this.GetGroupButton(SiEGroupButton.ModelOptions);
           this.SetBagelToolsGroupButtonIcon();
-          this.SetBubbleVisibleBinding((object) this.SidePanelModelOptions);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelModelOptions);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelModelOptions.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_BagelToolsList:
           button = this.GetGroupButton(SiEGroupButton.BagelTools);
           SiCButtonImageTextPair dataContext2 = new SiCButtonImageTextPair(SiEGroupButton.BagelTools, "IDI_eBIT_ToolNothing45", "IDS_eBIT_ToolNothing");
-          button.DataContext = (object) dataContext2;
-          this.SetBubbleVisibleBinding((object) this.SidePanelBagelTools);
-          this.DesignModeView = (CollectionViewSource) null;
+          button.DataContext = dataContext2;
+          this.SetBubbleVisibleBinding(this.SidePanelBagelTools);
+          this.DesignModeView = null;
           this.ItemsView = this.sidePanelBagelTools.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_AnalyzingOptionsList:
           button = this.GetGroupButton(SiEGroupButton.AnalyzingTools);
           this.SetBagelToolsGroupButtonIcon();
-          this.SetBubbleVisibleBinding((object) this.SidePanelAnalyzingTools);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelAnalyzingTools);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelAnalyzingTools.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_AcquisitionMode:
           button = this.GetGroupButton(SiEGroupButton.AcquisitionMode);
           this.SetBagelToolsGroupButtonIcon();
-          this.SetBubbleVisibleBinding((object) this.SidePanelAcquisitionMode);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelAcquisitionMode);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelAcquisitionMode.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_AcquisitionOptions:
           button = this.GetGroupButton(SiEGroupButton.AcquisitionOptions);
           this.SetBagelToolsGroupButtonIcon();
-          this.SetBubbleVisibleBinding((object) this.SidePanelAcquisitionOptions);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelAcquisitionOptions);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelAcquisitionOptions.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_ReconstructionOptions:
           button = this.GetGroupButton(SiEGroupButton.ReconstructionOptions);
           this.SetBagelToolsGroupButtonIcon();
-          this.SetBubbleVisibleBinding((object) this.SidePanelReconstructionOptions);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelReconstructionOptions);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelReconstructionOptions.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_AcquisitionAddAreas:
           button = this.GetGroupButton(SiEGroupButton.AcquisitionAddAreas);
           this.SetBagelToolsGroupButtonIcon();
-          this.SetBubbleVisibleBinding((object) this.SidePanelAcquisitionAddAreas);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelAcquisitionAddAreas);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelAcquisitionAddAreas.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_AcquisitionUnlock:
           button = this.GetGroupButton(SiEGroupButton.AcquisitionUnlock);
           this.SetBagelToolsGroupButtonIcon();
-          this.SetBubbleVisibleBinding((object) this.SidePanelAcquisitionUnlock);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelAcquisitionUnlock);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelAcquisitionUnlock.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_AcquisitionToolsList:
           button = this.GetGroupButton(SiEGroupButton.AcquisitionTools);
           this.SetBagelToolsGroupButtonIcon();
-          this.SetBubbleVisibleBinding((object) this.SidePanelAcquisitionTools);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelAcquisitionTools);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelAcquisitionTools.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_ViewObjectsList:
           button = this.GetGroupButton(SiEGroupButton.ViewObjects);
           this.SetBagelToolsGroupButtonIcon();
-          this.SetBubbleVisibleBinding((object) this.SidePanelViewObjects);
-          this.DesignModeView = (CollectionViewSource) null;
+          this.SetBubbleVisibleBinding(this.SidePanelViewObjects);
+          this.DesignModeView = null;
           this.ItemsView = this.SidePanelViewObjects.ItemsViewSource;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_ViewOptionsList:
@@ -1556,25 +1556,25 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
           // IsBubbleVisible binding. The articulator and smile design cases also set no such
           // binding.
           this.ItemsView = this.SidePanelViewOptions.ItemsView;
-          this.DesignModeView = (CollectionViewSource) null;
+          this.DesignModeView = null;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_ArticulatorMode:
           button = this.GetGroupButton(SiEGroupButton.Articulator);
           this.SetBagelToolsGroupButtonIcon();
           this.ItemsView = this.SidePanelArticulator.ItemsViewSource;
-          this.DesignModeView = (CollectionViewSource) null;
+          this.DesignModeView = null;
           break;
         case VelleVan.Consts.SiESelectionTarget.eTarget_DentalWings:
           button = this.GetGroupButton(SiEGroupButton.SmileDesign);
           this.SetBagelToolsGroupButtonIcon();
           this.ItemsView = this.SidePanelSmileDesign.ItemsViewSource;
-          this.DesignModeView = (CollectionViewSource) null;
+          this.DesignModeView = null;
           break;
       }
       // When no button is found, BubbleNupsyTarget and the Selected visual state stay unchanged.
       if (button != null)
       {
-        this.BubbleNupsyTarget =((UIElement) button);
+        this.BubbleNupsyTarget = button;
         // Only the restoration, guide and administration cases assign selectedGroupButton. Other
         // targets keep its previous value, so the last such button is marked Selected again.
         if (this.selectedGroupButton != SiEGroupButton.Unknown)
@@ -1601,10 +1601,10 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
             // The template is applied first so its visual state groups exist when Selected is
             // requested. GoToState finds no states on a control without its template.
             groupButton.ApplyTemplate();
-            VisualStateManager.GoToState((FrameworkElement) groupButton, "Selected", true);
+            VisualStateManager.GoToState(groupButton, "Selected", true);
           }
           else
-            VisualStateManager.GoToState((FrameworkElement) groupButton, "Unselected", true);
+            VisualStateManager.GoToState(groupButton, "Unselected", true);
         }
       }
     }
@@ -1619,7 +1619,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
       Binding binding = new Binding("IsAnyItemVisible");
       binding.Mode = BindingMode.OneWay;
       binding.Source = source;
-      this.SetBinding(SiCSidePanelManager.IsBubbleVisibleProperty, (BindingBase) binding);
+      this.SetBinding(SiCSidePanelManager.IsBubbleVisibleProperty, binding);
     }
 
     /// <summary>
@@ -1633,12 +1633,12 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
       if (this.SidePanelToolAid.SelectedToolAidFunction == VelleVan.Consts.SiEToolAidFunction.eTAF_Invalid)
       {
         SiCButtonImageTextPair imageTextPair = new SiCButtonImageTextPair(SiEGroupButton.BagelTools, "IDI_eBIT_ToolNothing45", "IDS_eBIT_ToolNothing");
-        this.GetGroupButton(SiEGroupButton.BagelTools).DataContext = (object) imageTextPair;
+        this.GetGroupButton(SiEGroupButton.BagelTools).DataContext = imageTextPair;
       }
       else
       {
-        SiCButtonImageTextPair imageTextPair = new SiCButtonImageTextPair(SiEGroupButton.BagelTools, string.Format("IDI_{0}", (object) this.SidePanelToolAid.SelectedToolAidFunction), string.Format("IDS_SidePanel_{0}", (object) this.SidePanelToolAid.SelectedToolAidFunction));
-        this.GetGroupButton(SiEGroupButton.BagelTools).DataContext = (object) imageTextPair;
+        SiCButtonImageTextPair imageTextPair = new SiCButtonImageTextPair(SiEGroupButton.BagelTools, string.Format("IDI_{0}", this.SidePanelToolAid.SelectedToolAidFunction), string.Format("IDS_SidePanel_{0}", this.SidePanelToolAid.SelectedToolAidFunction));
+        this.GetGroupButton(SiEGroupButton.BagelTools).DataContext = imageTextPair;
       }
     }
   }

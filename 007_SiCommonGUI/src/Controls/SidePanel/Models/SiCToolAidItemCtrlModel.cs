@@ -25,7 +25,7 @@ namespace SiCommonGUI.Controls.SidePanel.Models
             {
                 if (typedInfo.m_canCollapse != null)
                 {
-                    CanCollapse = (bool) typedInfo.m_canCollapse;
+                    CanCollapse = typedInfo.m_canCollapse;
                 }
             }
         }

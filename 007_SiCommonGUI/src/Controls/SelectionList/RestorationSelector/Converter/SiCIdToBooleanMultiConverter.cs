@@ -74,7 +74,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
             // without the key are skipped.
             foreach (object item in itemList)
             {
-                IDictionary<string, object> itemData = (IDictionary<string, object>)((SiCSelectionListItemAutoModel)item).Data;
+                IDictionary<string, object> itemData = ((SiCSelectionListItemAutoModel)item).Data;
                 // Object.Equals compares by value for boxed value types, so a boxed int 5 matches
                 // another boxed 5.
                 if ((itemData.ContainsKey((string)parameter)) && Object.Equals(itemData[(string)parameter], elementValue))

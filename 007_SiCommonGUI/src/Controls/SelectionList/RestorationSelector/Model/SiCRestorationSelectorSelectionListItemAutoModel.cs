@@ -26,7 +26,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
         public int CompareTo(object obj)
         {
             // A negative tooth number on either side makes the two items compare as equal.
-            if ((int)((IDictionary<string, object>)Data)["ToothNumber"] < 0 || (int)((IDictionary<string, object>)((SiCSelectionListItemAutoModel)obj).Data)["ToothNumber"] < 0)
+            if ((int)Data["ToothNumber"] < 0 || (int)((SiCSelectionListItemAutoModel)obj).Data["ToothNumber"] < 0)
             {
                 // Donor is being inspected, return 0
                 return 0;
@@ -34,13 +34,13 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
 
             // The sort key puts the bridge first and the tooth second. For example, bridge 2 with
             // tooth 14 gives 214.
-            int leftBridgeToothNumber = (int)((IDictionary<string, object>)Data)["LastBridgeToothNumber"] * 100 + (int)((IDictionary<string, object>)Data)["ToothNumber"];
-            int rightBridgeToothNumber = (int)((IDictionary<string, object>)((SiCSelectionListItemAutoModel)obj).Data)["LastBridgeToothNumber"] * 100 + (int)((IDictionary<string, object>)((SiCSelectionListItemAutoModel)obj).Data)["ToothNumber"];
+            int leftBridgeToothNumber = (int)Data["LastBridgeToothNumber"] * 100 + (int)Data["ToothNumber"];
+            int rightBridgeToothNumber = (int)((SiCSelectionListItemAutoModel)obj).Data["LastBridgeToothNumber"] * 100 + (int)((SiCSelectionListItemAutoModel)obj).Data["ToothNumber"];
 
             if (leftBridgeToothNumber == rightBridgeToothNumber)
             {
-                int leftLayer = (int)((IDictionary<string, object>)Data)["ElementLayer"];
-                int rightLayer = (int)((IDictionary<string, object>)((SiCSelectionListItemAutoModel)obj).Data)["ElementLayer"];
+                int leftLayer = (int)Data["ElementLayer"];
+                int rightLayer = (int)((SiCSelectionListItemAutoModel)obj).Data["ElementLayer"];
 
                 // When the keys are equal, the lower layer sorts first. Equal layers return 0.
                 if (leftLayer == rightLayer)

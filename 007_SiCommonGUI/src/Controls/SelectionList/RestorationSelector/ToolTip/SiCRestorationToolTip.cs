@@ -300,9 +300,9 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip
                 if (RestoSelElement.DataContext is SiCRestorationElementSelectorInfoComparableViewModel Element)
                 {
                     SiCBlankInformation BlankInformation = (SiCBlankInformation)RestorationToolTipModel.Instance.RestorationInformations
-                        .FirstOrDefault(r => ((r.RestorationElementId == RestorationElementId) && (r is SiCBlankInformation))) as SiCBlankInformation;
+                        .FirstOrDefault(r => ((r.RestorationElementId == RestorationElementId) && (r is SiCBlankInformation)));
                     SiCMaterialRestorationInformation MaterialInformation = (SiCMaterialRestorationInformation)RestorationToolTipModel.Instance.RestorationInformations
-                        .FirstOrDefault(r => ((r.RestorationElementId == RestorationElementId) && (r is SiCMaterialRestorationInformation))) as SiCMaterialRestorationInformation;
+                        .FirstOrDefault(r => ((r.RestorationElementId == RestorationElementId) && (r is SiCMaterialRestorationInformation)));
                     // Both the blank entry and the material entry for this element must exist.
                     // Values are then copied from the element into these existing entries, and no
                     // new entries are added.

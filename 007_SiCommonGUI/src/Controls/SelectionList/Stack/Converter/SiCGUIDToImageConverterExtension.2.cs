@@ -80,7 +80,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
             {
                 VelleVan.SiCAPIResourceManager resourceManager = VelleVan.SiCAPIResourceManager.Instance;
                 // The handle is deleted only on the success path below.
-                IntPtr hBitmap = (IntPtr)resourceManager.CloneCoreBitmap(guid);
+                IntPtr hBitmap = resourceManager.CloneCoreBitmap(guid);
                 // A zero handle means no bitmap is available for this GUID.
                 if (hBitmap != IntPtr.Zero) {
 
