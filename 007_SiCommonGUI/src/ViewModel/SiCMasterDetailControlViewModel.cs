@@ -113,7 +113,7 @@ namespace SiCommonGUI.ViewModel
         /// <summary>
         /// Gibt die Items einer enummerable Items zurück
         /// </summary>
-        private IEnumerable<SiIMasterDetailControlItem> EnumerableItemsView => ((CollectionViewSource)this.Items).View.OfType<SiIMasterDetailControlItem>();
+        private IEnumerable<SiIMasterDetailControlItem> EnumerableItemsView => this.Items.View.OfType<SiIMasterDetailControlItem>();
 
         /// <summary>
         /// Gibt den Index des selektierten Items zurück

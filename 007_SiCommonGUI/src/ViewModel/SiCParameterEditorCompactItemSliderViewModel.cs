@@ -25,9 +25,9 @@ namespace SiCommonGUI.ViewModel
     /// </summary>
     public static readonly DependencyProperty CurrentValueProperty = DependencyProperty.Register("CurrentValue", typeof(double), typeof(SiCParameterEditorCompactItemSliderViewModel), new FrameworkPropertyMetadata((double)50, CurrentValuePropertyChanged, CurrentValueCoerceValue));
 
-    public static readonly DependencyProperty PrecisionProperty = DependencyProperty.Register("Precision", typeof(int), typeof(SiCParameterEditorCompactItemSliderViewModel), new FrameworkPropertyMetadata((int)0));
+    public static readonly DependencyProperty PrecisionProperty = DependencyProperty.Register("Precision", typeof(int), typeof(SiCParameterEditorCompactItemSliderViewModel), new FrameworkPropertyMetadata(0));
 
-    public static readonly DependencyProperty TickFrequencyProperty = DependencyProperty.Register("TickFrequency", typeof(double), typeof(SiCParameterEditorCompactItemSliderViewModel), new FrameworkPropertyMetadata((double)0.001));
+    public static readonly DependencyProperty TickFrequencyProperty = DependencyProperty.Register("TickFrequency", typeof(double), typeof(SiCParameterEditorCompactItemSliderViewModel), new FrameworkPropertyMetadata(0.001));
 
     public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(SiCParameterEditorCompactItemSliderViewModel), new FrameworkPropertyMetadata((double)100));
 

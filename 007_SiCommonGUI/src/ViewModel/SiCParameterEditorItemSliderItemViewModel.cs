@@ -167,7 +167,7 @@ namespace SiCommonGUI.ViewModel
 
             if (args.NewValue != null)
             {
-                temp = (string)args.NewValue.ToString();
+                temp = args.NewValue.ToString();
 
                 int index = temp.IndexOf(vm.Unit);
                 if (index > 0)
@@ -180,7 +180,7 @@ namespace SiCommonGUI.ViewModel
             }
             if (args.OldValue != null)
             {
-                old = (string)args.OldValue.ToString();
+                old = args.OldValue.ToString();
                 int index = old.IndexOf(vm.Unit);
                 if (index >= 0)
                 {

@@ -108,7 +108,7 @@ namespace SiCommonGUI.ViewModel
             set { this.SetValue(SelectedItemProperty, value); }
         }
         public static readonly DependencyProperty SelectedItemProperty =
-            DependencyProperty.Register("SelectedItem", typeof(SiCParameterEditorListItemViewModel), typeof(SiCParameterEditorListViewModel), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+            DependencyProperty.Register("SelectedItem", typeof(SiCParameterEditorListItemViewModel), typeof(SiCParameterEditorListViewModel), new FrameworkPropertyMetadata(null));
 
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace SiCommonGUI.ViewModel
             set { this.SetValue(ImageSourceProperty, value); }
         }
         public static readonly DependencyProperty ImageSourceProperty =
-           DependencyProperty.Register("ImageSource", typeof(BitmapImage), typeof(SiCParameterEditorItemViewModel), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+           DependencyProperty.Register("ImageSource", typeof(BitmapImage), typeof(SiCParameterEditorItemViewModel), new FrameworkPropertyMetadata(null));
         #endregion public properties
         #region ctor/dtor
 

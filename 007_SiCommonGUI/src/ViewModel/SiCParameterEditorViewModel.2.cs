@@ -211,7 +211,7 @@ namespace SiCommonGUI.ViewModel
                                                     && param.m_rangeInfo.m_dValue - currentPropCollection[0].Maximum >
                                                         (double)currentPropCollection[0].SmallChange)
                                                 {
-                                                    param.m_rangeInfo.m_dValue = (double)currentPropCollection[0].Maximum;
+                                                    param.m_rangeInfo.m_dValue = currentPropCollection[0].Maximum;
 
                                                     itemSlider.SendCurrentState(param.m_rangeInfo);
 
@@ -221,7 +221,7 @@ namespace SiCommonGUI.ViewModel
                                                     && currentPropCollection[0].Minimum - param.m_rangeInfo.m_dValue >
                                                         (double)currentPropCollection[0].SmallChange)
                                                 {
-                                                    param.m_rangeInfo.m_dValue = (double)currentPropCollection[0].Minimum;
+                                                    param.m_rangeInfo.m_dValue = currentPropCollection[0].Minimum;
                                                     
                                                     itemSlider.SendCurrentState(param.m_rangeInfo);
 

@@ -560,13 +560,13 @@ namespace SiCommonGUI.ViewModel.Data
 				LastBridgeToothNumber = updateInfo.m_nLastBridgeToothNumber;
 			// These enums use 0 as their unset marker. A member with value 0 is therefore never
 			// applied from an update.
-			if (updateInfo.m_eExtendedDockBarTransformation != (SiEExtendedDockBarTransformation) 0)
+			if (updateInfo.m_eExtendedDockBarTransformation != 0)
 				ExtendedDockBarTransformation = updateInfo.m_eExtendedDockBarTransformation;
-			if (updateInfo.m_eElementStatus != (SiEDockBarElementStatus) 0)
+			if (updateInfo.m_eElementStatus != 0)
 				ElementStatus = updateInfo.m_eElementStatus;
-			if (updateInfo.m_eToothBurStatus != (SiEToothBurStatus) 0)
+			if (updateInfo.m_eToothBurStatus != 0)
 				ToothBurStatus = updateInfo.m_eToothBurStatus;
-			if (updateInfo.m_eElementLayer != (SiERestorationElementLayer) 0)
+			if (updateInfo.m_eElementLayer != 0)
 				ElementLayer = updateInfo.m_eElementLayer;
 			// From here the marker is -1 instead, so 0 is a real value that does get applied. Keep
 			// each field's marker as it stands when adding fields.
@@ -598,7 +598,7 @@ namespace SiCommonGUI.ViewModel.Data
 			if (updateInfo.m_sMoldDescription != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sMoldDescription))
 				MoldDescription = updateInfo.m_sMoldDescription;
 			// RestorationMode uses 0 as its marker, unlike the -1 enums around it.
-			if (updateInfo.m_eRestorationMode != (SiERestorationMode) 0)
+			if (updateInfo.m_eRestorationMode != 0)
 				RestorationMode = updateInfo.m_eRestorationMode;
 			if (updateInfo.m_isMultilayer != null)
 				IsMultilayer = updateInfo.m_isMultilayer.Value;

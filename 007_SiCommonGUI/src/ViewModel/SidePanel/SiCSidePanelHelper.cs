@@ -108,7 +108,7 @@ namespace SiCommonGUI.ViewModel.SidePanel
                     }
                     else
                     {
-                        value = (fallbackValue as string);
+                        value = fallbackValue;
                     }
                 }
             }
@@ -211,13 +211,13 @@ namespace SiCommonGUI.ViewModel.SidePanel
                     SiCAPIResourceManager instance = SiCAPIResourceManager.Instance;
                     if (instance != null)
                     {
-                        IntPtr intPtr = (IntPtr)instance.CloneCoreBitmap(guid);
+                        IntPtr intPtr = instance.CloneCoreBitmap(guid);
                         if (intPtr != IntPtr.Zero)
                         {
                             ImageBrush imageBrush = null;
                             try
                             {
-                                imageBrush = new ImageBrush(instance.CreateBitmapSource(intPtr) as ImageSource);
+                                imageBrush = new ImageBrush(instance.CreateBitmapSource(intPtr));
                             }
                             catch (Exception)
                             {

@@ -96,7 +96,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         /// </summary>
         private static bool IsCerecMode = SiCToothSelectorController.ToothSelectorDisplayMode == SiEToothSelectorDisplayMode.Cerec;
         public static readonly DependencyProperty RestorationStateProperty = DependencyProperty.Register("RestorationState", typeof(SiEStatusIcon), typeof(SiCCaseDetailsRestorationViewModel), new FrameworkPropertyMetadata(SiEStatusIcon.None));
-        public static readonly DependencyProperty InactiveToolTipProperty = DependencyProperty.Register("InactiveToolTip", typeof(string), typeof(SiCCaseDetailsRestorationViewModel), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+        public static readonly DependencyProperty InactiveToolTipProperty = DependencyProperty.Register("InactiveToolTip", typeof(string), typeof(SiCCaseDetailsRestorationViewModel), new FrameworkPropertyMetadata(null));
 
         #endregion
 

@@ -146,7 +146,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                 {
                     // eUpdate reuses the LabelItem from an earlier eCreate. The nested item
                     // refreshes itself through its own properties.
-                    SiCSidePanelItemViewModel siCSidePanelItemViewModel = this.LabelItem as SiCSidePanelItemViewModel;
+                    SiCSidePanelItemViewModel siCSidePanelItemViewModel = this.LabelItem;
                     siCSidePanelItemViewModel.Update(labelValueInfo.m_labelItem);
                     SetCurrentValue(LabelItemProperty, siCSidePanelItemViewModel);
                 }
@@ -175,7 +175,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                 //update
                 else if (labelValueInfo.m_valueItem.eMsgAction == SiEMessageAction.eUpdate)
                 {
-                    SiCSidePanelItemViewModel siCSidePanelItemViewModel = this.ValueItem as SiCSidePanelItemViewModel;
+                    SiCSidePanelItemViewModel siCSidePanelItemViewModel = this.ValueItem;
                     siCSidePanelItemViewModel.Update(labelValueInfo.m_valueItem);
                     SetCurrentValue(ValueItemProperty, siCSidePanelItemViewModel);
                 }
