@@ -51,7 +51,7 @@ namespace SiCommonGUI
             {
                 // Deferred to Loaded priority so item containers exist before scrolling.
                 // UpdateLayout forces any pending layout first.
-                listBox.Dispatcher.BeginInvoke((System.Action)(() =>
+                listBox.Dispatcher.BeginInvoke(() =>
                 {
                     listBox.UpdateLayout();
                     // Checked again because the selection can be cleared between queuing and
@@ -62,7 +62,7 @@ namespace SiCommonGUI
                         listBox.ScrollIntoView( listBox.SelectedItem );
                     }
                 }
-                ), DispatcherPriority.Loaded );
+                , DispatcherPriority.Loaded );
             }
         }
 

@@ -115,7 +115,7 @@ namespace SiCommonGUI.Containers
       SiSLockInterfaceData aData = new SiSLockInterfaceData();
 
       // A lock starts with no flags, so only argument #2 decides which flags are sent.
-      aData.eFlags = (ELockInterfaceFlags)0;
+      aData.eFlags = 0;
 
       if (cParams > 0)
       {
@@ -154,7 +154,7 @@ namespace SiCommonGUI.Containers
       SiSLockInterfaceData aData = new SiSLockInterfaceData();
 
       // UNLOCK is always set first, so caller flags are ORed onto it and can never clear it.
-      aData.eFlags = (ELockInterfaceFlags)ELockInterfaceFlags.UNLOCK;
+      aData.eFlags = ELockInterfaceFlags.UNLOCK;
 
       if (cParams > 0)
       {

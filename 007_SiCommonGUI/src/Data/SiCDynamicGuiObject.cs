@@ -72,7 +72,7 @@ namespace SiCommonGUI.Data
             if (1 == attributes.Length)
             {
                 SiCIgnoreValueAttribute attribute = attributes[0] as SiCIgnoreValueAttribute;
-                SiCIgnoreValueAttribute castAttribute = attribute as SiCIgnoreValueAttribute;
+                SiCIgnoreValueAttribute castAttribute = attribute;
                 if (null != castAttribute && object.Equals(castAttribute.Value, value))
                 {
                     // Returning false tells InnerUpdate to keep the old field value instead of the

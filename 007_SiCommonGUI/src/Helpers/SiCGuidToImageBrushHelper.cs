@@ -27,7 +27,7 @@ namespace SiCommonGUI.Helpers
                     SiCAPIResourceManager resourceManager = SiCAPIResourceManager.Instance;
                     // The resource manager hands out a cloned bitmap handle that this method must
                     // release.
-                    IntPtr intPtr = (IntPtr)resourceManager.CloneCoreBitmap(BitmapGuid);
+                    IntPtr intPtr = resourceManager.CloneCoreBitmap(BitmapGuid);
 
                     if (intPtr != IntPtr.Zero)
                     {

@@ -13,7 +13,7 @@ namespace SiCommonGUI.Helpers
         /// stores a bool for bindings.
         /// </summary>
         public static readonly DependencyProperty WorkindicatorProperty =
-            DependencyProperty.RegisterAttached("Workindicator", typeof(bool), typeof(SiCNotificationBindingHelper), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+            DependencyProperty.RegisterAttached("Workindicator", typeof(bool), typeof(SiCNotificationBindingHelper), new FrameworkPropertyMetadata(null));
 
         public static void SetWorkindicator(UIElement element, bool value)
         {

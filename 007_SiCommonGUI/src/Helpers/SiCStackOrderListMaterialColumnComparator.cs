@@ -41,14 +41,14 @@ namespace SiCommonGUI.Helpers
             StringBuilder sb = new StringBuilder();
             // Data must be a dictionary holding both keys; a missing key throws
             // KeyNotFoundException and a null Data throws NullReferenceException.
-            IDictionary<string, object> dx = ix.Data as IDictionary<string, object>;
+            IDictionary<string, object> dx = ix.Data;
             sb.Append(dx["MaterialCompany"]);
             sb.Append(dx["MaterialName"]);
             sourceStrings[0] = sb.ToString();
             // The builder is reused, so it must be cleared before the second item is built.
             sb.Clear();
 
-            IDictionary<string, object> dy = iy.Data as IDictionary<string, object>;
+            IDictionary<string, object> dy = iy.Data;
             sb.Append(dy["MaterialCompany"]);
             sb.Append(dy["MaterialName"]);
             sourceStrings[1] = sb.ToString();

@@ -28,13 +28,13 @@ namespace SiCommonGUI.Helpers
                 return result;
 
             var converter = new SiCToothNumberOrModelForActualOdontogramMulitConverter();
-            var data = first.Data as IDictionary<string, object>;
+            var data = first.Data;
 
             // The converter takes the tooth number first and the jaw flag second.
             object[] sourceValues = new object[] { data["ToothNumber"], data["UpperJaw"] };
             result[0] = converter.Convert(sourceValues, null, null, CultureInfo.CurrentCulture) as string; 
           
-            data = second.Data as IDictionary<string, object>;
+            data = second.Data;
             sourceValues = new object[] { data["ToothNumber"], data["UpperJaw"] };
             result[1] = converter.Convert(sourceValues, null, null, CultureInfo.CurrentCulture) as string;    
 

@@ -258,7 +258,7 @@ namespace SiCommonGUI.Helpers
             // Cleanup runs only when the visible subsystem becomes Sub_Unknown. The menus are
             // disposed and the cached helpers are dropped. Their queued notifications are left as
             // they are.
-            if ((ESubsystemMap)SiCWFLevel1States.Instance.VisibleSubsystem == ESubsystemMap.Sub_Unknown)
+            if (SiCWFLevel1States.Instance.VisibleSubsystem == ESubsystemMap.Sub_Unknown)
             {
                 foreach (var keyValuePair in _oldNotifications)
                 {

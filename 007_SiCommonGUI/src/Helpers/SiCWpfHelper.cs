@@ -92,7 +92,7 @@ namespace SiCommonGUI.Helpers
 
 			for (int i = 0; i < VisualTreeHelper.GetChildrenCount(depObj); i++)
 			{
-				DependencyObject child = VisualTreeHelper.GetChild(depObj, i) as DependencyObject;
+				DependencyObject child = VisualTreeHelper.GetChild(depObj, i);
 
 				TChildItem childItem = FindVisualChild<TChildItem>(child, childName);
 
@@ -260,7 +260,7 @@ namespace SiCommonGUI.Helpers
 			{
 				if (child is IKeyFrameAnimation)
 				{
-					Timeline obj = (Timeline)child;
+					Timeline obj = child;
 					if (name == obj.Name)
 					{
 						return ((IKeyFrameAnimation)obj).KeyFrames;

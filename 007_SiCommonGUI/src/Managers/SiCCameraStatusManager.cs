@@ -1077,7 +1077,7 @@ namespace SiCommonGUI.Managers
       // m_bShow is nullable. A null value leaves IsVisible unchanged.
       if (data != null && data.m_bShow != null)
       {
-        IsVisible = (bool)data.m_bShow;
+        IsVisible = data.m_bShow;
       }
     }
 

@@ -192,7 +192,7 @@ namespace SiCommonGUI.Managers
             if (windowKey != null)
             {
                 RegisterOption(windowKey, GetSidePanelCommand(sidePanelItem, data));
-                SiESelectionTarget eKey = ((SiCGuiElementKey<SiESelectionTarget, SiESelectionTargetKind>)data.selectionListKey).GetTarget();
+                SiESelectionTarget eKey = data.selectionListKey.GetTarget();
                 Tuple<object, SiESelectionTarget> itemTuple = new Tuple<object, SiESelectionTarget>(windowKey, eKey);
                 // Tuple equality compares both components, so a key/target pair is recorded once
                 // even when the same item is registered repeatedly.
@@ -631,15 +631,15 @@ namespace SiCommonGUI.Managers
                         // side panel item. The item info is deep-copied before being marked
                         // selected, so the captured registration data is not altered by clicks.
                         SiSMessageWFASelectionListData message = new SiSMessageWFASelectionListData();
-                        message.selectionListKey = new SiCSelectionListKey(((SiCGuiElementKey<SiESelectionTarget, SiESelectionTargetKind>)data.selectionListKey).GetTarget(),
-                            ((SiCGuiElementKey<SiESelectionTarget, SiESelectionTargetKind>)data.selectionListKey).GetTargetKind(),
-                            ((SiCGuiElementKeyBase)data.selectionListKey).GetTargetID());
-                        ((SiCGuiElementKeyBase)message.selectionListKey).SetTargettKindInt((int)SiESelectionTargetKind.SELTargetKind_SidePanelItem);
+                        message.selectionListKey = new SiCSelectionListKey(data.selectionListKey.GetTarget(),
+                            data.selectionListKey.GetTargetKind(),
+                            data.selectionListKey.GetTargetID());
+                        message.selectionListKey.SetTargettKindInt((int)SiESelectionTargetKind.SELTargetKind_SidePanelItem);
 
                         message.selectionClickType = SiESelectionClickType.SELCT_SelectByUser;
                         message.isSelected = true;
                         message.m_ToolAidItemInfo = SiCDeepCopyHelper.DeepCopy<SiSToolAidItemInfo>(toolAidItem);
-                        ((SiSItemInfoBase)message.m_ToolAidItemInfo).isSelected = true;
+                        message.m_ToolAidItemInfo.isSelected = true;
                         message.m_ToolAidItemInfo.m_eCheckState = SiEThreeStateCheckState.SELThreeStack_None;
 
                         SiCSelectionListManager.Instance.Send(message);

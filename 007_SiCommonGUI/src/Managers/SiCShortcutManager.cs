@@ -652,7 +652,7 @@ public class SiCShortcutManager
         {
             // Only SiEShortcutAction entries are reported here as workflow messages. Other keys
             // act only through their window input bindings.
-            if (keyGesture.Key is SiEShortcutAction && ((InputGesture)keyGesture.Value).Matches(sender, e))
+            if (keyGesture.Key is SiEShortcutAction && keyGesture.Value.Matches(sender, e))
             {
                 // Only actions announced as used, or bound, are reported. A pressed but
                 // unannounced action is ignored.
@@ -703,7 +703,7 @@ public class SiCShortcutManager
             // A gesture with a normal key ends when its key's release matches. A modifier-only
             // gesture (Key.None) ends on the first key up after which it no longer matches, that
             // is, once its modifier is up.
-            if ((keyGesture.Value.CurrentKey != Key.None && ((InputGesture)keyGesture.Value).Matches(sender, e)) || (keyGesture.Value.CurrentKey == Key.None && !((InputGesture)keyGesture.Value).Matches(sender, e)))
+            if ((keyGesture.Value.CurrentKey != Key.None && keyGesture.Value.Matches(sender, e)) || (keyGesture.Value.CurrentKey == Key.None && !keyGesture.Value.Matches(sender, e)))
             {
                 switch (keyGesture.Value.CurrentActivationTrigger)
                 {

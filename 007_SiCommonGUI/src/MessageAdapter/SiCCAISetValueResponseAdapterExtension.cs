@@ -111,7 +111,7 @@ namespace SiCommonGUI.MessageAdapter
                         }
                         break;
                     case ECAIValueDataTypeFlags.TristateVal:
-                        valueData.tsVal = newValue == null ? (Boolean?)null : Convert.ToBoolean(newValue);
+                        valueData.tsVal = newValue == null ? null : Convert.ToBoolean(newValue);
                         break;
                     default:
 

@@ -53,15 +53,15 @@ namespace SiCommonGUI.Controls
 
         public static readonly DependencyProperty MandatoryLeftMarginProperty =
            DependencyProperty.Register("MandatoryLeftMargin", typeof(double), typeof(SiCLocationGrid),
-               new FrameworkPropertyMetadata((double)0.0, MandatoryLeftMarginPropertyChanged));
+               new FrameworkPropertyMetadata(0.0, MandatoryLeftMarginPropertyChanged));
 
         public static readonly DependencyProperty ClientPositionProperty =
            DependencyProperty.Register("ClientPosition", typeof(System.Windows.Rect), typeof(SiCLocationGrid),
-               new FrameworkPropertyMetadata((System.Windows.Rect)new Rect(0, 0, 0, 0), FrameworkPropertyMetadataOptions.None, OnClientPositionChanged, null, false, UpdateSourceTrigger.PropertyChanged));
+               new FrameworkPropertyMetadata(new Rect(0, 0, 0, 0), FrameworkPropertyMetadataOptions.None, OnClientPositionChanged, null, false, UpdateSourceTrigger.PropertyChanged));
 
         public static readonly DependencyProperty ClientPositionVisibleProperty =
            DependencyProperty.Register("ClientPositionVisible", typeof(bool), typeof(SiCLocationGrid),
-               new FrameworkPropertyMetadata((bool)false, FrameworkPropertyMetadataOptions.None, OnClientPositionVisibeChanged, null, false, UpdateSourceTrigger.PropertyChanged));
+               new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.None, OnClientPositionVisibeChanged, null, false, UpdateSourceTrigger.PropertyChanged));
         #endregion
 
         #region little properties

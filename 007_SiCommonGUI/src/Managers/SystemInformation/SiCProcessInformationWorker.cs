@@ -241,7 +241,7 @@ namespace SiCommonGUI.Managers.SystemInformation
             try
             {
                 //---------------------------------------
-                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                 {
                     //------------------------------------------------
                     if (LimitReached != null)
@@ -249,7 +249,7 @@ namespace SiCommonGUI.Managers.SystemInformation
                         LimitReached(this, args);
                     }
                     //------------------------------------------------
-                }));
+                });
                 //---------------------------------------
             }
             catch (Exception)
@@ -272,7 +272,7 @@ namespace SiCommonGUI.Managers.SystemInformation
             try
             {
                 //---------------------------------------
-                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, () =>
                 {
                     //------------------------------------------------
                     if (ValueChanged != null)
@@ -280,7 +280,7 @@ namespace SiCommonGUI.Managers.SystemInformation
                         ValueChanged(this, args);
                     }
                     //------------------------------------------------
-                }));
+                });
                 //---------------------------------------
             }
             catch (Exception)

@@ -172,7 +172,7 @@ namespace SiCommonGUI.Managers.SystemInformation
                 // caught here and leaves this pass without the PhysicalAvailable check.
                 if (MemoryLoad != null)
                 {
-                    CheckUpperLimit64(query, "MemoryLoad", UInt64.Parse(MemoryLoad), (UInt64)(_upperMemoryLoadLimit));
+                    CheckUpperLimit64(query, "MemoryLoad", UInt64.Parse(MemoryLoad), _upperMemoryLoadLimit);
                 }
                 if (PhysicalAvailable != null)
                 {
@@ -253,7 +253,7 @@ namespace SiCommonGUI.Managers.SystemInformation
                 {
                     // The handlers are queued to the UI thread, so this worker does not wait for
                     // them while it holds collectLock.
-                    System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate ()
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, delegate ()
                     {
                         if (LimitReached != null)
                         {
@@ -322,7 +322,7 @@ namespace SiCommonGUI.Managers.SystemInformation
             {
                 try
                 {
-                    System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate ()
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, delegate ()
                     {
                         if (ValueChanged != null)
                         {
