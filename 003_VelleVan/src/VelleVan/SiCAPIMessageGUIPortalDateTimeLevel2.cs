@@ -22,8 +22,8 @@ namespace VelleVan {
     protected virtual unsafe void proxy(SiCRTMessageGUIPortalDateTimeLevel2* rMessage) {
       try {
         // Copies the incoming message into m_pMessage before converting it.
-        Module1.mzq((SiCRTMessageGUIPortalDateTimeLevel2*)this.m_pMessage, rMessage);
-        VelleVan.Consts.SiSMessageGUIPortalDateTimeData e = Module1.hkq(Module1.mzp(Module1.mzr(rMessage)));
+        SiCRTPortalDateTimeModule.CopyMessage((SiCRTMessageGUIPortalDateTimeLevel2*)this.m_pMessage, rMessage);
+        VelleVan.Consts.SiSMessageGUIPortalDateTimeData e = SiCRTPortalDateTimeModule.FromValues(SiCRTPortalDateTimeModule.Values(SiCRTPortalDateTimeModule.Data(rMessage)));
         this.raise_MessageArrived(e);
       } catch (Exception exception) {
         Debug.WriteLine(exception);

@@ -1,12 +1,12 @@
 /// <summary>
 /// Module functions of the portal date/time message.
 /// </summary>
-internal static unsafe class Module1
+internal static unsafe class SiCRTPortalDateTimeModule
 {
 	/// <summary>
 	/// Copies the message at pSource into pTarget.
 	/// </summary>
-	internal static void mzq(SiCRTMessageGUIPortalDateTimeLevel2* pTarget, SiCRTMessageGUIPortalDateTimeLevel2* pSource)
+	internal static void CopyMessage(SiCRTMessageGUIPortalDateTimeLevel2* pTarget, SiCRTMessageGUIPortalDateTimeLevel2* pSource)
 	{
 		*pTarget = *pSource;
 	}
@@ -14,7 +14,7 @@ internal static unsafe class Module1
 	/// <summary>
 	/// The data of the message.
 	/// </summary>
-	internal static SiSMessageGUIPortalDateTimeData* mzr(SiCRTMessageGUIPortalDateTimeLevel2* pMessage)
+	internal static SiSMessageGUIPortalDateTimeData* Data(SiCRTMessageGUIPortalDateTimeLevel2* pMessage)
 	{
 		return (SiSMessageGUIPortalDateTimeData*)SiCRTMessageLayout.Data(pMessage);
 	}
@@ -22,15 +22,15 @@ internal static unsafe class Module1
 	/// <summary>
 	/// The field values of the native data.
 	/// </summary>
-	internal static object[] mzp(SiSMessageGUIPortalDateTimeData* pData)
+	internal static object[] Values(SiSMessageGUIPortalDateTimeData* pData)
 	{
 		return VelleVan.SiCRTConverter.Values(typeof(VelleVan.Consts.SiSMessageGUIPortalDateTimeData), (byte*)pData);
 	}
 
 	/// <summary>
-	/// The managed data made from the values that mzp read.
+	/// The managed data made from the values that Values read.
 	/// </summary>
-	internal static VelleVan.Consts.SiSMessageGUIPortalDateTimeData hkq(object[] values)
+	internal static VelleVan.Consts.SiSMessageGUIPortalDateTimeData FromValues(object[] values)
 	{
 		return VelleVan.SiCRTConverter.Assign(new VelleVan.Consts.SiSMessageGUIPortalDateTimeData(), values);
 	}
