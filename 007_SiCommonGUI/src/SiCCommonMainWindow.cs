@@ -1284,8 +1284,8 @@ namespace SiCommonGUI
             // The alternative wait animation is shown only for touch input and only when the lock
             // loop control is absent or collapsed. It is hidden only if it was shown by this
             // handler.
-            bool isLockLoopCtrlVisible = _lockLoopControl == null || _lockLoopControl.Visibility == Visibility.Collapsed;
-            if ( (bShowCursor && SiCTouchManager.Instance.IsTouchInputActive && isLockLoopCtrlVisible) || (!bShowCursor && _isWaitCursorAlternativeShown))
+            bool isLockLoopCtrlHidden = _lockLoopControl == null || _lockLoopControl.Visibility == Visibility.Collapsed;
+            if ( (bShowCursor && SiCTouchManager.Instance.IsTouchInputActive && isLockLoopCtrlHidden) || (!bShowCursor && _isWaitCursorAlternativeShown))
             {
                 Visibility visState = bShowCursor ? Visibility.Visible : Visibility.Collapsed;
                 if (AltWaitAnimationLayerInstance != null)
