@@ -36,7 +36,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// text. The Setup methods read these positions directly, so the order must be kept. The
         /// lookups run once, when the type is first used, and a missing key gives null.
         /// </summary>
-        private static Dictionary<SiEConfigOptions, List<String>> optionList = new Dictionary<SiEConfigOptions, List<string>>() {
+        private static Dictionary<SiEConfigOptions, List<String>> optionTexts = new Dictionary<SiEConfigOptions, List<string>>() {
             {SiEConfigOptions.eCO_VirtualArticulator, new List<string>(){ Application.Current.TryFindResource("IDS_eCO_VirtualArticulator") as String, 
                                                                            Application.Current.TryFindResource("IDS_eCO_VirtualArticulatorYes") as String,
                                                                            Application.Current.TryFindResource("IDS_eCO_VirtualArticulatorNo") as String,
@@ -309,11 +309,11 @@ namespace SiCommonGUI.Controls.SelectionList
             // text available?
             if (ValidateOptionsText())
             {
-                if (optionList.ContainsKey(info.m_eOption))
+                if (optionTexts.ContainsKey(info.m_eOption))
                 {
                     // Index 3 is the detail text for the first pair; index 6 below is the one for
                     // the second pair.
-                    _optionText.Text = optionList[info.m_eOption][3];
+                    _optionText.Text = optionTexts[info.m_eOption][3];
                 }
             }
         }
@@ -323,9 +323,9 @@ namespace SiCommonGUI.Controls.SelectionList
             // text available?
             if (ValidateOptionsText2())
             {
-                if (optionList.ContainsKey(info.m_eOption))
+                if (optionTexts.ContainsKey(info.m_eOption))
                 {
-                    _optionText2.Text = optionList[info.m_eOption][6];
+                    _optionText2.Text = optionTexts[info.m_eOption][6];
                 }
             }
         }
@@ -338,9 +338,9 @@ namespace SiCommonGUI.Controls.SelectionList
                 // Remove before add, so repeated updates leave exactly one handler attached;
                 // removing a handler that is not attached does nothing.
                 _radioButton1.Click -= OnButton1Click;
-                if (optionList.ContainsKey(info.m_eOption))
+                if (optionTexts.ContainsKey(info.m_eOption))
                 {
-                    _radioButton1.Content = optionList[info.m_eOption][1];
+                    _radioButton1.Content = optionTexts[info.m_eOption][1];
                 }
                 _radioButton1.Click += OnButton1Click;
             }
@@ -352,9 +352,9 @@ namespace SiCommonGUI.Controls.SelectionList
             if (ValidateRadioButton2())
             {
                 _radioButton2.Click -= OnButton2Click;
-                if (optionList.ContainsKey(info.m_eOption))
+                if (optionTexts.ContainsKey(info.m_eOption))
                 {
-                    _radioButton2.Content = optionList[info.m_eOption][2];
+                    _radioButton2.Content = optionTexts[info.m_eOption][2];
                 }
                 _radioButton2.Click += OnButton2Click;
             }
@@ -366,9 +366,9 @@ namespace SiCommonGUI.Controls.SelectionList
             if (ValidateRadioButton3())
             {
                 _radioButton3.Click -= OnButton3Click;
-                if (optionList.ContainsKey(info.m_eOption))
+                if (optionTexts.ContainsKey(info.m_eOption))
                 {
-                    _radioButton3.Content = optionList[info.m_eOption][4];
+                    _radioButton3.Content = optionTexts[info.m_eOption][4];
                 }
                 _radioButton3.Click += OnButton3Click;
             }
@@ -380,9 +380,9 @@ namespace SiCommonGUI.Controls.SelectionList
             if (ValidateRadioButton4())
             {
                 _radioButton4.Click -= OnButton4Click;
-                if (optionList.ContainsKey(info.m_eOption))
+                if (optionTexts.ContainsKey(info.m_eOption))
                 {
-                    _radioButton4.Content = optionList[info.m_eOption][5];
+                    _radioButton4.Content = optionTexts[info.m_eOption][5];
                 }
                 _radioButton4.Click += OnButton4Click;
             }
