@@ -244,7 +244,7 @@ namespace SiCommonGUI.Controls.SelectionList
             }
         }
 
-        // IMAR-1818: Visibility of the ScanDate and MediaType depending on MelamineMode
+        // Visibility of the ScanDate and MediaType depending on MelamineMode
         private bool _showScanDate;
         public bool ShowScanDate
         {
@@ -267,7 +267,7 @@ namespace SiCommonGUI.Controls.SelectionList
             }
         }
 
-        // IMAM-630: Visibility of the Casename
+        // Visibility of the Casename
         private bool _showCaseName;
         public bool ShowCaseName
         {
@@ -293,7 +293,7 @@ namespace SiCommonGUI.Controls.SelectionList
             }
         }
 
-        // IMAR-1818: DependencyProperty to set the OrderSelectionView. They have to be set from outside.
+        // DependencyProperty to set the OrderSelectionView. They have to be set from outside.
         [Browsable(true)]
         [Category("Evvovik")]
         [Description("Aktiver ViewMode der OrderSelection")]
@@ -344,7 +344,7 @@ namespace SiCommonGUI.Controls.SelectionList
                     case SiEOrderSelectionViewMode.CERECOrthoMode: // Melamine Ortho; MediaType not visible ,CaseType and ScanDate visible but not valid
                         model.ShowMediaType = false;
                         model.ShowScanDate = true;
-                        // IMAM-630 Casename not visible on CERECOrtho
+                        // Casename not visible on CERECOrtho
                         model.ShowCaseName = false;
                         break;
 
@@ -1263,7 +1263,6 @@ namespace SiCommonGUI.Controls.SelectionList
                 IsVideoPreview = false;
             }
 
-            // IMAR-1012
             // To keep the keyboard focus during editing the refresh must be action free
             // The doubleClickWaitTimer suppresses a refresh during single clicks to make double click behaviour possible.
             // On doing that the CaseView.Refresh() at the end must not be called.
@@ -1286,7 +1285,6 @@ namespace SiCommonGUI.Controls.SelectionList
 
                 _currentEditCase = SelectedCase.ShallowCopy();
 
-                // IMAR-1425
                 // Copy Casename only when it is not an ignore string
                 if (!SiSStringTemplates.IsIgnore(SelectedCase.Casename) && !string.IsNullOrEmpty(SelectedCase.Casename))
                 {
