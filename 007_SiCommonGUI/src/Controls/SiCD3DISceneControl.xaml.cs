@@ -1181,8 +1181,7 @@ namespace SiCommonGUI.Controls
 
         protected override Size ArrangeOverride(Size arrangeBounds)
         {
-            // Ignore invalid bounds for maximized windows with WindowStyle.None:
-            //   Evvovik-GUI-UI-821-cross-monitor-fullscreen
+            // Ignore invalid bounds for maximized windows with WindowStyle.None
             if (Application.Current.MainWindow.WindowState == WindowState.Maximized &&
                 Application.Current.MainWindow.WindowStyle == WindowStyle.None)
             {
@@ -1684,7 +1683,7 @@ namespace SiCommonGUI.Controls
                         break;
                 }
 
-                // SAA-3618 Bugfix for acquisition final shortcut being triggered when the focus is not on the main window
+                // Bugfix for acquisition final shortcut being triggered when the focus is not on the main window
                 if (repeatCount == 0)
                 {
                     switch (key)

@@ -152,7 +152,7 @@ namespace SiCommonGUI.Controls
                 OnDockItemInfoChanged(newInfo);
             }
 
-            // BUG 18399 workaorund for iframework bug with pontics
+            // Workaround for iframework bug with pontics
             if (newInfo.m_bHighlight)
             {
                 SetBuccalBounce();
@@ -578,7 +578,7 @@ namespace SiCommonGUI.Controls
                 return;
             }
 
-            // due to BUGFIX-20402 MILLING PROGRESS DOES NOT DISAPPEAR ON THE 3D MILLING UNIT
+            // Otherwise the milling progress does not disappear on the 3D milling unit
             if (_millingFinished)
             {
                 // Clears the finished progress so it does not stay on screen after the next click.

@@ -1322,7 +1322,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
                 // BlowFactor can only be defined for processing mode Grinding Only. 
                 // All other processing modes (blades + bonds) cannot have a blow factor, as the blow factor is red directly from the RFID tag at the processing mode handler
                 // OR
-                // If the blank has complexity like bonds, then it can not be ronde (1m tested and the new blank too, see bug 167612)
+                // If the blank has complexity like bonds, then it can not be ronde (1m tested and the new blank too)
                 if (IsRonde)
                 {
                     // This reads the raw text properties, not the floats. Text such as "1." or
