@@ -41,7 +41,6 @@ namespace SiCommonGUI.Helpers
                 sb.Append(objY.MaterialName);
                 returnData[1] = sb.ToString();
             }
-            // - SW 4.5.0 - BugId 157265 -
             // This implements the material sorting function for the stackOrder converter.
             else if (x is SiCStackOrderInfoViewModel)
             {

@@ -509,7 +509,7 @@ namespace SiCommonGUI.Helpers
                     (SiCSubsystemManager.Instance.CurrentSubSystem == ESubsystemMap.Sub_Sidexis &&
                      args.Data.eSound == EUserNotificationSound.SoundMillingError))
                 {
-                    //#4899: Send OK response direct back to caller if User was at Sidexis and we should show a Sidexis Error message
+                    // Send OK response direct back to caller if User was at Sidexis and we should show a Sidexis Error message
                     if (args.GuiThreadContext) // we answer for all GUI context calls
                     {
                         args.Data.eResult = args.IsPreparedForAutoConfirmation
@@ -572,7 +572,6 @@ namespace SiCommonGUI.Helpers
                     currentEventArgs.RaiseConfirm();
                 }
 
-                // see #2947
                 if (!string.IsNullOrEmpty(notificationId) && !SiSStringTemplates.IsIgnore(notificationId))
                 {
                     foreach (SiCShowUserNotificationEventArgs echoedArgs in _notificationEventArgsQueue)
