@@ -178,9 +178,7 @@ namespace SiCommonGUI.Managers
                         HelpBarViewModel = new SiCHelpBarContentViewModel();
                     }
 
-                    // Content_sizing_not_updating_to_external_window (DEFECT) start
                     HelpBarViewModel.ListUpdateStarted();
-                    // Content_sizing_not_updating_to_external_window (DEFECT) end
 
                     // neue Liste im Rohformat (SiSHelpBarItemInfo)
                     List<SiSHelpBarItemInfo> listOfHelpbarItemViewModelInfos = data.m_aHelpBarItemInfoList.Where(x => x.eMsgAction == SiEMessageAction.ADD).ToList();
@@ -198,9 +196,7 @@ namespace SiCommonGUI.Managers
                     // generated are dropped here just as for ADD and UPDATE.
                     HelpBarViewModel.RemoveRange(LoadHelpBarContentFromResources(listOfHelpbarItemViewModelInfosForRemove));
 
-                    // Content_sizing_not_updating_to_external_window (DEFECT) start
                     HelpBarViewModel.ListUpdateCompleted();
-                    // Content_sizing_not_updating_to_external_window (DEFECT) end
 
                     // HelfBar kann nach Schritt-/Subsystemwechsel wieder offen sein
                     bool bOpen = false;

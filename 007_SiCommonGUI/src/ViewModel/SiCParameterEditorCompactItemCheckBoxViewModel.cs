@@ -209,7 +209,7 @@ namespace SiCommonGUI.ViewModel
             _hasBeenIndirectlyModifiedTimer.Tag = updateInfo;
 
             UpdateDependencyParameters();
-            //zeitverzögertes ausgrauen des HL. Wieso? Siehe PROBE-69646
+            //zeitverzögertes ausgrauen des HL.
             if (updateInfo.m_bHighlight)
             {
                 _hasBeenIndirectlyModifiedTimer.Start();

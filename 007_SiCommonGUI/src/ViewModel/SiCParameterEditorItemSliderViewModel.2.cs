@@ -234,7 +234,7 @@ namespace SiCommonGUI.ViewModel
             // follows. _itemsVM must hold an item here.
             if (!IsSelected)
             {
-                //Fehler#40747 : Slider Value Fehler
+                //Slider Value Fehler
                 if (_itemsVM[0].CurrentValue < _itemsVM[0].Minimum)
                 {
                     _itemsVM[0].CurrentText = _itemsVM[0].Minimum.ToString();
@@ -344,7 +344,7 @@ namespace SiCommonGUI.ViewModel
 
             if (itemVM != null)
             {
-                //TestResult  vom WFA für Laser Turbo#6510, Imput mit Text soll zur Schnittstelle gesendet werden
+                //TestResult  vom WFA für Laser Turbo, Imput mit Text soll zur Schnittstelle gesendet werden
                 if (itemVM.CurrentSliderState == SiESliderState.ValueChanged ||
                     itemVM.CurrentSliderState == SiESliderState.NS ||
                     IsTextKeyboardFocused())

@@ -73,7 +73,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
                 return SiCSidePanelHelper.GetApplicationStringResource(_resourceKeyFormat, scanObject.m_eScanBodyType);
             }
 
-            // M-GR-2632 : not translated with us imperial
+            // not translated with us imperial
             if (scanObject.m_eObjectCaptureMode != SiECaptureMode.SI_CAPTURE_MODE_UNSPECIFIED)
             {
                 return SiCSidePanelHelper.GetApplicationStringResource(_resourceKeyFormat,
@@ -89,7 +89,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         /// </summary>
         public static ImageSource AddonIconGetter(SiSScanObjectInfo scanObject)
         {
-            // M-GR-4750
             if (scanObject.m_eStatusIcon != SiEScanObjectAddonIcon.IconNonUniformity &&
                 scanObject.m_eStatusIcon != SiEScanObjectAddonIcon.IconSmallTransverse)
             {

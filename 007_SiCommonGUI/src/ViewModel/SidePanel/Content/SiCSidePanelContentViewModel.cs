@@ -185,7 +185,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Content
 		}
 
 		/// <summary>
-		/// Issue FB-688: No selection lists should be displayed in the chrystal layer.
+		/// No selection lists should be displayed in the chrystal layer.
 		/// Thus this method returns false.
 		/// </summary>
 		/// <returns>false</returns>

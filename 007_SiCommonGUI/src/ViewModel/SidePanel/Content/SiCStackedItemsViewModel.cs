@@ -136,7 +136,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Content
          }
       }
       /// <summary>
-      /// HACK to show the scrollbar in order to fix bug #34889
+      /// HACK to show the scrollbar
       /// The side panel requires override visibility mode
       /// - Major 1 requires also override visibility mode
       /// but all other products have automatically scroll bar on SubContent
@@ -371,7 +371,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Content
             }
          }
 
-         // See bug #57047 for more information on the need for DispatcherPriority.DataBind
+         // DispatcherPriority.DataBind is needed here
          Dispatcher.BeginInvoke(DispatcherPriority.DataBind, new Action(RecalculateFirstAndLastItems));
       }
 
@@ -385,9 +385,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Content
          return comboBoxViewModelCollection.Count() > 0;
       }
 
-      /// <summary>
-      /// See bug #45689
-      /// </summary>
       private void ScrollSelectedItemIntoView()
       {
          // Only runs for the topology, mode-selection, models and scanning targets. It scrolls to

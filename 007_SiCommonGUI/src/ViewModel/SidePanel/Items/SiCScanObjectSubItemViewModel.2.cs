@@ -47,7 +47,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                 // Update display name only if new value exists.
                 if (!string.IsNullOrEmpty(updateInfo.m_sDisplayName))          
                 {
-                    // issue 6374 needed for ignoring when new displayname check against subobjecttype in Scanobjectinfoadapterviewmodel, but unchecked against displayname.
+                    // needed for ignoring when new displayname check against subobjecttype in Scanobjectinfoadapterviewmodel, but unchecked against displayname.
                     if (!SiSStringTemplates.IsIgnore(updateInfo.m_sDisplayName))
                     {
                         DisplayName = updateInfo.m_sDisplayName;
@@ -84,7 +84,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                     SubObjectType = updateInfo.m_eSubObjectType;
                 }
 
-                // issue 6374 3: for Visbility check against a sub item's icon. if an Ignore is not present, update the status icon.
+                // for Visbility check against a sub item's icon. if an Ignore is not present, update the status icon.
                 if (updateInfo.m_eStatusIcon != SiEScanObjectAddonIcon.SSCANOBJECTADDONICON_UNKNOWN)
                 {
                     // An unknown status icon means no change, so the previous status icon stays.
@@ -96,7 +96,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                 {
                     ItemID = updateInfo.m_sId;
                     
-                    // issue 6374: 2. itemID updated with its new IDs.
+                    // itemID updated with its new IDs.
                 }
 
 
