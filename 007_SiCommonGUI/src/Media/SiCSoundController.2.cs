@@ -284,7 +284,7 @@ namespace SiCommonGUI.Media
                   this.NextSound = ESoundType.None;
                }
 
-               // M2-57767: SD3: Platform: keyboard / gamepad tone is not properly implemented
+               // SD3: Platform: keyboard / gamepad tone is not properly implemented
                switch(this.SoundPlaying)
                {
                   case ESoundType.SimpleBeep:

@@ -414,7 +414,6 @@ namespace SiCommonGUI.ViewModel
                     // In such situations we should send the new value to the SOF,
                     // which does not happen within Slider_CurrentValueChanged,
                     // because the slider does not have the focus.
-                    // (see Mantis 2511 und 2516).
                     SendCurrentState(sliderItem.GetRangeInfo());
                 }
             }

@@ -64,7 +64,7 @@ namespace SiCommonGUI.Controls.StepMenu
       }
       else if (itemFunction == SiEMenuItemFunction.ResetToFactorySettings && SiCConfigurationManager.Instance.Configuration.ParameterConfiguration.CanUseCompactParameters())
       {
-        /*IPS 211136: only for Compact I don't need the core to calculate new parameters after reset, so we can directly reset to factory settings here*/
+        /*only for Compact I don't need the core to calculate new parameters after reset, so we can directly reset to factory settings here*/
         SiCCompactParametersManager.Instance.ResetSelectedPresetToFactorySettings();
       }
       else

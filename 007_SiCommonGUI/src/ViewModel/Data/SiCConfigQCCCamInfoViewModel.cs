@@ -84,7 +84,7 @@ namespace SiCommonGUI.ViewModel.Data
             ((SiIDataMerger)VolumeLevelSliderModel).Update(data.m_VolumeLevel);
 
             // update sound for caries screen, if a new custom sound has been played;
-            // 2408 - preview sound does not work on first time after app start
+            // preview sound does not work on first time after app start
             if (string.IsNullOrEmpty(NewCustomSoundPath) && !string.IsNullOrEmpty(CustomSoundText))
             {
                 // Reload only when the text actually changed or a new custom sound path had been

@@ -988,7 +988,7 @@ namespace SiCommonGUI.ViewModel.SidePanel {
       }
     }
     private void LoadDockingLocation() {
-      // as there are no side panels the user could dock on the right side (see CR case 53521)
+      // as there are no side panels the user could dock on the right side
       // the following statement has no actual effect to the application
       string registryText = GetRegistryText(_regKeyDockingLocation, SelectionTarget);
       SiESidePanelDockingLocation dockingLocation = GetConfigEnum(registryText, SiESidePanelDockingLocation.Right);
@@ -1469,7 +1469,7 @@ namespace SiCommonGUI.ViewModel.SidePanel {
       Right
     }
 
-    // At the moment there are only three positions where step-based position values could'nt be loaded... (case 181761)
+    // At the moment there are only three positions where step-based position values could'nt be loaded...
     private static readonly List<ESubsystemMap> _subsystemsWithoutStepBasedPositions = new List<ESubsystemMap> {
       ESubsystemMap.eSSL_StartCase,
       ESubsystemMap.eSSL_StartSeeAtOverview,

@@ -51,7 +51,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         {
             base.ClearItems();
 
-            //CWE-00025653: Closing the Tooth selector when clearing the Item
+            //Closing the Tooth selector when clearing the Item
             base.IsVisible = false;
 
             Manager.SiCToothSelectorModel.Instance.GenerateToothSelectorItems();
@@ -64,7 +64,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         /// </summary>
         protected override void OnIsVisibleChanged(EventArgs eventArgs)
         {
-            //CWE-00025653: Register/unregister to ToothClicked	event only if control is visible
+            //Register/unregister to ToothClicked	event only if control is visible
             if (base.IsVisible == false)
             {
                 SiCToothSelectorController.Instance.ToothClicked -= OnElementClicked;
@@ -134,7 +134,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
             SiCToothSelectorController.Instance.ToothClicked += OnElementClicked;
             SiCToothSelectorController.Instance.JawClicked += OnJawClicked;
 
-            //CWE-00025653: Closing selector on intialize
+            //Closing selector on intialize
             IsVisible = false;
         }
 

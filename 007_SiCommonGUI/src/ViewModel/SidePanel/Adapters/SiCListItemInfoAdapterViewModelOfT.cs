@@ -285,7 +285,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         }
         #endregion
 
-        #region     b0049911
+        #region Grouping, separators and tooltips
         #region Group Special
         public virtual bool IsHeaderGroup
         {
