@@ -390,11 +390,11 @@ namespace SiCommonGUI.Controls.SelectionList
       Predicate<object> searchFilter = null;
       // An empty value or the default caption counts as no dentist filter, and the same holds for
       // the search below.
-      bool flag1 = !string.IsNullOrEmpty(this._selectedDentistFilter) && !this._selectedDentistFilter.Equals(SiCActionItemsModel._defaultFilterAllDentists);
-      bool flag2 = !string.IsNullOrEmpty(this._currentCaseSearch) && !this._currentCaseSearch.Equals(SiCActionItemsModel._defaultCaseSearch?.ToLowerInvariant());
-      if (flag1)
+      bool hasDentistFilter = !string.IsNullOrEmpty(this._selectedDentistFilter) && !this._selectedDentistFilter.Equals(SiCActionItemsModel._defaultFilterAllDentists);
+      bool hasCaseSearch = !string.IsNullOrEmpty(this._currentCaseSearch) && !this._currentCaseSearch.Equals(SiCActionItemsModel._defaultCaseSearch?.ToLowerInvariant());
+      if (hasDentistFilter)
         dentistFilter = item => ((SiCActionItemViewModel) item).PatientInfo.Dentist.Equals(this._selectedDentistFilter);
-      if (flag2)
+      if (hasCaseSearch)
         searchFilter = item =>
         {
           SiCActionItemViewModel actionItemViewModel = (SiCActionItemViewModel) item;
@@ -404,11 +404,11 @@ namespace SiCommonGUI.Controls.SelectionList
         };
       Predicate<object> predicate = null;
       // A null predicate shows every item in the view.
-      if (flag1 & flag2)
+      if (hasDentistFilter & hasCaseSearch)
         predicate = item => dentistFilter(item) && searchFilter(item);
-      else if (flag1)
+      else if (hasDentistFilter)
         predicate = dentistFilter;
-      else if (flag2)
+      else if (hasCaseSearch)
         predicate = searchFilter;
       this._actionItemsView.Filter = predicate;
     }
