@@ -318,8 +318,8 @@ namespace SiCommonGUI.Controls.SelectionList
     {
       // Preview follows the new selection only if preview is already open and an enabled item was
       // found.
-      bool flag = this.SelectNextEnabledItem(this.SelectedIndex, false);
-      if (!flag || !this.DoCasePreview)
+      bool itemSelected = this.SelectNextEnabledItem(this.SelectedIndex, false);
+      if (!itemSelected || !this.DoCasePreview)
         return;
       this.SendSelectionClickMessage(SiESelectionClickType.PreviewOpen);
     }
@@ -331,8 +331,8 @@ namespace SiCommonGUI.Controls.SelectionList
 
     public void DoActionItemsMoveDownCommand(object sender, ExecutedRoutedEventArgs e)
     {
-      bool flag = this.SelectNextEnabledItem(this.SelectedIndex, true);
-      if (!flag || !this.DoCasePreview)
+      bool itemSelected = this.SelectNextEnabledItem(this.SelectedIndex, true);
+      if (!itemSelected || !this.DoCasePreview)
         return;
       this.SendSelectionClickMessage(SiESelectionClickType.PreviewOpen);
     }
@@ -355,11 +355,11 @@ namespace SiCommonGUI.Controls.SelectionList
     public void DoActionItemsCaseDeleteCommand(object sender, ExecutedRoutedEventArgs e)
     {
       // The dark streamline theme needs its own question box type.
-      bool flag = SiCThemeSettings.CurrentColorScheme == EColorSchemes.Dark && SiCThemeSettings.CurrentControlStyle == EControlStyle.Streamline;
+      bool isDarkStreamline = SiCThemeSettings.CurrentColorScheme == EColorSchemes.Dark && SiCThemeSettings.CurrentControlStyle == EControlStyle.Streamline;
       SiSMessageBoxData data = new SiSMessageBoxData();
-      data.eType = flag ? EMessageBoxType.BS_ALERT_QUESTION_YESNO : EMessageBoxType.Question10;
-      string str = SiCActionItemsModel._deleteActionItemMsg;
-      data.sText = str == null ? string.Empty : str;
+      data.eType = isDarkStreamline ? EMessageBoxType.BS_ALERT_QUESTION_YESNO : EMessageBoxType.Question10;
+      string deleteMessage = SiCActionItemsModel._deleteActionItemMsg;
+      data.sText = deleteMessage == null ? string.Empty : deleteMessage;
       // Show blocks until answered and writes the choice back into data.eResult; anything but Yes
       // cancels the delete.
       SiCMessageBoxWindow.Show(Application.Current.MainWindow, data, new IntPtr(), false, null);
@@ -592,31 +592,31 @@ namespace SiCommonGUI.Controls.SelectionList
       // Dentist list is rebuilt only for refreshes not triggered by a user click.
       if (!this._hasSelectionRecentlyChanged)
       {
-        List<string> stringList = new List<string>();
-        bool flag = false;
+        List<string> dentistNames = new List<string>();
+        bool hasUnknownDentist = false;
         // Kept before DentistsFilterList is replaced so the choice can be restored if still
         // present.
         string selectedDentistFilter = this.SelectedDentistFilter;
         foreach (SiCActionItemViewModel actionItemViewModel in (Collection<SiISelectionListItem>) this.Items)
         {
-          if (!stringList.Contains(actionItemViewModel.PatientInfo.Dentist))
+          if (!dentistNames.Contains(actionItemViewModel.PatientInfo.Dentist))
           {
             if (actionItemViewModel.PatientInfo.Dentist != SiCActionItemsModel._placeholderFilterDentistUnknown)
-              stringList.Add(actionItemViewModel.PatientInfo.Dentist);
+              dentistNames.Add(actionItemViewModel.PatientInfo.Dentist);
             else
-              flag = true;
+              hasUnknownDentist = true;
           }
         }
         // Order: all-dentists caption first, then the unknown placeholder if any item has it, then
         // the names sorted by ordinal order.
-        List<string> list = stringList.OrderBy<string, string>(x => x).ToList<string>();
-        if (flag)
-          list.Insert(0, SiCActionItemsModel._placeholderFilterDentistUnknown);
-        list.Insert(0, SiCActionItemsModel._defaultFilterAllDentists);
-        this.DentistsFilterList = list;
+        List<string> filterList = dentistNames.OrderBy<string, string>(x => x).ToList<string>();
+        if (hasUnknownDentist)
+          filterList.Insert(0, SiCActionItemsModel._placeholderFilterDentistUnknown);
+        filterList.Insert(0, SiCActionItemsModel._defaultFilterAllDentists);
+        this.DentistsFilterList = filterList;
         // The choice is set again only after a mode switch and only if that dentist still occurs;
         // then the filter is applied.
-        if (this._previousMode != this.SelectedListMode && list.Contains(selectedDentistFilter))
+        if (this._previousMode != this.SelectedListMode && filterList.Contains(selectedDentistFilter))
           this.SelectedDentistFilter = selectedDentistFilter;
         this.UpdateActionItemsFilter();
       }
