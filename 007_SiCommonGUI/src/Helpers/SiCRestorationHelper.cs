@@ -95,31 +95,31 @@ namespace SiCommonGUI.Helpers
                     // both. Lowest and highest are decided by _comparer, not by numeric <. When
                     // the sorter is used, IsMultiQuadrant must already be set before these
                     // comparisons.
-                    int num2 = int.MaxValue;
-                    int num3 = int.MinValue;
+                    int lowestToothNumber = int.MaxValue;
+                    int highestToothNumber = int.MinValue;
                     foreach (int teethNumber2 in toothNumbers)
                     {
                         // Zero and negative numbers are ignored when the bounds are found.
                         if (teethNumber2 > 0)
                         {
-                            var firstIsSmaller = (_comparer.Compare(teethNumber2, num2) < 0);
-                            var firstIsBigger = (_comparer.Compare(teethNumber2, num3) > 0);
+                            var firstIsSmaller = (_comparer.Compare(teethNumber2, lowestToothNumber) < 0);
+                            var firstIsBigger = (_comparer.Compare(teethNumber2, highestToothNumber) > 0);
                             if (firstIsSmaller)
                             {
-                                num2 = teethNumber2;
+                                lowestToothNumber = teethNumber2;
                             }
                             if (firstIsBigger)
                             {
-                                num3 = teethNumber2;
+                                highestToothNumber = teethNumber2;
                             }
                         }
                     }
                     // If no positive number was seen, the bounds keep their start values. In that
                     // case, or when either bound is not a tooth, the result stays empty.
-                    if (SiCOdontogramManager.IsTooth(num2) && SiCOdontogramManager.IsTooth(num3))
+                    if (SiCOdontogramManager.IsTooth(lowestToothNumber) && SiCOdontogramManager.IsTooth(highestToothNumber))
                     {
                         result = string.Format(
-                            $"{SiCOdontogramManager.Instance.GetToothNoForActualOdontogram((uint)num2)}{separatorString}{SiCOdontogramManager.Instance.GetToothNoForActualOdontogram((uint)num3)}");
+                            $"{SiCOdontogramManager.Instance.GetToothNoForActualOdontogram((uint)lowestToothNumber)}{separatorString}{SiCOdontogramManager.Instance.GetToothNoForActualOdontogram((uint)highestToothNumber)}");
                     }
                 }
             }
