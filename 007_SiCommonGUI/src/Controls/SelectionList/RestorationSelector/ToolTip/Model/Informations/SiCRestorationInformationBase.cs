@@ -21,10 +21,10 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.I
 
         public bool IsEqualTo(object obj) {
             bool isEqual = false;
-            SiCRestorationInformationBase obj2 = obj as SiCRestorationInformationBase;
+            SiCRestorationInformationBase otherInfo = obj as SiCRestorationInformationBase;
             // Two infos match only when they have the same concrete type and equal element ids.
             // Null or other types give false.
-            if(obj2 != null && obj2.GetType() == GetType() && obj2.RestorationElementId.Equals(RestorationElementId)) {
+            if(otherInfo != null && otherInfo.GetType() == GetType() && otherInfo.RestorationElementId.Equals(RestorationElementId)) {
                 isEqual = true;
             }
             return isEqual;
