@@ -404,32 +404,32 @@ namespace SiCommonGUI.Controls
             string dateText = birthDateText.Text.Replace("-", "");
             string timeText;
 
-            SiCStringToDateStringConverter converter1 = new SiCStringToDateStringConverter();
-            object param1 = converter1.ConvertBack(dateText, dateText.GetType(), null, System.Globalization.CultureInfo.CurrentCulture);
+            SiCStringToDateStringConverter dateConverter = new SiCStringToDateStringConverter();
+            object convertedDate = dateConverter.ConvertBack(dateText, dateText.GetType(), null, System.Globalization.CultureInfo.CurrentCulture);
 
             // Only null falls back to the raw text here. Unlike the display path, an empty
             // converter result is stored as empty.
-            if (param1 == null)
+            if (convertedDate == null)
             {
                 timeText = dateText;
             }
             else
             {
-                timeText = (String)param1;
+                timeText = (String)convertedDate;
             }
             timeText += "-";
 
             string timeID = patientIdText.Text.Replace("-", "");
-            SiCStringToTimeStringConverter converter2 = new SiCStringToTimeStringConverter();
-            object param2 = converter2.ConvertBack(timeID, timeID.GetType(), null, System.Globalization.CultureInfo.CurrentCulture);
+            SiCStringToTimeStringConverter timeConverter = new SiCStringToTimeStringConverter();
+            object convertedTime = timeConverter.ConvertBack(timeID, timeID.GetType(), null, System.Globalization.CultureInfo.CurrentCulture);
 
-            if (param2 == null)
+            if (convertedTime == null)
             {
                 timeText += timeID;
             }
             else
             {
-                timeText += (String)param2;
+                timeText += (String)convertedTime;
             }
 
             // only one restoration is corresponding to textinput
