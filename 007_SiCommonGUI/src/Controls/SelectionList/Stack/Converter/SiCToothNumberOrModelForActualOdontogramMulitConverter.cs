@@ -34,15 +34,15 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
                     string[] splitted = toothNumber.Split('-');
                     if (splitted.Length > 0)
                     {
-                        uint num;
-                        uint num2;
-                        if (splitted.Length == 1 && uint.TryParse(splitted[0].ToString(), out num))
+                        uint firstToothNumber;
+                        uint secondToothNumber;
+                        if (splitted.Length == 1 && uint.TryParse(splitted[0].ToString(), out firstToothNumber))
                         {
-                            ret = SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(num).ToString();
+                            ret = SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(firstToothNumber).ToString();
                         }
-                        else if (splitted.Length == 2 && uint.TryParse(splitted[0].ToString(), out num) && uint.TryParse(splitted[1].ToString(), out num2))
+                        else if (splitted.Length == 2 && uint.TryParse(splitted[0].ToString(), out firstToothNumber) && uint.TryParse(splitted[1].ToString(), out secondToothNumber))
                         {
-                            uint[] nums = { SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(num), SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(num2) };
+                            uint[] nums = { SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(firstToothNumber), SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(secondToothNumber) };
                             // Translation can reverse the order, so min and max keep the range
                             // ascending, for example "3-1" becomes "1-3".
                             ret = string.Format("{0}-{1}", nums.Min(), nums.Max());
