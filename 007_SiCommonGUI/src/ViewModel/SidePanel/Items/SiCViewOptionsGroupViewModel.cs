@@ -242,8 +242,8 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         // their earlier values.
         if (a.ItemInfo.m_nToothNumber > 0)
         {
-          var num = (uint)a.ItemInfo.m_nToothNumber;
-          var jawType = Managers.SiCOdontogramManager.GetJawType(num);
+          var toothNumber = (uint)a.ItemInfo.m_nToothNumber;
+          var jawType = Managers.SiCOdontogramManager.GetJawType(toothNumber);
 
           IsUpperJawView = (jawType == SiCOdontogramManager.SiEJawType.Upper);
 
@@ -251,12 +251,12 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
           {
             // The label is only built in Compact mode; with a second tooth it reads as a range,
             // for example "14-16".
-            this.LocalToothInfo = SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(num).ToString();
+            this.LocalToothInfo = SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(toothNumber).ToString();
 
             if (a.ItemInfo.m_nToothNumber2nd > 0)
             {
-              var num2 = (uint)a.ItemInfo.m_nToothNumber2nd;
-              this.LocalToothInfo += "-" + SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(num2).ToString();
+              var secondToothNumber = (uint)a.ItemInfo.m_nToothNumber2nd;
+              this.LocalToothInfo += "-" + SiCOdontogramManager.Instance.GetToothNoForActualOdontogram(secondToothNumber).ToString();
             }
           }
         }
