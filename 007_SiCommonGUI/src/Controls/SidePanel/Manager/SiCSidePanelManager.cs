@@ -272,96 +272,96 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
         Button groupButton = this.GetGroupButton(index);
         if (groupButton == null)
           continue;
-        string s = "";
-        string s2 = "";
-        object obj = null;
+        string imageKey = "";
+        string textKey = "";
+        object groupModel = null;
         switch (index)
         {
           case SiEGroupButton.ViewObjects:
-            s = "IDI_SidePanelGroup_ViewObjects";
-            s2 = "IDS_SidePanelGroup_ViewObjects";
+            imageKey = "IDI_SidePanelGroup_ViewObjects";
+            textKey = "IDS_SidePanelGroup_ViewObjects";
             break;
           case SiEGroupButton.ViewOptions:
-            s = "IDI_SidePanelGroup_ViewOptions";
-            s2 = "IDS_SidePanelGroup_ViewOptions";
+            imageKey = "IDI_SidePanelGroup_ViewOptions";
+            textKey = "IDS_SidePanelGroup_ViewOptions";
             break;
           case SiEGroupButton.AnalyzingTools:
-            s = "IDI_SidePanelGroup_AnalyzingTools";
-            s2 = "IDS_SidePanelGroup_AnalyzingTools";
+            imageKey = "IDI_SidePanelGroup_AnalyzingTools";
+            textKey = "IDS_SidePanelGroup_AnalyzingTools";
             break;
           case SiEGroupButton.AcquisitionTools:
-            s = "IDI_SidePanelGroup_AcquisitionTools";
-            s2 = "IDS_SidePanelGroup_AcquisitionTools";
+            imageKey = "IDI_SidePanelGroup_AcquisitionTools";
+            textKey = "IDS_SidePanelGroup_AcquisitionTools";
             break;
           case SiEGroupButton.ModelOptions:
-            s = "IDI_SidePanelGroup_ModelingOptions";
-            s2 = "IDS_SidePanelGroup_ModelingOptions";
+            imageKey = "IDI_SidePanelGroup_ModelingOptions";
+            textKey = "IDS_SidePanelGroup_ModelingOptions";
             break;
           case SiEGroupButton.BagelTools:
-            s = "IDI_eBIT_ToolNothing45";
-            s2 = "IDS_eBIT_ToolNothing";
+            imageKey = "IDI_eBIT_ToolNothing45";
+            textKey = "IDS_eBIT_ToolNothing";
             break;
           case SiEGroupButton.RestorationMode:
-            s = "IDI_SidePanelGroup_RestorationMode";
-            s2 = "IDS_SidePanelGroup_RestorationMode";
+            imageKey = "IDI_SidePanelGroup_RestorationMode";
+            textKey = "IDS_SidePanelGroup_RestorationMode";
             break;
           case SiEGroupButton.RestorationModeSingle:
-            s = "IDI_SidePanelGroup_RestorationModeSingle";
-            s2 = "IDS_SidePanel_eTAF_RestorationModeSingle";
-            obj = this.SidePanelSingleRestoration;
+            imageKey = "IDI_SidePanelGroup_RestorationModeSingle";
+            textKey = "IDS_SidePanel_eTAF_RestorationModeSingle";
+            groupModel = this.SidePanelSingleRestoration;
             break;
           case SiEGroupButton.RestorationModeBridge:
-            s = "IDI_SidePanelGroup_RestorationModeBridge";
-            s2 = "IDS_SidePanel_eTAF_RestorationModeBridge";
-            obj = this.SidePanelBridgeRestoration;
+            imageKey = "IDI_SidePanelGroup_RestorationModeBridge";
+            textKey = "IDS_SidePanel_eTAF_RestorationModeBridge";
+            groupModel = this.SidePanelBridgeRestoration;
             break;
           case SiEGroupButton.RestorationModeModel:
-            s = "IDI_SidePanelGroup_RestorationModeModel";
-            s2 = "IDS_SidePanel_eTAF_RestorationModeModel";
-            obj = this.SidePanelModelRestoration;
+            imageKey = "IDI_SidePanelGroup_RestorationModeModel";
+            textKey = "IDS_SidePanel_eTAF_RestorationModeModel";
+            groupModel = this.SidePanelModelRestoration;
             break;
           case SiEGroupButton.AdministrationOptions:
-            s = "IDI_SidePanelGroup_AdministrationOptions";
-            s2 = "IDS_SidePanelGroup_AdministrationOptions";
-            obj = this.SidePanelAdministrationOptions;
+            imageKey = "IDI_SidePanelGroup_AdministrationOptions";
+            textKey = "IDS_SidePanelGroup_AdministrationOptions";
+            groupModel = this.SidePanelAdministrationOptions;
             break;
           case SiEGroupButton.AdministrationVirtualSeating:
-            s = "IDI_SidePanelGroup_AdministrationVirtualSeating";
-            s2 = "IDS_SidePanelGroup_AdministrationVirtualSeating";
-            obj = this.SidePanelAdministrationVirtualSeating;
+            imageKey = "IDI_SidePanelGroup_AdministrationVirtualSeating";
+            textKey = "IDS_SidePanelGroup_AdministrationVirtualSeating";
+            groupModel = this.SidePanelAdministrationVirtualSeating;
             break;
           case SiEGroupButton.AcquisitionMode:
-            s = "IDI_SidePanelGroup_AcquisitionMode";
-            s2 = "IDS_SidePanelGroup_AcquisitionMode";
+            imageKey = "IDI_SidePanelGroup_AcquisitionMode";
+            textKey = "IDS_SidePanelGroup_AcquisitionMode";
             break;
           case SiEGroupButton.AcquisitionOptions:
-            s = "IDI_SidePanelGroup_AcquisitionOptions";
-            s2 = "IDS_SidePanelGroup_AcquisitionOptions";
+            imageKey = "IDI_SidePanelGroup_AcquisitionOptions";
+            textKey = "IDS_SidePanelGroup_AcquisitionOptions";
             break;
           case SiEGroupButton.ReconstructionOptions:
-            s = "IDI_SidePanelGroup_ReconstructionOptions";
-            s2 = "IDS_SidePanelGroup_ReconstructionOptions";
+            imageKey = "IDI_SidePanelGroup_ReconstructionOptions";
+            textKey = "IDS_SidePanelGroup_ReconstructionOptions";
             break;
           case SiEGroupButton.AcquisitionAddAreas:
-            s = "IDI_SidePanelGroup_AcquisitionAddAreas";
-            s2 = "IDS_SidePanelGroup_AcquisitionAddAreas";
+            imageKey = "IDI_SidePanelGroup_AcquisitionAddAreas";
+            textKey = "IDS_SidePanelGroup_AcquisitionAddAreas";
             break;
           case SiEGroupButton.AcquisitionUnlock:
-            s = "IDI_SidePanelGroup_AcquisitionUnlock";
-            s2 = "IDS_SidePanelGroup_AcquisitionUnlock";
+            imageKey = "IDI_SidePanelGroup_AcquisitionUnlock";
+            textKey = "IDS_SidePanelGroup_AcquisitionUnlock";
             break;
           case SiEGroupButton.Articulator:
-            s = "IDI_SidePanelGroup_VirtualArticulator";
-            s2 = "IDS_SidePanelGroup_Articulation";
+            imageKey = "IDI_SidePanelGroup_VirtualArticulator";
+            textKey = "IDS_SidePanelGroup_Articulation";
             break;
           case SiEGroupButton.SmileDesign:
-            s = "IDI_SidePanelGroup_SmileDesign";
-            s2 = "IDS_SidePanelGroup_SmileDesign";
+            imageKey = "IDI_SidePanelGroup_SmileDesign";
+            textKey = "IDS_SidePanelGroup_SmileDesign";
             break;
           case SiEGroupButton.RestorationGuide:
-            s = "IDI_SidePanelGroup_RestorationGuide";
-            s2 = "IDS_SidePanelGroup_RestorationGuide";
-            obj = this.SidePanelGuideRestoration;
+            imageKey = "IDI_SidePanelGroup_RestorationGuide";
+            textKey = "IDS_SidePanelGroup_RestorationGuide";
+            groupModel = this.SidePanelGuideRestoration;
             break;
           default:
             // Every key in _dictGroupButtons needs a case above. A key without one throws here,
@@ -377,11 +377,11 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
         // can fire BubbleListCleared. Every evaluation of CanExecute has those side effects. The
         // button is enabled only while its group model reports IsEnabled.
         groupButton.Command = new SiCRelayCommand(param =>  this.DoGroupSelection(groupButtonTypeDeepCopy), param => this.CanDoGroupSelection(groupButtonTypeDeepCopy));
-        SiCButtonImageTextPair pair = new SiCButtonImageTextPair(index, s, s2);
+        SiCButtonImageTextPair pair = new SiCButtonImageTextPair(index, imageKey, textKey);
         groupButton.DataContext = pair;
         AutomationProperties.SetAutomationId(groupButton, pair.ToString());
         // Content is bound through the language manager to the IDS key rather than assigned once.
-        SiCLanguageManager.BindDependencyProperty(s2, groupButton, ContentControl.ContentProperty);
+        SiCLanguageManager.BindDependencyProperty(textKey, groupButton, ContentControl.ContentProperty);
         if (index == SiEGroupButton.AdministrationOptions || index == SiEGroupButton.AdministrationVirtualSeating)
         {
           // A top margin of 40 device-independent units sets the two administration buttons apart
@@ -394,10 +394,10 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
         // Visibility follows the model's IsVisible through this binding. A local Visibility
         // assignment would replace the binding. CanDoGroupSelection therefore leaves these groups
         // out of its visibility switch.
-        if (obj != null)
+        if (groupModel != null)
         {
           Binding binding1 = new Binding("IsVisible");
-          binding1.Source = obj;
+          binding1.Source = groupModel;
           Binding binding = binding1;
           SiCEqualityToValueConverter valueConverter = new SiCEqualityToValueConverter();
           valueConverter.CompareValue = true;
