@@ -48,10 +48,10 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
             {
                 if (bDeviceTypeList)
                 {
-                    SiEDeviceType value2 = (SiEDeviceType)value;
+                    SiEDeviceType deviceType = (SiEDeviceType)value;
                     // A device type without a case keeps UnsetValue. The HE, VA and VX variants
                     // all share the IDS_MCXL label, while the 108HE and GEN2 types have their own.
-                    switch (value2)
+                    switch (deviceType)
                     {
                         // The "all" entry shows as an empty item in the list.
                         case SiEDeviceType.DT_MCXL_All: result = string.Empty;  break;
@@ -72,8 +72,8 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
                 }
                 else if (bDeviceGroupList)
                 {
-                    SiEDeviceGroupType value2 = (SiEDeviceGroupType)value;
-                    switch (value2)
+                    SiEDeviceGroupType deviceGroupType = (SiEDeviceGroupType)value;
+                    switch (deviceGroupType)
                     {
                         // None shows as an empty item. Group types without a case keep UnsetValue.
                         case SiEDeviceGroupType.None: result = string.Empty; break;

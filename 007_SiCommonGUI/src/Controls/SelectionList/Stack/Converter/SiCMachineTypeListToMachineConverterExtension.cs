@@ -40,13 +40,13 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
                     {
                         // Later entries are ignored, so a mixed list is named after its first
                         // item.
-                        SiEDeviceType value2 = deviceList[0].m_eDeviceType;
+                        SiEDeviceType deviceType = deviceList[0].m_eDeviceType;
 
                         // Types without a case, such as DT_MCXL_All and DT_Unknown, yield an empty
                         // string rather than UnsetValue. SiCDeviceToResourceConverterExtension
                         // shows IDS_Unknown for DT_Unknown instead.
                         string resource = string.Empty;
-                        switch (value2)
+                        switch (deviceType)
                         {
                             case SiEDeviceType.DT_MCXL_HE:
                             case SiEDeviceType.DT_MCXL_VA:
