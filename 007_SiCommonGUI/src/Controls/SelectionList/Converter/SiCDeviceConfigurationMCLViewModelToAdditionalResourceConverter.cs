@@ -150,16 +150,16 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                     // through to UnsetValue.
                     if (parameter.Equals("Baudrate"))
                     {
-                        List<SiSBaudRateDescItem> DB = item.BaudRatesList;
-                        if (DB != null)
+                        List<SiSBaudRateDescItem> baudRates = item.BaudRatesList;
+                        if (baudRates != null)
                         {
                             var values = new List<uint>();
 
-                            foreach (SiSBaudRateDescItem item0 in DB)
+                            foreach (SiSBaudRateDescItem baudRateItem in baudRates)
                             {
-                                if (item0.isEnabled != null && item0.isEnabled == true)
+                                if (baudRateItem.isEnabled != null && baudRateItem.isEnabled == true)
                                 {
-                                    values.Add(item0.m_uiBaudRate);
+                                    values.Add(baudRateItem.m_uiBaudRate);
                                 }
                             }
                             return values;
@@ -168,16 +168,16 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
 
                     if (parameter.Equals("Port"))
                     {
-                        List<SiSComPortDescItem> DB = item.ComPortsList;
-                        if (DB != null)
+                        List<SiSComPortDescItem> comPorts = item.ComPortsList;
+                        if (comPorts != null)
                         {
                             var values = new List<string>();
 
-                            foreach (SiSComPortDescItem item0 in DB)
+                            foreach (SiSComPortDescItem comPortItem in comPorts)
                             {
-                                if (item0.isEnabled != null && item0.isEnabled == true)
+                                if (comPortItem.isEnabled != null && comPortItem.isEnabled == true)
                                 {
-                                    values.Add(item0.m_sComPort);
+                                    values.Add(comPortItem.m_sComPort);
                                 }
                             }
                             return values;
@@ -189,16 +189,16 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
             // ComPortsList order.
             if (targetType == typeof (List<SiSComPortDescItem>))
             {
-                List<SiSComPortDescItem> DB = item.ComPortsList;
-                if (DB != null)
+                List<SiSComPortDescItem> comPorts = item.ComPortsList;
+                if (comPorts != null)
                 {
                     var values = new List<SiSComPortDescItem>();
 
-                    foreach (SiSComPortDescItem item0 in DB)
+                    foreach (SiSComPortDescItem comPortItem in comPorts)
                     {
-                        if (item0.isEnabled != null && item0.isEnabled == true)
+                        if (comPortItem.isEnabled != null && comPortItem.isEnabled == true)
                         {
-                            values.Add(item0);
+                            values.Add(comPortItem);
                         }
                     }
                     return values;
@@ -207,15 +207,15 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
             // A null BaudRatesList ends in UnsetValue, not in the empty list created here.
             if (targetType == typeof(List<SiSBaudRateDescItem>))
             {
-                List<SiSBaudRateDescItem> DB = item.BaudRatesList;
+                List<SiSBaudRateDescItem> baudRates = item.BaudRatesList;
                 var values = new List<SiSBaudRateDescItem>();
-                if (DB != null)                                          
+                if (baudRates != null)                                          
                 {
-                    foreach (SiSBaudRateDescItem item0 in DB)
+                    foreach (SiSBaudRateDescItem baudRateItem in baudRates)
                     {
-                        if (item0.isEnabled != null && item0.isEnabled == true)
+                        if (baudRateItem.isEnabled != null && baudRateItem.isEnabled == true)
                         {
-                            values.Add(item0);
+                            values.Add(baudRateItem);
                         }
                     }
                     return values;
