@@ -226,22 +226,22 @@ namespace SiCerecOrthoLauncher
             sp.Show(false, false);
 
             StringBuilder sArguments = new StringBuilder();
-            bool flag = false;
+            bool argumentWritten = false;
             // Arguments are joined by single spaces, each quoted so the child's parser gets back
             // the same strings.
             foreach (string str in additionalArgs)
             {
-                if (flag)
+                if (argumentWritten)
                 {
                     sArguments.Append(' ');
                 }
                 sArguments.Append(QuoteArgument(str));
-                flag = true;
+                argumentWritten = true;
             }
 
             // Adds a separator only when arguments came before, so the launcher id never starts
             // with a space.
-            if (flag)
+            if (argumentWritten)
             {
                 sArguments.Append(' ');
             }
