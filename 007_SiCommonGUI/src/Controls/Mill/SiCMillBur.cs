@@ -46,13 +46,13 @@ namespace SiCommonGUI.Controls.Mill
             set
             {
                 // Translated minutes label that is appended to the milled time.
-                string value1 = SiCLanguageManager.TranslateString("IDS_eMO_Min", "");
+                string minutesLabel = SiCLanguageManager.TranslateString("IDS_eMO_Min", "");
                 _bur = value;
 
                 Name = _bur.m_sBurName;
                 // Integer division drops the remainder: a milled time of 150 shows as "2" followed
                 // by the label.
-                BurTime = String.Format("{0} {1}", (_bur.m_uiMilledTime / 60), value1);
+                BurTime = String.Format("{0} {1}", (_bur.m_uiMilledTime / 60), minutesLabel);
                 // A fitness of 87 shows as "87 %".
                 BurUsage = String.Format("{0} %", _bur.m_uiFitness);
                 // A missing isEnabled value counts as disabled, so the entry is grayed.
