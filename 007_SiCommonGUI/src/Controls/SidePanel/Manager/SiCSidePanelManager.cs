@@ -207,10 +207,10 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
       {
         this.clickedTargetItem = value;
 
-        bool flag = value != VelleVan.Consts.SiESelectionTarget.eTarget_Invalid;
+        bool isValidTarget = value != VelleVan.Consts.SiESelectionTarget.eTarget_Invalid;
         // An Invalid target only resets the value. Any other value, even a repeat of the current
         // one, fires ToolClicked before PropertyChanged is raised.
-        if (flag)
+        if (isValidTarget)
         {
           SiCSidePanelStateMachine.DoTransition(SiCSidePanelStateMachine.SiESidePanelStateTransitions.ToolClicked);
         }
@@ -719,68 +719,68 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
     /// </summary>
     public bool CanDoGroupSelection(SiEGroupButton buttonType)
     {
-      bool flag = false;
+      bool isGroupEnabled = false;
       switch (buttonType)
       {
         case SiEGroupButton.ViewOptions:
-          flag = this.SidePanelViewOptions.ViewSelectionControl.IsEnabled;
+          isGroupEnabled = this.SidePanelViewOptions.ViewSelectionControl.IsEnabled;
           break;
         case SiEGroupButton.ViewObjects:
-          flag = this.SidePanelViewObjects.IsEnabled;
+          isGroupEnabled = this.SidePanelViewObjects.IsEnabled;
           break;
         case SiEGroupButton.AnalyzingTools:
-          flag = this.SidePanelAnalyzingTools.IsEnabled;
+          isGroupEnabled = this.SidePanelAnalyzingTools.IsEnabled;
           break;
         case SiEGroupButton.AcquisitionTools:
-          flag = this.SidePanelAcquisitionTools.IsEnabled;
+          isGroupEnabled = this.SidePanelAcquisitionTools.IsEnabled;
           break;
         case SiEGroupButton.ModelOptions:
-          flag = this.SidePanelModelOptions.IsEnabled;
+          isGroupEnabled = this.SidePanelModelOptions.IsEnabled;
           break;
         case SiEGroupButton.BagelTools:
-          flag = this.SidePanelBagelTools.IsEnabled;
+          isGroupEnabled = this.SidePanelBagelTools.IsEnabled;
           break;
         case SiEGroupButton.RestorationMode:
-          flag = this.SidePanelRestorationMode.IsEnabled;
+          isGroupEnabled = this.SidePanelRestorationMode.IsEnabled;
           break;
         case SiEGroupButton.RestorationModeSingle:
-          flag = this.SidePanelSingleRestoration.IsEnabled;
+          isGroupEnabled = this.SidePanelSingleRestoration.IsEnabled;
           break;
         case SiEGroupButton.RestorationModeBridge:
-          flag = this.SidePanelBridgeRestoration.IsEnabled;
+          isGroupEnabled = this.SidePanelBridgeRestoration.IsEnabled;
           break;
         case SiEGroupButton.RestorationModeModel:
-          flag = this.SidePanelModelRestoration.IsEnabled;
+          isGroupEnabled = this.SidePanelModelRestoration.IsEnabled;
           break;
         case SiEGroupButton.AdministrationOptions:
-          flag = this.SidePanelAdministrationOptions.IsEnabled;
+          isGroupEnabled = this.SidePanelAdministrationOptions.IsEnabled;
           break;
         case SiEGroupButton.AdministrationVirtualSeating:
-          flag = this.SidePanelAdministrationVirtualSeating.IsEnabled;
+          isGroupEnabled = this.SidePanelAdministrationVirtualSeating.IsEnabled;
           break;
         case SiEGroupButton.AcquisitionMode:
-          flag = this.SidePanelAcquisitionMode.IsEnabled;
+          isGroupEnabled = this.SidePanelAcquisitionMode.IsEnabled;
           break;
         case SiEGroupButton.AcquisitionOptions:
-          flag = this.SidePanelAcquisitionOptions.IsEnabled;
+          isGroupEnabled = this.SidePanelAcquisitionOptions.IsEnabled;
           break;
         case SiEGroupButton.ReconstructionOptions:
-          flag = this.SidePanelReconstructionOptions.IsEnabled;
+          isGroupEnabled = this.SidePanelReconstructionOptions.IsEnabled;
           break;
         case SiEGroupButton.AcquisitionAddAreas:
-          flag = this.SidePanelAcquisitionAddAreas.IsEnabled;
+          isGroupEnabled = this.SidePanelAcquisitionAddAreas.IsEnabled;
           break;
         case SiEGroupButton.AcquisitionUnlock:
-          flag = this.SidePanelAcquisitionUnlock.IsEnabled;
+          isGroupEnabled = this.SidePanelAcquisitionUnlock.IsEnabled;
           break;
         case SiEGroupButton.Articulator:
-          flag = this.SidePanelArticulator.IsEnabled;
+          isGroupEnabled = this.SidePanelArticulator.IsEnabled;
           break;
         case SiEGroupButton.SmileDesign:
-          flag = this.SidePanelSmileDesign.IsEnabled;
+          isGroupEnabled = this.SidePanelSmileDesign.IsEnabled;
           break;
         case SiEGroupButton.RestorationGuide:
-          flag = this.SidePanelGuideRestoration.IsEnabled;
+          isGroupEnabled = this.SidePanelGuideRestoration.IsEnabled;
           break;
       }
       Button groupButton = this.GetGroupButton(buttonType);
@@ -852,10 +852,10 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
         }
         if (valueToSet.HasValue)
           groupButton.Visibility = valueToSet.Value ? Visibility.Visible : Visibility.Collapsed;
-        if (object.Equals(this.BubbleNupsyTarget, groupButton) && !flag)
+        if (object.Equals(this.BubbleNupsyTarget, groupButton) && !isGroupEnabled)
           SiCSidePanelStateMachine.DoTransition(SiCSidePanelStateMachine.SiESidePanelStateTransitions.BubbleListCleared);
       }
-      return flag;
+      return isGroupEnabled;
     }
 
     /// <summary>
