@@ -58,10 +58,10 @@ namespace SiCommonGUI.Helpers
             {
                 // Any() and Count() each enumerate the sequence. The other overloads pass lazy
                 // projections, so their conversions run again on every pass.
-                int num = toothNumbers.Count();
+                int toothCount = toothNumbers.Count();
                 // Count includes duplicates, so { 14, 14 } takes the range branch, not the
                 // single-number branch.
-                if (num == 1)
+                if (toothCount == 1)
                 {
                     int teethNumber = toothNumbers.First();
                     // A single tooth is shown in the numbering of the active odontogram, not as
