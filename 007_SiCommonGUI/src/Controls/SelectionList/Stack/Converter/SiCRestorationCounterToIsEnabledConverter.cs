@@ -29,7 +29,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
                 return false;
             }
 
-            bool flag = false;
+            bool isEnabled = false;
             int intValue; 
             Buttontype type;
            
@@ -41,26 +41,26 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
                 switch (type)
                 {
                     case Buttontype.ADDBUTTON:
-                        flag = true;
+                        isEnabled = true;
                         break;
                     case Buttontype.REMOVEBUTTON:
                         // Remove needs at least one restoration: 2 enables it, while 0 or -1
                         // disables it. Add stays enabled for any parsable count.
                         if (intValue > 0)
                         {
-                            flag = true;
+                            isEnabled = true;
                         }
                         else if (intValue == 0)
                         {
-                            flag = false;
+                            isEnabled = false;
                         }
                         break;
                     default:
-                        flag = true;
+                        isEnabled = true;
                         break;
                 }
             }            
-            return flag;
+            return isEnabled;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
