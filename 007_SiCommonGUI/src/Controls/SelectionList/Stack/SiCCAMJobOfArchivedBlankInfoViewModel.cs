@@ -22,10 +22,10 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 			_jobInfo = jobInfo;
 			_placedItems = new();
 			// Pre-increment numbers the placed items from 1, so three items get 1, 2 and 3.
-			uint num = 0;
+			uint itemNumber = 0;
 			foreach (SManagedCamRestorationInfo item in _jobInfo.m_PlacedItems)
 			{
-				_placedItems.Add(new SiCPlacedItemViewModel(item, ++num));
+				_placedItems.Add(new SiCPlacedItemViewModel(item, ++itemNumber));
 			}
 		}
 
