@@ -303,8 +303,8 @@ namespace SiCommonGUI.Controls.SelectionList
                 // For example, min 0, max 100 and value 60 give 0.6 / 0.25 = 2.4, truncated to key
                 // 2 (Medium), and value 100 gives key 4 (VeryHigh). A value of exactly 0 always
                 // gives key 0.
-                double num = (info.m_rangeInfo.m_dValue - info.m_rangeInfo.m_dMinimum) / (info.m_rangeInfo.m_dMaximum - info.m_rangeInfo.m_dMinimum) / 0.25;
-                int key = info.m_rangeInfo.m_dValue == 0 ? 0 : (int)num;
+                double quarterSteps = (info.m_rangeInfo.m_dValue - info.m_rangeInfo.m_dMinimum) / (info.m_rangeInfo.m_dMaximum - info.m_rangeInfo.m_dMinimum) / 0.25;
+                int key = info.m_rangeInfo.m_dValue == 0 ? 0 : (int)quarterSteps;
 
                 // A key outside 0–4 finds no entry and leaves heatingParameter null.
                 HeatingParameterDictionaryKey.TryGetValue(key, out string heatingParameter);
