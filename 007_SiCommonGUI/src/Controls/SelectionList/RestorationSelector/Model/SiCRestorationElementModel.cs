@@ -50,12 +50,12 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
             
             // Bridge end and tooth are packed into one key, for example bridge 14 with tooth 12
             // gives 1412. This relies on tooth numbers staying below 100.
-            var value1 = LastBridgeToothNumber * 100 + ToothNumber;
-            var value2 = compareToData.LastBridgeToothNumber * 100 +
+            var sortKey = LastBridgeToothNumber * 100 + ToothNumber;
+            var otherSortKey = compareToData.LastBridgeToothNumber * 100 +
                          compareToData.ToothNumber;
 
             // On the same key, the lower layer sorts first. Two equal layers compare as equal.
-            if (value1 == value2)
+            if (sortKey == otherSortKey)
             {
                 var restLayer1 = (int) ElementLayer;
                 var restLayer2 = (int) compareToData.ElementLayer;
@@ -63,7 +63,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
                 return restLayer1.CompareTo(restLayer2);
             }
 
-            return comparer.Compare(value1, value2);
+            return comparer.Compare(sortKey, otherSortKey);
         }
     }
     
