@@ -103,13 +103,13 @@ namespace SiCommonGUI.Windows
             SiCWin32Helper.EnableMenuItem(systemMenu, 0xF060, 1);
           }
         }
-        else if (msg == 0x0010 && !_closeByResult) // WM_CLOSE
+        else if (msg == (int)WIN32.WM_CLOSE && !_closeByResult)
 				{
 					handled = true;
         }
       }
 
-		  if (msg == 0x0240) // WM_TOUCH
+		  if (msg == (int)WIN32.WM_TOUCH)
 		  {
 		    handled = SiCMessageTouchDevice.HandleTouchRaw(wParam, lParam, this);
 		  }
