@@ -263,7 +263,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
 							// multi-block slots, and any other position is skipped.
 							switch (item.m_ePos)
 							{
-								case 0:
+								case SiEMultiBlockAdapterPosition.MAIN_BLANK:
 									// Only position 0 makes the single-blank view visible. Without
 									// it the multi-block view is shown instead.
 									visibility = Visibility.Visible;
@@ -291,7 +291,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
 									}
 									break;
 
-								case (SiEMultiBlockAdapterPosition)1:
+								case SiEMultiBlockAdapterPosition.INSERTED_BLANK_SLOT_1:
 									// Slot text is the name, a space, then the details. For name
 									// "A1" with empty details this gives "A1 ". Slots missing from
 									// the new data keep their old text and colour.
@@ -299,37 +299,37 @@ namespace SiCommonGUI.Controls.Mill.DMU
 										details));
 									me.SetCurrentValue(InsertedColorSlot1Property, col);
 									break;
-								case (SiEMultiBlockAdapterPosition)2:
+								case SiEMultiBlockAdapterPosition.INSERTED_BLANK_SLOT_2:
 									me.SetCurrentValue(InsertedBlockSlot2Property, string.Format("{0}{1}{2}", item.m_sBlankName, " ",
 										details));
 									me.SetCurrentValue(InsertedColorSlot2Property, col);
 									break;
-								case (SiEMultiBlockAdapterPosition)3:
+								case SiEMultiBlockAdapterPosition.INSERTED_BLANK_SLOT_3:
 									me.SetCurrentValue(InsertedBlockSlot3Property, string.Format("{0}{1}{2}", item.m_sBlankName, " ",
 										details));
 									me.SetCurrentValue(InsertedColorSlot3Property, col);
 									break;
-								case (SiEMultiBlockAdapterPosition)4:
+								case SiEMultiBlockAdapterPosition.INSERTED_BLANK_SLOT_4:
 									me.SetCurrentValue(InsertedBlockSlot4Property, string.Format("{0}{1}{2}", item.m_sBlankName, " ",
 										details));
 									me.SetCurrentValue(InsertedColorSlot4Property, col);
 									break;
-								case (SiEMultiBlockAdapterPosition)5:
+								case SiEMultiBlockAdapterPosition.INSERTED_BLANK_SLOT_5:
 									me.SetCurrentValue(InsertedBlockSlot5Property, string.Format("{0}{1}{2}", item.m_sBlankName, " ",
 										details));
 									me.SetCurrentValue(InsertedColorSlot5Property, col);
 									break;
-								case (SiEMultiBlockAdapterPosition)6:
+								case SiEMultiBlockAdapterPosition.INSERTED_BLANK_SLOT_6:
 									me.SetCurrentValue(InsertedBlockSlot6Property, string.Format("{0}{1}{2}", item.m_sBlankName, " ",
 										details));
 									me.SetCurrentValue(InsertedColorSlot6Property, col);
 									break;
-								case (SiEMultiBlockAdapterPosition)7:
+								case SiEMultiBlockAdapterPosition.INSERTED_BLANK_SLOT_7:
 									me.SetCurrentValue(InsertedBlockSlot7Property, string.Format("{0}{1}{2}", item.m_sBlankName, " ",
 										details));
 									me.SetCurrentValue(InsertedColorSlot7Property, col);
 									break;
-								case (SiEMultiBlockAdapterPosition)8:
+								case SiEMultiBlockAdapterPosition.INSERTED_BLANK_SLOT_8:
 									me.SetCurrentValue(InsertedBlockSlot8Property, string.Format("{0}{1}{2}", item.m_sBlankName, " ",
 										details));
 									me.SetCurrentValue(InsertedColorSlot8Property, col);
