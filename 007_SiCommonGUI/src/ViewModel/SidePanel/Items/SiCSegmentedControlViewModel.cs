@@ -65,9 +65,9 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 						var key = item.Adapter.Identifier;
 						if (key != null)
 						{
-							if (((SiEToolAidFunction)0x48).ToString().Equals(key.ToString()) ||
+							if (SiEToolAidFunction.IconScan.ToString().Equals(key.ToString()) ||
 								((SiEToolAidFunction)0x1F).ToString().Equals(key.ToString()) ||
-								((SiEToolAidFunction)0x49).ToString().Equals(key.ToString()))
+								SiEToolAidFunction.IconMPRP.ToString().Equals(key.ToString()))
 							{
 								return true;
 							}
