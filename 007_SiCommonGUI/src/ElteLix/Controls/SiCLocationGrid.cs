@@ -84,7 +84,7 @@ namespace SiCommonGUI.Controls
         {
             Thickness m = Margin;
             // The other sides are kept; TopMargin 20 gives Margin.Top 25.
-            m.Top = newValue + 5;
+            m.Top = newValue + DefaultLocationMargin;
             Margin = m;
         }
 
@@ -148,7 +148,7 @@ namespace SiCommonGUI.Controls
             Thickness m = Margin;
             // MandatoryLeftMargin 30 gives Margin.Left 35, replacing any left value set through
             // SetMarginLeft.
-            m.Left = newValue + 5;
+            m.Left = newValue + DefaultLocationMargin;
             Margin = m;
         }
 
