@@ -627,7 +627,7 @@ namespace SiCommonGUI.ViewModel.Data
 				DrillParameterBushingDiameter = updateInfo.m_sDrillParameterBushingDiameter;
 			if (updateInfo.m_sDrillParameterBushingHoleThickness != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sDrillParameterBushingHoleThickness))
 				DrillParameterBushingHoleThickness = updateInfo.m_sDrillParameterBushingHoleThickness;
-			if (updateInfo.m_eJawInfo != (SiEJawInfo) (-1))
+			if (updateInfo.m_eJawInfo != SiEJawInfo.eJI_Ignore)
 				JawInfo = updateInfo.m_eJawInfo;
 			// Called after all properties are assigned, so whatever the base class does with the
 			// update runs once the new values are in place.
