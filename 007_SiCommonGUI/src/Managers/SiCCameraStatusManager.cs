@@ -261,7 +261,7 @@ namespace SiCommonGUI.Managers
       {
         SCAISetValueResponse response = new SCAISetValueResponse();
         SCAIValueData valueData = new SCAIValueData();
-        valueData.uiDataTypes = 4;
+        valueData.uiDataTypes = (uint)ECAIValueDataTypeFlags.BooleanVal;
         valueData.bVal = false;
         response.eDataObject = ECAIValueDataObject.eCAQRCodeScan;
         response.ValueData = valueData;
