@@ -71,7 +71,7 @@ namespace SiCommonGUI.Managers
         {
             // Only internal DBS value messages whose data type is 4 switch the flag. All other
             // set-value messages are ignored.
-            if (data.eDataObject.Equals(ECAIValueDataObject.CAI_VDO_DBS_INTERNAL) && data.ValueData.uiDataTypes.Equals(4u) )
+            if (data.eDataObject.Equals(ECAIValueDataObject.CAI_VDO_DBS_INTERNAL) && data.ValueData.uiDataTypes.Equals((uint)ECAIValueDataTypeFlags.BooleanVal) )
             {
                 // The instance is a DependencyObject, so this setter must run on the thread that
                 // created it.
