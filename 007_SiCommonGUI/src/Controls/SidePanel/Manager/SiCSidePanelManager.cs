@@ -181,7 +181,7 @@ namespace SiCommonGUI.Controls.SidePanel.Manager
     {
       // Only boolean messages whose uiDataTypes equals 4 are handled; everything else taken from
       // the queue is dropped. The flag is inverted: a true bVal makes the bubble non-dominant.
-      if (args.Data.eDataObject != EValueDataObject.eDO_BOOL || (int) args.Data.ValueData.uiDataTypes != 4)
+      if (args.Data.eDataObject != EValueDataObject.eDO_BOOL || (int) args.Data.ValueData.uiDataTypes != (int)ECAIValueDataTypeFlags.BooleanVal)
         return;
       this.IsBubbleAlwayDominant = !args.Data.ValueData.bVal;
     }
