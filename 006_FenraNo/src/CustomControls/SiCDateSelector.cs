@@ -525,9 +525,9 @@ namespace FenraNo.CustomControls
         /// </summary>
         private void ComboBoxes_AddPrecedingZero()
         {
-            int value1 = 0;
-            int value2 = 0;
-            int value3 = 0;
+            int value1;
+            int value2;
+            int value3;
             string regPattern = @"[^\d]";
 
             // The month box is skipped when abbreviations are shown, because stripping its letters

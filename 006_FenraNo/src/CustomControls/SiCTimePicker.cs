@@ -497,7 +497,7 @@ namespace FenraNo.CustomControls
         {
             // Rounds to the nearest multiple of 15: 7 gives 0, 8 gives 15, 22 gives 15 and 38
             // gives 45. Ties cannot occur because 15 is odd.
-            return minutes += (minutes % 15 < (15 - minutes % 15) ? -(minutes % 15) : (15 - minutes % 15));
+            return minutes + (minutes % 15 < (15 - minutes % 15) ? -(minutes % 15) : (15 - minutes % 15));
         }
 
         /// <summary>

@@ -441,7 +441,7 @@ namespace FenraNo.Diagnostics
 
         private static string GetValueString(object value)
         {
-            var valueString = string.Empty;
+            string valueString;
 
             if (value == null)
             { 
