@@ -1222,7 +1222,6 @@ namespace SiCommonGUI.Controls
                 {
                     return;
                 }
-                var pos = e.GetPosition(this);
                 var wparam = SiCConvertHelper.FromMouseEventArgs(e);
                 var lparam = SiCConvertHelper.FromPosition(e.GetPosition(this));
                 SiCAPIUserInterfaceManager.Instance.DispatchPostMessage(
@@ -1241,7 +1240,6 @@ namespace SiCommonGUI.Controls
             var info = SiCWin32Helper.GetMessageExtraInfo();
             bool isInk = ((info & SIGN_MASK) == SIGN);
 
-            var pos = e.GetPosition(this);
             var wparam = SiCConvertHelper.FromMouseEventArgs(e);
             var lparam = SiCConvertHelper.FromPosition(e.GetPosition(this));
 
@@ -1322,13 +1320,11 @@ namespace SiCommonGUI.Controls
 
         protected override void OnMouseUp(System.Windows.Input.MouseButtonEventArgs e)
         {
-            var lastMouseEventArgs_ = lastMouseEventArgs;
             lastMouseEventArgs = e;
             base.OnMouseUp(e);
             var info = SiCWin32Helper.GetMessageExtraInfo();
             bool isInk = ((info & SIGN_MASK) == SIGN);
 
-            var pos = e.GetPosition(this);
             var wparam = SiCConvertHelper.FromMouseEventArgs(e);
             var lparam = SiCConvertHelper.FromPosition(e.GetPosition(this));
 
@@ -1646,7 +1642,7 @@ namespace SiCommonGUI.Controls
 
         private bool SendKeyMsg(int msg, KeyEventArgs e)
         {
-            IntPtr result = IntPtr.Zero;
+            IntPtr result;
 
             // Keys pressed with Alt arrive as Key.System, and the real key is in SystemKey.
             Key key = e.Key == Key.System ? e.SystemKey : e.Key;

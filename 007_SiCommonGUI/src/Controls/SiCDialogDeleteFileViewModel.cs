@@ -49,9 +49,8 @@ namespace SiCommonGUI.Controls
 		public void FillResponseData(ref SiSDialogInfo responseData)
 		{
 			responseData.eMsgAction = SiEMessageAction.UPDATE;
-			SiSDialogDeleteFileInfo deleteFileInfo = new SiSDialogDeleteFileInfo();
+			SiSDialogDeleteFileInfo deleteFileInfo;
 			// A SelectedIndex outside the entry list, such as -1 or any index of an empty list, gives no entry.
-			// The object built on the line before is thrown away.
 			deleteFileInfo = (SelectedIndex >= 0 && SelectedIndex < _deleteFileInfoList.Count) ? _deleteFileInfoList[SelectedIndex] : null;
 			if ( deleteFileInfo != null )
 			{

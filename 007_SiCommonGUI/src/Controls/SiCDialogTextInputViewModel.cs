@@ -298,7 +298,7 @@ namespace SiCommonGUI.Controls
                 for (int i = 1; i < barcode.Length; i++)
                 {
                     // Maps each code43 character to its value (see table 5-1 on page 5-3 of the scan moduel's manual)
-                    int offset = 0;
+                    int offset;
                     if (barcode[i] >= '0' && barcode[i] <= '9')
                     {
                         offset = -0x30; // '0' = 0 value
@@ -414,8 +414,8 @@ namespace SiCommonGUI.Controls
         {
             var isValid = false;
 
-            double vXY = 0;
-            double vZ = 0;
+            double vXY;
+            double vZ;
 
             var unifiedXY = xy.Replace(',', '.');
             var unifiedZ = z.Replace(',', '.');

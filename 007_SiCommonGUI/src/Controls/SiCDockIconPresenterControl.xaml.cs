@@ -195,8 +195,8 @@ namespace SiCommonGUI.Controls
 
 		private void swapRects(string rectFront, string rectBack)
 		{
-			ImageBrush imageBrushBack = new ImageBrush();
-			Rectangle rectangleFront = new Rectangle();
+			ImageBrush imageBrushBack;
+			Rectangle rectangleFront;
 
 			imageBrushBack = (DockIcon.Template.FindName(rectBack + _sSize, DockIcon)
 				as Rectangle)?.Fill as ImageBrush;

@@ -45,7 +45,7 @@ namespace SiCommonGUI.Controls
                 SiCBackgroundExtensionBottom acquisitionCommand = this._commonMainWindow.BackgroundExtensionBottomInstance;
                 if (acquisitionCommand != null)
                 {
-                    SiEThumbnailBarViewOptions acquisitionOption = SiEThumbnailBarViewOptions.None;
+                    SiEThumbnailBarViewOptions acquisitionOption;
 
                     // If the bar is already at the bottom, a click toggles between AddArea and
                     // None. Otherwise the window moves to the bottom layout and AddArea is always

@@ -78,7 +78,7 @@ namespace SiCommonGUI.Controls
         /// </remarks>
         public SiCDynamicLogoButton()
         {
-            ImageSource logoImageSource = null;
+            ImageSource logoImageSource;
             // Tries the theme-specific key first, "ApplicationLogo_" followed by the current
             // control style, then plain "ApplicationLogo". If neither exists, both properties keep
             // their defaults: null and 0.

@@ -405,7 +405,7 @@ namespace SiCommonGUI.Controls
 
         private String getRegionName(SiCRegionElement element, String languageId)
         {
-            String regionDisplayName = null;
+            String regionDisplayName;
 
             switch (languageId)
             {

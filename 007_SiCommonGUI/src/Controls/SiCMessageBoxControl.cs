@@ -1477,7 +1477,7 @@ namespace SiCommonGUI.Controls
                     {
                         var listTextDataFromGUI = new SiSListTextData();
                         listTextDataFromGUI.isSelected = radioButton.IsChecked;
-                        string selectedText = String.Empty;
+                        string selectedText;
                         if (_table)
                         {
                             // In table mode the text is read back from the grid, because the
@@ -1514,7 +1514,7 @@ namespace SiCommonGUI.Controls
                     if (item.IsSelected)
                     {
                         var listTextDataFromGUI = new SiSListTextData();
-                        string selectedText = String.Empty;
+                        string selectedText;
                         if (_table)
                         {
                             selectedText = Helpers.SiCTextAsTable.GetTextFromGrid(item.Content as Grid);

@@ -433,7 +433,7 @@ namespace SiCommonGUI.Controls
             // Example: range 0 to 100 over 300 pixels gives about 0.333 per pixel, so dragging up
             // 30 pixels in Ascending mode adds 10.
             var valuePerPixel = (_slider.Maximum - _slider.Minimum) / _slideRange;
-            double sliderValue = 0;
+            double sliderValue;
             switch (_slideBarDirection)
             {
                 case SiESlideBarDirection.Ascending:

@@ -69,9 +69,8 @@ namespace SiCommonGUI.Controls
         /// <returns>state of the battery icon</returns>
         private SiEBatteryIconState GetBatteryIconState()
         {
-            // The else branch of the chain below always reassigns this, so the method never
-            // returns Ignore.
-            SiEBatteryIconState batteryIconState = SiEBatteryIconState.Ignore;
+            // Every branch of the chain below assigns this, so the method never returns Ignore.
+            SiEBatteryIconState batteryIconState;
 
             // Es gibt Prio 2 Warning und Critical
             if (_systemStatusInfo?.m_eBatteryStatus == SiEBatteryStatus.NOT_OK)

@@ -215,8 +215,6 @@ namespace SiCommonGUI.Controls
 
         static void DeviceSerialNoPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            SiCToothSelectorToothButtonControl self = sender as SiCToothSelectorToothButtonControl;
-
         }
         #endregion
 

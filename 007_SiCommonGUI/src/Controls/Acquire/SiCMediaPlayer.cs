@@ -431,10 +431,10 @@ namespace SiCommonGUI.Controls.Acquire
         /// <returns>coerced value</returns>
         private static object IsVideoPropertyCoerceValue(System.Windows.DependencyObject sender, object baseValue)
         {
-            // The incoming value is cast but then always overwritten. IsVideo is true only while
+            // The incoming value is ignored. IsVideo is true only while
             // CurrentGUIMediaPlayerType is Video, so setting IsVideo directly has no lasting
             // effect.
-            var b = (bool)baseValue;
+            bool b;
             var mediaPlayer = sender as SiCMediaPlayer;
 
             // Only the Video type makes IsVideo true.
@@ -1809,8 +1809,7 @@ namespace SiCommonGUI.Controls.Acquire
             }
             else if (this.MediaPlayerMode == SiEMediaPlayerModes.View && this.Source != null)
             {
-                // This starts empty.
-                var mediaPaths = string.Empty;
+                string mediaPaths;
                 // OriginalString keeps the text the URI was created from.
                 if (this.Source.OriginalString != null)
                 {

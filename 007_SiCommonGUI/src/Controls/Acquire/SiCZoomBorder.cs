@@ -38,7 +38,7 @@ namespace SiCommonGUI.Controls.Acquire
             if (siCZoomBorder != null && args.NewValue != null)
             {
                 Uri uri = (Uri)args.NewValue;
-                BitmapImage bitmapImage = null;
+                BitmapImage bitmapImage;
 
                 if (uri != null)
                 {
@@ -233,7 +233,6 @@ namespace SiCommonGUI.Controls.Acquire
 
             if (siCZoomBorder != null && args.NewValue != null)
             {
-                double mediaWidth = (double)args.NewValue;
                 siCZoomBorder.CalculateTile();
                 siCZoomBorder.SetMargin();
             }

@@ -798,7 +798,7 @@ namespace SiCommonGUI.Controls.Bagel
                 // so on key-up only the top-row digit keys trigger items.
                 if (shortcutKey.Length > 1)
                 {
-                    int shortcut = -1;
+                    int shortcut;
 
                     if (int.TryParse(shortcutKey.Substring(1), out shortcut))
                     {

@@ -21,7 +21,7 @@ namespace SiCommonGUI.Controls.Legend
             // A null or non-enum value makes this cast throw; unknown enum values use the default
             // brush.
             SiELegendValueColor newValue = (SiELegendValueColor)value;
-            SolidColorBrush brush = null;
+            SolidColorBrush brush;
             switch (newValue)
             {
                 case SiELegendValueColor.CRITICAL:

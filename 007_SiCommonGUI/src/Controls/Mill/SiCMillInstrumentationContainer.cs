@@ -266,9 +266,9 @@ namespace SiCommonGUI.Controls.Mill
 		/// </summary>
 		public static bool IsEquNumValidSerialID(string targetID1, string targetID2)
 		{
-			uint targetNum1 = 0;
+			uint targetNum1;
 
-			uint targetNum2 = 0;
+			uint targetNum2;
 
 			try
 			{

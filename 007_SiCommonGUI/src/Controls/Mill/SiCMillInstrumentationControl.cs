@@ -237,7 +237,6 @@ namespace SiCommonGUI.Controls.Mill
         private static void ChamberImageChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
             Brush brush;
-            String sResourceKey = string.Empty;
 
             SiCMillInstrumentationControl thisDependencyObject = sender as SiCMillInstrumentationControl;
             // Undefined, the CEREC lab types and any unknown value throw. RefreshChamberImage

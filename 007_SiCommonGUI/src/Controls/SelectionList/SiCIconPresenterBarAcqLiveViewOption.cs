@@ -214,7 +214,7 @@ namespace SiCommonGUI.Controls.SelectionList
             uint visibleCount = GetVisibilityCount() * _minItemSize;
             if (visibleCount > 0)
             {
-                Visibility itemVisibility = Visibility.Collapsed;
+                Visibility itemVisibility;
 
                 if (newSize.Width >= visibleCount)
                 {

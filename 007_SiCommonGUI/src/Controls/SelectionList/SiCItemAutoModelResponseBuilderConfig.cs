@@ -133,7 +133,6 @@ namespace SiCommonGUI.Controls.SelectionList
             // present.
             List<uint> lBaudrates = (List<uint>)item.GetProperty("ABaudrateList");
             List<string> lComPorts = (List<string>)item.GetProperty("ACOMPortList");
-            object lComPort = item.GetProperty("COMPort");
             object lDescription = item.GetProperty("Description");
             uint lBaudrate = (uint)item.GetProperty("UBaudrate");
 

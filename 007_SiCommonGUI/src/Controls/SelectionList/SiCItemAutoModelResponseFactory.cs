@@ -13,7 +13,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         public static SiIItemAutoModelResponseBuilder CreateResponseBuilder(SiCSelectionListItemAutoModel item)
         {
-            SiIItemAutoModelResponseBuilder lResponseBuilder = null;
+            SiIItemAutoModelResponseBuilder lResponseBuilder;
             
             // Types are compared exactly, so a subclass of a listed record type falls through to
             // the exception.

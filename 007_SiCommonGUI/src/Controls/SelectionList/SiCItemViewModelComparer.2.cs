@@ -30,7 +30,7 @@ namespace SiCommonGUI.Controls.SelectionList
 		/// </summary>
 		private static SiISelectionListItemViewModelComparer CreateComparer(Type type)
 		{
-			SiISelectionListItemViewModelComparer result = null;
+			SiISelectionListItemViewModelComparer result;
 			if (type == typeof(SiSPatient) || type == typeof(SiCommonGUI.ViewModel.Data.SiCPatientViewModel))
 			{
 				result = new SiCItemViewModelComparerPatient();

@@ -16,7 +16,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         static public SiIItemViewModelResponseBuilder CreateResponseBuilder(SiISelectionListItem item)
         {
-            SiIItemViewModelResponseBuilder responseBuilder = null;
+            SiIItemViewModelResponseBuilder responseBuilder;
 
             // Checks run top to bottom and the first is-test that passes wins. An is-test also
             // passes for subclasses, so when one listed type derives from another, the derived

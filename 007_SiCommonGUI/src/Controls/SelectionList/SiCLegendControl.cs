@@ -155,7 +155,7 @@ namespace SiCommonGUI.Controls.SelectionList
     /// </summary>
     private bool Render(T legend)
     {
-        var rendered = false;
+        bool rendered;
         try
         {
             LoadTemplate();

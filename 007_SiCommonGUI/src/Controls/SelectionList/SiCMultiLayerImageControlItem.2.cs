@@ -52,12 +52,6 @@ namespace SiCommonGUI.Controls.SelectionList
         private static void IconInfoChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
             SiCMultiLayerImageControlItem item = sender as SiCMultiLayerImageControlItem;
-            ImageSource nextValue = args.NewValue as ImageSource;
-            // DataContext may not be a SiCRestorationElementSelectorInfoViewModel here,
-            // for example while the item is removed or recycled.
-            SiCRestorationElementSelectorInfoViewModel viewModel = item.DataContext as SiCRestorationElementSelectorInfoViewModel;
-            bool isMultiLayer = viewModel != null && viewModel.IsMultilayer;
-            bool deleteOnly = args.OldValue != null;
 
             if (item.timer == null)
             {
@@ -279,7 +273,6 @@ namespace SiCommonGUI.Controls.SelectionList
                     int lNumber = viewModel.ToothNumber;
                     int bridgeLastNumber = viewModel.LastBridgeToothNumber;
                     VelleVan.Consts.SiERestorationElementLayer elementLayer = viewModel.ElementLayer;
-                    VelleVan.Consts.EInterfaceRestorationType elementType = viewModel.Type;
                     bool attributeSet = viewModel.IsVisible;
 
                     // Hover arrows need a positive tooth number and a visible element.
@@ -470,7 +463,6 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         private ImageSource GetImageSource(object listBoxItem, bool multilayer)
         {
-            ListBoxItem item = listBoxItem as ListBoxItem;
             SiCRestorationElementSelectorInfoViewModel viewModel = this.DataContext as SiCRestorationElementSelectorInfoViewModel;
 
             uint actualToothNumber;

@@ -414,7 +414,6 @@ namespace SiCommonGUI.Controls.SelectionList
             // the address fields do.
             if (control != null && args.NewValue != null)
             {
-                bool newValue = (bool)args.NewValue;
                 SiCConfigOptionInfoViewModel pTViewModel = control.DataContext as SiCConfigOptionInfoViewModel;
                 if (pTViewModel != null)
                 {

@@ -68,7 +68,6 @@ namespace SiCommonGUI.Controls.SelectionList
 
         private static void IsCheckedChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            SiCTilePresenterItemControlWithCheckbox ctrl = sender as SiCTilePresenterItemControlWithCheckbox;
         }
 
         // Using a DependencyProperty as the backing store for MaxTextBlockWidth.  This enables animation, styling, binding, etc...

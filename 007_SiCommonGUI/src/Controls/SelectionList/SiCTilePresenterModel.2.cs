@@ -250,9 +250,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// <returns>The <see cref="SiISelectionListItem"/></returns>
         protected override SiISelectionListItem CreateItemModel(SiSListItemInfoBase info)
         {
-            SiISelectionListItem itemModel = null;
-            itemModel = SiCGeneratedDataViewModelFactory.GetSelectionListItemFor(info);
-            return itemModel;
+            return SiCGeneratedDataViewModelFactory.GetSelectionListItemFor(info);
         }
 
         /// <summary>

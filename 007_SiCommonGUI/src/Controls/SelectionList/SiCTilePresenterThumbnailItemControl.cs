@@ -60,7 +60,6 @@ namespace SiCommonGUI.Controls.SelectionList
             SiCTilePresenterThumbnailItemControl ctrl = sender as SiCTilePresenterThumbnailItemControl;
             if (ctrl != null && args.NewValue != null)
             {
-                ECAIThumbnailStatus newThumbnailStatus = (ECAIThumbnailStatus)args.NewValue;
                 ctrl.UpdateVisualStates();
             }
         }
@@ -88,7 +87,6 @@ namespace SiCommonGUI.Controls.SelectionList
             // another input changes.
             if (ctrl != null && args.NewValue != null)
             {
-                bool? newIsReferenceStatus = (bool?)args.NewValue;
                 ctrl.UpdateVisualStates();
             }
         }
@@ -114,7 +112,6 @@ namespace SiCommonGUI.Controls.SelectionList
             SiCTilePresenterThumbnailItemControl ctrl = sender as SiCTilePresenterThumbnailItemControl;
             if (ctrl != null && args.NewValue != null)
             {
-                ECAIThumbnailArea newThumbnailArea = (ECAIThumbnailArea)args.NewValue;
                 ctrl.UpdateVisualStates();
             }
         }
@@ -284,7 +281,6 @@ namespace SiCommonGUI.Controls.SelectionList
             SiCTilePresenterThumbnailItemControl control = sender as SiCTilePresenterThumbnailItemControl;
             if (control != null)
             {
-                bool newValue = (bool)args.NewValue;
                 control.RefreshIsDragSource();
             }
         }
@@ -303,7 +299,6 @@ namespace SiCommonGUI.Controls.SelectionList
             SiCTilePresenterThumbnailItemControl control = sender as SiCTilePresenterThumbnailItemControl;
             if (control != null)
             {
-                bool newValue = (bool)args.NewValue;
                 control.RefreshIsDragSource();
             }
         }
@@ -640,7 +635,6 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         protected void UpdateVisualStates()
         {
-            string visualStateName = String.Empty;
             PennantStates val = PennantStates.None;
 
             // Statuses not listed keep the pennant at None and leave the dot colour as it was.

@@ -32,7 +32,7 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         private static SiISelectionListItemAutoModelComparer CreateComparer(Type type)
         {
-            SiISelectionListItemAutoModelComparer result = null;
+            SiISelectionListItemAutoModelComparer result;
 
             if (type == typeof(SiSPatient))
             {

@@ -190,7 +190,7 @@ namespace SiCommonGUI.Controls.StepMenu
 
 		public override bool IsMatch(object identifier)
 		{
-			bool isMatching = false;
+			bool isMatching;
 			// A menu matches this node by its GUI element key, not by the menu object itself.
 			if (identifier is SiCStepMenuModel stepMenu)
 				isMatching = base.IsMatch(stepMenu.GuiElementKey);

@@ -371,7 +371,7 @@ namespace SiCommonGUI.Controls.StepMenu
     {
       // The property names are checked and collected but not passed on; the output always lists
       // every member.
-      string[] porps = null;
+      string[] porps;
       int cparam = args.Parameters.Count;
 
       if (args.Parameters.Count > 0)

@@ -148,7 +148,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         private static void UpdateVisualStates(SiCDMUToggleButton element, SiEMaterialClassMPGroupColor state, bool animate)
         {
             // update states
-            string stateString = string.Empty;
+            string stateString;
             switch (state)
             {
                 case SiEMaterialClassMPGroupColor.Required_03:

@@ -19,7 +19,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         }
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            object obj = DependencyProperty.UnsetValue;
+            object obj;
 
             // Only null gives UnsetValue; any other value that is not a bur list ends as
             // Collapsed.

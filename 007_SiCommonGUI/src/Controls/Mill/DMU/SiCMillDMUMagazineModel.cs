@@ -324,9 +324,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         /// <returns>The final value of the property for the Dependency Object </returns>
         private static object ActualDataCoerceValue(DependencyObject sender, object baseValue)
         {
-            SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue;
-            return newValue;
+            return baseValue;
         }
 
         #endregion "NEWMILLSelectionListData"
@@ -611,9 +609,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         /// <returns>The final value of the property for the Dependency Object </returns>
         private static object MagazinSelectionCoerceValue(DependencyObject sender, object baseValue)
         {
-            // The result starts as UnsetValue and is always overwritten by one of the two branches
-            // below.
-            object newValue = DependencyProperty.UnsetValue;
+            object newValue;
 
             SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
             // Coercion lets the incoming value through only while no item add, update, remove or
@@ -1037,9 +1033,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         /// <returns>The final value of the property for the Dependency Object </returns>
         private static object Slot1SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
-            SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue;
-            return newValue;
+            return baseValue;
         }
 
         #endregion "Slot1SelectionIndex"
@@ -1123,9 +1117,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         /// <returns>The final value of the property for the Dependency Object </returns>
         private static object Slot2SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
-            SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue;
-            return newValue;
+            return baseValue;
         }
 
         #endregion "Slot2SelectionIndex"
@@ -1209,9 +1201,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         /// <returns>The final value of the property for the Dependency Object </returns>
         private static object Slot3SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
-            SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue;
-            return newValue;
+            return baseValue;
         }
 
         #endregion "Slot3SelectionIndex"
@@ -1295,9 +1285,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         /// <returns>The final value of the property for the Dependency Object </returns>
         private static object Slot4SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
-            SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue;
-            return newValue;
+            return baseValue;
         }
 
         #endregion "Slot4SelectionIndex"
@@ -1381,9 +1369,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         /// <returns>The final value of the property for the Dependency Object </returns>
         private static object Slot5SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
-            SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue;
-            return newValue;
+            return baseValue;
         }
 
         #endregion "Slot5SelectionIndex"
@@ -1468,9 +1454,7 @@ namespace SiCommonGUI.Controls.Mill.DMU
         /// <returns>The final value of the property for the Dependency Object </returns>
         private static object Slot6SelectionIndexCoerceValue(DependencyObject sender, object baseValue)
         {
-            SiCMillDMUMagazineModel inst = sender as SiCMillDMUMagazineModel;
-            object newValue = baseValue;
-            return newValue;
+            return baseValue;
         }
 
         #endregion "Slot6SelectionIndex"

@@ -166,7 +166,7 @@ namespace SiCommonGUI.Controls.SelectionList.Config
     {
       var paramSetInfo = info as SiSParameterSetDTOInfo;
 
-      bool retValue = true;
+      bool retValue;
       if (paramSetInfo.isSelected == true)
       {
         foreach (SiSConfigParametersInfo paramValues in paramSetInfo.m_Parameters)
@@ -198,7 +198,7 @@ namespace SiCommonGUI.Controls.SelectionList.Config
     {
       var paramSetInfo = info as SiSParameterSetDTOInfo;
 
-      bool retValue = true;
+      bool retValue;
       if (paramSetInfo.isSelected == true)
       {
         foreach (SiSConfigParametersInfo paramValues in paramSetInfo.m_Parameters)

@@ -44,7 +44,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 // image.
                 if (GUID.Length > 0)
                 {
-                    BitmapSource bitmapSource = null;
+                    BitmapSource bitmapSource;
                     // The GUID is first resolved to a bitmap; if that yields nothing the GUID
                     // itself is tried as a resource key.
                     if ((bitmapSource = SiCGuidToImageBrushHelper.GetImageBrushFromGuid(GUID)) != null)
@@ -58,12 +58,12 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                     }
                     else
                     {
-                        return returnValue = FindImageBrush(GUID);
+                        return FindImageBrush(GUID);
                     }
                 }
                 else
                 {
-                    return returnValue = FindImageBrush("IDI_Plugin80");
+                    return FindImageBrush("IDI_Plugin80");
                 }
             }
             else if (targetType == typeof(System.String))

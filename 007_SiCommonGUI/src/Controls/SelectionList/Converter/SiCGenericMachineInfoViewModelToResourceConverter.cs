@@ -22,8 +22,6 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                 return DependencyProperty.UnsetValue;
             }
 
-            var machineTypeViewModel = value as SiCommonGUI.ViewModel.Data.SiCGenericMachineInfoViewModel;
-
             return DependencyProperty.UnsetValue;
         }
     }

@@ -19,7 +19,7 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
         {
             // Maps an item's InitType to its tile converter by exact type match, so subclasses of
             // a listed type are not matched.
-            SiIItemAutoModelToResourceConverter result = null;
+            SiIItemAutoModelToResourceConverter result;
 
             // Each branch creates a new converter instance on every call; nothing is cached or
             // shared.

@@ -482,8 +482,8 @@ namespace SiCommonGUI.Controls.SelectionList.SmileDesign
             bool parseSuccessNew = false;
             bool parseSuccessOld = false;
 
-            string oldValueString = null;
-            string newValueString = null;
+            string oldValueString;
+            string newValueString;
 
             if (args.NewValue != null)
             {

@@ -665,7 +665,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             {
                 string germanWellFormatedFloatString = blowFactorXYZText.Replace(',', '.');
 
-                float result = 0;
+                float result;
                 // A failed parse leaves result at 0, so "1.2.3", which passes the digit check,
                 // becomes a factor of 0. NumberStyles.Any also accepts signs and group separators.
                 float.TryParse(germanWellFormatedFloatString, NumberStyles.Any, new CultureInfo("en-US"), out result);
@@ -1315,7 +1315,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         /// </summary>
         private void UpdateUserInputComplete()
         {
-            bool blowFactorComplete = false;
+            bool blowFactorComplete;
 
             if (IsBlowFactorEnabled)
             {

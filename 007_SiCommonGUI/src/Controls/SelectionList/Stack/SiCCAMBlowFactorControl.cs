@@ -341,7 +341,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
             {
                 // Replace decimal comma with a period, because Convert and Parse functions will only accept decimal periods.
                 string strBlowFactorXYZ = blowFactorXYZText.Replace(',', '.');
-                float blowFactorValue = 0;
+                float blowFactorValue;
                 // The fixed culture makes the result independent of the user's locale. A failed
                 // TryParse yields 0, which is then assigned and validated.
                 float.TryParse(strBlowFactorXYZ, NumberStyles.Any, new CultureInfo("en-US"), out blowFactorValue);
@@ -360,7 +360,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
         /// </summary>
         private void UpdateUserIsBlowFactorComplete()
         {
-            bool isComplete = false;
+            bool isComplete;
             if (IsRonde)
             {
                 // The texts are tested for null or empty before they are indexed by [0] and

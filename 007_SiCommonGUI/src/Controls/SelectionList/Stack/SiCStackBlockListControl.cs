@@ -725,7 +725,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
 
             if (StackBlockModel.SelectedItem != null)
             {
-                SiSMessageWFASelectionListData responseData = null;
+                SiSMessageWFASelectionListData responseData;
                 if (StackBlockModel.SelectedItem.NewElement)
                 {
                     responseData = PrepareMessage(StackBlockModel.SelectedItem, false);

@@ -1425,7 +1425,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack
     /// </summary>
     public void OnSelectedDeviceChanged(SiEDeviceGroupType oldSelectedDeviceType)
     {
-      SiSStorageServerItemInfo serverItem = null;
+      SiSStorageServerItemInfo serverItem;
       var selectedDeviceType = SiCStackBlockModel.Instance.SelectedDeviceType;
 
       var suppressDoSelectionChangedBeforeChange = _suppressDoSelectionChanged;

@@ -28,8 +28,6 @@ namespace SiCommonGUI.Controls.SelectionList.Thumbnail
 
         private static void ThumbnailBarPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            SiCBindableScrollBarThumbnail scrollBar = sender as SiCBindableScrollBarThumbnail;
-            ListCollectionView listView = args.NewValue as ListCollectionView;
         }
 
         #endregion

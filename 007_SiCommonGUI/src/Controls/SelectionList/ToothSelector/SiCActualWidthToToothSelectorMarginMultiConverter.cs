@@ -50,7 +50,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
             // Every early return yields this value, which keeps the fixed top 80 and bottom 180
             // spacing.
             Thickness returnVal = new Thickness(0.0, 80.0, 0.0, 180.0);
-            Double windowWidth = 1280.0;
+            Double windowWidth;
             if (Application.Current?.MainWindow != null)
             {
                 windowWidth = Application.Current.MainWindow.ActualWidth;

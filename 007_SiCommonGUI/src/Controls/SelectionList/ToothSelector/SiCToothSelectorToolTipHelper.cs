@@ -367,9 +367,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector
         /// <returns>The translated string.</returns>
         private static string GetDesignTextFromRTDM(SiERestorationTypeDesignModeCombination mode, EInterfaceRestorationType type, EInterfaceRestorationDesignMode design)
         {
-            // The initial empty string is always overwritten, because default catches every value
-            // not named in a case. The result is therefore whatever the chosen source returns.
-            string designText = string.Empty;
+            string designText;
 
             // The position of the default label among the cases has no effect in C#. None,
             // Turbotrim and Turbotrim_Autobase still reach the last branch, and any value not

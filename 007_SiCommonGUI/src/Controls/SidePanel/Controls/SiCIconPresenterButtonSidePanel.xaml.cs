@@ -111,8 +111,6 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
         {
             base.OnPreviewMouseLeftButtonUp(e);
 
-            Point endPoint = e.GetPosition(this);
-
             // Clears the flag on release so the next plain click can toggle again; OnIconClicked
             // checks it to swallow the click that ends a drag.
             if (_slideWasActive)
@@ -395,7 +393,7 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
 
             // Slide state outranks hover: an active slide shows SlidingSliding even while the
             // mouse is over the control.
-            string actionState = string.Empty;
+            string actionState;
 
             if (_messageData.m_hasSlider.HasValue && _messageData.m_hasSlider.Value)
             {

@@ -92,7 +92,7 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
 
         protected override void UpdateVisualStates(bool useTransitions)
         {
-            string itemTypeState = string.Empty;
+            string itemTypeState;
             switch (_toolAidItemType)
             {
                 case SiEToolAidItemType.BUTTON:

@@ -74,7 +74,7 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
                 VisualStateManager.GoToState(IconPresenter, "HelpTextOff", useTransitions);
             }
 
-            string actionState = "";
+            string actionState;
 
             // Any function other than infoSI throws, so an unsupported function fails on the next
             // state update.

@@ -429,8 +429,6 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
 
         private static void SelectionListTypePropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            var ctrl = sender as SiCSidePanelViewSelection;
-
         }
 
         #endregion
@@ -572,8 +570,6 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
         {
             base.OnPreviewMouseMove( e );
 
-            bool bActive = _slideBar.IsSlidingActive;
-
             UpdateVisualStates( true );
         }
 
@@ -584,7 +580,6 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
         protected void ZoomIcon_OnPreviewMouseLeftButtonUp( object sender, MouseButtonEventArgs e )
         {
             base.OnPreviewMouseLeftButtonUp( e );
-            System.Windows.Point p = e.GetPosition( this );
 
             if( _slideWasActive )
             {
@@ -658,7 +653,6 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
             }
 
             var totalDiffWidth = ZoomMax.ActualWidth - ZoomMin.ActualWidth;
-            var totalDiffHeight = ZoomMax.ActualHeight - ZoomMin.ActualHeight;
 
             var fRange = rangeInfo.m_dMaximum - rangeInfo.m_dMinimum;
             // A zero-width range would divide by zero. With fRange = 1 the value itself is the
@@ -666,10 +660,6 @@ namespace SiCommonGUI.Controls.SidePanel.Controls
             if(fRange == 0.0f) { fRange = 1.0f; }
 
             int iWDiff = (int)(totalDiffWidth / fRange * rangeInfo.m_dValue);
-            int iHDiff = (int)(totalDiffHeight / fRange * rangeInfo.m_dValue);
-
-            double fW = rangeInfo.m_dValue;
-            double fH = rangeInfo.m_dValue;
 
             int w = (int)(ZoomMin.ActualWidth + iWDiff);
             int h = (int)(w / _aspectRatioZoomBorder);

@@ -34,7 +34,7 @@ namespace SiCommonGUI.Controls.SelectionList.Config.Converters
 			
 			if (item != null)
 			{
-				string groupName = "";
+				string groupName;
 				
 				if (item is string)
 				{

@@ -39,7 +39,7 @@ namespace SiCommonGUI.Controls.SelectionList.DockIconPresenter.Converter
             // Stays UnsetValue when the icon kind cannot be parsed, so an unparsable kind shows
             // nothing rather than a placeholder.
             object retVal = DependencyProperty.UnsetValue;
-            ImageBrush imgResource = null;
+            ImageBrush imgResource;
 
             // A missing, null or non-bool second value counts as an empty trash.
             bool isFull = false;

@@ -378,7 +378,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Controller
         private bool CheckIsInHiddenList(SiCRestorationElementSelectorInfoViewModel item)
         {
             bool isBridgeRestorationElement = false;
-            CollectionViewGroup group1 = null;
+            CollectionViewGroup group1;
             foreach (var group in FluentHiddenDockbarRestorationSelectorView.Groups)
             {
                 group1 = (CollectionViewGroup)group;

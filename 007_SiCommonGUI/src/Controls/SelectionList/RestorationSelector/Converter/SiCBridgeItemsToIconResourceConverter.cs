@@ -47,7 +47,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
             // This can be null when the dummy is missing. The branches below then return null.
             var defaultFlatResource = Application.Current.TryFindResource(defaultResource);
 
-            var result = string.Empty;
+            string result;
             foreach (var o in content)
             {
                 // Only the first view model that reaches a branch decides the icon, because every

@@ -44,8 +44,8 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter
                 return false;
             }
 
-            IEnumerable<object> itemList = null;
-            object elementValue = null;
+            IEnumerable<object> itemList;
+            object elementValue;
 
             // The list may be bound at either position; the other value is treated as the element
             // value.

@@ -188,8 +188,6 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Converter {
             object group = values[0];
             ListCollectionView view = values[1] as ListCollectionView;
 
-            int index = view.Groups.IndexOf(group);
-            int count = view.Groups.Count;
             // A group that is not found gives IndexOf -1. That reads as Visible unless the view
             // has no groups, where Count - 1 is also -1.
             if (view.Groups.IndexOf(group) != (view.Groups.Count - 1)) {

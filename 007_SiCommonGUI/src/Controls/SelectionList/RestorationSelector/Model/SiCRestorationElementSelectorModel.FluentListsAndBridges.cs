@@ -495,7 +495,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model {
         /// </summary>
         private bool IsContainerElement(object o)
         {
-            bool isContainer = false;
+            bool isContainer;
             var viewModel = o as ViewModel.Data.SiCRestorationElementSelectorInfoViewModel;
             isContainer = Helpers.SiCRestorationElementHelper.IsContainerElement(viewModel.ToothNumber, viewModel.Type);
 

@@ -327,7 +327,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.Model
                 _previousSelectedGroupName = selectedGroupName;
                 
                 var startIndex = 0;
-                SiCRestorationElementSelectorInfoComparableViewModel selectedElementInVisibleList = null;
+                SiCRestorationElementSelectorInfoComparableViewModel selectedElementInVisibleList;
                 if (selectedGroupName != null)
                 {
                     // Keeps the current arrangement when the selected bridge is already in the

@@ -392,7 +392,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ResourceHelper
         public static string GetRestorationElementResource(uint toothNumber, uint lastBridgeToothNumber, SiERestorationTypeDesignModeCombination restorationType, bool isMultilayer, SiEIconSize iconSize = SiEIconSize.SmallIcon)
         {
             string type = string.Empty;
-            string resourceBaseName = string.Empty;
+            string resourceBaseName;
             // The "Multilayer" infix is used only by the Crown, Pontic and AbutmentDefault names.
             // Every other base name ignores isMultilayer.
             string multilayer = isMultilayer ? "Multilayer" : string.Empty;

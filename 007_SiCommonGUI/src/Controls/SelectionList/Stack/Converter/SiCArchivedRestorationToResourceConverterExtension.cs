@@ -75,7 +75,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
                 String ResourceKey 	  = restorationInfo.RestorationInfo.m_sResourceKey;
                 SiCOdontogramManager.SiEToothType toothType = SiCOdontogramManager.GetToothType(restorationInfo.RestorationInfo.m_uiFirstTooth);
 
-                System.Windows.Media.Imaging.BitmapImage bitmapImage = null; 
+                System.Windows.Media.Imaging.BitmapImage bitmapImage; 
 				// Gingiva and bridge images have one resource for all teeth. Every other key gets
 				// the tooth type name of the first tooth appended, as "IDI_RestorationSelector_" +
 				// ResourceKey + toothType.

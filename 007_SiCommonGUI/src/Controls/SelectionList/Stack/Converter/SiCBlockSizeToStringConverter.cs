@@ -24,7 +24,7 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
                 return "0.0  ";
             }
 
-            float rVal = 0;
+            float rVal;
             float.TryParse(Math.Round((float)value, 2).ToString(), out rVal);
             return string.Format("{0}", rVal);
         }

@@ -501,7 +501,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Controls
             bool chairSiteColors = IsChairSiteColors();
 
             string imageKey = null;
-            string tintKey = null;
+            string tintKey;
 
             // Focus and the default state use different prefixes depending on the product colours.
             // Selected always uses "O_". Outside the chairside products, the default state has an
@@ -643,7 +643,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Controls
             bool chairSiteColors = IsChairSiteColors();
 
             string imageKey = null;
-            string tintKey = null;
+            string tintKey;
 
             switch (button.SelectionState)
             {

@@ -34,7 +34,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Converters
             // The fixed top and bottom margins are also returned unchanged on every early exit and
             // on failure.
             Thickness result = new Thickness(0, 80, 0, 180);
-            double windowWidth = 1280.0;
+            double windowWidth;
             // Without a main window there is no width to measure, so the default margin is
             // returned.
             if (Application.Current != null && Application.Current.MainWindow != null)

@@ -31,7 +31,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            Visibility visible = Visibility.Visible;
+            Visibility visible;
             EProduct eProduct = SiCApplicationInformationManager.Instance.ProductInfo.eProduct;
 
             // Only InEOS, InLabCAMExpert and Precision show the element. Every other product,

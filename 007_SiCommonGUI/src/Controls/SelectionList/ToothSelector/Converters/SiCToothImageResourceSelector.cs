@@ -98,7 +98,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Converters
 
                 if (_imageType == ImageType.MainImage)
                 {
-                    string stateSuffix = null;
+                    string stateSuffix;
 
                     // The state prefix is placed in front of the restoration part of the key.
                     // Focus gives "B_", Selected gives "O_", and every other state gives no
@@ -164,7 +164,7 @@ namespace SiCommonGUI.Controls.SelectionList.ToothSelector.Converters
                 {
                     // The underlay is only drawn for Inlay and the two multilayer types; every
                     // other type leaves it null.
-                    string UnderlayImageStateSuffix = null;
+                    string UnderlayImageStateSuffix;
 
                     switch (state.Value)
                     {

@@ -67,7 +67,7 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ToolTip.Model.I
         /// label fall back to the text built from design mode and restoration type.
         /// </summary>
         private string GetDesignTextFromRTDM(SiERestorationTypeDesignModeCombination mode) {
-            string ret_str = string.Empty;
+            string ret_str;
             switch(mode) {
                 // Invalid breaks out and therefore also gets the fallback text.
                 case SiERestorationTypeDesignModeCombination.Invalid:
