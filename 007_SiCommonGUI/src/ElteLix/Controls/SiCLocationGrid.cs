@@ -270,7 +270,6 @@ namespace SiCommonGUI.Controls
         /// <param name="args">The event args.</param>
         private static void OnClientPositionVisibeChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            SiCLocationGrid g = sender as SiCLocationGrid;
         }
 
         /// <summary>
@@ -280,7 +279,6 @@ namespace SiCommonGUI.Controls
         /// <param name="args">The event args.</param>
         private static void OnClientPositionChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            SiCLocationGrid g = sender as SiCLocationGrid;
         }
 
         /// <summary>

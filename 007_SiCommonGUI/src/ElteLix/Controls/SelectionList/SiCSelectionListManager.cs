@@ -1939,7 +1939,7 @@ namespace SiCommonGUI.Controls.SelectionList
             }
             if (parentContainer != null)
             {
-                var associatedTarget = String.Empty;
+                string associatedTarget;
 
                 if (parentKey != null)
                 {

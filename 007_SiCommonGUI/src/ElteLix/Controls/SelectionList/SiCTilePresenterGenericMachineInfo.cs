@@ -439,7 +439,6 @@ namespace SiCommonGUI.Controls.SelectionList
 
         private static void IsManualPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            var newValue = (bool)args.NewValue;
             var instance = sender as SiCTilePresenterGenericMachineInfo;
 
             // Every change of IsManual not caused by SelectedConfiguration is reported, whether to
@@ -534,7 +533,6 @@ namespace SiCommonGUI.Controls.SelectionList
         private static void IsPrintPropertyChanged(DependencyObject sender,
                                                    DependencyPropertyChangedEventArgs args)
         {
-            var newValue = (bool)args.NewValue;
             var instance = sender as SiCTilePresenterGenericMachineInfo;
 
             // Reports Mill/Grind versus Print changes in both directions. IsMillGrind has no
@@ -626,7 +624,6 @@ namespace SiCommonGUI.Controls.SelectionList
         private static void IsSpherePropertyChanged(DependencyObject sender,
                                                     DependencyPropertyChangedEventArgs args)
         {
-            var newValue = (bool)args.NewValue;
             var instance = sender as SiCTilePresenterGenericMachineInfo;
 
             // Reports shape changes in both directions. IsCylinder has no changed handler.
@@ -938,7 +935,6 @@ namespace SiCommonGUI.Controls.SelectionList
                                                        DependencyPropertyChangedEventArgs args)
         {
             var instance = sender as SiCTilePresenterGenericMachineInfo;
-            var newValue = (bool)args.NewValue;
 
             // Linking is acted on only when it turns on. Turning it off sends nothing and leaves B
             // as it is. On, B's setup takes A's current value, and the message is sent without
