@@ -617,8 +617,8 @@ namespace SiCommonGUI.ViewModel
       double newVal = double.NaN;
       bool newHasValue = false;
       bool oldHasValue = false;
-      string oldValString = null;
-      string newValString = null;
+      string oldValString;
+      string newValString;
 
       if (args.NewValue != null)
       {
@@ -688,8 +688,8 @@ namespace SiCommonGUI.ViewModel
         string separator = string.Empty;
         int pointIndex;
         string baseString = baseValue.ToString();
-        bool pricisionHasPassed = false;
-        double parsePricision = double.NaN;
+        bool pricisionHasPassed;
+        double parsePricision;
 
         // A comma is checked first, so "1,5" and "1.5" are both truncated (not rounded) at
         // Precision digits.
@@ -783,7 +783,7 @@ namespace SiCommonGUI.ViewModel
         // On losing focus, typed text out of range is replaced by the bound as text.
         if (!(bool)args.NewValue)
         {
-          double isNumeric = double.NaN;
+          double isNumeric;
 
           // Is the input a number?
           if (control.CurrentText != null && double.TryParse(control.CurrentText.ToString(), out isNumeric))

@@ -54,7 +54,7 @@ namespace SiCommonGUI.ViewModel
             SiCParameterEditorItemSliderItemViewModel vm = sender as SiCParameterEditorItemSliderItemViewModel;
             if (args.NewValue != null && (bool)args.NewValue == false)
             {
-                double tempValue = double.NaN;
+                double tempValue;
                 string focusText = vm.CurrentText;
                 if (focusText != null)
                 {
@@ -162,8 +162,8 @@ namespace SiCommonGUI.ViewModel
             bool isNewNummber = false;
             bool isOldNummber = false;
 
-            string old = null;
-            string temp = null;
+            string old;
+            string temp;
 
             if (args.NewValue != null)
             {
@@ -218,8 +218,8 @@ namespace SiCommonGUI.ViewModel
             {
                 string splitter = string.Empty;
                 string text = baseValue.ToString();
-                bool floatConvRight = false;
-                double InputValue = Double.NaN;
+                bool floatConvRight;
+                double InputValue;
 
                 // A comma is checked first, so text holding both separators is split at the comma.
                 if (text.Contains(","))

@@ -105,7 +105,7 @@ namespace SiCommonGUI.ViewModel.Help
         {
             if (item != null)
             {
-                SiCHelpBarItemViewModel mItem = null;
+                SiCHelpBarItemViewModel mItem;
 
                 // Items are keyed by ItemID: adding an id that is already present updates the
                 // stored item instead of adding a duplicate.

@@ -758,7 +758,7 @@ namespace SiCommonGUI.ViewModel.Help
                 throw new ArgumentException("The generic type argument 'TEnum' must be an enum type!");
             }
 
-            bool bFound = false;
+            bool bFound;
             string configString = SiCConfigurationManager.Instance.GetConfigString(SiConfiguration.SiEConfigScope.eCS_LocalTemp, SiConfiguration.SiEConfigSection.eCST_Diagnostics,
                 GetConfigSubPath(), registryKey, string.Empty);
 

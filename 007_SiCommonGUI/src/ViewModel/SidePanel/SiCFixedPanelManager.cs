@@ -65,7 +65,6 @@ namespace SiCommonGUI.ViewModel.SidePanel
         /// </summary>
         public SiCSidePanelViewModel GetFixedPanelViewModel(SiCSelectionListKey selectionListKey)
         {
-            var selectionTarget = selectionListKey.GetTarget();
             SiCSidePanelViewModel matchingSidePanelVM = GetMatchingSidePanelVM(selectionListKey.GetTarget(), true);
             return matchingSidePanelVM;
         }
@@ -76,7 +75,6 @@ namespace SiCommonGUI.ViewModel.SidePanel
         /// </summary>
         public SiCSidePanelContentViewModel CreateFixedPanel(SiCSelectionListKey selectionListKey, SiCSelectionListKey parentSelectionListKey)
         {
-            var selectionTarget = selectionListKey.GetTarget();
             SiCSidePanelContentViewModel newContentVM;
 
             var currentProduct = SiCApplicationInformationManager.Instance.ProductInfo.eProduct;

@@ -951,8 +951,7 @@ namespace SiCommonGUI.ViewModel.SidePanel {
     }
 
     private void LoadDockingState() {
-      // default values
-      SiESidePanelDockingState dockingState = SiESidePanelDockingState.Docked;
+      SiESidePanelDockingState dockingState;
 
       // A forced state applies only once and is then reset to None, so later loads fall back to
       // the stored value or the default.
@@ -1136,7 +1135,7 @@ namespace SiCommonGUI.ViewModel.SidePanel {
         throw new ArgumentException("The generic type argument 'TEnum' must be an enum type!");
       }
 
-      bool result = false;
+      bool result;
       string enumText = SiCConfigurationManager.Instance.GetConfigString(SiCConfigurationManager.SiEConfigScope.User, SiCConfigurationManager.SiEConfigSection.SidePanels, GetConfigSubPath(), registryKey, string.Empty);
 
       // Mapped names are checked first; Enum.TryParse is only the fallback. An empty string,

@@ -87,7 +87,6 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
             // content comes from AdditionalInfo, not from the item.
             foreach (SiISelectionListItem additionalInfo in stackAdditionalInfos.Items)
             {
-                SiCStackAdditionalInfoViewModel additionalInfoModel = additionalInfo as SiCStackAdditionalInfoViewModel;
                 SiSStackAdditionalInfo selectedInfo = stackAdditionalInfos.AdditionalInfo;
 
                 if (control == null)

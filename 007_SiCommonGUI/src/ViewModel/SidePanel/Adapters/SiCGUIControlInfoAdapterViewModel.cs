@@ -150,7 +150,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
         /// <returns>WfaItem with Info.</returns>
         public override SiCSidePanelItemViewModel GetSidePanelItemVM()
         {
-            SiCSidePanelItemViewModel sidePanelItemVM = null;
+            SiCSidePanelItemViewModel sidePanelItemVM;
 
             switch (ItemInfo.m_eControlType)
             {

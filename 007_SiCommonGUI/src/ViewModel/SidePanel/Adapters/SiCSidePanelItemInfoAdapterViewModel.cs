@@ -58,7 +58,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Adapters
 		{
 			get
 			{
-				bool isToolTipAvailable = false;
+				bool isToolTipAvailable;
 				if (IsEnabled)
 				{
 					isToolTipAvailable = (ItemInfo.m_eToolTip != SiESidePanelItemToolTip.SiSPITTT_UNKNOWN

@@ -557,7 +557,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Content
             return false;
          }
 
-         bool removed = false;
+         bool removed;
 
          var existingGroupVM = existingItemVM as SiCGroupViewModel;
          if (existingGroupVM != null)
@@ -802,7 +802,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Content
 
       protected virtual SiCGroupViewModel CreateGroupViewModel(SiCSidePanelItemViewModel itemVM, string groupId)
       {
-         SiCGroupViewModel subGroupVM = null;
+         SiCGroupViewModel subGroupVM;
          var viewOptionsItemInfoAdapterVM = itemVM.Adapter as SiCViewOptionsItemInfoAdapterViewModel;
          // A view-options group is used for view-options items except the ScreenLayout and
          // Undefined types; every other item gets a plain group.

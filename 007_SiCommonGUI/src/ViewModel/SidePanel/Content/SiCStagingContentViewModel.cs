@@ -143,7 +143,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Content
                 return false;
             }
 
-            bool removed = false;
+            bool removed;
             // The button properties are re-raised even if Remove returns false, so bindings
             // re-query and may fall back to the invisible placeholder.
             if (matchingItemVM is SiCButtonViewModel)

@@ -146,7 +146,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         /// </summary>
         string GetDescriptionFromCombination(SiERestorationTypeDesignModeCombination mode)
         {
-            string descriptionName = string.Empty;
+            string descriptionName;
             switch (mode)
             {
                 case SiERestorationTypeDesignModeCombination.Anatomic_DefinedDentition:
@@ -201,15 +201,12 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         /// </summary>
         bool isScrewRetainedCrown(SiERestorationTypeDesignModeCombination mode)
         {
-            bool ret = false;
-            ret = mode == SiERestorationTypeDesignModeCombination.ScrewRetained_Crown_Copy_DefinedDentition ||
+            return mode == SiERestorationTypeDesignModeCombination.ScrewRetained_Crown_Copy_DefinedDentition ||
                 mode == SiERestorationTypeDesignModeCombination.ScrewRetained_Crown_Copy_StandardDentition ||
                 mode == SiERestorationTypeDesignModeCombination.ScrewRetained_Crown_Mirror_DefinedDentition ||
                 mode == SiERestorationTypeDesignModeCombination.ScrewRetained_Crown_Mirror_StandardDentition ||
                 mode == SiERestorationTypeDesignModeCombination.ScrewRetained_Crown_OneToOneCopy_DefinedDentition ||
                 mode == SiERestorationTypeDesignModeCombination.ScrewRetained_Crown_OneToOneCopy_StandardDentition;
-
-            return ret;
         }
     }
 }

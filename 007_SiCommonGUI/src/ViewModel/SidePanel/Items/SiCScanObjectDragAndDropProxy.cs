@@ -94,7 +94,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                     // A sub-item is identified by ItemID, a scan object by Adapter.Identifier
                     // taken as a string.
                     string sDragedItemId = draggedSubScanObjectVM.ItemID;
-                    bool isSwapAllowed = false;
+                    bool isSwapAllowed;
                     if (vmDataContext != null)
                     {
                         // The source id is stored on the target before its menu is switched, so
@@ -127,7 +127,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
                     SiCScanObjectViewModel refScanObjectVM = dropTarget.DataContext as SiCScanObjectViewModel;
 
                     string sDragedItemId = draggedScanObjectVM.Adapter.Identifier as string;
-                    bool isSwapAllowed = false;
+                    bool isSwapAllowed;
                     if (vmDataContext != null)
                     {
                         vmDataContext.SetDragAndDropSourceId(sDragedItemId);
@@ -159,7 +159,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             SiCScanObjectViewModel draggedScanObjectVM = dragData as SiCScanObjectViewModel;
             SiCScanObjectSubItemViewModel itemVM = this.DataContext as SiCScanObjectSubItemViewModel;
             SiCScanObjectViewModel refVM = this.DataContext as SiCScanObjectViewModel;
-            string sDragedItemId = string.Empty;
+            string sDragedItemId;
             string sDropTargetId = string.Empty;
             if (draggedSubScanObjectVM != null)
             {

@@ -937,7 +937,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
         /// <param name="e">Drag drop event-args.</param>
         public void OnDragDropItemDragEnd(object sender, SiCDragDropEventArgs e)
         {
-            var dragData = e.DragData;
         }
 
         //---------------------------------------------------

@@ -1205,7 +1205,6 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
 			if (operationRequested != null)
 			{
 				request.m_ScanObjectInfo.m_uiContextOperations = (uint)operationRequested.Value;
-				operationRequested = null;
 			}
 
 			// A drag and drop operation is sent only with a non-empty source id; the id is

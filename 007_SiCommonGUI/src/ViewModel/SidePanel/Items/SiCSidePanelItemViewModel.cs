@@ -506,7 +506,7 @@ namespace SiCommonGUI.ViewModel.SidePanel.Items
             const int less = -1;
             const int equal = 0;
 
-            int result = equal;
+            int result;
 
             if (other == null)
                 result = greater;
