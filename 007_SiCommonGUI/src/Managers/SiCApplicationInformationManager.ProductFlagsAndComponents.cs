@@ -190,7 +190,7 @@ namespace SiCommonGUI.Managers
                     return null;
                 }
 
-                string udi = null;
+                string udi;
                 // A Release build reads the release identifier and every other state reads the
                 // Beta/RC one. When that resource is missing, the generic identifier resource is
                 // used.

@@ -474,7 +474,7 @@ namespace SiCommonGUI.Managers
                 // That preset is about to become the customized entry, so the copy has to take its
                 // place as the recorded original.
                 var selectionOnly = _originalSelectedPreset == SelectedPreset;
-                var presetInfo = new SiSParameterPresetCompactInfo();
+                SiSParameterPresetCompactInfo presetInfo;
                 // The copy is taken before the next lines mark OriginalValue as case data. The
                 // reinserted preset therefore keeps the source preset's stored flags and data as
                 // they were.
@@ -669,7 +669,7 @@ namespace SiCommonGUI.Managers
             // committed as a case-data preset. Any other temporary entry is dropped.
             SelectedPreset.IsTemporary = false;
             RemoveTemporaryPresets();
-            var preset = new SiSParameterPresetCompactInfo();
+            SiSParameterPresetCompactInfo preset;
             foreach (var group in PresetsGroupsList)
             {
                 if (group.SelectedPreset != null)
@@ -1269,8 +1269,7 @@ namespace SiCommonGUI.Managers
         /// </summary>
         private void DoAddPresetCommand(object obj)
         {
-            var preset = new SiSParameterPresetCompactInfo();
-            preset = SiCDeepCopyHelper.DeepCopy(SelectedPreset.OriginalValue);
+            var preset = SiCDeepCopyHelper.DeepCopy(SelectedPreset.OriginalValue);
             preset.m_sPresetID = Guid.NewGuid().ToString();
             preset.m_tsIsDefault = false;
             preset.m_tsIsFactorySetting = false;
@@ -1525,7 +1524,7 @@ namespace SiCommonGUI.Managers
         /// </summary>
         private ComponentResourceKey GetAnimatedContentResourceKey(SiEParameterGroup group, SiEConfigParameters parameter)
         {
-            ComponentResourceKey currentResourceKey = null;
+            ComponentResourceKey currentResourceKey;
             switch (group)
             {
                 case SiEParameterGroup.Crown:

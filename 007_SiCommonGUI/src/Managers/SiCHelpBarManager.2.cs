@@ -268,7 +268,7 @@ namespace SiCommonGUI.Managers
         private bool GenerateHelpBarItemID(SiSHelpBarItemInfo info, out string sID)
         {
             sID = string.Empty;
-            bool bItemFound = false;
+            bool bItemFound;
 
             // Only the SIDEPANEL context yields an ID. The ID is the SiESidePanelItemType member
             // name for m_nHelpInfoID, and numbers that are not defined members return false.

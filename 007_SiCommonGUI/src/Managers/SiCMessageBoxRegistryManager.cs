@@ -79,7 +79,6 @@ namespace SiCommonGUI.Managers
         private void ProcessMessage(SiSMessageBoxResetInfo info)
         {
             var productInfo = (Application.Current?.MainWindow as SiCCommonMainWindow)?.ApiHandler.GetProductInfo();
-            var version = productInfo?.sVersion;
 
             // 32000 is also the fallback that GetRememberedAnswer returns when nothing is stored,
             // so writing it makes the box behave as unanswered.
@@ -129,7 +128,7 @@ namespace SiCommonGUI.Managers
         /// <returns>The unique key as md5</returns>
         public string GenerateRememberKey(SiSMessageBoxData data)
         {
-            string key = null;
+            string key;
 
             // An ID counts only when it is set and is not the ignore template.
             if ((data.sOptionalId != null) && !SiSStringTemplates.IsIgnore(data.sOptionalId))

@@ -36,8 +36,6 @@ public class SiCOdontogramManager : DependencyObject
   {
     if (sender is SiCOdontogramManager odontogramManager)
     {
-      SiEOdontogramType newOdontogram = (SiEOdontogramType)args.NewValue;
-      SiEOdontogramType oldOdontogram = (SiEOdontogramType)args.OldValue;
 
       // inform all SiIOdontogramConsumers about Change
       odontogramManager.NotifyOdontogramConsumer();
@@ -134,7 +132,7 @@ public class SiCOdontogramManager : DependencyObject
 
   static public SiEToothType GetToothType(uint toothInternational)
   {
-    var toothType = SiEToothType.None;
+    SiEToothType toothType;
 
     // The units digit is the position from the midline: 11 gives Incisor, 13 Canine, 36 Molar.
     // Digits 0 and 9 throw.

@@ -220,7 +220,7 @@ namespace SiCommonGUI.Managers
             }
 
             System.Threading.EventWaitHandle[] events = { this._confirmedEvent, this._resetEvent, };
-            int index = System.Threading.WaitHandle.WaitTimeout;
+            int index;
             while ((index = System.Threading.WaitHandle.WaitAny(events, 1)) == System.Threading.WaitHandle.WaitTimeout)
             {
                 if (Application.Current.Dispatcher.HasShutdownStarted || Application.Current.Dispatcher.HasShutdownFinished)
@@ -243,7 +243,7 @@ namespace SiCommonGUI.Managers
             }
 
             System.Threading.EventWaitHandle[] events = { this._confirmedEvent, this._resetEvent, };
-            int index = System.Threading.WaitHandle.WaitTimeout;
+            int index;
 
             index = System.Threading.WaitHandle.WaitAny(events, 1);
             if (index == System.Threading.WaitHandle.WaitTimeout)

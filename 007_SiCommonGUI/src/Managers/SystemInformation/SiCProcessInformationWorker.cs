@@ -308,7 +308,7 @@ namespace SiCommonGUI.Managers.SystemInformation
                         CheckValueChanged(entry.Key, entry.Value);
                     }
                     //---------------------------------------
-                    string value = string.Empty;
+                    string value;
                     if (values.TryGetValue("MemoryLoad", out value) && (!string.IsNullOrEmpty(value)))
                     {
                         string type;
@@ -340,7 +340,7 @@ namespace SiCommonGUI.Managers.SystemInformation
         private void checkCommittedBytes(Dictionary<string, string> dict)
         {
             //-----------------------------------------
-            string value = string.Empty;
+            string value;
             // -1 marks a missing value, and the check below only runs when both values are
             // positive.
             long commitTotal    = -1;

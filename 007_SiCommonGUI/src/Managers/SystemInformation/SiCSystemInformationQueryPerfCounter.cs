@@ -46,7 +46,7 @@ namespace SiCommonGUI.Managers.SystemInformation
             // before the exception are left.
             _types = new Dictionary<string, string>();
             //---------------------------------------
-            string categoryName = "";
+            string categoryName;
 
             try
             {

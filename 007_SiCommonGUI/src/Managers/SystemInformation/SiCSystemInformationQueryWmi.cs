@@ -44,7 +44,7 @@ namespace SiCommonGUI.Managers.SystemInformation
         {
             //---------------------------------------
             string properties = "";
-            string queryWql = "";
+            string queryWql;
             //---------------------------------------
             if (_properties.Length > 0)
             {

@@ -113,14 +113,14 @@ namespace SiCommonGUI.Managers.SystemInformation
             SiCSystemInformationQuery query = SiCSystemInformationQueryFactory.CreateSystemKernel32();
             if (query.ProcessQuery())
             {
-                String VirtualAvailable = "", PageFileAvailable = "";
-                String CommitTotal = "", CommitLimit = "", CommitPeak = "";
-                String PhysicalTotal = "", PhysicalAvailable = "", SystemCache = "";
-                String KernelTotal = "", KernelPaged = "", KernelNonpaged = "";
-                String HandleCount = "", ProcessCount = "", ThreadCount = "";
-                String TotalPhys = "", TotalVirtual = "", AvailVirtual = "", AvailPhys = "";
-                String MemoryLoad = "", TotalPageFile = "", AvailPageFile = "";
-                String PrivateBytes = String.Empty;
+                String VirtualAvailable, PageFileAvailable;
+                String CommitTotal, CommitLimit, CommitPeak;
+                String PhysicalTotal, PhysicalAvailable, SystemCache;
+                String KernelTotal, KernelPaged, KernelNonpaged;
+                String HandleCount, ProcessCount, ThreadCount;
+                String TotalPhys, TotalVirtual, AvailVirtual, AvailPhys;
+                String MemoryLoad, TotalPageFile, AvailPageFile;
+                String PrivateBytes;
 
                 query.GetValue("VirtualAvailable", out VirtualAvailable);
                 query.GetValue("PageFileAvailable", out PageFileAvailable);
@@ -356,7 +356,7 @@ namespace SiCommonGUI.Managers.SystemInformation
                     SiCSystemInformationQuery query = SiCSystemInformationQueryFactory.CreateGarbageCollector();
                     if (query.ProcessQuery())
                     {
-                        String ManagedMemory = string.Empty;
+                        String ManagedMemory;
                         query.GetValue("ManagedMemory", out ManagedMemory);
                         CheckValueChanged("ManagedMemory", ManagedMemory);
                     }
