@@ -358,7 +358,7 @@ namespace SiCommonGUI
             if (sidePanel == null)
             {
                 var sidepanelSelectionView = SiCVisualTreeTools.FindChild<SiCSidePanelSelectionView>(_this, "sidePanels");
-                ItemsControl sidePanelPresenter = null;
+                ItemsControl sidePanelPresenter;
                 if (sidepanelSelectionView != null)
                 {
                     // Now we have to search for the SidePanel the user wants to have a screenshot from
@@ -549,7 +549,6 @@ namespace SiCommonGUI
                     {
                         if (dep == null)
                         {
-                            string msg = "<null>";
                             break;
                         }
                         else
@@ -688,7 +687,7 @@ namespace SiCommonGUI
                 throw new SiCLuaException(string.Format("usage: cadcam.gui.perf.SetBitmapCache( control , scale )"));
             }
 
-            double scale = 0;
+            double scale;
             Object par1 = args.Parameters[1];
             if (par1 is Double)
             {
@@ -728,7 +727,7 @@ namespace SiCommonGUI
                 throw new SiCLuaException(string.Format("usage: cadcam.gui.perf.SetDynamicCache( control , scale )"));
             }
 
-            double scale = 0;
+            double scale;
             Object par1 = args.Parameters[1];
             if (par1 is Double)
             {
@@ -1321,7 +1320,7 @@ namespace SiCommonGUI
 
         private void GenerateLogRunningInstances()
         {
-            int count = 0;
+            int count;
             // count the running instances of the known applications
             string[] exeNames = { "CEREC", "CEREC Ortho", "inLab", "inLab CAM", "Evvovik Connect", "CEREC Premium", "CEREC CAM" };
             string[] subCategory = { "CEREC", "CEREC Ortho", "inLab", "inLab CAM", "Evvovik Connect", "CEREC Premium", "CEREC CAM" };
@@ -1336,7 +1335,6 @@ namespace SiCommonGUI
                 {
                     SiCAnalyticsLoggingHelper.Instance.LogToAnalytics("application", "startup", "perfcounters",
                                                 new { type = "instances", application = subCategory[instances].ToLower(), count });
-                    count = 0;
                 }
             }
         }
@@ -1424,7 +1422,7 @@ namespace SiCommonGUI
         protected void SetInitialWindowPosition()
         {
             string state = "maximized";
-            WindowState st = WindowState.Maximized;
+            WindowState st;
             try
             {
                 // The stored value is cast to WindowState without validation. A number outside the
@@ -2718,7 +2716,7 @@ namespace SiCommonGUI
             if (e.Command.GetType() == typeof(SiCWFMCommand<SiCAPIMessageWorkflowActionLevel1>))
             {
                 EWorkflowMessageMapLevel1 action = ((SiCWFMCommand<SiCAPIMessageWorkflowActionLevel1>)e.Command).Action.GetAction();
-                string menuItem = string.Empty;
+                string menuItem;
                 if (SiCAnalyticsLoggingHelperDictionaries.DictEWMML1ToString.TryGetValue(action, out menuItem))
                 {
                     GenerateLogCapsule(menuItem);
@@ -2772,7 +2770,7 @@ namespace SiCommonGUI
             if (e.Command.GetType() == typeof(SiCWFMCommand<SiCAPIMessageGUIEnableWindowAdministrationLevel2>))
             {
                 EWorkflowMessageMapLevel2Administration element = ((SiCWFMCommand<SiCAPIMessageGUIEnableWindowAdministrationLevel2>)e.Command).Action.GetElement();
-                string menuItem = string.Empty;
+                string menuItem;
                 if (SiCAnalyticsLoggingHelperDictionaries.DictEWMML2AToString.TryGetValue(element, out menuItem))
                 {
                     GenerateLogCapsule(menuItem);

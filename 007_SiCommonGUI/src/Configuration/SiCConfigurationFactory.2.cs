@@ -14,7 +14,7 @@ namespace SiCommonGUI.Configuration {
     /// </summary>
     public static SiIConfiguration GetProductConfiguration() {
 
-      SiIConfiguration Config = null;
+      SiIConfiguration Config;
       string ExePath = System.Windows.Forms.Application.ExecutablePath;
       // Keeps only the part after the last backslash, for example "C:\Apps\CerecSW4.exe" gives
       // "CerecSW4.exe". A path with no backslash is used whole.

@@ -916,7 +916,7 @@ namespace SiCommonGUI.ConnectPortal
         /// </summary>
         public static SiCPortalControlData.SiEPortalClientModus ConvertPortalManagerSessionType(SiEPortalManagerSessionType sessionType)
         {
-            SiCPortalControlData.SiEPortalClientModus modus = SiCPortalControlData.SiEPortalClientModus.SI_MODUS_CONNECT;
+            SiCPortalControlData.SiEPortalClientModus modus;
             switch (sessionType)
             {
                 case SiEPortalManagerSessionType.SI_PORTALMANAGER_SESSION_CONNECT:
@@ -961,7 +961,7 @@ namespace SiCommonGUI.ConnectPortal
         /// </summary>
         public static SiEPortalManagerSessionType ConvertPortalManagerSessionType(SiCPortalControlData.SiEPortalClientModus clientModus)
         {
-            SiEPortalManagerSessionType sessionType = SiEPortalManagerSessionType.SI_PORTALMANAGER_SESSION_CONNECT;
+            SiEPortalManagerSessionType sessionType;
             switch (clientModus)
             {
                 case SiCPortalControlData.SiEPortalClientModus.SI_MODUS_CONNECT:

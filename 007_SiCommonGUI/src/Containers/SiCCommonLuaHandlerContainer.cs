@@ -86,7 +86,7 @@ namespace SiCommonGUI.Containers
       }
 
       object aArg1 = args.Parameters[0];
-      int nMSec = 0;
+      int nMSec;
 
       if (aArg1 is int)
       {

@@ -54,7 +54,7 @@ namespace SiCommonGUI.Converters
             if (value != null)
             {
                 var cultureInfo = System.Threading.Thread.CurrentThread.CurrentCulture;
-                var result = new DateTime();
+                DateTime result;
                 // Parsing is exact, so an 8-digit value can match only this pattern and a 14-digit
                 // value only the next one.
                 var res = DateTime.TryParseExact(value.ToString(), "yyyyMMdd", cultureInfo, DateTimeStyles.None, out result);
@@ -99,7 +99,7 @@ namespace SiCommonGUI.Converters
         {
             var str = value.ToString();
             var cultureInfo = System.Threading.Thread.CurrentThread.CurrentCulture;
-            var result = new DateTime();
+            DateTime result;
             // Only text in the culture's short date pattern is normalised. Anything else is passed
             // back unchanged.
             var res = DateTime.TryParseExact(str, "d", cultureInfo, DateTimeStyles.None, out result);

@@ -16,7 +16,7 @@ namespace SiCommonGUI.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Variables
-            KeyboardNavigationMode? result = null;
+            KeyboardNavigationMode? result;
 
             // Parameter Checks
             if (value == null || targetType == null)

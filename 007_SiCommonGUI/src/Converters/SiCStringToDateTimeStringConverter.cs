@@ -19,7 +19,7 @@ namespace SiCommonGUI.Converters
 			if( value != null )
 			{
 				CultureInfo ci = Thread.CurrentThread.CurrentCulture;
-				DateTime date = new DateTime();
+				DateTime date;
 
 				if (DateTime.TryParseExact(value.ToString(), "yyyyMMdd-HHmm", ci, DateTimeStyles.None, out date))
 				{

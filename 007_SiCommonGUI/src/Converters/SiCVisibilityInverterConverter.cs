@@ -32,7 +32,7 @@ namespace SiCommonGUI.Converters
             }
 
             // Initializing
-            object result = DependencyProperty.UnsetValue;
+            object result;
 
             // Cast
             visibilityValue = (Visibility)value;

@@ -17,7 +17,7 @@ namespace SiCommonGUI.Converters
         {
             // Variables
             Visibility visibilityValue;
-            bool? result = null;
+            bool? result;
 
             // Parameter Checks
             if (value == null || targetType == null)

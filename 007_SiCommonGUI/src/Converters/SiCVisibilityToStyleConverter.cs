@@ -16,7 +16,7 @@ namespace SiCommonGUI.Converters
         {
             // Variables
             Visibility visibilityValue;
-            Style result = null;
+            Style result;
 
             // Parameter Checks
             if (value == null || targetType == null || parameter == null)

@@ -60,7 +60,7 @@ namespace SiCommonGUI.Converters
                 throw new ArgumentException();
             }
 
-            Style to = null;
+            Style to;
 
             switch ((WindowStyle)value)
             {

@@ -125,7 +125,6 @@ namespace SiCommonGUI.Helpers
         private static string CulturizeDate(string date)
         {
             var converter = new Converters.SiCStringToDateStringConverter();
-            var currentCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             return converter.Convert(date, typeof(string), null, System.Threading.Thread.CurrentThread.CurrentCulture).ToString();
         }
     }

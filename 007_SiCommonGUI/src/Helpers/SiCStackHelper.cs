@@ -36,7 +36,6 @@ namespace SiCommonGUI.Helpers
             // Formats the raw date string through the shared converter using the current thread
             // culture, so output follows the user's locale.
             var converter = new Converters.SiCStringToDateStringConverter();
-            var currentCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             return converter.Convert(date, typeof(string), null, System.Threading.Thread.CurrentThread.CurrentCulture).ToString();
         }
     }

@@ -15,7 +15,7 @@ namespace SiCommonGUI.Resources
 
         public static Geometry GetGeometry(this SiEFlatIcons e)
         {
-            Geometry iconGeoemtry = null;
+            Geometry iconGeoemtry;
             if (!_geometryCache.ContainsKey(e))
             {
                 // The resource key is the enum member name; the result is null when no resource
