@@ -624,8 +624,6 @@ namespace SiCommonGUI.Controls.SelectionList
         /// </summary>
         private void SendMessage(int playSoundId = -1, bool newCustomSoundSpecified = false)
         {
-            // parentItem is not used further in this method.
-            var parentItem = DataContext as SiISelectionListItem;
             var viewModelCCT = DataContext as SiCConfigCCTCamInfoViewModel;
             var viewModelQCC = DataContext as SiCConfigQCCCamInfoViewModel;
 
