@@ -492,7 +492,7 @@ namespace SiCommonGUI.Controls
         {
             // firstStartInfo
             responseData.m_firstStartInfo = new VelleVan.Consts.SiSDialogFirstStartInfo();
-            responseData.m_firstStartInfo.eMsgAction = VelleVan.Consts.SiEMessageAction.Edit;
+            ((VelleVan.Consts.SiSItemInfoBase)responseData.m_firstStartInfo).eMsgAction = VelleVan.Consts.SiEMessageAction.Edit;
             responseData.m_firstStartInfo.m_bAcceptEula = this.IsEulaChecked;
             responseData.m_firstStartInfo.m_bParticipate = this.IsParticipationChecked;
             responseData.m_firstStartInfo.m_bAcceptDisclaimer = this.IsDisclaimerChecked;
