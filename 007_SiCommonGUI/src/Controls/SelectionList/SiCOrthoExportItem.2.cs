@@ -22,11 +22,11 @@ namespace SiCommonGUI.Controls.SelectionList
                 return;
             }
 
-            // Every reply from this control targets part actions, whatever the item type; the
-            // builder adds the item's own data.
+            // Every reply from this tile targets the ortho export list, like the replies of
+            // SiCOrthoExportControl, whatever the item type; the builder adds the item's own data.
             SiSMessageWFASelectionListData response = new SiSMessageWFASelectionListData()
             {
-                selectionListKey = new SiCSelectionListKey(SiESelectionTarget.SiEPartAction),
+                selectionListKey = new SiCSelectionListKey(SiESelectionTarget.Selection_OrthoExport),
                 selectionClickType = clickType
             };
 
