@@ -449,10 +449,9 @@ namespace SiCommonGUI.Controls
 
                 List<String> regionList = new List<String>();
                 // The display name is taken in the new language so that it matches an entry of the
-                // rebuilt list. This call reads the element's name fields directly, so a stored ID
-                // with no match in the collection leaves previouslySelectedRegion null when the
-                // list is rebuilt.
-                selectedRegion = getRegionName(previouslySelectedRegion, newLanguageId);
+                // rebuilt list. A stored ID with no match in the collection leaves it null, so
+                // nothing is reselected.
+                selectedRegion = previouslySelectedRegion != null ? getRegionName(previouslySelectedRegion, newLanguageId) : null;
 
                 foreach (SiCRegionElement element in SiCRegionCollection.List)
                 {
