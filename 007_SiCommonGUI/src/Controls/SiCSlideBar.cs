@@ -34,8 +34,8 @@ namespace SiCommonGUI.Controls
         /// </summary>
         const double DefaultSlideRange = 300;
         /// <summary>
-        /// Pixels for a full Minimum to Maximum sweep, computed on each left button down; 0 when
-        /// the range is empty or no parent window is found.
+        /// Pixels for a full Minimum to Maximum sweep, computed on each left button down; the
+        /// unfitted default when the range is empty or no parent window is found.
         /// </summary>
         double _slideRange;
         /// <summary>
@@ -483,18 +483,19 @@ namespace SiCommonGUI.Controls
         {
             // get scale for one pixel
             var scale = _slider.Maximum - _slider.Minimum;
-            // An empty range would divide by zero below; a range of 0 makes valuePerPixel infinite
-            // or NaN in the value calculation.
+            // An empty range would divide by zero below; the unfitted default range is returned,
+            // since a range of 0 makes valuePerPixel infinite or NaN in the value calculation.
             if (scale == 0)
             {
-                return 0;
+                return DefaultSlideRange * _slider._rangeFactor;
             }
 
-            // Without a parent window there is no height to fit to, and 0 is returned as above.
+            // Without a parent window there is no height to fit to, and the unfitted default range
+            // is returned as above.
             var window = SiCVisualTreeTools.FindParent<Window>(_owner, false);
             if (window == null)
             {
-                return 0;
+                return DefaultSlideRange * _slider._rangeFactor;
             }
 
             //calculate factors for top and bottom of the window
