@@ -947,7 +947,7 @@ namespace SiCommonGUI.Controls.StepMenu
                     this.ProgressData.ProgressHintIconKey = item.m_eProgressHintIconKey;
                     this.ProgressData.HintIconAddonVisibility = item.m_eProgressHintIconKey == SiEMenuItemStatebarHintIcon.PressureInfoIcon || item.m_eProgressHintIconKey == SiEMenuItemStatebarHintIcon.PressureInfoIconWithCancelHint ? Visibility.Visible : Visibility.Collapsed;
                     this.ProgressData.HintIconAddonAlignment = item.m_eProgressHintIconKey == SiEMenuItemStatebarHintIcon.PressureInfoIcon ? VerticalAlignment.Top : VerticalAlignment.Bottom;
-                    this.ProgressData.IsDoubleClickMode = (bool)item.m_tsIsDoubleClickMode;
+                    this.ProgressData.IsDoubleClickMode = item.m_tsIsDoubleClickMode ?? this.ProgressData.IsDoubleClickMode;
                 }
             }
             // The button text is recomputed on every merge from the current mode, even when this
