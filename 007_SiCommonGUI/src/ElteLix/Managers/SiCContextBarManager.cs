@@ -309,7 +309,7 @@ namespace ElteLix.Managers
                 }
                 else if (buttonTypeString.Contains("Back"))
                 {
-                    newContextBarItem.ItemType = SiCContextBarItem.SiEContextBarItemType.eCBI_NextButton;
+                    newContextBarItem.ItemType = SiCContextBarItem.SiEContextBarItemType.eCBI_BackButton;
                 }
                 else if (buttonTypeString.Contains("Next"))
                 {
@@ -320,7 +320,7 @@ namespace ElteLix.Managers
                     }
                     else
                     {
-                        newContextBarItem.ItemType = SiCContextBarItem.SiEContextBarItemType.eCBI_BackButton;
+                        newContextBarItem.ItemType = SiCContextBarItem.SiEContextBarItemType.eCBI_NextButton;
                     }
                 }
                 else if (buttonType == SiEMenuItemFunction.eMIF_AddNewJob)
