@@ -509,11 +509,11 @@ namespace SiCommonGUI.Managers
                             (!SiCAcquireDeviceModel.Instance.AcquireDeviceStarted ||
                              SiCAcquireDeviceModel.Instance.AcquireDeviceStatus == EGUIAcquireDeviceStatus.EXPORT_END)))
                         {
-                            ShowLoginWindow();
-                            // ShowLoginWindow blocks in ShowDialog, so this stop runs only after
-                            // the login screen closes. The next mouse move or key press on the
-                            // main window starts a new lock timeout period.
+                            // Stopped before ShowLoginWindow blocks in ShowDialog, so no further tick
+                            // opens another login screen while this one is open. The next mouse move
+                            // or key press on the main window starts a new lock timeout period.
                             _userInteractionTimer.Stop();
+                            ShowLoginWindow();
                         }
                     }
                 };
