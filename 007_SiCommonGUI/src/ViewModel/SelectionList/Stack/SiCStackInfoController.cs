@@ -73,8 +73,8 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
                     {
                         this.presenter = new SiCStackInfoPresenter(curViewModel);
                         this.control = new Control() { Style = style, DataContext = presenter };
+                        SiCConfigurationLayerManager.Instance.Items.Add(this.control);
                     }
-                    SiCConfigurationLayerManager.Instance.Items.Add(this.control);
                     
                     break;
                 }
