@@ -45,7 +45,7 @@ namespace SiCommonGUI.ViewModel
             d.m_MachinePropertyInfo = SiCDeepCopyHelper.DeepCopy(OriginalValue);
             if (info != null)
                 d.m_MachinePropertyInfo.m_rangeInfo = info;
-            d.selectionListKey = new SiCSelectionListKey(SiESelectionTarget.SiCStandardList);
+            d.selectionListKey = new SiCSelectionListKey(SiESelectionTarget.STMachineProperty);
             new SiCAPIMessageWFASelectionListLevel2(d).Post();
         }
         protected override void OnUpdate(SiSMachinePropertyInfo updateValue)
