@@ -1467,9 +1467,11 @@ namespace SiCommonGUI.ViewModel
                 msg.m_ParameterInfo = SiCDeepCopyHelper.DeepCopy(OriginalValue);
 
                 // prevent usage of SiERangeManipulation enum type otherwise the selection list do not update the rangemanipulation value in the list
-                msg.m_ParameterInfo.m_rangeInfo.m_eRangeManipulation = SiERangeManipulation.UNDEFINED;
+                if (msg.m_ParameterInfo.m_rangeInfo != null)
+                    msg.m_ParameterInfo.m_rangeInfo.m_eRangeManipulation = SiERangeManipulation.UNDEFINED;
                 // Checked state is cleared to null, so the message carries no checked value.
-                msg.m_ParameterInfo.m_checkedInfo.isSelected = null;
+                if (msg.m_ParameterInfo.m_checkedInfo != null)
+                    msg.m_ParameterInfo.m_checkedInfo.isSelected = null;
                 SiCSelectionListManager.Instance.Send(msg);
             }
         }
