@@ -97,6 +97,12 @@ namespace SiCommonGUI.Controls.StepMenu
             {
               SiCContextBarManager.Instance.UnregisterOption(itemProxy.MenuItemFunction, itemProxy.SelectedCommand);
               UnregisterConditionalContextOptions(itemProxy);
+              if (itemProxy.SelectedCommand != null)
+                SiCShortcutManager.Instance.UnregisterShortcut(itemProxy.MenuItemFunction, itemProxy.SelectedCommand);
+              if (itemProxy.OkCommand != null)
+                SiCShortcutManager.Instance.UnregisterShortcut(SiEMenuItemFunction.eMIF_ConfirmationOk, itemProxy.OkCommand);
+              if (itemProxy.CancelCommand != null)
+                SiCShortcutManager.Instance.UnregisterShortcut(SiEMenuItemFunction.eMIF_ConfirmationCancel, itemProxy.CancelCommand);
               proxy.Items.Remove(itemProxy);
             }
             else
