@@ -161,9 +161,9 @@ public abstract class _SiCDockIconPresenterViewModel : SiCGeneratedDataViewModel
 		// DockIcon is always overwritten. There is no marker value for keeping the old icon.
 		DockIcon = updateInfo.m_eDockIcon;
 
-		// Left works as the "no change" value here, so an update can never move an icon back to
-		// Left once it has another position. The position keeps its default until a record carries
-		// something other than Left.
+		// Left_SiEDockItemPosition is the "no change" marker here, apart from LEFT, so an update
+		// can move an icon back to LEFT. The position keeps its current value while a record carries
+		// the marker.
 		if (updateInfo.m_eDockItemPosition != VelleVan.Consts.SiEDockItemPosition.Left_SiEDockItemPosition)
 		{
 			DockItemPosition = updateInfo.m_eDockItemPosition;
