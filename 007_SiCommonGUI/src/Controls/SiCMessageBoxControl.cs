@@ -831,7 +831,7 @@ namespace SiCommonGUI.Controls
             this._button3.IsDefault = false;
             this._button4.IsDefault = false;
 
-            if ((this.Data.eFlags & VelleVan.Consts.EMessageBoxFlags.ERROR_REPORT_HINT) ==
+            if ((this.Data.eFlags & VelleVan.Consts.EMessageBoxFlags.ERROR_REPORT_HINT) !=
                 VelleVan.Consts.EMessageBoxFlags.ERROR_REPORT_HINT)
             {
                 this._errorReportHint.Visibility = Visibility.Collapsed;
