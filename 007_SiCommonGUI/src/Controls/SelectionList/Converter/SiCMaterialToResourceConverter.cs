@@ -46,8 +46,6 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
             }
             else if (targetType == typeof(ImageSource))
             {
-                // For an ImageSource target, an empty id returns UnsetValue and not the default
-                // image, unlike the Brush branch.
                 if (!string.IsNullOrEmpty(materialImageID))
                 {
                     if (materialImageID.Equals(VelleVan.Consts.SiSMaterial.GetMaterialFavoritDefinedKey())
@@ -59,8 +57,8 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
                     ImageBrush bitmap = SetBrushFromGUID(materialImageID);
                     if (bitmap != null)
                         return bitmap.ImageSource;
-                    return FindImageSource("IDI_Material80");
                 }
+                return FindImageSource("IDI_Material80");
             }
             else if (targetType == typeof(string))
             {

@@ -69,9 +69,9 @@ namespace SiCommonGUI.Controls.SelectionList.Converter
           {
             return brush.ImageSource;
           }
-
-          return FindImageSource("IDI_Material80");
         }
+
+        return FindImageSource("IDI_Material80");
       }
       else if (targetType == typeof(String))
       {
