@@ -26,10 +26,10 @@ namespace SiCommonGUI.Controls.SelectionList.Model
             Data data = new Data();
             data.HeaderTitle = SiCLanguageManager.TranslateString("IDS_LegendHeaderTitle", "");
             data.LabelId = string.Format("{0}:", SiCLanguageManager.TranslateString("IDS_PatientcardID", ""));
-            data.LabelPatient = string.Format("{0}:", SiCLanguageManager.TranslateString("IDS_Firstname", ""));
-            data.LabelDentist = string.Format("{0}:", SiCLanguageManager.TranslateString("IDS_Lastname", ""));
-            data.LabelTechnician = string.Format("{0}:", SiCLanguageManager.TranslateString("IDS_Dentist", ""));
-            data.LabelScanDate = string.Format("{0}:", SiCLanguageManager.TranslateString("IDS_DateOfBirth", ""));
+            data.LabelPatient = string.Format("{0}:", SiCLanguageManager.TranslateString("IDS_LegendPatient", ""));
+            data.LabelDentist = string.Format("{0}:", SiCLanguageManager.TranslateString("IDS_LegendDentist", ""));
+            data.LabelTechnician = string.Format("{0}:", SiCLanguageManager.TranslateString("IDS_LegendTechnician", ""));
+            data.LabelScanDate = string.Format("{0}:", SiCLanguageManager.TranslateString("IDS_LegendLabelDate", ""));
 
             data.Id = RemoveIgnoreString(legend.m_sExtId);
             data.Patient = RemoveIgnoreString(legend.m_sPatient);
