@@ -480,10 +480,10 @@ namespace SiCommonGUI.Controls.SelectionList.RestorationSelector.ResourceHelper
                     resourceBaseName = "Atlantis";
                     break;
                 case SiERestorationTypeDesignModeCombination.CrownTelescope:
-                    resourceBaseName = $"CrownFramework{type}";
+                    resourceBaseName = $"CrownTelescope{type}";
                     break;
                 case SiERestorationTypeDesignModeCombination.CrownFramework:
-                    resourceBaseName = $"CrownTelescope{type}";
+                    resourceBaseName = $"CrownFramework{type}";
                     break;
                 case SiERestorationTypeDesignModeCombination.ModelGenUpper:
                 case SiERestorationTypeDesignModeCombination.ModelGenFull:
