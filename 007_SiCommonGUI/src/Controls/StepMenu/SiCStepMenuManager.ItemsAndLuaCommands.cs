@@ -113,12 +113,18 @@ namespace SiCommonGUI.Controls.StepMenu
             break;
           case SiEMessageAction.Create:
             // Create replaces an existing item with a new proxy and new commands; the old proxy's
-            // context options are unregistered first. The history item is not removed, so a Create
+            // context options and shortcuts are unregistered first. The history item is not removed, so a Create
             // for it adds a second proxy beside the old one.
             if (itemProxy != null && itemProxy.MenuItemFunction != SiEMenuItemFunction.eMIF_History)
             {
               SiCContextBarManager.Instance.UnregisterOption(itemProxy.MenuItemFunction, itemProxy.SelectedCommand);
               UnregisterConditionalContextOptions(itemProxy);
+              if (itemProxy.SelectedCommand != null)
+                SiCShortcutManager.Instance.UnregisterShortcut(itemProxy.MenuItemFunction, itemProxy.SelectedCommand);
+              if (itemProxy.OkCommand != null)
+                SiCShortcutManager.Instance.UnregisterShortcut(SiEMenuItemFunction.eMIF_ConfirmationOk, itemProxy.OkCommand);
+              if (itemProxy.CancelCommand != null)
+                SiCShortcutManager.Instance.UnregisterShortcut(SiEMenuItemFunction.eMIF_ConfirmationCancel, itemProxy.CancelCommand);
               proxy.Items.Remove(itemProxy);
             }
             itemProxy = new SiCStepMenuItemProxy<SiEMenuItemFunction>(item.eMenuItemFunction, item.eMenuItemLabel,
