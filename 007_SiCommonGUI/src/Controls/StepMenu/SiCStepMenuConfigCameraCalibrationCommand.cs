@@ -50,8 +50,8 @@ namespace SiCommonGUI.Controls.StepMenu
             }
 
             // Do callback to Cerec
-            response.eDataObject = VelleVan.Consts.ECAIValueDataObject.S_CYCLES_COUNTER;
-            // The data object is always S_CYCLES_COUNTER, regardless of command, key or function.
+            response.eDataObject = VelleVan.Consts.ECAIValueDataObject.SIC_CAI_VALUE_DATA_OBJECT_CONFIG_CAMERA_CALIBRATION;
+            // The data object is always the camera calibration one, regardless of command, key or function.
             response.ValueData = data;
 
             // A response is posted on every execution, so each menu trigger sends exactly one
