@@ -314,7 +314,7 @@ namespace SiCommonGUI.Controls.StepMenu
 
       if (menuFunction == SiEMenuItemFunction.eMIF_ConfigureCadCamGui)
       {
-        positive = SiEMenuItemFunction.eMIF_DentalRag_BuildUse_WithExocad;
+        positive = SiEMenuItemFunction.eMIF_Ok;
         negative = SiEMenuItemFunction.eMIF_Cancel;
         return true;
       }
