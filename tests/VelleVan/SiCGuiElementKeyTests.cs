@@ -37,5 +37,13 @@ namespace Tests.VelleVanParts
 
             Assert.Equal(key, SiCGuiElementKeyConverter.FromString(key.ToString(), typeof(SiCMenuKey)));
         }
+
+        [Fact]
+        public void AMenuWithoutAnItemListContainsNoItem()
+        {
+            var menu = new SiSMessageGUIMenuData { menuKey = new SiCMenuKey(SiEMenuTarget.ESWP, SiEMenuTargetKind.Command, "job1") };
+
+            Assert.Equal(-1, menu.ContainsItem(SiEMenuItemFunction.eMIF_WaitIndicator));
+        }
     }
 }

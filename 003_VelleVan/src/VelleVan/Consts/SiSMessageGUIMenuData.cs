@@ -21,7 +21,7 @@ namespace VelleVan.Consts
         /// </summary>
         public int ContainsItem(SiEMenuItemFunction function)
         {
-            return items.FindIndex(item => item.eMenuItemFunction == function);
+            return items == null ? -1 : items.FindIndex(item => item.eMenuItemFunction == function);
         }
 
         /// <summary>

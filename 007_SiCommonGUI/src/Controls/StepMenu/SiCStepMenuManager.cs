@@ -525,6 +525,10 @@ namespace SiCommonGUI.Controls.StepMenu
 
         private void UpdateContextBarOptions(SiCStepMenuModel proxy, SiSMessageGUIMenuData data)
         {
+            // A message without an item list changes only the menu's flags and registers nothing.
+            if (data.items == null)
+                return;
+
             foreach (SiSMenuItem item in data.items)
             {
                 if (ShouldAbortItemProxyUpdate(item))
