@@ -240,8 +240,8 @@ namespace SiCommonGUI.Controls.Mill
 
             SiCMillInstrumentationControl thisDependencyObject = sender as SiCMillInstrumentationControl;
             // Undefined, the CEREC lab types and any unknown value throw. RefreshChamberImage
-            // filters out Undefined first, and the exception raised inside RefreshContent is
-            // swallowed by UpdateChangeData.
+            // filters out Undefined first, and RefreshContent catches the exception around
+            // RefreshChamberImage, so the rest of the refresh still runs.
             SiEDeviceType type = (SiEDeviceType)args.NewValue;
             switch (type)
             {
@@ -445,7 +445,15 @@ namespace SiCommonGUI.Controls.Mill
             if (data.isListSelectionEnabled != null)
                 IsListSelectionEnabled = data.isListSelectionEnabled == true;
             RefreshBurLists(data);
-            RefreshChamberImage(data.eDeviceType);
+            // A device type the image switch rejects keeps the last picture and does not stop the
+            // calibration and step menu refresh below.
+            try
+            {
+                RefreshChamberImage(data.eDeviceType);
+            }
+            catch (System.Exception)
+            {
+            }
             RefreshCalibrationTriangle(data.eCalibSpecimen);
             StepMenuAdapter.UpdateMenu();
         }
