@@ -283,11 +283,10 @@ namespace SiCommonGUI.Managers
 
             try
             {
-                // Dispatcher.Invoke blocks until the delegate returns, and an async lambda returns
-                // at its first await. Initialize is synchronous and runs before that await, so
-                // controlResult is already set when Invoke returns. The chat visibility toggle
-                // that follows the await may still be running at that point.
-                Application.Current.Dispatcher.Invoke(DispatcherPriority.ApplicationIdle, new Action(async () =>
+                // Dispatcher.Invoke blocks until the delegate returns its task, and that task is
+                // awaited here, so controlResult is set and the chat visibility toggle is done
+                // before going on. An exception from Initialize reaches the catch below.
+                await (Task)Application.Current.Dispatcher.Invoke(DispatcherPriority.ApplicationIdle, new Func<Task>(async () =>
                 {
                     switch (data.m_infoConfigGui.m_ePortalManagerSessionType)
                     {
@@ -305,16 +304,18 @@ namespace SiCommonGUI.Managers
                     return;
                 }));
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                SiCLogger.Warning("Exception occured initializing portal client: {0}", e.ToString());
+                controlResult = SiEPortalControlMessage.LOAD_DLL_FAILED;
             }
             
 
             win.UiLock = new SiSLockInterfaceData { eID = ELockInterfaceID.Connect, eFlags = ELockInterfaceFlags.Prog };
 
             // Any result other than LOAD_DLL_SUCCESS, LOAD_DLL_FAILED or LOAD_DLL_NOT_FOUND
-            // reaches the inner default and throws ArgumentOutOfRangeException. That includes
-            // NONE, which controlResult keeps if Invoke threw.
+            // reaches the inner default and throws ArgumentOutOfRangeException. An initialization
+            // that threw is answered as LOAD_DLL_FAILED.
             switch (controlResult)
                 {
                 case SiEPortalControlMessage.LOAD_DLL_SUCCESS:
