@@ -44,13 +44,13 @@ namespace SiCommonGUI.Controls.SelectionList.Stack.Converter
             switch ((SiEMaterialClassMPGroupColor)value)
             {
                 case SiEMaterialClassMPGroupColor.eMC_Black: return 0x000000u;
-                case SiEMaterialClassMPGroupColor.eMC_Gray: return 0xEAAF0Fu;
-                case SiEMaterialClassMPGroupColor.eMC_GrayBlue: return 0x60605Bu;
-                case SiEMaterialClassMPGroupColor.eMC_GreyishBlue: return 0xA3171Au;
+                case SiEMaterialClassMPGroupColor.eMC_Gray: return 0x808080u;
+                case SiEMaterialClassMPGroupColor.eMC_GrayBlue: return 0x6B8BA4u;
+                case SiEMaterialClassMPGroupColor.eMC_GreyishBlue: return 0x5E819Du;
                 case SiEMaterialClassMPGroupColor.eMC_White: return 0xFFFFFFu;
-                case SiEMaterialClassMPGroupColor.eMC_RedOrange: return 0x61993Bu;
-                case SiEMaterialClassMPGroupColor.eMC_Yellow: return 0x141654u;
-                case SiEMaterialClassMPGroupColor.eMC_Violett: return 0x00FF00u;
+                case SiEMaterialClassMPGroupColor.eMC_RedOrange: return 0xFF4500u;
+                case SiEMaterialClassMPGroupColor.eMC_Yellow: return 0xFFFF00u;
+                case SiEMaterialClassMPGroupColor.eMC_Violett: return 0xEE82EEu;
                 default:
                     return DependencyProperty.UnsetValue;
             }
