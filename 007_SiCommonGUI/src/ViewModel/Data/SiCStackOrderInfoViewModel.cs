@@ -32,6 +32,7 @@ namespace SiCommonGUI.ViewModel.Data
                 // An empty list leaves the previous machine type, or the enum default, in place,
                 // and no change notification is raised.
                 _machineType = EMachineTypeList[0].m_eDeviceType;
+                OnPropertyChanged("MachineType");
             }
         }
 
