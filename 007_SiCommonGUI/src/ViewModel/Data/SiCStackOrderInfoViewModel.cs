@@ -27,10 +27,10 @@ namespace SiCommonGUI.ViewModel.Data
             base.OnUpdate(data);
 
             // Get value for machinesType
-            if (EMachineTypeList.Count > 0)
+            if (EMachineTypeList != null && EMachineTypeList.Count > 0)
             {
-                // An empty list leaves the previous machine type, or the enum default, in place,
-                // and no change notification is raised.
+                // An empty or missing list leaves the previous machine type, or the enum default, in
+                // place, and no change notification is raised.
                 _machineType = EMachineTypeList[0].m_eDeviceType;
                 OnPropertyChanged("MachineType");
             }
