@@ -67,13 +67,18 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
                     // unstyled instead of throwing.
                     Style style = (Style)Application.Current.TryFindResource("SiRNewStackElement");
 
-                    // While a card exists it is reused. Its presenter stays bound to the view
-                    // model it was created with, even when the selection changes.
+                    // While a card exists it is reused. A newly selected order gets a new
+                    // presenter on that card.
                     if (control == null)
                     {
                         this.presenter = new SiCStackInfoPresenter(curViewModel);
                         this.control = new Control() { Style = style, DataContext = presenter };
                         SiCConfigurationLayerManager.Instance.Items.Add(this.control);
+                    }
+                    else if (presenter != null && presenter.Order != curViewModel)
+                    {
+                        this.presenter = new SiCStackInfoPresenter(curViewModel);
+                        this.control.DataContext = presenter;
                     }
                     
                     break;
