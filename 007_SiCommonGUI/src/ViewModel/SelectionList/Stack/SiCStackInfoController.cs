@@ -94,8 +94,15 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
             {
                 SiSStackAdditionalInfo selectedInfo = stackAdditionalInfos.AdditionalInfo;
 
-                if (control == null)
+                if (additionalPresenter == null)
                 {
+                    // The stack order card shares the control field, so it leaves the layer for
+                    // this card.
+                    if (control != null)
+                    {
+                        SiCConfigurationLayerManager.Instance.Items.Remove(control);
+                    }
+                    presenter = null;
                     control = new Control()
                     {
                         Style = (Style)Application.Current.TryFindResource("SiRNewStackAdditionalInfo")
