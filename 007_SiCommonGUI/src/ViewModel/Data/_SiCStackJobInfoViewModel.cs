@@ -762,9 +762,10 @@ namespace SiCommonGUI.ViewModel.Data
         /// Merges an incoming job info into the current values. The fields fall into four groups.
         /// Strings are skipped when null or when SiSStringTemplates.IsIgnore accepts them, so a
         /// partial update leaves those properties unchanged. Nullable flags are skipped when null.
-        /// StackJobStatus is skipped at 0, and StackRestorationType at -1. Every other field is
-        /// copied as sent, including zeros and false. A sender that omits those fields will
-        /// therefore reset them to their defaults.
+        /// StackJobStatus is skipped at 0, StackRestorationType at -1, and the uint counters, IDs,
+        /// segment number and tooth range at uint.MaxValue. Every other field is copied as sent,
+        /// including zeros and false. A sender that omits those fields will therefore reset them
+        /// to their defaults.
         /// </summary>
         protected override void OnUpdate(SiSStackJobInfo updateInfo)
         {
@@ -791,13 +792,14 @@ namespace SiCommonGUI.ViewModel.Data
             if (updateInfo.m_sStackJobStatusTooltip != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sStackJobStatusTooltip)) this.StackJobStatusTooltip = updateInfo.m_sStackJobStatusTooltip;
             if (updateInfo.m_sGUIDRestorationThumbnail != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sGUIDRestorationThumbnail)) this.GUIDRestorationThumbnail = updateInfo.m_sGUIDRestorationThumbnail;
             if (updateInfo.m_sElementID != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sElementID)) this.ElementID = updateInfo.m_sElementID;
-            // The uint counters and IDs have no skip marker. A 0 in the update overwrites the
-            // stored value, and an unchanged value raises no event.
-            this.RestorationCounter = updateInfo.m_uiRestorationCounter;
-            this.MaterialID = updateInfo.m_uiMaterialID;
-            this.MaterialCompanyID = updateInfo.m_uiMaterialCompanyID;
+            // The uint counters and IDs are skipped at the ignore marker uint.MaxValue, as the sort
+            // index is. A 0 in the update overwrites the stored value, and an unchanged value raises
+            // no event.
+            if (updateInfo.m_uiRestorationCounter != uint.MaxValue) this.RestorationCounter = updateInfo.m_uiRestorationCounter;
+            if (updateInfo.m_uiMaterialID != uint.MaxValue) this.MaterialID = updateInfo.m_uiMaterialID;
+            if (updateInfo.m_uiMaterialCompanyID != uint.MaxValue) this.MaterialCompanyID = updateInfo.m_uiMaterialCompanyID;
             if (updateInfo.m_sExportDate != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sExportDate)) this.ExportDate = updateInfo.m_sExportDate;
-            this.SegmentNo = updateInfo.m_uiSegmentNo;
+            if (updateInfo.m_uiSegmentNo != uint.MaxValue) this.SegmentNo = updateInfo.m_uiSegmentNo;
             // UpperJaw is a plain bool and is always copied. A sender that means "unchanged" still
             // resets it to whatever it sends, typically false.
             this.UpperJaw = updateInfo.m_bUpperJaw;
@@ -818,10 +820,10 @@ namespace SiCommonGUI.ViewModel.Data
             this.SizeXHeightOptimized = updateInfo.m_fSizeXHeightOptimized;
             this.SizeYHeightOptimized = updateInfo.m_fSizeYHeightOptimized;
             this.SizeZHeightOptimized = updateInfo.m_fSizeZHeightOptimized;
-            // The tooth range is copied as sent. Nothing here checks that FirstTooth is not
-            // greater than LastTooth.
-            this.FirstTooth = updateInfo.m_firstTooth;
-            this.LastTooth = updateInfo.m_lastTooth;
+            // The tooth range is copied as sent unless it holds the ignore marker. Nothing here
+            // checks that FirstTooth is not greater than LastTooth.
+            if (updateInfo.m_firstTooth != uint.MaxValue) this.FirstTooth = updateInfo.m_firstTooth;
+            if (updateInfo.m_lastTooth != uint.MaxValue) this.LastTooth = updateInfo.m_lastTooth;
             if (updateInfo.m_sMaterialClassColorHEXRGB != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sMaterialClassColorHEXRGB)) this.MaterialClassColorHEXRGB = updateInfo.m_sMaterialClassColorHEXRGB;
             // DetailLevel is always applied, unlike StackRestorationType below, which has a skip
             // value.

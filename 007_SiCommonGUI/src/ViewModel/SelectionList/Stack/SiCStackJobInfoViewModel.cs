@@ -340,17 +340,29 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
             {
                 ElementID = updateInfo.m_sElementID;
             }
-            // The uint counters, IDs, segment number, jaw flag, sizes and tooth range are assigned
-            // without a check. A partial update that omits them overwrites the current values with
-            // whatever the update holds, usually 0 or false.
-            RestorationCounter = updateInfo.m_uiRestorationCounter;
-            MaterialID = updateInfo.m_uiMaterialID;
-            MaterialCompanyID = updateInfo.m_uiMaterialCompanyID;
+            // The uint counters, IDs, segment number and tooth range keep their current value when
+            // the update holds the ignore marker (uint.MaxValue, as for the sort index). The jaw
+            // flag and the sizes are assigned without a check.
+            if (updateInfo.m_uiRestorationCounter != uint.MaxValue)
+            {
+                RestorationCounter = updateInfo.m_uiRestorationCounter;
+            }
+            if (updateInfo.m_uiMaterialID != uint.MaxValue)
+            {
+                MaterialID = updateInfo.m_uiMaterialID;
+            }
+            if (updateInfo.m_uiMaterialCompanyID != uint.MaxValue)
+            {
+                MaterialCompanyID = updateInfo.m_uiMaterialCompanyID;
+            }
             if (updateInfo.m_sExportDate != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sExportDate))
             {
                 ExportDate = updateInfo.m_sExportDate;
             }
-            SegmentNo = updateInfo.m_uiSegmentNo;
+            if (updateInfo.m_uiSegmentNo != uint.MaxValue)
+            {
+                SegmentNo = updateInfo.m_uiSegmentNo;
+            }
             IsUpperJaw = updateInfo.m_bUpperJaw;
             // The nullable flags use null as "not sent", so false can be sent on purpose and still
             // be applied.
@@ -377,8 +389,14 @@ namespace SiCommonGUI.ViewModel.SelectionList.Stack
             Length = updateInfo.m_fLength;
             Width = updateInfo.m_fWidth;
             HeightOptimized = updateInfo.m_fHeightOptimized;
-            FirstTooth = updateInfo.m_firstTooth;
-            LastTooth = updateInfo.m_lastTooth;
+            if (updateInfo.m_firstTooth != uint.MaxValue)
+            {
+                FirstTooth = updateInfo.m_firstTooth;
+            }
+            if (updateInfo.m_lastTooth != uint.MaxValue)
+            {
+                LastTooth = updateInfo.m_lastTooth;
+            }
             if (updateInfo.m_sMaterialClassColorHEXRGB != null && !SiSStringTemplates.IsIgnore(updateInfo.m_sMaterialClassColorHEXRGB))
             {
                 MaterialClassColorHEXRGB = updateInfo.m_sMaterialClassColorHEXRGB;
