@@ -146,10 +146,10 @@ namespace SiCommonGUI.Controls
                             _item = item;
                             SetSelected(true);
 
-                            // Only eUnknown entries take the view-model path that sets the brush,
-                            // label and anchors. For any other type the icon is marked selected
-                            // and nothing else changes.
-                            if (_item.m_eDeviceType == SiEDeviceType.eUnknown)
+                            // Only known device types take the view-model path that sets the
+                            // brush, label and anchors. An eUnknown entry is marked selected and
+                            // nothing else changes.
+                            if (_item.m_eDeviceType != SiEDeviceType.eUnknown)
                             {
                                 SiISelectionList sellist = SiCSelectionListManager.Instance.GetSelectionList(data.selectionListKey, data.eSelectionListKeyFilter);
                                 if (sellist != null)
@@ -159,7 +159,7 @@ namespace SiCommonGUI.Controls
                                     {
                                         SiEDeviceType itemType = vwItem.DeviceType;
                                         // Looks up the brush by the view model's DeviceType, not
-                                        // by _item.m_eDeviceType, which is eUnknown on this path.
+                                        // by _item.m_eDeviceType.
                                         br = TranslateAreaTypeToIconDeviceBrush(itemType);
 
                                         string tmpDescription = vwItem.DeviceName;

@@ -105,10 +105,10 @@ namespace SiCommonGUI.Controls
                             _item = configDevice;
                             SetSelected(true);
 
-                            // Only devices of type eDT_Invalid refresh icon, label and anchors
-                            // from the list's selected view model. Other types are cached and
-                            // marked selected, and the icon keeps its previous look.
-                            if (_item.m_eDeviceType == SiEDeviceType.eDT_Invalid)
+                            // Only devices of a valid type refresh icon, label and anchors
+                            // from the list's selected view model. An eDT_Invalid device is
+                            // cached and marked selected, and the icon keeps its previous look.
+                            if (_item.m_eDeviceType != SiEDeviceType.eDT_Invalid)
                             {
                                 var sList = SiCSelectionListManager.Instance.GetSelectionList(data.selectionListKey, data.eSelectionListKeyFilter);
 
