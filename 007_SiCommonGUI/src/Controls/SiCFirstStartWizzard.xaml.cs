@@ -509,19 +509,18 @@ namespace SiCommonGUI.Controls
         }
 
         /// <summary>
-        /// Applies the incoming state. m_firstStartInfo is used before the null check below, so a
-        /// null value throws before that check is reached.
+        /// Applies the incoming state. A null m_firstStartInfo leaves the wizard as it is.
         /// </summary>
         public void Update(VelleVan.Consts.SiSDialogInfo data)
         {
-            this.ActiveStep = data.m_firstStartInfo.m_iActiveStep;
-            this.IsParticipationChecked = data.m_firstStartInfo.m_bParticipate;
-            this.IsEulaChecked = data.m_firstStartInfo.m_bAcceptEula;
-            this.IsDisclaimerChecked = data.m_firstStartInfo.m_bAcceptDisclaimer;
-
             // update changed items (add, edit, delete)
             if (data.m_firstStartInfo != null)
             {
+                this.ActiveStep = data.m_firstStartInfo.m_iActiveStep;
+                this.IsParticipationChecked = data.m_firstStartInfo.m_bParticipate;
+                this.IsEulaChecked = data.m_firstStartInfo.m_bAcceptEula;
+                this.IsDisclaimerChecked = data.m_firstStartInfo.m_bAcceptDisclaimer;
+
                 if (data.m_firstStartInfo.m_aLanguageList != null)
                 {
                     foreach (VelleVan.Consts.SiSConfigLanguageInfo language in data.m_firstStartInfo.m_aLanguageList)
