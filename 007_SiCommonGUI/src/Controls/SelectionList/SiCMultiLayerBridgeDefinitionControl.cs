@@ -39,9 +39,9 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             MultiLayerBridgeModel = new SiCMultiLayerBridgeDefinitionModel();
             MultiLayerBridgeModel.Items.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(Items_CollectionChanged);
-            // A class binding on the item type, so a click command raised by any
-            // SiCMultiLayerImageControlItem reaches these handlers.
-            CommandManager.RegisterClassCommandBinding(typeof(SiCMultiLayerImageControlItem), new CommandBinding(SingleClickCommand, DoSingleClickCommand, CanDoClickCommand));
+            // Bound on this control, so the click command of an item bubbles up to it; the
+            // Executed handler finds the item from the command's original source.
+            this.CommandBindings.Add(new CommandBinding(SingleClickCommand, DoSingleClickCommand, CanDoClickCommand));
         }
         
         void Items_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
@@ -77,12 +77,12 @@ namespace SiCommonGUI.Controls.SelectionList
                
 
         /// <summary>
-        /// Sender is the item the class binding was registered on. Anything without a restoration
+        /// The item is the one the command was raised on or in. Anything without a restoration
         /// element view model as DataContext is ignored.
         /// </summary>
         private void DoSingleClickCommand(object sender, ExecutedRoutedEventArgs e)
         {
-            System.Windows.Controls.ListBoxItem item = sender as System.Windows.Controls.ListBoxItem;
+            System.Windows.Controls.ListBoxItem item = FenraNo.SiCVisualTreeTools.FindParent<SiCMultiLayerImageControlItem>(e.OriginalSource as DependencyObject, true);
             if (item == null)
             {
                 return;

@@ -90,9 +90,9 @@ namespace SiCommonGUI.Controls.SelectionList
             // gets no handler.
             this.MultiLayerBridgeModel.Items.CollectionChanged += Items_CollectionChanged;
 
-            // Class command bindings apply to every SiCMultiLayerImageControlItem, not just to the
-            // items of this control. The handlers therefore receive the item as sender.
-            CommandManager.RegisterClassCommandBinding(typeof(SiCMultiLayerImageControlItem), new CommandBinding(SingleClickCommand, DoSingleClickCommand, CanDoClickCommand));
+            // Bound on this control, so the click command of an item bubbles up to it; the
+            // Executed handler finds the item from the command's original source.
+            this.CommandBindings.Add(new CommandBinding(SingleClickCommand, DoSingleClickCommand, CanDoClickCommand));
         }
 
         private void Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -119,7 +119,7 @@ namespace SiCommonGUI.Controls.SelectionList
 
         private void DoSingleClickCommand(object sender, ExecutedRoutedEventArgs e)
         {
-            var listBoxItem = sender as ListBoxItem;
+            var listBoxItem = FenraNo.SiCVisualTreeTools.FindParent<SiCMultiLayerImageControlItem>(e.OriginalSource as DependencyObject, true);
             if (listBoxItem == null)
                 return;
 
