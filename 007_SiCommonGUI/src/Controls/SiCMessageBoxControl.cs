@@ -627,7 +627,7 @@ namespace SiCommonGUI.Controls
             }
 
             // An ignored or unchanged error code leaves the field as it is. A blank code collapses
-            // the field.
+            // the field, and any other code shows it.
             if ((data.sErrorCode != null) && (data.sErrorCode != VelleVan.Consts.SiSStringTemplates.GetIgnore()) &&
                 (data.sErrorCode != this._errorCode.Text))
             {
@@ -635,6 +635,10 @@ namespace SiCommonGUI.Controls
                 if (string.IsNullOrWhiteSpace(data.sErrorCode))
                 {
                     this._errorCode.Visibility = Visibility.Collapsed;
+                }
+                else
+                {
+                    this._errorCode.Visibility = Visibility.Visible;
                 }
             }
         }
