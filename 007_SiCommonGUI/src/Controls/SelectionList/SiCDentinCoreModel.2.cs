@@ -156,24 +156,15 @@ namespace SiCommonGUI.Controls.SelectionList
         }
 
         /// <summary>
-        /// Without an Info nothing more is cleared. Each child model is cleared once per colour in
-        /// the matching array of the last Info, so an empty array leaves that child model uncleared.
+        /// Clears the three child models with the block, whatever the last Info held.
         /// </summary>
         protected override void OnItemsCleared()
         {
             base.OnItemsCleared();
 
-            if (this.Info == null)
-                return;
-
-            foreach (SiSBlockShadeColorInfo bottomColor in this.Info.m_aBottomColors)
-                this.BottomModel.ClearItems();
-
-            foreach (SiSBlockShadeColorInfo centerColor in this.Info.m_aCenterColors)
-                this.CenterModel.ClearItems();
-
-            foreach (SiSBlockShadeColorInfo topColor in this.Info.m_aTopColors)
-                this.TopModel.ClearItems();
+            this.BottomModel.ClearItems();
+            this.CenterModel.ClearItems();
+            this.TopModel.ClearItems();
         }
 
         /// <summary>

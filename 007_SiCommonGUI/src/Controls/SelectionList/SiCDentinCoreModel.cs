@@ -171,21 +171,9 @@ namespace SiCommonGUI.Controls.SelectionList
         {
             base.OnItemsCleared();
 
-            if (Info != null)
-            {
-                foreach (SiSBlockShadeColorInfo bottom in Info.m_aBottomColors)
-                {
-                    BottomModel.ClearItems();
-                }
-                foreach (SiSBlockShadeColorInfo center in Info.m_aCenterColors)
-                {
-                    CenterModel.ClearItems();
-                }
-                foreach (SiSBlockShadeColorInfo top in Info.m_aTopColors)
-                {
-                    TopModel.ClearItems();
-                }
-            }
+            BottomModel.ClearItems();
+            CenterModel.ClearItems();
+            TopModel.ClearItems();
         }
 
         #region --------------- INotifyPropertyChanged ------------------
