@@ -89,5 +89,25 @@ namespace Tests.SiCommonGUI
             Assert.Equal("a", own.ID);
             Assert.Equal(new[] { "show 30" }, own.Calls);
         }
+
+        [Fact]
+        public void DeleteStopsTheControlAndFreesItForTheNextCreate()
+        {
+            Countdown countdown = new Countdown();
+            SiCCountdownManager.Instance.RegisterCountdownControl(countdown);
+            try
+            {
+                Send(SiEMessageAction.eMA_Create, SiECountdownAction.eCA_Inital, 30, "a");
+                Send(SiEMessageAction.eMA_Delete, SiECountdownAction.eCA_Delete, 0, "a");
+                Send(SiEMessageAction.eMA_Create, SiECountdownAction.eCA_Inital, 20, "b");
+            }
+            finally
+            {
+                SiCCountdownManager.Instance.UnregisterCountdownControl(countdown);
+            }
+
+            Assert.Equal("b", countdown.ID);
+            Assert.Equal(new[] { "show 30", "stop", "show 20" }, countdown.Calls);
+        }
     }
 }

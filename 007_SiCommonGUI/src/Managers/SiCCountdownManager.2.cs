@@ -128,6 +128,13 @@ namespace SiCommonGUI.Managers
                     // control by ID.
                     matchedCountdownControl.ID = data.m_sID;
                 }
+                else if (data.eMsgAction == SiEMessageAction.eMA_Delete)
+                {
+                    // A deleted countdown stops and gives up its ID, so the next create can take
+                    // the control again.
+                    matchedCountdownControl.Stop();
+                    matchedCountdownControl.ID = null;
+                }
 
                 if (data.eMsgAction == SiEMessageAction.eMA_Create || data.eMsgAction == SiEMessageAction.eMA_Update)
                 {

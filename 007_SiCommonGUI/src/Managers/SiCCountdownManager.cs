@@ -109,6 +109,13 @@ namespace SiCommonGUI.Managers
           // Create from picking it again.
           siCountdownControl.ID = data.m_sID; //We will denote to this, as we create it
         }
+        else if (data.eMsgAction == SiEMessageAction.MA_Delete)
+        {
+          // A deleted countdown stops and gives up its ID, so the next Create can pick the control
+          // again.
+          siCountdownControl.Stop();
+          siCountdownControl.ID = null;
+        }
 
 
         if (data.eMsgAction == SiEMessageAction.MA_Create || data.eMsgAction == SiEMessageAction.MA_Update)
@@ -127,8 +134,8 @@ namespace SiCommonGUI.Managers
             case SiECountdownAction.MCG_STOP:
               siCountdownControl.Stop();
               break;
-            // Unknown actions change nothing. Delete messages never reach this switch, so the
-            // control keeps its ID.
+            // Unknown actions change nothing. Delete messages never reach this switch; they are
+            // handled above.
             default:
               return;
           }
