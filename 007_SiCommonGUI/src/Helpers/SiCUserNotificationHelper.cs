@@ -275,8 +275,7 @@ namespace SiCommonGUI.Helpers
 
         /// <summary>
         /// Returns null for a null, empty or whitespace id. If the id is cached under another
-        /// target area, Add is reached with an existing key, and Dictionary throws
-        /// ArgumentException.
+        /// target area, a new helper for this area replaces the cached one.
         /// </summary>
         public static SiCUserNotificationHelper GetInstanceById(string id, EUserNotificationTargetArea targetArea)
         {
@@ -292,7 +291,7 @@ namespace SiCommonGUI.Helpers
                 {
                     result = new SiCUserNotificationHelper(targetArea);
                     result.SetTargetID(id);
-                    _oldNotifications.Add(id, result);
+                    _oldNotifications[id] = result;
                 }
             }
 
@@ -301,7 +300,7 @@ namespace SiCommonGUI.Helpers
 
         /// <summary>
         /// Same rules as GetInstanceById, but without returning the helper. An id cached under a
-        /// different area makes Add throw.
+        /// different area is replaced.
         /// </summary>
         public static void CreateInstanceById(string id, EUserNotificationTargetArea targetArea)
         {
@@ -316,7 +315,7 @@ namespace SiCommonGUI.Helpers
 
             var result = new SiCUserNotificationHelper(targetArea);
             result.SetTargetID(id);
-            _oldNotifications.Add(id, result);
+            _oldNotifications[id] = result;
         }
 
         /// <summary>
