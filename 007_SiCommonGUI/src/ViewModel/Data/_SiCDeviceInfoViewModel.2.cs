@@ -211,9 +211,8 @@ namespace SiCommonGUI.ViewModel.Data
             Axes = updateInfo.uiAxes;
             AdditionalAngles = updateInfo.uiAdditionalAngles;
 
-            // EVERYTHING_OK is never written, so once a disabled tooltip has been set, OnUpdate
-            // cannot clear it back to EVERYTHING_OK. Only a different non-OK value replaces it.
-            if (updateInfo.m_eDisabledToolTip != SiEDisabledDeviceToolTip.EVERYTHING_OK)
+            // Only Ignore is skipped, so an update can clear the tooltip back to EVERYTHING_OK.
+            if (updateInfo.m_eDisabledToolTip != SiEDisabledDeviceToolTip.Ignore)
             {
                 DisabledToolTip = updateInfo.m_eDisabledToolTip;
             }
