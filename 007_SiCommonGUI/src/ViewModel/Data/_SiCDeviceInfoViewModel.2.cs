@@ -186,19 +186,19 @@ namespace SiCommonGUI.ViewModel.Data
                 DeviceIP = updateInfo.sDeviceIP;
             }
 
-            // Unknown values are skipped, so a partial update keeps the last known type, icon and
-            // status.
-            if (updateInfo.eDeviceType != SiEDeviceType.Unknown)
+            // Ignore values are skipped, so a partial update keeps the last known type, icon and
+            // status, while Unknown is shown as reported.
+            if (updateInfo.eDeviceType != SiEDeviceType.Ignore)
             {
                 DeviceType = updateInfo.eDeviceType;
             }
 
-            if (updateInfo.eStatusIcon != SiEDeviceStatusIcon.Unknown)
+            if (updateInfo.eStatusIcon != SiEDeviceStatusIcon.Ignore)
             {
                 StatusIcon = updateInfo.eStatusIcon;
             }
 
-            if (updateInfo.eStatus != SiEDeviceStatus.Unknown)
+            if (updateInfo.eStatus != SiEDeviceStatus.Ignore)
             {
                 Status = updateInfo.eStatus;
             }
