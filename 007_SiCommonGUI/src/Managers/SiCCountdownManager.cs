@@ -122,16 +122,16 @@ namespace SiCommonGUI.Managers
         {
           switch (data.m_eAction)
           {
-            case SiECountdownAction.MCG_MOVIE:
+            case SiECountdownAction.eCA_Inital:
               siCountdownControl.ShowCountdown(data.m_iCountdownTime);
               break;
-            case SiECountdownAction.MCG_RESTART:
+            case SiECountdownAction.eCA_Restart:
               siCountdownControl.Restart();
               break;
-            case SiECountdownAction.MCG_START:
+            case SiECountdownAction.eCA_Start:
               siCountdownControl.Start();
               break;
-            case SiECountdownAction.MCG_STOP:
+            case SiECountdownAction.eCA_Delete:
               siCountdownControl.Stop();
               break;
             // Unknown actions change nothing. Delete messages never reach this switch; they are
